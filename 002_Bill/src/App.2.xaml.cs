@@ -1,0 +1,26 @@
+using Bill.Controls;
+using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
+using System.Security.Cryptography;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill
+{
+    public partial class App : Xamarin.Forms.Application
+    {
+        /// <summary>
+        /// Social networks the app can link to; UNKNOWN is the first member, so it is the default
+        /// value.
+        /// </summary>
+        public enum SocialNetworkType
+        {
+            UNKNOWN,
+            FACEBOOK,
+            INSTAGRAM,
+            PINTEREST,
+            TWITTER
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Bill.Services.Http;
+using Newtonsoft.Json;
+
+namespace Bill.Models.Avantages
+{
+    /// <summary>
+    /// Only the ids of activatable vouchers.
+    /// </summary>
+    public class IdsAvantageActivableResponse : GenericResponse
+    {
+        [JsonProperty("BonsAActiver")]
+        public List<string> IdsAvantagesActivableList { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Bill.Services.Http;
+using Newtonsoft.Json;
+
+namespace Bill.Models.Document
+{
+    /// <summary>
+    /// Document list response; "ListeDocuments" is null when absent.
+    /// </summary>
+    public class DocumentListResponse : GenericResponse
+    {
+        [JsonProperty("ListeDocuments")]
+        public List<Document> Documents { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+namespace Bill.Models.Jeux
+{
+    public enum TirageStatus
+    {
+        /// <summary>
+        /// Implicit numbering starts at 0, so PasDeTirage is the default value. Reordering members
+        /// changes their numbers.
+        /// </summary>
+        PasDeTirage,
+        PasDAchats,
+        JeuAccessible,
+        JeuInAccessible
+    }
+}

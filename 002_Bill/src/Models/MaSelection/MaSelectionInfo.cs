@@ -1,0 +1,16 @@
+using Newtonsoft.Json;
+
+namespace Bill.Models.MaSelection
+{
+    /// <summary>
+    /// Either section is null when its key is missing from the JSON.
+    /// </summary>
+    public class MaSelectionInfo
+    {
+        [JsonProperty("ARTICLES_PROMO")]
+        public ArticlesPromo ArticlesPromo { get; set; }
+
+        [JsonProperty("PRODUITS_PHARES")]
+        public ProduitsPhares ProduitsPhares { get; set; }
+    }
+}

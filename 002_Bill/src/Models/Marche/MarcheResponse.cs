@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using Bill.Services.Http;
+using Newtonsoft.Json;
+
+namespace Bill.Models.Marche
+{
+    /// <summary>
+    /// Market offers response; each entry is one category of products.
+    /// </summary>
+    public class MarcheResponse : GenericResponse
+    {
+        [JsonProperty("Offres")]
+        public IList<OffreResponse> OfferList { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using Bill.Services.Http;
+using Newtonsoft.Json;
+
+namespace Bill.Models.PCE
+{
+    /// <summary>
+    /// Adds only two email-related code constants, 50 and 51, to GenericResponse.
+    /// </summary>
+    public class PCEResponse : GenericResponse
+    {
+        public const int PCEEmailNotExistCR = 50;
+        public const int PCEEmailInvalidCR = 51;
+    }
+}

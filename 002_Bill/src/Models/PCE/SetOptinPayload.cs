@@ -1,0 +1,24 @@
+using Bill.Services.Http;
+using Newtonsoft.Json;
+
+namespace Bill.Models.PCE
+{
+    /// <summary>
+    /// Same consent keys as Optins, with EMAIL in place of TEL_MOBILE; OPTIN_PROFILAGE again binds
+    /// OptinCom.
+    /// </summary>
+    public class SetOptinPayload : GenericPayload
+    {
+        [JsonProperty(PropertyName = "OPTIN_SMS")]
+        public bool OptinSms { get; set; }
+
+        [JsonProperty(PropertyName = "OPTIN_MAIL")]
+        public bool OptinMail { get; set; }
+
+        [JsonProperty(PropertyName = "OPTIN_PROFILAGE")]
+        public bool OptinCom { get; set; }
+
+        [JsonProperty(PropertyName = "EMAIL")]
+        public string Email { get; set; }
+    }
+}

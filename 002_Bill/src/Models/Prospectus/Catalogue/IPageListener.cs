@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace Bill.Models.Prospectus.Catalogue
+{
+	public interface IPageListener
+	{
+		/// <summary>
+		/// The hd flag lets one listener handle both quality levels of the same page number.
+		/// </summary>
+		void PageDownloaded(int numero, string image, bool hd);
+	}
+}

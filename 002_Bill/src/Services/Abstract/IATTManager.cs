@@ -1,0 +1,8 @@
+namespace Bill.Services.Abstract
+{
+    public interface IATTManager
+    {
+        void AskAppTrackingIfNeededAndSetSDK();
+        void SendAppTrackingAnswerTag();
+    }
+}

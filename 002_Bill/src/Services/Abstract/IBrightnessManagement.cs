@@ -1,0 +1,8 @@
+namespace Bill.Services.Abstract
+{
+    public interface IBrightnessManagement
+    {
+        void ForceBrightnessFull();
+        void ForceBrightnessNormal();
+    }
+}

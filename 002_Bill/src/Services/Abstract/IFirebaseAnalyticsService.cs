@@ -1,0 +1,11 @@
+namespace Bill.Services.Abstract
+{
+	public interface IFirebaseAnalyticsService
+	{
+		void LogEvent(string eventId, object parameters);
+
+		void SetUserId(string userId);
+
+		void SetUserProperties(string key, string value);
+	}
+}

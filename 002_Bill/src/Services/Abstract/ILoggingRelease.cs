@@ -1,0 +1,7 @@
+namespace Bill.Services.Abstract
+{
+	public interface ILoggingRelease
+	{
+		void Log(string message);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bill.Services.Abstract
+{
+	public interface IMediaService
+	{
+		void Initialize();
+	}
+}

@@ -1,0 +1,11 @@
+namespace Bill.Services.Abstract
+{
+    /// <summary>
+    /// Callers use this to check notification permission and reach the settings.
+    /// </summary>
+    public interface INotificationConfiguration
+    {
+        bool IsNotificationEnabled();
+        void GoToSetting();
+    }
+}

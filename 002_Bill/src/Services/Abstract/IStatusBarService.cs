@@ -1,0 +1,9 @@
+using Xamarin.Forms;
+
+namespace Bill.Services.Abstract
+{
+    public interface IStatusBarService
+    {
+		void SetColor(Color color);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Bill.UI.Scan
+{
+	public interface IScanListener
+	{
+		void GotScanResult(ScanResult result);
+	}
+}

@@ -1,0 +1,22 @@
+using Bill.Business.Services.BatchProxyService;
+using Bill.Business.Services.Statistics;
+using static Bill.Business.Services.Statistics.StatisticsInfo;
+
+namespace Bill.ViewModels.Compte.Login
+{
+    /// <Summary>
+    /// ViewModel prime téléchargement recue lors de l'encartement
+    /// </Summary>
+    public class PrimeTelechargementViewModel : PageViewModelBase
+    {
+        #region Constructor
+        /// <summary>
+        /// The popup shown after a card is linked, when the server reports the user is eligible for
+        /// the download bonus.
+        /// </summary>
+        public PrimeTelechargementViewModel() : base(Modules.Prime_en_telechargement_reassort)
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+using Bill.Business.Services.Statistics;
+using System;
+
+namespace Bill.ViewModels.Maintenance
+{
+    /// <summary>
+    /// Maintenance screen that runs a caller-supplied action when it disappears, so the caller
+    /// learns the screen was closed.
+    /// </summary>
+    public class GeneralMaintenanceViewModel : PageViewModelBase
+    {
+        private Action _onCloseAction;
+
+        public GeneralMaintenanceViewModel(Action onCloseAction) : base(trackingModule: StatisticsInfo.Modules.GeneralMaintenance)
+        {
+            _onCloseAction = onCloseAction;
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+            // The action is invoked on every disappearance and is not null-checked; constructing
+            // with null makes closing throw.
+            _onCloseAction.Invoke();
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using Bill.Business.Services.BatchProxyService;
+using Bill.Business.Services.Statistics;
+
+namespace Bill.ViewModels.Tickets
+{
+    /// <summary>
+    /// Holds the HTML of one receipt for the zoom view; TicketHtml is set by whoever opens the
+    /// page.
+    /// </summary>
+    public class TicketZoomViewModel : PageViewModelBase
+    {
+        #region Fields
+        string _ticketHtml;
+        #endregion
+
+        #region Properties
+
+        public string TicketHtml
+        {
+            get => _ticketHtml;
+            set => SetDataBoundProperty(ref _ticketHtml, value);
+        }
+
+        #endregion
+
+        #region Constructors
+
+        public TicketZoomViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        {
+        }
+
+        #endregion
+    }
+}

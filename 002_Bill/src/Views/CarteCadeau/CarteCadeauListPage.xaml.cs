@@ -1,0 +1,17 @@
+using Bill.Controls.Navigation;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Xamarin.CommunityToolkit.Extensions;
+
+namespace Bill.Views.CarteCadeau
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CarteCadeauListPage : ContentPageBase
+    {
+        public CarteCadeauListPage()
+        {
+            // Compiled bindings in the XAML expect a CarteCadeauListViewModel as BindingContext.
+            InitializeComponent ();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Bill.Controls.Navigation;
+using Xamarin.CommunityToolkit.UI.Views.Options;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.Compte.Incitation
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class IncitationFidInputPopupPage : PopupPageBase
+    {
+        public IncitationFidInputPopupPage()
+        {
+            // Bindings are compiled for IncitationFidInputViewModel, so BindingContext must be
+            // that type.
+            InitializeComponent();
+        }
+    }
+}

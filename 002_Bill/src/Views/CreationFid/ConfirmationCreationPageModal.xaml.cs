@@ -1,0 +1,20 @@
+using Bill.Controls.Navigation;
+using Bill.Core.Navigation.Animations;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.CreationFid
+{
+    public partial class ConfirmationCreationPageModal : ContentPageBaseModal
+    {
+        #region Methods
+
+        public ConfirmationCreationPageModal() : base(false, false)
+        {
+            // Loads the XAML, whose button binds GoToEnrollCommand on
+            // ConfirmationCreationViewModel.
+            InitializeComponent();
+        }
+
+        #endregion
+    }
+}

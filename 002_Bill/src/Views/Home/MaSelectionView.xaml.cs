@@ -1,0 +1,17 @@
+using Bill.Business.Resources;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.Home
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class MaSelectionView : Frame
+    {
+        public MaSelectionView()
+        {
+            // Height is taken from HomeView so the tile matches its block size.
+            HeightRequest = HomeView.MaSelectionBlockSize;
+            InitializeComponent();
+        }              
+    }
+}

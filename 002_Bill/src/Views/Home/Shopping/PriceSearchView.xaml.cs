@@ -1,0 +1,26 @@
+using System.CodeDom.Compiler;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Bill.Business.Resources;
+using Bill.Core.Commands;
+using Bill.Core.Constants;
+using Bill.ViewModels.Cart;
+using Bill.ViewModels.CatalogueViewModel;
+using Bill.ViewModels.CommonView;
+using Bill.ViewModels.Home;
+using Bill.ViewModels.LaunchApp;
+using Bill.ViewModels.Search;
+
+
+namespace Bill.Views.Home.Shopping
+{
+	public partial class PriceSearchView : ContentView
+	{
+		public PriceSearchView ()
+		{       
+            // Builds the card from XAML; its tap button binds to a HomeViewModel context set
+            // outside this view.
+            InitializeComponent();
+        }
+	}
+}

@@ -1,0 +1,18 @@
+using Bill.Business.Resources;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.Home
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class UserFidView : ContentView
+    {
+        public UserFidView()
+        {
+            InitializeComponent();
+
+            // Tile height comes from HomeView.NormalBlockSize, not from its content.
+            this.HeightRequest = HomeView.NormalBlockSize;
+        }
+    }
+}

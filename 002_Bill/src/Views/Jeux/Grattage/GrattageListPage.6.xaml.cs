@@ -1,0 +1,15 @@
+using Bill.Business.Services.BillBoxServices.Interfaces;
+using Bill.Business.Utils;
+using Bill.Views.Compte.Incitation;
+using Xamarin.CommunityToolkit.Helpers;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.Jeux.Grattage
+{
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class GrattageListPage : Controls.Navigation.ContentPageBase
+	{
+	}
+}

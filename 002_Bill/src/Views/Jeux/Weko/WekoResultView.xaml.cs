@@ -1,0 +1,20 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Bill.Business.Resources;
+using Bill.Controls.Navigation;
+using Bill.ViewModels.Jeux.Weko;
+using Bill.Views.Jeux.Weko.Parts;
+
+namespace Bill.Views.Jeux.Weko
+{
+    [XamlFilePath("Views/Jeux/Weko/WekoResultView.xaml")]
+    public partial class WekoResultView : ContentPageBase
+    {
+        public WekoResultView()
+        {
+            // Builds the XAML tree, including the WekoResultViewInstance name that row taps bind
+            // through.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Bill.Views.Magasin
+{
+    [XamlFilePath("Views/Magasin/MagasinListSelectorView.xaml")]
+    public partial class MagasinListSelectorView : Grid
+    {
+        /// <summary>
+        /// Code-behind only loads the XAML; bindings rely on a MagasinListSelectorViewModelBase
+        /// context.
+        /// </summary>
+        public MagasinListSelectorView()
+        {
+            InitializeComponent();
+        }
+    }
+}

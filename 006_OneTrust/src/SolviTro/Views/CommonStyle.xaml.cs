@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace SolviTro.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CommonStyle : ResourceDictionary
+    {
+        public CommonStyle()
+        {
+            // Loads the XAML resources; without it, this dictionary stays empty.
+            InitializeComponent();
+        }
+    }
+}
