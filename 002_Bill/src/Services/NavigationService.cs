@@ -10,11 +10,15 @@ using Bill.Models.Magasin;
 using Bill.Models.Services;
 using Bill.UI.Common;
 using Bill.UI.Dashboard;
+using Bill.UI.ModeNormal;
+using Bill.UI.OnBoarding;
 using Bill.UI.Scan;
 using Bill.UI.TabControl;
 using Bill.UI.WebContent;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
+using Bill.Business.Utils.Helpers;
+using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
 
 namespace Bill.Services
@@ -183,6 +187,245 @@ namespace Bill.Services
             return NavigateToPageAsync(view, options, animated);
         }
 
+        /// <summary>
+        /// Opens the screen of TViewModel where its view belongs: a tab view in the current tab, a
+        /// modal view (or isModal) as a modal, a page on the page stack. See Push(PageViewModelBase).
+        /// </summary>
+        public void Push<TViewModel>(bool isAnimated = true, bool updatePrevious = false, bool isModal = false,
+            bool useCloseAnimation = true, bool keepCurrentPage = true, bool generateOnBackupStack = true)
+            where TViewModel : PageViewModelBase, new()
+        {
+            Push(new TViewModel(), isAnimated, updatePrevious, isModal, useCloseAnimation, keepCurrentPage, generateOnBackupStack);
+        }
+
+        /// <summary>
+        /// updatePrevious (or keepCurrentPage false) drops the screen being left from its stack
+        /// once the new one is on, so back skips it. generateOnBackupStack false keeps the new tab
+        /// view out of the tab's link history. The push is animated only with isAnimated and
+        /// useCloseAnimation.
+        /// </summary>
+        public void Push(PageViewModelBase viewModel, bool isAnimated = true, bool updatePrevious = false, bool isModal = false,
+            bool useCloseAnimation = true, bool keepCurrentPage = true, bool generateOnBackupStack = true)
+        {
+            if (IsServiceInMaintenance(viewModel))
+            {
+                return;
+            }
+
+            var animated = isAnimated && useCloseAnimation;
+            var dropCurrent = updatePrevious || !keepCurrentPage;
+            var view = DependencyService.Get<ViewFactory>().Get<VisualElement>(viewModel);
+
+            if (view is TabContentView tabContentView && !isModal)
+            {
+                ThreadHelper.InvokeOnUIThread(() =>
+                {
+                    var previousView = _currentTabControl.GetViews().LastOrDefault();
+                    PushViewFromTabControl(tabContentView);
+                    if (generateOnBackupStack)
+                    {
+                        SavePushState(viewModel.GetType(), viewModel.Parameters);
+                    }
+
+                    if (dropCurrent && previousView != null && _currentTabControl.GetViews().Count() > 2)
+                    {
+                        _currentTabControl.RemoveView(previousView);
+                    }
+                });
+            }
+            else if (view is PageModal || (isModal && view is PageExtended))
+            {
+                NavigateToModal((PageExtended)view, false, animated);
+            }
+            else if (view is Xamarin.Forms.Page page)
+            {
+                ThreadHelper.InvokeOnUIThread(() =>
+                {
+                    NavigateToPageAsync(page, dropCurrent ? NavigationOptions.RemoveCurrentFromNavigationStack : NavigationOptions.Default, animated).FireAndForget();
+                });
+            }
+        }
+
+        /// <summary>
+        /// Pushes a page that is already built on the page stack.
+        /// </summary>
+        public void Push(Xamarin.Forms.Page page, bool isAnimated = true)
+        {
+            ThreadHelper.InvokeOnUIThread(() =>
+            {
+                NavigateToPageAsync(page, NavigationOptions.Default, isAnimated).FireAndForget();
+            });
+        }
+
+        /// <summary>
+        /// Goes one screen back: in the current tab, else out of the open modal, else off the page
+        /// stack.
+        /// </summary>
+        public void Pop(bool isAnimated = true)
+        {
+            if (HasViewFromTabControl())
+            {
+                PopViewFromTabControl();
+            }
+            else if (_currentModalType != null)
+            {
+                PopModal(animated: isAnimated);
+            }
+            else
+            {
+                ThreadHelper.InvokeOnUIThread(() => PopAsync(isAnimated).FireAndForget());
+            }
+        }
+
+        /// <summary>
+        /// Pops the top page of the page stack (the root stays) and disposes it.
+        /// </summary>
+        public async Task PopAsync(bool isAnimated = true)
+        {
+            if (_navigation == null || _navigation.NavigationStack.Count <= 1)
+            {
+                return;
+            }
+
+            var page = await _navigation.PopAsync(isAnimated);
+            SaveLastNavigation(_navigation.NavigationStack.LastOrDefault());
+            DisposePage(page);
+        }
+
+        /// <summary>
+        /// Back to the first screen: of the current tab when it has more than one, else of the
+        /// page stack.
+        /// </summary>
+        public void PopToRoot()
+        {
+            if (HasViewFromTabControl())
+            {
+                _currentTabControl.CurrentTabInfo?.NavigationLinks.Clear();
+                PopToRootInTabControl();
+            }
+            else
+            {
+                ThreadHelper.InvokeOnUIThread(() => PopToRootAsync().FireAndForget());
+            }
+        }
+
+        /// <summary>
+        /// Shows the tab (its saved screen, or its root when it is already the current tab) and
+        /// tells the tab bar. The swap of tab views is immediate; isAnimated is for the callers
+        /// that open a screen right after.
+        /// </summary>
+        public void SelectTab(TabInfo tab, bool isAnimated = false)
+        {
+            if (tab == null || tab == Tabs.None || _currentTabControl == null)
+            {
+                return;
+            }
+
+            ThreadHelper.InvokeOnUIThread(() =>
+            {
+                // Closes what covers the tabs, so the chosen tab is what the user sees.
+                if (_currentModalType != null)
+                {
+                    PopModal(true, isAnimated);
+                }
+
+                Messenger.Default.Send(new CurrentTabPageChangedMsg { Tab = tab });
+                ReplaceViewFromTabControl(tab);
+            });
+        }
+
+        /// <summary>
+        /// Shows the tab at its root screen, dropping the screens pushed in it.
+        /// </summary>
+        public void PopToRootTab(TabInfo tab)
+        {
+            if (_currentTabControl == null)
+            {
+                return;
+            }
+
+            tab.NavigationLinks.Clear();
+            if (_currentTabControl.CurrentTabInfo == tab)
+            {
+                ThreadHelper.InvokeOnUIThread(PopToRootInTabControl);
+            }
+            else
+            {
+                SelectTab(tab);
+            }
+        }
+
+        /// <summary>
+        /// Pops screens until the one of TViewModel is on top (in the current tab, else in the
+        /// open modal's navigation page, else on the page stack). Nothing is popped when no such
+        /// screen is below.
+        /// </summary>
+        public async Task PopUntilPageIsReachedAsync<TViewModel>() where TViewModel : PageViewModelBase
+        {
+            if (_currentModalType == null && _currentTabControl != null
+                && _currentTabControl.GetViews().Any(view => view.BindingContext is TViewModel))
+            {
+                while (!(_currentTabControl.GetViews().Last().BindingContext is TViewModel))
+                {
+                    var top = _currentTabControl.GetViews().Last();
+                    top.OnDisappearing(false);
+                    _currentTabControl.RemoveView(top);
+                    _currentTabControl.CurrentTabInfo?.NavigationLinks.Remove(_currentTabControl.CurrentTabInfo.NavigationLinks.LastOrDefault());
+                }
+
+                _currentTabControl.GetViews().Last().OnAppearing();
+                return;
+            }
+
+            var navigation = _navigation;
+            if (CurrentModalIsNavigationPage)
+            {
+                navigation = ((NavigationPage)_navigation.ModalStack.Last()).Navigation;
+            }
+
+            if (navigation == null || !navigation.NavigationStack.Any(page => page.BindingContext is TViewModel))
+            {
+                return;
+            }
+
+            // The pages between are removed at once; only the last pop is shown.
+            while (navigation.NavigationStack.Count > 2 && !(navigation.NavigationStack[navigation.NavigationStack.Count - 2].BindingContext is TViewModel))
+            {
+                var page = navigation.NavigationStack[navigation.NavigationStack.Count - 2];
+                navigation.RemovePage(page);
+                DisposePage(page);
+            }
+
+            if (!(navigation.NavigationStack.Last().BindingContext is TViewModel))
+            {
+                DisposePage(await navigation.PopAsync());
+            }
+        }
+
+        /// <summary>
+        /// Makes the tab host the app's root page and shows the home tab.
+        /// </summary>
+        public void DisplayMainTabs()
+        {
+            ThreadHelper.InvokeOnUIThread(() =>
+            {
+                PushRoot<MainTabControlViewModel>();
+                Messenger.Default.Send(new CurrentTabPageChangedMsg { Tab = Tabs.Accueil });
+                ReplaceViewFromTabControl(Tabs.Accueil);
+            });
+        }
+
+        /// <summary>
+        /// Makes the onboarding the app's root page (first start, or a reset of the app).
+        /// </summary>
+        public void DisplayOnBoarding()
+        {
+            ThreadHelper.InvokeOnUIThread(() =>
+            {
+                PushRoot<OnBoardingPresentationViewModel>();
+            });
+        }
+
         public TViewModel PushRoot<TViewModel>() where TViewModel : PageViewModelBase, new()
         {
             var page = DependencyService.Get<ViewFactory>().GetView<TViewModel>();
@@ -202,7 +445,7 @@ namespace Bill.Services
 
             if (page is PageWithTabControl pageWithTabControl)
             {
-                _currentTabControl = (TabControlBase)pageWithTabControl.Content.Children[0];
+                _currentTabControl = (TabControlBase)((Layout<View>)pageWithTabControl.Content).Children[0];
             }
 
             var previousMainPage = Xamarin.Forms.Application.Current.MainPage;
@@ -229,7 +472,7 @@ namespace Bill.Services
             NavigationPage.SetHasBackButton(page, false);
             if (page is PageWithTabControl pageWithTabControl)
             {
-                _currentTabControl = (TabControlBase)pageWithTabControl.Content.Children[0];
+                _currentTabControl = (TabControlBase)((Layout<View>)pageWithTabControl.Content).Children[0];
             }
 
             // A PageModal goes inside the topmost modal NavigationPage instead of onto the root
@@ -295,7 +538,7 @@ namespace Bill.Services
             var page = (Xamarin.Forms.Page)sender;
             if (page is PageWithTabControl pageWithTabControl)
             {
-                _currentTabControl = (TabControlBase)pageWithTabControl.Content.Children[0];
+                _currentTabControl = (TabControlBase)((Layout<View>)pageWithTabControl.Content).Children[0];
             }
 
             page.Appearing -= Page_AppearingAsync;
@@ -308,7 +551,7 @@ namespace Bill.Services
         {
             if (page is PageWithTabControl pageWithTabControl)
             {
-                _currentTabControl = (TabControlBase)pageWithTabControl.Content.Children[0];
+                _currentTabControl = (TabControlBase)((Layout<View>)pageWithTabControl.Content).Children[0];
             }
         }
 
@@ -721,7 +964,7 @@ namespace Bill.Services
             if (viewModelExtended != null)
             {
                 if (newShopId == null
-                    && viewModelExtended.LinkCardStatusRequired == ViewFactory.CardStatus.NoMatter)
+                    && viewModelExtended.LinkCardStatusRequired == ViewFactory.CardStatus.All)
                 {
                     PushViewFromLinkAsync(viewModelExtended, concernedTab).FireAndForget();
                 }

@@ -6,6 +6,7 @@ using Bill.Core.Messages.Msg;
 using Bill.Utils.Extensions;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

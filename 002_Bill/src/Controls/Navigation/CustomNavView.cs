@@ -1,5 +1,6 @@
 using Bill.Core;
 using Bill.Services;
+using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

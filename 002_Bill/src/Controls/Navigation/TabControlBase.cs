@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Navigation

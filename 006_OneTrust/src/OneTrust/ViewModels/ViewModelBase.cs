@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 
 namespace OneTrust.ViewModels
 {
-    internal abstract class ViewModelBase : INotifyPropertyChanged
+    public abstract class ViewModelBase : INotifyPropertyChanged
     {
         /// <summary>
         /// Stores the value and notifies only when it differs by Equals, and returns whether it

@@ -1,0 +1,29 @@
+using Bill.Services;
+using Xamarin.Forms;
+
+namespace Bill.Controls.Navigation
+{
+    /// <summary>
+    /// Page pushed on the app's page stack (NavigationService.Push), with the navbar of
+    /// PageExtended. The hardware back goes to OnNavigationBackHardwareButtonPressed, which pops
+    /// the page unless a subclass does otherwise.
+    /// </summary>
+    public class ContentPageBase : PageExtended
+    {
+        protected override bool OnBackButtonPressed()
+        {
+            if (base.OnBackButtonPressed())
+            {
+                return true;
+            }
+
+            OnNavigationBackHardwareButtonPressed();
+            return true;
+        }
+
+        protected virtual void OnNavigationBackHardwareButtonPressed()
+        {
+            DependencyService.Get<NavigationService>()?.Pop();
+        }
+    }
+}

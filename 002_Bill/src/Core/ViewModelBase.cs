@@ -1,0 +1,20 @@
+using System.Runtime.CompilerServices;
+
+namespace Bill.ViewModels
+{
+    /// <summary>
+    /// Bill's view model base: OneTrust's ViewModelBase (property storage and change notification)
+    /// with the call form the app's view models use, where the flag comes before the name.
+    /// </summary>
+    public abstract class ViewModelBase : OneTrust.ViewModels.ViewModelBase
+    {
+        /// <summary>
+        /// Stores the value and notifies when it changed; with notifyChangedCalled the change
+        /// event is raised even for an equal value. Returns whether the value was stored.
+        /// </summary>
+        protected bool SetDataBoundProperty<T>(ref T storage, T value, bool notifyChangedCalled, [CallerMemberName] string propertyName = null)
+        {
+            return SetDataBoundProperty(ref storage, value, propertyName, notifyChangedCalled);
+        }
+    }
+}
