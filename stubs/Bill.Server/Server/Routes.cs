@@ -8,7 +8,20 @@ namespace Bill.Server.Server
 {
     /// <summary>
     /// An area of the backend (one file under Endpoints/). Every non-abstract class implementing it is
-    /// found and registered at start, so a new area only adds its own file.
+    /// found and registered at start, so a new area only adds its own file, e.g. Endpoints/Account.cs:
+    /// <code>
+    /// public class Account : IEndpointArea
+    /// {
+    ///     public void Register(Routes routes)
+    ///     {
+    ///         routes.Add("MonCompte/SoldesCarte", call => call.Account == null
+    ///             ? Envelope.Fail(91, "Aucune carte")
+    ///             : Envelope.Ok((JsonObject)call.Account["SoldeFid"]));
+    ///     }
+    /// }
+    /// </code>
+    /// Seed data goes in Data/{name}.json (read with call.Backend.Data("name")); per-device values in
+    /// call.Session (StoreId, CardNumber, Values).
     /// </summary>
     public interface IEndpointArea
     {
@@ -93,7 +106,8 @@ namespace Bill.Server.Server
 
         /// <summary>
         /// Registers the handler of "Code/Operation". A handler returns a JsonObject (sent as the flat
-        /// envelope, CR 0 added when it sets none), a JsonArray, or an IResult sent as it is.
+        /// envelope, CR 0 added when it sets none), a JsonArray (a bare list), or an IResult sent as it is.
+        /// A first-generation call (its body carries CRC) gets the data wrapped as GenericResponseWithCRC.
         /// </summary>
         public void Add(string path, Func<Call, object> handler, bool needsToken = true)
         {
@@ -174,10 +188,10 @@ namespace Bill.Server.Server
                     {
                         envelope.Insert(0, "CR", 0);
                     }
-                    await WriteAsync(http, path, 200, envelope);
+                    await WriteAsync(http, path, 200, body.ContainsKey("CRC") ? Envelope.WithCrc(envelope, body) : envelope);
                     break;
-                case JsonNode other:
-                    await WriteAsync(http, path, 200, other);
+                case JsonArray list:
+                    await WriteAsync(http, path, 200, body.ContainsKey("CRC") ? Envelope.WithCrc(list, body) : list);
                     break;
                 default:
                     await WriteAsync(http, path, 200, Envelope.Ok());
@@ -189,7 +203,9 @@ namespace Bill.Server.Server
         {
             if (route.NeedsToken)
             {
-                call.Session = _backend.SessionOfToken(call.Http.Request.Headers["No-Jeton"].ToString());
+                // The token travels in the No-Jeton header, and in the body (JETON) of first-generation calls.
+                call.Session = _backend.SessionOfToken(call.Http.Request.Headers["No-Jeton"].ToString())
+                    ?? _backend.SessionOfToken(call.Arg("JETON"));
                 if (call.Session == null)
                 {
                     // Unknown or missing token: the app authenticates again and replays the call.
@@ -235,6 +251,48 @@ namespace Bill.Server.Server
                 }
             }
             return envelope;
+        }
+
+        /// <summary>
+        /// The answer to a first-generation call, whose body (GenericPayload) carries the CRC of the data the
+        /// app holds: GenericResponseWithCRC, i.e. CR, CRC of the data and the data under DATA, left out
+        /// when the app's CRC is already the current one. A failed answer goes as it is.
+        /// </summary>
+        public static JsonObject WithCrc(JsonObject envelope, JsonObject payload)
+        {
+            if ((int?)envelope["CR"] != 0)
+            {
+                return envelope;
+            }
+            var data = new JsonObject();
+            foreach (var field in envelope.Where(f => f.Key is not ("CR" or "MSGERR" or "TITRE_ERR")).ToList())
+            {
+                data[field.Key] = field.Value?.DeepClone();
+            }
+            return WithCrc((JsonNode)data, payload);
+        }
+
+        /// <summary>The same for data that is not an object (a list).</summary>
+        public static JsonObject WithCrc(JsonNode data, JsonObject payload)
+        {
+            var crc = Crc(data.ToJsonString());
+            var answer = new JsonObject { ["CR"] = 0, ["CRC"] = crc };
+            if (payload["CRC"]?.ToJsonString() != crc.ToString())
+            {
+                answer["DATA"] = data;
+            }
+            return answer;
+        }
+
+        /// <summary>A stable positive checksum of the data (FNV-1a, 31 bits), never 0.</summary>
+        private static long Crc(string text)
+        {
+            uint hash = 2166136261;
+            foreach (var b in System.Text.Encoding.UTF8.GetBytes(text))
+            {
+                hash = (hash ^ b) * 16777619;
+            }
+            return (hash & 0x7FFFFFFF) | 1;
         }
 
         public static JsonObject Fail(int cr, string message = null, string title = null)

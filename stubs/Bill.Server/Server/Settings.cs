@@ -4,10 +4,12 @@ using System.Net;
 namespace Bill.Server.Server
 {
     /// <summary>
-    /// BILL_SERVER_URL: where the server listens and what the services list points back at (loopback only).
-    /// BILL_PAYLOAD_KEY: base64 AES-256 key of the encrypted authentication payload; the app's MOCK_LOCAL
-    /// configuration reads the same variable with the same default.
-    /// BILL_SERVER_DATA: folder of the seed data files (default: Data beside the server).
+    /// BILL_SERVER_URL: where the server listens and what the services list points back at (loopback only);
+    /// else BILL_MOCK_LOCAL_URL or MockLocalUrl of the settings file, as the app's MOCK_LOCAL configuration reads it.
+    /// BILL_PAYLOAD_KEY: base64 AES-256 key of the encrypted authentication payload; else
+    /// BILL_MOCK_LOCAL_PAYLOAD_KEY or MockLocalPayloadKey of the settings file (the app's MOCK_LOCAL key).
+    /// The settings file is the one the app reads: BILL_SETTINGS_FILE, default bill.settings.json in the
+    /// working directory. BILL_SERVER_DATA: folder of the seed data files (default: Data beside the server).
     /// </summary>
     public class Settings
     {
@@ -20,7 +22,7 @@ namespace Bill.Server.Server
         public const string AuthenticationPath = "Authentification/Authentifier";
 
         /// <summary>Path of the store search list (the app's ConfigurationSettings.GetMagasinUrl()).</summary>
-        public const string MagasinListPath = "Magasins/Rechercher";
+        public const string MagasinListPath = "MonMagasin/RecupererMagasins";
 
         public string Url { get; init; }
         public string PayloadKey { get; init; }
@@ -31,18 +33,25 @@ namespace Bill.Server.Server
 
         public static Settings FromEnvironment()
         {
+            var file = ReadSettingsFile();
             return new Settings
             {
-                Url = Read("BILL_SERVER_URL", DefaultUrl),
-                PayloadKey = Read("BILL_PAYLOAD_KEY", DefaultPayloadKey),
-                DataFolder = Read("BILL_SERVER_DATA", Path.Combine(AppContext.BaseDirectory, "Data"))
+                Url = Read("BILL_SERVER_URL") ?? Read("BILL_MOCK_LOCAL_URL") ?? (string)file?["MockLocalUrl"] ?? DefaultUrl,
+                PayloadKey = Read("BILL_PAYLOAD_KEY") ?? Read("BILL_MOCK_LOCAL_PAYLOAD_KEY") ?? (string)file?["MockLocalPayloadKey"] ?? DefaultPayloadKey,
+                DataFolder = Read("BILL_SERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "Data")
             };
         }
 
-        private static string Read(string name, string fallback)
+        private static string Read(string name)
         {
             var value = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrWhiteSpace(value) ? fallback : value.Trim();
+            return string.IsNullOrWhiteSpace(value) ? null : value.Trim();
+        }
+
+        private static System.Text.Json.Nodes.JsonNode ReadSettingsFile()
+        {
+            var path = Read("BILL_SETTINGS_FILE") ?? "bill.settings.json";
+            return File.Exists(path) ? System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(path)) : null;
         }
 
         /// <summary>
