@@ -20,7 +20,8 @@ namespace Bill.Server
             }
 
             var app = Build(settings, args);
-            Console.WriteLine($"[bill-server] listening on {settings.BaseUrl} (data: {settings.DataFolder})");
+            Console.WriteLine($"[bill-server] listening on {settings.BaseUrl} (data: {settings.DataFolder}; payload key: "
+                + (settings.PayloadKey == Settings.DefaultPayloadKey ? "the MOCK_LOCAL default" : "from the settings") + ")");
             await app.RunAsync();
             return 0;
         }
