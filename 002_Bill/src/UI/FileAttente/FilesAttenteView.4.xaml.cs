@@ -1,4 +1,3 @@
-using Microsoft.AppCenter.Analytics;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;

@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using Bill.Core.Resources;
 using Bill.Models.Services;
 using Bill.Services.Authentication;
-using Microsoft.AppCenter.Analytics;
 using GalaSoft.MvvmLight.Messaging;
 
 namespace Bill.UI.ScanAchat

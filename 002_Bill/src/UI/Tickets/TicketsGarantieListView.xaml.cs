@@ -4,7 +4,6 @@ using Bill.Data;
 using Bill.Services;
 using Bill.Services.WebService;
 using Bill.UI.Base;
-using Microsoft.AppCenter.Analytics;
 using Xamarin.Forms;
 
 namespace Bill.UI.Tickets

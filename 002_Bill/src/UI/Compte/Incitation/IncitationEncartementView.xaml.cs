@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using System.Reactive.Linq;
 
 using Xamarin.Forms;
-using Microsoft.AppCenter.Analytics;
 using Bill.Services;
 using Bill.UI.Compte.Login;
 using Bill.Data;
