@@ -1,8 +1,9 @@
 using Bill.Models.Notifications;
 using System;
 using System.Collections.Generic;
+using Bill.Business.Models.Notifications;
 
-namespace Bill.Services
+namespace Bill.Business.Services
 {
     public interface IBatchService
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-namespace Bill.Services
+namespace Bill.Business.Services
 {
     public interface IBrareRioService
     {

@@ -1,4 +1,4 @@
-namespace Bill.Services
+namespace Bill.Business.Services
 {
     /// <summary>
     /// Starts purchase scanning on the handheld device. The caller receives no result.

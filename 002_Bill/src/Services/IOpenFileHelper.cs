@@ -1,4 +1,4 @@
-namespace Bill.Services
+namespace Bill.Business.Services
 {
     /// <summary>
     /// Opens a file already on disk in whatever viewer the platform offers.

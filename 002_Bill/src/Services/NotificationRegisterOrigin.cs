@@ -1,4 +1,4 @@
-namespace Bill.Services
+namespace Bill.Business.Services
 {
 	/// <summary>
 	/// Members are numbered implicitly from 0, so reordering them changes their integer values.

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Bill.Business.Models.InfoProduit;
 
 namespace Bill.Services
 {

@@ -1,6 +1,5 @@
 using Bill.Business.Core;
 using Bill.Business.Models.Notifications;
-using Bill.Business.Services.JsonDto.Notifications;
 using Bill.Business.Utils.Helpers;
 using System;
 using System.Collections.Generic;

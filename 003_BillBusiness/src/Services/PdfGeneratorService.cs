@@ -1,6 +1,7 @@
 using PCLStorage;
 using System;
 using System.IO;
+using Bill.Business.Models.PdfGeneration;
 using Bill.Business.Services.Abstract;
 using Xamarin.Forms;
 

@@ -2,7 +2,7 @@ using Bill.Services.DeviceInfo;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Authentication
+namespace Bill.Business.Models.Authentication
 {
     /// <summary>
     /// With OptIn, only members marked JsonProperty are serialized.

@@ -1,7 +1,7 @@
 using Bill.Models.Referentials;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Authentication
+namespace Bill.Business.Models.Authentication
 {
     /// <summary>
     /// Adds the session token to the referentials returned by device sign-in; OptIn limits JSON to

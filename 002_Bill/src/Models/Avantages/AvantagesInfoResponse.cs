@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Bill.Models.Home;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Avantages
+namespace Bill.Business.Models.Avantages
 {
     /// <summary>
     /// Active and activatable vouchers plus an optional banner.

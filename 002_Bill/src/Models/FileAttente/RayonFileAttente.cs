@@ -2,6 +2,7 @@ using Bill.Data;
 using System;
 using System.ComponentModel;
 using Newtonsoft.Json;
+using Bill.Business.Models.FileAttente;
 
 namespace Bill.Models.FileAttente
 {

@@ -1,4 +1,4 @@
-namespace Bill.Models.FileAttente
+namespace Bill.Business.Models.FileAttente
 {
 	public enum RayonFileAttenteStatus
 	{

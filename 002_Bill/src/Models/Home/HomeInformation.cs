@@ -6,6 +6,7 @@ using System;
 using Bill.Services;
 using Xamarin.Forms;
 using Newtonsoft.Json;
+using Bill.Business.Models.Marche;
 
 namespace Bill.Models.Home
 {

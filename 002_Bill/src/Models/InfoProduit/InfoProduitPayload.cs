@@ -1,5 +1,6 @@
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
+using Bill.Business.Models.InfoProduit;
 
 namespace Bill.Models.InfoProduit
 {

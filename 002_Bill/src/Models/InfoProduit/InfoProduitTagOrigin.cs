@@ -1,4 +1,4 @@
-namespace Bill.Models.InfoProduit
+namespace Bill.Business.Models.InfoProduit
 {
     public enum InfoProduitTagOrigin
     {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
 namespace Bill.Models.Jeux

@@ -1,4 +1,4 @@
-namespace Bill.Models.Jeux
+namespace Bill.Business.Models.Jeux
 {
     public enum TirageStatus
     {

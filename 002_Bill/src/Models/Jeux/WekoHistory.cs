@@ -1,6 +1,6 @@
 using System;
 using Bill.Data;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;
 

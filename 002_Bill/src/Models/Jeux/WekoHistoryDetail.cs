@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Bill.Data;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;
 

@@ -1,4 +1,4 @@
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
 namespace Bill.Models.Jeux

@@ -1,5 +1,6 @@
 using System;
 using Newtonsoft.Json;
+using Bill.Business.Models.Jeux;
 
 namespace Bill.Models.Jeux
 {

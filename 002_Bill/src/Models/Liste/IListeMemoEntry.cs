@@ -1,4 +1,4 @@
-namespace Bill.Models.Liste
+namespace Bill.Business.Models.Liste
 {
 	public interface IListeMemoEntry
 	{

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Bill.Models.Liste
+namespace Bill.Business.Models.Liste
 {
 	public interface IListeMemoListener
 	{

@@ -4,7 +4,7 @@ using System.Linq;
 using Xamarin.Essentials;
 using Bill.Data;
 using Bill.Models.Referentials;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 
 namespace Bill.Models.Magasin

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// Shares the CATEGORIE, ID and PRODUITS keys with Offre, and adds COULEUR.

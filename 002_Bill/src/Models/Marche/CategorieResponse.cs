@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Newtonsoft.Json;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// A market category with its products; CategorieProducts is null when the key is absent.

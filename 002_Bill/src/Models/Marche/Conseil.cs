@@ -1,6 +1,6 @@
 using Bill.Models.Home;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// Adds nothing to Banner; only the type differs.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// Entry of Produit.Labels; DESCRIPTION binds to LabelText, not to a Description property.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// Quality label with its description and logo URL.

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// Market offers response; each entry is one category of products.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Marche
+namespace Bill.Business.Models.Marche
 {
     /// <summary>
     /// One offer category with its display colour, images and the products listed under it.

@@ -5,7 +5,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace Bill.Models.Notifications
+namespace Bill.Business.Models.Notifications
 {
     /// <summary>
     /// Inbox entry. Only IsUnread raises change events, so bindings read the other properties once.

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// Setters are private; the JsonProperty attributes still let Newtonsoft.Json fill them.

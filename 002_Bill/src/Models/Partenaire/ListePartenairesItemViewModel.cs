@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// A titled group of partner apps ready to display.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Newtonsoft.Json;
 
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// Private setters are still filled by Json.NET through the JsonProperty attributes; JSON keys

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System;
 
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// Read-only outside the class; Newtonsoft.Json fills it through the attributed private

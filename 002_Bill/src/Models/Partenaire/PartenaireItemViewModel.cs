@@ -1,4 +1,4 @@
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// Display form of a partner; Type is never assigned and stays null.

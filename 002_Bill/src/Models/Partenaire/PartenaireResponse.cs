@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.Partenaire
+namespace Bill.Business.Models.Partenaire
 {
     /// <summary>
     /// Partner app data; set only by deserialization through the private setters.

@@ -1,4 +1,4 @@
-namespace Bill.Models.PdfGeneration
+namespace Bill.Business.Models.PdfGeneration
 {
     public enum PdfGenerationStatus
     {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.Preferences
+namespace Bill.Business.Models.Preferences
 {
     /// <summary>
     /// Modèle de préférence clé/valeur

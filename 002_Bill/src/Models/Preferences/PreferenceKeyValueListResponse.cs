@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 
-namespace Bill.Models.Preferences
+namespace Bill.Business.Models.Preferences
 {
     /// <summary>
     /// Server settings as key/value pairs plus the terms-of-use and feedback URLs.

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Newtonsoft.Json;
 
-namespace Bill.Models.Preferences
+namespace Bill.Business.Models.Preferences
 {
     public class PreferenceKeyValueListUpdatePayload
     {

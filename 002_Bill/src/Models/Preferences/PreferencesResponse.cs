@@ -1,8 +1,8 @@
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 
-namespace Bill.Models.Preferences
+namespace Bill.Business.Models.Preferences
 {
     /// <summary>
     /// Notification consents as the server reports them.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.Preferences
+namespace Bill.Business.Models.Preferences
 {
     /// <summary>
     /// The nullable opt-ins are serialized as JSON null when left unset, since no NullValueHandling

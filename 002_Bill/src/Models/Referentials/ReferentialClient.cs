@@ -3,9 +3,10 @@ using System.Collections.Generic;
 
 using Bill.Models.Compte.Cagnotte;
 using Bill.Models.Preferences;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;
+using Bill.Business.Models.Preferences;
 
 namespace Bill.Models.Referentials
 {

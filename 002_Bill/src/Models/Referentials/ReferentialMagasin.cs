@@ -2,9 +2,10 @@ using System.Collections.Generic;
 
 using Bill.Models.Partenaire;
 using Bill.Models.Services;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
+using Bill.Business.Models.Partenaire;
 
 namespace Bill.Models.Referentials
 {

@@ -9,7 +9,7 @@ using Bill.Models.Document;
 using Bill.Models.Home;
 using Bill.Models.Prospectus.Catalogue;
 using Bill.Services;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 namespace Bill.Models.Referentials
 {

@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 namespace Bill.Models.Scan
 {

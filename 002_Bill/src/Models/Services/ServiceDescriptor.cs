@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Bill.Core;
 using Bill.Services;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 using Bill.Utils.Helpers;
 
 namespace Bill.Models.Services

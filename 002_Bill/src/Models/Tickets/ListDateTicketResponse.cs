@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 

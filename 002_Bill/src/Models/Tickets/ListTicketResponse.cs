@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 

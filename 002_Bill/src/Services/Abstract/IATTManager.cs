@@ -1,4 +1,4 @@
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
     public interface IATTManager
     {

@@ -1,8 +1,8 @@
-using Bill.Models.PdfGeneration;
 using System;
+using Bill.Business.Models.PdfGeneration;
 
 
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
     public interface IHtmlToPdfGenerator
     {

@@ -1,4 +1,4 @@
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
     /// <summary>
     /// Callers use this to check notification permission and reach the settings.

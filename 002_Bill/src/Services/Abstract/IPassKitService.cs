@@ -1,6 +1,6 @@
 using System;
 
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
 	public interface IPassKitService
 	{

@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
     public interface IStatusBarService
     {

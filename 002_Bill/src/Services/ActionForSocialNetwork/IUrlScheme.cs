@@ -1,4 +1,4 @@
-namespace Bill.Services.ActionForSocialNetwork
+namespace Bill.Business.Services.ActionForSocialNetwork
 {
     public interface IUrlScheme
     {

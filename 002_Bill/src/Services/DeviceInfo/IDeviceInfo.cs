@@ -1,4 +1,4 @@
-namespace Bill.Services.DeviceInfo
+namespace Bill.Business.Services.DeviceInfo
 {
     public interface IDeviceInfo
     {

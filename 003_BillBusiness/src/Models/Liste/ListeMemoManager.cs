@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Bill.Business.Core;
 using Bill.Business.Core.Messages.Msg;
-using Bill.Business.Models.Account;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;

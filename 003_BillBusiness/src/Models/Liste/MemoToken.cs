@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace Bill.Business.Models.Liste
 {
-    using Services.Http;
+    using Bill.Business.Services.Http;
 
     /// <summary>
     /// Token for list calls, together with the base URL of the memo site.

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 namespace Bill.Business.Models.Magasin
 {
-    using Services.Http;
+    using Bill.Business.Services.Http;
 
     /// <summary>
     /// Search response whose store list is read from the "PointsDeVente" JSON key; it stays null

@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace Bill.Business.Models.Magasin
 {
-    using Services.Http;
+    using Bill.Business.Services.Http;
 
     /// <summary>
     /// Payload that carries only the store id, under the "IdPdv" key.

@@ -172,6 +172,18 @@ namespace Bill.Business.Models.Services
         public static readonly ServiceDescriptor GET_SAV_DETAIL = new ServiceDescriptor("SAV", "DetailDossier", HttpMethod.Get);
 
         /// <summary>
+        /// Services of the first generation, still called by the screens that stand only in UI/
+        /// and by the navigation: always POST, cached under their former blob names.
+        /// </summary>
+        public static readonly ServiceDescriptor LISTE_MAGASINS = new ServiceDescriptor("MonMagasin", "RecupererMagasins", HttpMethod.Post, "ListeMagasins");
+        public static readonly ServiceDescriptor LISTE_PARTENAIRES = new ServiceDescriptor("Partenaire", "Recuperer", HttpMethod.Post, "ListePartenaires");
+        public static readonly ServiceDescriptor LISTE_BONS = new ServiceDescriptor("Bons", "Recuperer", HttpMethod.Post, "ListeCoupons");
+        public static readonly ServiceDescriptor AJOUTER_BON_FENMELIN = new ServiceDescriptor("Bons", "AjouterBonFenmelin", HttpMethod.Post, "AjouterBonFenmelin");
+        public static readonly ServiceDescriptor AJOUTER_BON_IXNELIA = new ServiceDescriptor("Bons", "AjouterBonReduction", HttpMethod.Post, "AjouterBonReduction");
+        public static readonly ServiceDescriptor LISTE_VOUCHER = new ServiceDescriptor("BonsAchat", "RecupererTousLesBonsAchat", HttpMethod.Post, "ListeVoucher");
+        public static readonly ServiceDescriptor GET_AVANTAGES_HISTORY = new ServiceDescriptor("MonCompte", "RecupererInformationsDecagnottage", HttpMethod.Post, "InformationsDecagnottage");
+
+        /// <summary>
         /// Defaults to "code.operation", for example "MonCompte.Connecter". Two descriptors with
         /// the same code and operation therefore share a cache name.
         /// </summary>

@@ -38,5 +38,10 @@ namespace Bill.Business.Services.Http
         {
             return Code.HasValue && Code.Value == 100;
         }
+
+        public bool IsSuccessfull()
+        {
+            return IsSuccessful;
+        }
     }
 }

@@ -1,20 +1,20 @@
 using Bill.Business.Core;
-using Bill.Business.Core.Constants;
 using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services.DeviceInfo;
-using Bill.Business.Services.Http.Models.Request;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Reflection;
 using System.Text;
 using System.Threading;
@@ -366,18 +366,19 @@ namespace Bill.Business.Services.Http
             bool throwsOnServerException = false,
             bool silentErrorMode = false,
             CancellationToken? cancellationToken = null,
-            bool silentMaintenanceMode = false) where ResponseType : GenericResponse, new()
+            bool silentMaintenanceMode = false,
+            bool forceRefreshTokenIfInvalid = true) where ResponseType : GenericResponse, new()
         {
             string url = await serviceDescriptor.GetRequestUrl();
 
-            return await Post<ResponseType>(url, payload, actionOnNewTokenGeneration, throwsOnServerException, silentErrorMode, cancellationToken, silentMaintenanceMode);
+            return await Post<ResponseType>(url, payload, actionOnNewTokenGeneration, throwsOnServerException, silentErrorMode, cancellationToken, silentMaintenanceMode, forceRefreshTokenIfInvalid);
         }
 
         /// <summary>
         /// Same flow as the typed Get. Before sending, it also waits for any re-authentication in
         /// progress, unless this request is itself an authentication request.
         /// </summary>
-        public async Task<ResponseType> Post<ResponseType>(string url, object payload = null, Action<string> actionOnNewTokenGeneration = null, bool throwsOnServerException = false, bool silentErrorMode = false, CancellationToken? cancellationToken = null, bool silentMaintenanceMode = false) where ResponseType : GenericResponse, new()
+        public async Task<ResponseType> Post<ResponseType>(string url, object payload = null, Action<string> actionOnNewTokenGeneration = null, bool throwsOnServerException = false, bool silentErrorMode = false, CancellationToken? cancellationToken = null, bool silentMaintenanceMode = false, bool forceRefreshTokenIfInvalid = true) where ResponseType : GenericResponse, new()
         {
             bool hasExceptionOccured = false;
             string payloadString = string.Empty;
@@ -483,7 +484,7 @@ namespace Bill.Business.Services.Http
                 {
                     switch (httpResponse.Code.Value)
                     {
-                        case INVALID_TOKEN_CODE:
+                        case INVALID_TOKEN_CODE when forceRefreshTokenIfInvalid:
                             // The replay passes the URL that already has the generic parameters,
                             // plus the same payload and token callback.
                             httpResponse = await HandleInvalidTokenResponseAsync<ResponseType>(request.Method, url, payload, actionOnNewTokenGeneration, throwsOnServerException, silentErrorMode, cancellationToken);
@@ -801,6 +802,126 @@ namespace Bill.Business.Services.Http
             }
 
             return default(T);
+        }
+
+        /// <summary>
+        /// Sends files as multipart form data, one part per file, named by its identifier. The
+        /// token and check headers go on the multipart content itself. The account codes are
+        /// handled as for Post; an expired token rebuilds the whole upload after re-authentication.
+        /// </summary>
+        public async Task<ResponseType> UploadFile<ResponseType>(
+                ServiceDescriptor serviceDescriptor,
+                List<FileToUpload> files,
+                bool throwsOnServerException = false,
+                bool silentErrorMode = false,
+                CancellationToken? cancellationToken = default)
+                where ResponseType : GenericResponse
+        {
+            ResponseType httpResponse = null;
+            bool hasExceptionOccured = false;
+            string responseString = string.Empty;
+            string url = await serviceDescriptor.GetRequestUrl();
+
+            try
+            {
+                url = AddGenericParametersToQueryString(url);
+
+                CheckConnectivity(url, silentErrorMode);
+
+                MultipartFormDataContent multiPartContent = new MultipartFormDataContent();
+                multiPartContent.Headers.Add("No-Jeton", AppContext.Context.Token);
+
+                var currentDate = DateTime.Now;
+                var dateRequete = currentDate.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
+                // The hash and Date-Requete describe the same instant: the card number followed
+                // by 17 digits, down to the millisecond.
+                var hash = CryptoHelper.SHA512(AppContext.Context.FidelityCardNumber + currentDate.ToString("yyyyMMddHHmmssfff"));
+
+                multiPartContent.Headers.Add("Date-Requete", dateRequete);
+                multiPartContent.Headers.Add("No-Verification", hash);
+
+                foreach (var file in files)
+                {
+                    var imageData = new ByteArrayContent(file.FileBytes);
+                    imageData.Headers.ContentDisposition = new ContentDispositionHeaderValue("form-data")
+                    {
+                        Name = file.FileIdentifier,
+                        FileName = file.FileIdentifier,
+                    };
+                    imageData.Headers.ContentType = new MediaTypeHeaderValue(file.MimeType);
+                    multiPartContent.Add(imageData);
+                }
+
+                Logger.WriteLog("CALL " + url + ":" + Environment.NewLine + "File bytes data");
+
+                using (var response = await (cancellationToken.HasValue
+                                       ? HttpClient.PostAsync(url, multiPartContent, cancellationToken.Value)
+                                       : HttpClient.PostAsync(url, multiPartContent)))
+                {
+                    response.EnsureSuccessStatusCode();
+                    responseString = await response.Content.ReadAsStringAsync();
+                    httpResponse = JsonConvert.DeserializeObject<ResponseType>(responseString);
+                    if (httpResponse != null)
+                    {
+                        httpResponse.IsSuccessful = response.IsSuccessStatusCode;
+                    }
+                }
+
+                if (httpResponse != null && httpResponse.Code != null)
+                {
+                    switch (httpResponse.Code.Value)
+                    {
+                        case DESYNC_ACCOUNT_CODE:
+                            return await HandleDesyncAccountResponseAsync<ResponseType>(url);
+
+                        case REPLACE_ACCOUNT_CODE:
+                            return await HandleReplaceOrDeactivatedAccountResponseAsync<ResponseType>(url, TextResources.Compte_Carte_Remplacer);
+
+                        case DEACTIVATED_ACCOUNT_CODE:
+                            return await HandleReplaceOrDeactivatedAccountResponseAsync<ResponseType>(url, TextResources.Compte_Carte_Dissocier);
+
+                        case INVALID_TOKEN_CODE:
+                            if (!await HandleAuthentificationSemaphoreAsync(url, cancellationToken))
+                            {
+                                return null;
+                            }
+                            httpResponse = await UploadFile<ResponseType>(serviceDescriptor, files, throwsOnServerException, silentErrorMode);
+                            break;
+                    }
+                }
+            }
+            catch (NoConnectionException)
+            {
+                Logger.WriteLog("No connection error");
+                if (throwsOnServerException)
+                {
+                    throw;
+                }
+
+                return default(ResponseType);
+            }
+            catch (AuthenticationException ex)
+            {
+                Logger.WriteLog(ex.ToString());
+                httpResponse = null;
+            }
+            catch (Exception ex)
+            {
+                // A cancelled upload returns quietly without tracking or a banner.
+                if (cancellationToken.HasValue && cancellationToken.Value.IsCancellationRequested)
+                {
+                    Logger.WriteLog("operation canceled");
+                    return default(ResponseType);
+                }
+                TrackErrorService.SendHttpError(url, ex, null, responseString, null);
+                Logger.WriteLog(ex.ToString());
+                httpResponse = null;
+                hasExceptionOccured = true;
+            }
+
+            HandleGenericResponse(httpResponse, url, hasExceptionOccured, silentErrorMode, throwsOnServerException, TextResources.Technical_Server_Error_Post, null, false);
+
+            return httpResponse;
         }
 
         /// <summary>

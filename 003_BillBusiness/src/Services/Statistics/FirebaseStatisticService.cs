@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Bill.Business.Helpers;
 using Bill.Business.Models.Referentials;
 using Bill.Business.Services.Abstract;
 using Xamarin.Forms;

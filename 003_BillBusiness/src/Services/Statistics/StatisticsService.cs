@@ -7,7 +7,6 @@ using System.Threading.Tasks;
 using Bill.Business.Core;
 using Bill.Business.Models.Services;
 using Bill.Business.Models.Statistics;
-using Bill.Business.Services.Cache;
 using Bill.Business.Services.Http;
 using Bill.Business.Utils.Extensions;
 

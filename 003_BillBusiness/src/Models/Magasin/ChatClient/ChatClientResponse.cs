@@ -2,7 +2,7 @@ using Newtonsoft.Json;
 
 namespace Bill.Business.Models.Magasin.ChatClient
 {
-    using Services.Http;
+    using Bill.Business.Services.Http;
 
     /// <summary>
     /// Response that carries the customer chat URL.

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Bill.Business.Models.Magasin.Plan
 {
-    using Services.Http;
+    using Bill.Business.Services.Http;
 
     /// <summary>
     /// Sales areas are read from the "EspacesVentes" key.

@@ -82,6 +82,13 @@ namespace Bill.Business.Models.Prospectus.Catalogue
     }
 
     /// <summary>
+    /// A product placed on a catalogue page.
+    /// </summary>
+    public class ProspectusProductResponse
+    {
+    }
+
+    /// <summary>
     /// Request body for catalogue details; without JsonProperty attributes the property names are
     /// sent as they stand.
     /// </summary>
