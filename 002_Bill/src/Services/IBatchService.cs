@@ -1,4 +1,4 @@
-using Bill.Models.Notifications;
+using Bill.Business.Models.Notifications;
 using System;
 using System.Collections.Generic;
 using Bill.Business.Models.Notifications;

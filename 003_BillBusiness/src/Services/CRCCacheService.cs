@@ -3,6 +3,7 @@ using Bill.Business.Models;
 using Bill.Business.Models.Services;
 using Bill.Business.Services.Http;
 using GalaSoft.MvvmLight.Messaging;
+using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Threading;
@@ -164,8 +165,63 @@ namespace Bill.Business.Services
             Messenger.Default.Send(descriptor);
         }
 
+        /// <summary>
+        /// First-generation services keep a checksum blob beside their data. Data is written before
+        /// its CRC, so if the data write throws, the CRC is not updated.
+        /// </summary>
+        public async Task InsertAsync<T>(ServiceDescriptor descriptor, long crc, T data, long? lastModificationDateTick = null)
+        {
+            await InsertAsync(descriptor, data);
+            await InsertCRCWithoutDataAsync(descriptor, crc, lastModificationDateTick);
+        }
+
+        public async Task InsertCRCWithoutDataAsync(ServiceDescriptor descriptor, long crc, long? lastModificationDateTick = null)
+        {
+            var nc = new CRCInfo
+            {
+                Crc = crc,
+                Invalidated = false,
+                DataTimeStamp = lastModificationDateTick
+            };
+            await CacheService.Current.AddDataAsync(descriptor.CrcBlobName, nc);
+        }
+
+        /// <summary>
+        /// Zeroes the stored CRC and drops the memory slot. The data blob is kept.
+        /// </summary>
+        public async Task ResetAsync(ServiceDescriptor descriptor)
+        {
+            var crci = await CacheService.Current.GetDataIfExistAsync<CRCInfo>(descriptor.CrcBlobName);
+            if (crci != null)
+            {
+                crci.Crc = 0;
+                if (_lastData?.Key == descriptor)
+                    _lastData = null;
+                await CacheService.Current.AddDataAsync(descriptor.CrcBlobName, crci);
+            }
+        }
+
+        /// <summary>
+        /// Returns an empty CRCInfo (Crc 0, not invalidated) when none is stored, so a missing CRC
+        /// and a zero CRC look the same.
+        /// </summary>
+        public async Task<CRCInfo> GetCRCInfoAsync(ServiceDescriptor descriptor)
+        {
+            return await CacheService.Current.GetDataIfExistAsync<CRCInfo>(descriptor.CrcBlobName) ?? new CRCInfo();
+        }
+
+        /// <summary>
+        /// A missing CRC counts as invalidated.
+        /// </summary>
+        public async Task<bool> IsInvalidated(ServiceDescriptor descriptor)
+        {
+            var crci = await CacheService.Current.GetDataIfExistAsync<CRCInfo>(descriptor.CrcBlobName);
+            return crci == null || crci.Invalidated;
+        }
+
         public async Task DeleteAsync(ServiceDescriptor descriptor)
         {
+            await CacheService.Current.DeleteDataAsync(descriptor.CrcBlobName);
             await CacheService.Current.DeleteDataAsync(descriptor.DataBlobName);
         }
 
@@ -236,6 +292,18 @@ namespace Bill.Business.Services
             }
 
             return response;
+        }
+
+        /// <summary>
+        /// Stored as its own blob beside the data; the Obsolete note asks for deletion instead of
+        /// invalidation.
+        /// </summary>
+        public class CRCInfo
+        {
+            public long Crc { get; set; }
+            [Obsolete("DO NOT Invalidate Data, delete It!")]
+            public bool Invalidated { get; set; }
+            public long? DataTimeStamp { get; set; }
         }
     }
 }

@@ -1,4 +1,4 @@
-using Bill.Services.DeviceInfo;
+using Bill.Business.Services.DeviceInfo;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 

@@ -3,7 +3,7 @@ using Bill.Models.Home;
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Business.Models.Avantages
+namespace Bill.Models.Avantages
 {
     /// <summary>
     /// Active and activatable vouchers plus an optional banner.

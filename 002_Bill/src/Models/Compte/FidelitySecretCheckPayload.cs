@@ -1,6 +1,6 @@
 using System;
 using Bill.Core;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Utils.Helpers;
 using Newtonsoft.Json;
 

@@ -1,4 +1,4 @@
-using Bill.Data;
+using Bill.Business.Resources;
 using System;
 using System.ComponentModel;
 using Newtonsoft.Json;

@@ -1,6 +1,6 @@
 using System;
 using Xamarin.Forms;
-using Bill.Data;
+using Bill.Business.Resources;
 using Newtonsoft.Json;
 using System.ComponentModel;
 

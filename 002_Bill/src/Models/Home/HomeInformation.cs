@@ -1,7 +1,7 @@
 using Bill.Models.Jeux;
-using Bill.Models.Marche;
+using Bill.Business.Models.Marche;
 using Bill.Models.Referentials;
-using Bill.Data;
+using Bill.Business.Resources;
 using System;
 using Bill.Services;
 using Xamarin.Forms;

@@ -1,5 +1,5 @@
 using Bill.Services;
-using Bill.Data;
+using Bill.Business.Resources;
 using Xamarin.Forms;
 
 namespace Bill.Models.Home

@@ -1,4 +1,4 @@
-using Bill.Data;
+using Bill.Business.Resources;
 
 namespace Bill.Models.Jeux
 {

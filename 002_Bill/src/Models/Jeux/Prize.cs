@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Bill.Data;
+using Bill.Business.Resources;
 using Newtonsoft.Json;
 
 namespace Bill.Models.Jeux

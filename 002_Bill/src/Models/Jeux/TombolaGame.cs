@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;
 

@@ -1,5 +1,5 @@
 using System;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;
 

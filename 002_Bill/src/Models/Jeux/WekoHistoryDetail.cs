@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Models.Referentials;
 using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;

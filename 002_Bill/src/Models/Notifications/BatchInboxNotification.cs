@@ -1,4 +1,4 @@
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.UI.TabControl;
 using Bill.Utils.Extensions;
 using System;

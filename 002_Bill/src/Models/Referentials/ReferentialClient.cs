@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Bill.Models.Compte.Cagnotte;
-using Bill.Models.Preferences;
+using Bill.Business.Models.Preferences;
 using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
 using Newtonsoft.Json;

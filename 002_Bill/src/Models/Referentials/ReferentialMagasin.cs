@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
-using Bill.Models.Partenaire;
-using Bill.Models.Services;
+using Bill.Business.Models.Partenaire;
+using Bill.Business.Models.Services;
 using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;

@@ -45,6 +45,12 @@ namespace Bill.Business.Models.Services
         public string DataBlobName => BlobName + _id + "Data";
 
         /// <summary>
+        /// Cache key of the checksum kept beside the data of the first-generation services, e.g.
+        /// "ListeMagasinsCRC".
+        /// </summary>
+        public string CrcBlobName => BlobName + _id + "CRC";
+
+        /// <summary>
         /// Fetches the service list that fills the base address table, so its own code must also
         /// appear in that list once loaded.
         /// </summary>

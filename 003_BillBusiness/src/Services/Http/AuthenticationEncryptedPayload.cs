@@ -1,4 +1,5 @@
 using System;
+using Bill.Business.Core;
 using Bill.Business.Utils.Helpers;
 using Newtonsoft.Json;
 using Bill.Business.Models.Authentication;
@@ -21,7 +22,8 @@ namespace Bill.Business.Services.Http
         /// </summary>
         public static AuthenticationEncryptedPayload Create(string magasinId, string retroCompatMagasinId = null)
         {
-            string key = "YOUR_PAYLOAD_ENCRYPTION_KEY";
+            // The key of the current environment (a setting for MOCK_LOCAL, see ConfigurationSettings).
+            string key = ConfigurationSettings.GetPayloadEncryptionKey();
             var authPayload = AuthentificationPayload.Create(magasinId);
 
             // The retro-compatible id is set only when supplied, so the payload keeps its default
