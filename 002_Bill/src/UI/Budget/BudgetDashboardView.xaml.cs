@@ -3,7 +3,6 @@ using Bill.Controls.Navigation;
 using Bill.Data;
 using Bill.Models.Budget;
 using Bill.Tools;
-using MediaManager;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

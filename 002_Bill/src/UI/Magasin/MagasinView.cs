@@ -9,8 +9,6 @@ using Bill.Models.Magasin;
 using Bill.Converters;
 using Bill.Models.Partenaire;
 using Bill.AttachedProperties;
-using Microcharts;
-using Microcharts.Forms;
 using Bill.Controls.Images;
 
 namespace Bill.UI.Magasin

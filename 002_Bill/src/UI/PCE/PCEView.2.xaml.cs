@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 using Bill.ViewModel.Refacto;
 using GalaSoft.MvvmLight.Command;
 using Bill.Tools;
-using FFImageLoading.Utils;
 using GalaSoft.MvvmLight.Messaging;
 using Bill.Events.Messages;
 using Bill.Components.Alert;

@@ -15,7 +15,6 @@ using Bill.Controls.Navigation;
 using Bill.Controls.QuickTabControl;
 using Bill.Utils.Converter;
 using Bill.UI.Recherche;
-using FFImageLoading.Transformations;
 using Bill.UI.Itm.Catalogue.Detail;
 using Bill.UI.OnBoarding;
 using Bill.Core;

@@ -1,7 +1,6 @@
 using Bill.Controls.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Xamarin.CommunityToolkit.Extensions;
 
 namespace Bill.Views.CarteCadeau
 {

@@ -5,7 +5,6 @@ using Bill.Core.Commands;
 using Bill.Core.Extensions;
 using Bill.ViewModels.Compte.PersonalData;
 using Bill.ViewModels.CreationFid;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using Bill.Controls.Navigation;
 using Bill.ViewModels.Divers;
-using Xamarin.CommunityToolkit.Extensions;
 
 namespace Bill.Views.Divers
 {

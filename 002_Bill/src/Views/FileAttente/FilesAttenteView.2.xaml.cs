@@ -19,7 +19,6 @@ using Bill.Views.Security;
 using GalaSoft.MvvmLight.Messaging;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

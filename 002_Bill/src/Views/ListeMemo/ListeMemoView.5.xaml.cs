@@ -3,7 +3,6 @@ using System.Collections.Immutable;
 using Bill.Business.Models.ListeMemo;
 using Bill.Business.Services;
 using Bill.Controls.Navigation;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

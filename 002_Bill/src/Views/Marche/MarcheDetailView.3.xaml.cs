@@ -6,7 +6,6 @@ using Bill.ViewModels.Marche.Item;
 using Bill.Views.Home;
 using Bill.Views.Printable;
 using FFImageLoading.Forms;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using Bill.Controls.Containers;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using AttachedProperty = Bill.AttachedProperties.AccessibilityProperty;

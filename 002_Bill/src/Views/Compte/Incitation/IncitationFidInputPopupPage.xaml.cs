@@ -1,5 +1,4 @@
 using Bill.Controls.Navigation;
-using Xamarin.CommunityToolkit.UI.Views.Options;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

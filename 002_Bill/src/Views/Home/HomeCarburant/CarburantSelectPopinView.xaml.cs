@@ -1,7 +1,6 @@
 using Bill.Business.Resources;
 using Bill.Controls.Navigation;
 using Bill.ViewModels.Home.HomeCarburant;
-using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace Bill.Views.Home.HomeCarburant

@@ -1,7 +1,6 @@
 using Bill.Business.Services.BillBoxServices.Interfaces;
 using Bill.Business.Utils;
 using Bill.Views.Compte.Incitation;
-using Xamarin.CommunityToolkit.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -16,7 +16,6 @@ using Bill.Business.Utils.Helpers;
 using Bill.ViewModels.Jeux.Tombola.Game;
 using Bill.ViewModels.Jeux.Tombola.TombolaList;
 using GalaSoft.MvvmLight.Messaging;
-using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 
 namespace Bill.ViewModels.Jeux.Tombola.Result

@@ -1,7 +1,6 @@
 using Bill.Business.Models.Jeux.TombolaGame;
 using Bill.ViewModels.Jeux.Tombola;
 using Bill.ViewModels.Jeux.Tombola.Result;
-using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
