@@ -1,0 +1,46 @@
+// Stand-in for Rg.Plugins.Popup.Pages.PopupPage: a page shown over the current page by PopupNavigation.
+using System;
+using Xamarin.Forms;
+using Rg.Plugins.Popup.Services;
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public static readonly BindableProperty HasSystemPaddingProperty = BindableProperty.Create(nameof(HasSystemPadding), typeof(bool), typeof(PopupPage), true);
+        public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty = BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
+
+        /// <summary>Raised when the background around the popup is tapped.</summary>
+        public event EventHandler BackgroundClicked;
+
+        public bool HasSystemPadding
+        {
+            get => (bool)GetValue(HasSystemPaddingProperty);
+            set => SetValue(HasSystemPaddingProperty, value);
+        }
+
+        /// <summary>Whether a tap on the background closes the popup.</summary>
+        public bool CloseWhenBackgroundIsClicked
+        {
+            get => (bool)GetValue(CloseWhenBackgroundIsClickedProperty);
+            set => SetValue(CloseWhenBackgroundIsClickedProperty, value);
+        }
+
+        /// <summary>
+        /// A tap on the background (the platform, or a text host, calls this): the popup is closed when
+        /// OnBackgroundClicked returns true.
+        /// </summary>
+        public void SendBackgroundClick()
+        {
+            BackgroundClicked?.Invoke(this, EventArgs.Empty);
+            if (OnBackgroundClicked())
+                PopupNavigation.Instance.RemovePageAsync(this);
+        }
+
+        /// <summary>Returns true to close the popup; by default as CloseWhenBackgroundIsClicked says.</summary>
+        protected virtual bool OnBackgroundClicked()
+        {
+            return CloseWhenBackgroundIsClicked;
+        }
+    }
+}
