@@ -33,11 +33,11 @@ namespace Rg.Plugins.Popup.Services
         public Task PushAsync(PopupPage page, bool animate = true)
         {
             if (page == null)
-                throw new ArgumentNullException(nameof(page));
+                return Task.FromException(new ArgumentNullException(nameof(page)));
             lock (_lock)
             {
                 if (_stack.Contains(page))
-                    throw new InvalidOperationException("This popup is on the stack already");
+                    return Task.FromException(new InvalidOperationException("This popup is on the stack already"));
                 _stack.Add(page);
             }
             // Resources and styles of the application reach the popup through its parent.
@@ -54,7 +54,7 @@ namespace Rg.Plugins.Popup.Services
             lock (_lock)
                 top = _stack.LastOrDefault();
             if (top == null)
-                throw new IndexOutOfRangeException("The popup stack is empty");
+                return Task.FromException(new IndexOutOfRangeException("The popup stack is empty"));
             return RemovePageAsync(top, animate);
         }
 
@@ -72,11 +72,11 @@ namespace Rg.Plugins.Popup.Services
         public Task RemovePageAsync(PopupPage page, bool animate = true)
         {
             if (page == null)
-                throw new ArgumentNullException(nameof(page));
+                return Task.FromException(new ArgumentNullException(nameof(page)));
             lock (_lock)
             {
                 if (!_stack.Remove(page))
-                    throw new InvalidOperationException("This popup is not on the stack");
+                    return Task.FromException(new InvalidOperationException("This popup is not on the stack"));
             }
             page.SendDisappearing();
             if (page.Parent == Application.Current)

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Xamarin.Forms;
 
 namespace OneTrust.Helpers
@@ -27,5 +28,52 @@ namespace OneTrust.Helpers
         public CommandAsync(Func<Task> execute, Func<bool> canExecute) : base(execute: () => { execute(); }, canExecute)
         {
         }
+    }
+
+    /// <summary>
+    /// ICommand with a typed parameter. ExecuteAsync lets callers await the same work that Execute
+    /// starts without awaiting.
+    /// </summary>
+    internal class CommandAsync<T> : ICommand
+    {
+        private readonly Func<T, Task> _executeFunc;
+        private readonly Func<object, bool> _canExecuteFunc;
+        private readonly Action<Exception> _onExceptionAction;
+        private readonly bool _continueOnCapturedContext;
+
+        public CommandAsync(
+            Func<T, Task> executeFunc,
+            Func<object, bool> canExecuteFunc = null,
+            Action<Exception> onExceptionAction = null,
+            bool continueOnCapturedContext = false)
+        {
+            _executeFunc = executeFunc ?? throw new ArgumentNullException(nameof(executeFunc));
+            _canExecuteFunc = canExecuteFunc;
+            _onExceptionAction = onExceptionAction;
+            _continueOnCapturedContext = continueOnCapturedContext;
+        }
+
+        public event EventHandler CanExecuteChanged;
+
+        /// <summary>
+        /// Without a predicate the command can always execute.
+        /// </summary>
+        public bool CanExecute(object parameter)
+            => _canExecuteFunc?.Invoke(parameter) ?? true;
+
+        public Task ExecuteAsync(T parameter)
+            => _executeFunc(parameter);
+
+        /// <summary>
+        /// Bindings re-query CanExecute only when this is called.
+        /// </summary>
+        public void RaiseCanExecuteChanged()
+            => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>
+        /// The cast throws when the parameter is not a T. Null fits only a reference or nullable T.
+        /// </summary>
+        void ICommand.Execute(object parameter)
+            => ExecuteAsync((T)parameter);
     }
 }

@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using OneTrust.Clients;
 using Rg.Plugins.Popup.Services;
 using System;
+using CMPSDK = cmpsdk;
 using Xamarin.Forms;
 
 namespace OneTrust.ViewModels

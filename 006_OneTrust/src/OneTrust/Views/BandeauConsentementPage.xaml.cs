@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using OneTrust.ViewModels;
-using OneTrustBuilder;
+using static OneTrust.OneTrustBuilder;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -37,9 +37,9 @@ namespace OneTrust.Views
             FormattedString formattedInformation = new FormattedString();
 
             List<UrlLinkOnTextPart> urlLinkOnTextParts = new List<UrlLinkOnTextPart>(new[] { LinkToConsentementPage });
-            if (OneTrustBuilder.OneTrustBuilder.Instance.UrlLinkOnTextPartList != null)
+            if (OneTrustBuilder.Instance.UrlLinkOnTextPartList != null)
             {
-                urlLinkOnTextParts.AddRange(OneTrustBuilder.OneTrustBuilder.Instance.UrlLinkOnTextPartList);
+                urlLinkOnTextParts.AddRange(OneTrustBuilder.Instance.UrlLinkOnTextPartList);
             }
 
             // Only the first occurrence of each part's text becomes a link; parts whose text is

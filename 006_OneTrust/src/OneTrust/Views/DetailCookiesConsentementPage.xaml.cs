@@ -1,8 +1,8 @@
-using SolviTro.ViewModels;
+using OneTrust.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace SolviTro.Views
+namespace OneTrust.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailCookiesConsentementPage : ContentPage

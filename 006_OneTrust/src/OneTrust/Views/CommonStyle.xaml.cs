@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace SolviTro.Views
+namespace OneTrust.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class CommonStyle : ResourceDictionary
