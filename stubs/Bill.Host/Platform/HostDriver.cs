@@ -1,0 +1,135 @@
+// Stands in for the phone's touch screen, keyboard and back key, and for the links Android hands
+// to the app: runs one text command against the app on its main thread and returns the new screen.
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+
+namespace Bill.Host
+{
+    public sealed class HostDriver
+    {
+        public const string Help =
+            "commands: tap N | type N TEXT | back | open LINK | show | wait [MS] | help | quit";
+
+        readonly TextRenderer _renderer = new TextRenderer();
+        string _lastScreen;
+
+        /// <summary>How long the main thread must be idle before the screen is read (BILL_HOST_SETTLE_MS, default 400).</summary>
+        public static TimeSpan Settle { get; set; } = TimeSpan.FromMilliseconds(
+            int.TryParse(Environment.GetEnvironmentVariable("BILL_HOST_SETTLE_MS"), out var ms) ? ms : 400);
+
+        /// <summary>The longest a command waits for the main thread to settle.</summary>
+        public static TimeSpan Limit { get; set; } = TimeSpan.FromSeconds(20);
+
+        public Screen Screen { get; }
+
+        public MainLoop Loop => HeadlessPlatform.Loop;
+
+        /// <summary>Takes the started app's screen; call from any thread.</summary>
+        public HostDriver(Screen screen)
+        {
+            Screen = screen;
+        }
+
+        /// <summary>Creates the app on the main thread (after HeadlessPlatform.Init) and starts it as Android would.</summary>
+        public static HostDriver Start(Func<Application> createApp)
+        {
+            HeadlessPlatform.Init();
+            var screen = HeadlessPlatform.Loop.Invoke(() =>
+            {
+                var s = new Screen(createApp());
+                s.Start();
+                return s;
+            });
+            var driver = new HostDriver(screen);
+            driver.Loop.WaitIdle(Settle, Limit);
+            return driver;
+        }
+
+        /// <summary>The screen as text, numbered for tap/type.</summary>
+        public string Render() => _lastScreen = Loop.Invoke(() => _renderer.Render(Screen));
+
+        public TextRenderer.Item Item(int number) => _renderer.Items.FirstOrDefault(i => i.Number == number);
+
+        /// <summary>
+        /// Runs a command, waits for the app to settle and returns what to print: a message and/or
+        /// the screen when it changed. Returns null for quit.
+        /// </summary>
+        public string Execute(string command)
+        {
+            var words = (command ?? "quit").Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return "";
+            string message = null;
+            switch (words[0].ToLowerInvariant())
+            {
+                case "quit":
+                case "exit":
+                    return null;
+                case "help":
+                    return Help;
+                case "show":
+                    _lastScreen = null;
+                    break;
+                case "wait":
+                    System.Threading.Thread.Sleep(words.Length > 1 && int.TryParse(words[1], out var wait) ? wait : 1000);
+                    break;
+                case "tap":
+                case "type":
+                    message = Act(words);
+                    break;
+                case "back":
+                    var back = Loop.Invoke(() => Screen.BackAsync());
+                    message = back.Wait(Limit) ? back.Result : "back is still running";
+                    break;
+                case "open":
+                    message = words.Length > 1 ? Open(command.Trim().Substring(words[0].Length).Trim()) : "open needs a link";
+                    break;
+                default:
+                    return "unknown command. " + Help;
+            }
+            Loop.WaitIdle(Settle, Limit);
+            var before = _lastScreen;
+            var screen = Render();
+            var text = message == null ? "" : message + Environment.NewLine;
+            return screen == before ? text + "(screen unchanged)" : text + screen.TrimEnd();
+        }
+
+        string Act(string[] words)
+        {
+            if (words.Length < 2 || !int.TryParse(words[1], out var number))
+                return words[0] + " needs a number from the screen";
+            var item = Item(number);
+            if (item == null)
+                return "no [" + number + "] on the screen";
+            if (words[0] == "tap")
+            {
+                if (item.Tap == null)
+                    return "[" + number + "] cannot be tapped; type into it";
+                Loop.Invoke(item.Tap);
+            }
+            else
+            {
+                if (item.Type == null)
+                    return "[" + number + "] takes no text; tap it";
+                Loop.Invoke(() => item.Type(words.Length > 2 ? words[2] : ""));
+            }
+            return null;
+        }
+
+        /// <summary>A deep link handed to the app the way Android hands an intent's link to Xamarin.Forms.</summary>
+        string Open(string link)
+        {
+            if (!Uri.TryCreate(link, UriKind.Absolute, out var uri))
+                return "not a link: " + link;
+            var app = Screen.App;
+            var handler = app.GetType().GetMethod("OnAppLinkRequestReceived",
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new[] { typeof(Uri) }, null);
+            if (handler?.DeclaringType == typeof(Application))
+                return "the app takes no links (App.OnAppLinkRequestReceived is not overridden)";
+            Loop.Invoke(() => app.SendOnAppLinkRequestReceived(uri));
+            return null;
+        }
+    }
+}

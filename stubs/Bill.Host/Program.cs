@@ -1,0 +1,62 @@
+// Stands in for 004_BillDroid's MainActivity (the Android head, not built here): sets up the
+// platform, registers the device services, starts the app and shows it as text, taking commands
+// from the console or from piped input (end of input quits).
+using System;
+using Bill.Host.Services;
+using Xamarin.Forms;
+
+namespace Bill.Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            HeadlessPlatform.Init();
+            HostDriver driver;
+            try
+            {
+                driver = HostDriver.Start(CreateApp);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("the app failed to start: " + e);
+                return 1;
+            }
+            Console.WriteLine(HostDriver.Help);
+            Console.WriteLine(driver.Render().TrimEnd());
+            while (true)
+            {
+                if (!Console.IsInputRedirected)
+                    Console.Write("> ");
+                var line = Console.ReadLine();
+                if (Console.IsInputRedirected && line != null)
+                    Console.WriteLine("> " + line);
+                string output;
+                try
+                {
+                    output = driver.Execute(line);
+                }
+                catch (Exception e)
+                {
+                    output = "error: " + e;
+                }
+                if (output == null)
+                    return 0;
+                Console.WriteLine(output);
+            }
+        }
+
+        /// <summary>What MainActivity does before LoadApplication(new App()): device services in, then the app.</summary>
+        static Application CreateApp()
+        {
+            DeviceServices.Register();
+            var appType = Type.GetType("Bill.App, Bill.Business");
+            if (appType == null)
+            {
+                Console.WriteLine("(Bill.App is not in the build yet: running an empty application)");
+                return new Application();
+            }
+            return (Application)Activator.CreateInstance(appType);
+        }
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for 004_BillDroid StatusBarImplemented: colours the phone's status bar.
+using Bill.Services.Abstract;
+using Xamarin.Forms;
+
+namespace Bill.Host.Services
+{
+    public class HostStatusBar : IStatusBarService
+    {
+        public void SetColor(Color color) => DeviceLog.Log("status bar colour " + color.ToHex());
+    }
+}
