@@ -10,7 +10,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | type N TEXT | back | open LINK | show | wait [MS] | help | quit";
+            "commands: tap N | type N TEXT (into a web view: a link it follows) | back | open LINK | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -48,7 +48,16 @@ namespace Bill.Host
         }
 
         /// <summary>The screen as text, numbered for tap/type.</summary>
-        public string Render() => _lastScreen = Loop.Invoke(() => _renderer.Render(Screen));
+        public string Render()
+        {
+            var text = Loop.Invoke(() => _renderer.Render(Screen));
+            for (int i = 0; i < 3 && _renderer.Loaded; i++)
+            {
+                Loop.WaitIdle(Settle, Limit);
+                text = Loop.Invoke(() => _renderer.Render(Screen));
+            }
+            return _lastScreen = text;
+        }
 
         public TextRenderer.Item Item(int number) => _renderer.Items.FirstOrDefault(i => i.Number == number);
 

@@ -10,6 +10,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Bill.Controls.Containers;
 
 namespace Bill.Host
 {
@@ -31,6 +32,11 @@ namespace Bill.Host
         // Views made from item templates, kept per list and item so that repeated drawings act on the same views.
         static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
 
+        static readonly ConditionalWeakTable<WebView, WebViewSource> LoadedSources = new ConditionalWeakTable<WebView, WebViewSource>();
+
+        /// <summary>Whether the last drawing loaded a web page (the app may have changed the screen since).</summary>
+        public bool Loaded { get; private set; }
+
         readonly List<Item> _items = new List<Item>();
         readonly ConditionalWeakTable<PromptArguments, string> _promptTexts = new ConditionalWeakTable<PromptArguments, string>();
         StringBuilder _out;
@@ -42,6 +48,7 @@ namespace Bill.Host
         {
             _items.Clear();
             _out = new StringBuilder();
+            Loaded = false;
             if (screen.Dialogs.Count > 0)
                 RenderDialog(screen, screen.Dialogs[screen.Dialogs.Count - 1]);
             else
@@ -151,7 +158,18 @@ namespace Bill.Host
                     Add(depth, "stepper: " + stepper.Value, stepper, null, text => stepper.Value = double.Parse(text, CultureInfo.InvariantCulture));
                     return;
                 case WebView web:
-                    Line(depth, "web: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? "html " + (html.Html?.Length ?? 0) + " chars" : ""));
+                    Load(web);
+                    Add(depth, "web: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? "html, " + (html.Html?.Length ?? 0) + " chars" : ""),
+                        web, null, link => Navigate(web, link, true));
+                    return;
+                case GestureOverlay overlay:
+                    if (overlay.Listener != null)
+                        Action(depth, "tap: " + Summary(overlay.Parent), overlay, () =>
+                        {
+                            overlay.Listener.OnTouchDown(new GestureOverlayTapEvent());
+                            overlay.Listener.OnTouchRelease();
+                            overlay.Listener.OnTapEvent(new GestureOverlayTapEvent());
+                        });
                     return;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning) Line(depth, "(loading)");
@@ -179,6 +197,34 @@ namespace Bill.Host
             }
             foreach (var child in element.LogicalChildren)
                 Walk(child, depth, textShown);
+        }
+
+        /// <summary>A web view loads its source once it is on screen, telling the app as Android's WebViewClient does.</summary>
+        void Load(WebView web)
+        {
+            var address = web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? html.BaseUrl ?? "about:blank" : null;
+            if (address == null || LoadedSources.TryGetValue(web, out var loaded) && loaded == web.Source)
+                return;
+            LoadedSources.AddOrUpdate(web, web.Source);
+            Navigate(web, address, false);
+            Loaded = true;
+        }
+
+        /// <summary>The web page goes to link: Navigating (the app may cancel it), then Navigated.</summary>
+        static void Navigate(WebView web, string link, bool followed)
+        {
+            var controller = (IWebViewController)web;
+            var source = followed ? new UrlWebViewSource { Url = link } : web.Source;
+            var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, source, link);
+            controller.SendNavigating(navigating);
+            if (navigating.Cancel)
+                return;
+            if (followed)
+            {
+                LoadedSources.AddOrUpdate(web, source);
+                web.Source = source;
+            }
+            controller.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, source, link, WebNavigationResult.Success));
         }
 
         void RenderListView(ListView list, int depth)
