@@ -10,7 +10,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | type N TEXT (into a web view: a link it follows) | back | open LINK | show | wait [MS] | help | quit";
+            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -61,6 +61,9 @@ namespace Bill.Host
 
         public TextRenderer.Item Item(int number) => _renderer.Items.FirstOrDefault(i => i.Number == number);
 
+        /// <summary>The first numbered element of the last drawing whose text contains text (any case).</summary>
+        public TextRenderer.Item Find(string text) => _renderer.Items.FirstOrDefault(i => i.Text.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+
         /// <summary>
         /// Runs a command, waits for the app to settle and returns what to print: a message and/or
         /// the screen when it changed. Returns null for quit.
@@ -107,11 +110,18 @@ namespace Bill.Host
 
         string Act(string[] words)
         {
-            if (words.Length < 2 || !int.TryParse(words[1], out var number))
+            if (words.Length < 2)
                 return words[0] + " needs a number from the screen";
-            var item = Item(number);
+            TextRenderer.Item item;
+            if (int.TryParse(words[1], out var number))
+                item = Item(number);
+            else if (words[0] == "tap")
+                item = Find(string.Join(" ", words.Skip(1)));
+            else
+                return "type needs a number from the screen";
             if (item == null)
-                return "no [" + number + "] on the screen";
+                return "no [" + words[1] + "] on the screen";
+            number = item.Number;
             if (words[0] == "tap")
             {
                 if (item.Tap == null)

@@ -12,7 +12,7 @@ using Xamarin.Forms.Internals;
 
 namespace Bill.Host
 {
-    public sealed class Screen
+    public sealed class Screen : IDisposable
     {
         /// <summary>
         /// The one hook for popups (Rg.Plugins.Popup): the top popup, and how to close it.
@@ -23,7 +23,6 @@ namespace Bill.Host
 
         readonly List<object> _dialogs = new List<object>();
         readonly HashSet<Page> _hooked = new HashSet<Page>();
-        Page _lastPopup;
 
         public Application App { get; }
 
@@ -56,6 +55,14 @@ namespace Bill.Host
 
         IReadOnlyList<Page> ModalStack => App.MainPage?.Navigation.ModalStack ?? (IReadOnlyList<Page>)Array.Empty<Page>();
 
+        /// <summary>Stops answering the app's dialogs (another Screen may take over).</summary>
+        public void Dispose()
+        {
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName);
+            MessagingCenter.Unsubscribe<Page, PromptArguments>(this, Page.PromptSignalName);
+        }
+
         /// <summary>Starts the app as the activity would: OnStart, then the main page comes on screen.</summary>
         public void Start()
         {
@@ -66,18 +73,8 @@ namespace Bill.Host
         /// <summary>The top page (last modal, else the main page), not looking into popups.</summary>
         public Page TopPage() => ModalStack.LastOrDefault() ?? App.MainPage;
 
-        /// <summary>What is in front: the top popup if any, else the top page. Popups coming and going get their lifecycle here.</summary>
-        public Page Front()
-        {
-            var popup = TopPopup();
-            if (popup != _lastPopup)
-            {
-                _lastPopup?.SendDisappearing();
-                popup?.SendAppearing();
-                _lastPopup = popup;
-            }
-            return popup ?? TopPage();
-        }
+        /// <summary>What is in front: the top popup if any (the popup stack gives popups their lifecycle), else the top page.</summary>
+        public Page Front() => TopPopup() ?? TopPage();
 
         /// <summary>The page the user sees inside containers: a navigation page's current page, a tab's page.</summary>
         public static Page Visible(Page page)
