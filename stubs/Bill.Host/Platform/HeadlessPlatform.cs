@@ -24,7 +24,7 @@ namespace Bill.Host
         /// <summary>The app's main thread.</summary>
         public static MainLoop Loop { get; private set; }
 
-        /// <summary>Where the device keeps the app's files (BILL_HOST_DATA, else data/ beside the program).</summary>
+        /// <summary>Where the device keeps the app's files: Xamarin.Essentials' AppDataDirectory (BILL_DATA_DIR).</summary>
         public static string DataDirectory { get; private set; }
 
         /// <summary>Sets up Xamarin.Forms for a headless run; call once before creating the App (again is harmless).</summary>
@@ -34,9 +34,7 @@ namespace Bill.Host
             {
                 if (Loop != null)
                     return;
-                DataDirectory = Environment.GetEnvironmentVariable("BILL_HOST_DATA")
-                                ?? Path.Combine(AppContext.BaseDirectory, "data");
-                Directory.CreateDirectory(DataDirectory);
+                DataDirectory = Xamarin.Essentials.FileSystem.AppDataDirectory;
                 Loop = new MainLoop();
                 Device.PlatformServices = new PlatformServices(Loop);
                 Device.Info = new HeadlessDeviceInfo();

@@ -10,7 +10,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | show | wait [MS] | help | quit";
+            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | shortcuts | shortcut N | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -95,6 +95,13 @@ namespace Bill.Host
                     var back = Loop.Invoke(() => Screen.BackAsync());
                     message = back.Wait(Limit) ? back.Result : "back is still running";
                     break;
+                case "shortcuts":
+                    var shortcuts = Shortcuts();
+                    return shortcuts.Length == 0 ? "the app has set no shortcuts" : string.Join(Environment.NewLine, shortcuts.Select((a, i) => "[" + (i + 1) + "] " + a.Title + ": " + a.Subtitle));
+                case "shortcut":
+                    var all = Shortcuts();
+                    message = words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= all.Length ? Open(all[n - 1].Id) : "shortcut needs a number from: shortcuts";
+                    break;
                 case "open":
                     message = words.Length > 1 ? Open(command.Trim().Substring(words[0].Length).Trim()) : "open needs a link";
                     break;
@@ -136,6 +143,9 @@ namespace Bill.Host
             }
             return null;
         }
+
+        /// <summary>The home-screen shortcuts the app has set (Xamarin.Essentials.AppActions); each one's id is a deep link.</summary>
+        static Xamarin.Essentials.AppAction[] Shortcuts() => Xamarin.Essentials.AppActions.GetAsync().Result.ToArray();
 
         /// <summary>A deep link handed to the app the way Android hands an intent's link to Xamarin.Forms.</summary>
         string Open(string link)

@@ -1,5 +1,6 @@
-// Stands in for what 004_BillDroid's MainActivity registers with the DependencyService: the
-// Android implementations of the app's device interfaces.
+// Stands in for what 004_BillDroid's MainActivity sets up before the app starts: the Android
+// implementations of the app's device interfaces, registered with the DependencyService, and the
+// app's main thread id.
 using Bill.Services;
 using Bill.Services.Abstract;
 using Bill.Services.ActionForSocialNetwork;
@@ -10,8 +11,10 @@ namespace Bill.Host.Services
 {
     public static class DeviceServices
     {
+        /// <summary>Call after HeadlessPlatform.Init, before the App is made.</summary>
         public static void Register()
         {
+            Bill.Business.Utils.Helpers.ThreadHelper.Initialize(HeadlessPlatform.Loop.ManagedThreadId);
             DependencyService.Register<IStatusBarService, HostStatusBar>();
             DependencyService.Register<IBrightnessManagement, HostBrightness>();
             DependencyService.Register<IDeviceInfo, HostDeviceInfo>();
