@@ -133,8 +133,8 @@ namespace Bill
         public virtual bool CanAccessToService() => true;
 
         /// <summary>
-        /// Records the screen (statistics, analytics, push tag), follows the connectivity and then
-        /// runs OnAppearingAsync without waiting for it.
+        /// Records the screen (statistics, analytics, push tag), refreshes IsNetworkConnected and
+        /// then runs OnAppearingAsync without waiting for it.
         /// </summary>
         public virtual void OnAppearing()
         {
@@ -143,8 +143,8 @@ namespace Bill
                 _viewModelCancellationTokenSource = new CancellationTokenSource();
             }
 
-            Connectivity.ConnectivityChanged -= OnConnectivityChanged;
-            Connectivity.ConnectivityChanged += OnConnectivityChanged;
+            // The connection may have changed while the screen was away.
+            OnPropertyChanged(nameof(IsNetworkConnected));
 
             TrackScreen();
             TrackView();
@@ -167,8 +167,6 @@ namespace Bill
         /// </summary>
         public virtual void OnDisappearing(bool mustPersist = false)
         {
-            Connectivity.ConnectivityChanged -= OnConnectivityChanged;
-
             if (!mustPersist)
             {
                 _viewModelCancellationTokenSource.Cancel();
@@ -216,11 +214,6 @@ namespace Bill
             }
 
             DependencyService.Get<BatchProxyService>()?.TagView(_trackView);
-        }
-
-        private void OnConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
-        {
-            OnPropertyChanged(nameof(IsNetworkConnected));
         }
 
         #endregion

@@ -1,3 +1,4 @@
+using Bill.Business.Core;
 using Bill.Core;
 using Bill.UI.TabControl;
 using System;

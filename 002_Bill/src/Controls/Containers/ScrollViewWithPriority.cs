@@ -1,4 +1,3 @@
-using Bill.Controls.Gestures;
 using Bill.Utils.Extensions;
 using Xamarin.Forms;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Specialized;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
+using Bill.Business.Core.Messages.Msg;
 using Bill.Core.Messages.Msg;
 using Bill.Utils.Extensions;
 using Bill.Utils.Helpers;
@@ -132,7 +133,7 @@ namespace Bill.Controls.Navigation
             {
                 Message = statusMessage.Message;
 
-                switch (statusMessage.MessageSeverity)
+                switch (statusMessage.Level)
                 {
                     case DisplayStatusMessage.Severity.Warning:
                         BackgroundColor = Color.FromHex("#999990");

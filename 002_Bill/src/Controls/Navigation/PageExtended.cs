@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using Bill.Services;
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Navigation

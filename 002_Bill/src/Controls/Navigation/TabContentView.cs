@@ -1,5 +1,5 @@
 using System;
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Navigation
@@ -101,6 +101,11 @@ namespace Bill.Controls.Navigation
         }
 
         internal PageViewModelBase ViewModel => BindingContext as PageViewModelBase;
+
+        /// <summary>
+        /// The navbar drawn by the template; null while the navbar is not shown.
+        /// </summary>
+        public CustomNavView NavView => _navView;
 
         #endregion
 
