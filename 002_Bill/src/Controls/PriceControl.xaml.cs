@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Controls
 {
-    [XamlFilePath("Controls/PriceControl.xaml")]
     public partial class PriceControl : Grid
     {
         public static readonly BindableProperty PriceProperty =

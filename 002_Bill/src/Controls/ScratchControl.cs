@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Bill.Data;
+using Bill.Business.Resources;
 using Xamarin.Forms;
 
 namespace Bill.Controls

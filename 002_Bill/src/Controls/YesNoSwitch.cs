@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using Bill.Data;
 using Xamarin.Forms;
 
 namespace Bill.Controls

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using Bill.Data;
+using Bill.Business.Resources;
 using Xamarin.Forms;
 
 namespace Bill.Utils.Helpers

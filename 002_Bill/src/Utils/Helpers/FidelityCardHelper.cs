@@ -1,4 +1,4 @@
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Services;
 using Bill.UI.Compte.ResetPassword;
 
