@@ -37,6 +37,7 @@ namespace Bill.Tests.OneTrustTests
             OneTrustBuilder.Instance.RemoveCache();
             if (PopupNavigation.Instance.PopupStack.Count > 0)
                 PopupNavigation.Instance.PopAllAsync().GetAwaiter().GetResult();
+            Application.Current.MainPage.Navigation.PopToRootAsync(false).GetAwaiter().GetResult();
         }
 
         static async Task<BandeauConsentementPage> ShowBannerAsync()
@@ -114,6 +115,26 @@ namespace Bill.Tests.OneTrustTests
             reopened.Categories[3].IsEnabled = false;
             reopened.ValidateChoicesCommand.Execute(null);
             Assert.False(OneTrustBuilder.Instance.GetConsentValueForCategory(OneTrustBuilder.TargetedAdvertisingCategory));
+        }
+
+        [Fact]
+        public async Task Banner_ManageMySettings_OpensThePreferenceCentreWhoseCookieDetailListsTheCategorysCookies()
+        {
+            var banner = await ShowBannerAsync();
+
+            ((BandeauConsentementViewModel)banner.BindingContext).GoToConsentementCommand.Execute(null);
+
+            Assert.Empty(PopupNavigation.Instance.PopupStack);
+            var preferenceCentre = Assert.IsType<MesConsentementsPage>(Application.Current.MainPage.Navigation.NavigationStack.Last());
+            var performance = ((MesConsentementsViewModel)preferenceCentre.BindingContext).Categories[1];
+            performance.DetailCookiesCommand.Execute(null);
+
+            var detail = Assert.IsType<DetailCookiesConsentementPage>(Application.Current.MainPage.Navigation.NavigationStack.Last());
+            var detailViewModel = (DetailCookiesConsentementViewModel)detail.BindingContext;
+            Assert.Equal(performance.Title, detailViewModel.Title);
+            Assert.NotEmpty(detailViewModel.ConsentSdks);
+            // Nothing is saved by opening the pages.
+            Assert.False(OneTrustBuilder.Instance.HasCache());
         }
 
         [Fact]
