@@ -2,4 +2,3 @@
 using Xamarin.Forms;
 
 [assembly: XmlnsDefinition("http://rotorgames.com", "Rg.Plugins.Popup.Pages")]
-[assembly: XmlnsDefinition("http://rotorgames.com", "Rg.Plugins.Popup.Services")]
