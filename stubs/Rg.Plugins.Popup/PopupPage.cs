@@ -1,5 +1,4 @@
 // Stand-in for Rg.Plugins.Popup.Pages.PopupPage: a page shown over the current page by PopupNavigation.
-using System;
 using Xamarin.Forms;
 using Rg.Plugins.Popup.Services;
 
@@ -9,9 +8,6 @@ namespace Rg.Plugins.Popup.Pages
     {
         public static readonly BindableProperty HasSystemPaddingProperty = BindableProperty.Create(nameof(HasSystemPadding), typeof(bool), typeof(PopupPage), true);
         public static readonly BindableProperty CloseWhenBackgroundIsClickedProperty = BindableProperty.Create(nameof(CloseWhenBackgroundIsClicked), typeof(bool), typeof(PopupPage), true);
-
-        /// <summary>Raised when the background around the popup is tapped.</summary>
-        public event EventHandler BackgroundClicked;
 
         public bool HasSystemPadding
         {
@@ -32,7 +28,6 @@ namespace Rg.Plugins.Popup.Pages
         /// </summary>
         public void SendBackgroundClick()
         {
-            BackgroundClicked?.Invoke(this, EventArgs.Empty);
             if (OnBackgroundClicked())
                 PopupNavigation.Instance.RemovePageAsync(this);
         }
