@@ -140,7 +140,7 @@ namespace Bill.Tests.OneTrustTests
         [Fact]
         public async Task RemoveCache_ForgetsTheConsentAndShowsTheBannerAgain()
         {
-            (await ShowBannerAsync()).BindingContext.As<BandeauConsentementViewModel>().AcceptAllCommand.Execute(null);
+            ((BandeauConsentementViewModel)(await ShowBannerAsync()).BindingContext).AcceptAllCommand.Execute(null);
             Assert.True(OneTrustBuilder.Instance.HasCache());
             var dataSubjectId = cmpsdk.CMPSDK.sharedInstance.dataSubjectID;
 
@@ -154,8 +154,29 @@ namespace Bill.Tests.OneTrustTests
         }
     }
 
-    internal static class ObjectExtensions
+    [Collection("OneTrust")]
+    public class OneTrustPreferencesKeysTests
     {
-        public static T As<T>(this object value) => (T)value;
+        public OneTrustPreferencesKeysTests() => FormsTestPlatform.Init();
+
+        [Fact]
+        public void SavedConsentKeys_AreKeptWithTheirType_OnlyOneDigitCategoriesAreIntegers()
+        {
+            Xamarin.Essentials.Preferences.Set("OneTrust_savedConsentKeys", "[\"OneTrust_4\",\"OneTrust_10\",\"OneTrust_lastConsentDate\"]");
+            try
+            {
+                var keys = OneTrustBuilder.GetOneTrustPreferencesKeys();
+
+                Assert.Contains(("OneTrust_4", typeof(int)), keys);
+                Assert.Contains(("OneTrust_10", typeof(string)), keys);
+                Assert.Contains(("OneTrust_DidCollectConsentFromBanner", typeof(string)), keys);
+                // A saved key that repeats a fixed one is listed once.
+                Assert.Single(keys, k => k.Item1 == "OneTrust_lastConsentDate");
+            }
+            finally
+            {
+                Xamarin.Essentials.Preferences.Remove("OneTrust_savedConsentKeys");
+            }
+        }
     }
 }
