@@ -5114,5 +5114,875 @@ namespace Bill.Business.Resources {
                 return ResourceManager.GetString("Mes_SAV_Carte_Card", resourceCulture);
             }
         }
+        
+        public static string Avantages_Historique_SousTitreVue {
+            get {
+                return ResourceManager.GetString("Avantages_Historique_SousTitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Avantages_OnBoarding_BonActiver {
+            get {
+                return ResourceManager.GetString("Avantages_OnBoarding_BonActiver", resourceCulture);
+            }
+        }
+        
+        public static string Avantages_OnBoarding_BonNonActiver {
+            get {
+                return ResourceManager.GetString("Avantages_OnBoarding_BonNonActiver", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Aide_DescriptionUn {
+            get {
+                return ResourceManager.GetString("Budget_Aide_DescriptionUn", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Aide_SousTitre {
+            get {
+                return ResourceManager.GetString("Budget_Aide_SousTitre", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Aide_Titre {
+            get {
+                return ResourceManager.GetString("Budget_Aide_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Filtres_Titre {
+            get {
+                return ResourceManager.GetString("Budget_Filtres_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Principale_AucuneDonnee {
+            get {
+                return ResourceManager.GetString("Budget_Principale_AucuneDonnee", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Principale_Titre {
+            get {
+                return ResourceManager.GetString("Budget_Principale_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Budget_Principale_Tuto {
+            get {
+                return ResourceManager.GetString("Budget_Principale_Tuto", resourceCulture);
+            }
+        }
+        
+        public static string CarteCadeau_Cellule_MasquerrNumero {
+            get {
+                return ResourceManager.GetString("CarteCadeau_Cellule_MasquerrNumero", resourceCulture);
+            }
+        }
+        
+        public static string CodeSecret_Modifier_Title {
+            get {
+                return ResourceManager.GetString("CodeSecret_Modifier_Title", resourceCulture);
+            }
+        }
+        
+        public static string Compte_BonAchat_CGUTitre {
+            get {
+                return ResourceManager.GetString("Compte_BonAchat_CGUTitre", resourceCulture);
+            }
+        }
+        
+        public static string Compte_BonAchat_Consultation {
+            get {
+                return ResourceManager.GetString("Compte_BonAchat_Consultation", resourceCulture);
+            }
+        }
+        
+        public static string Compte_BonAchat_Description {
+            get {
+                return ResourceManager.GetString("Compte_BonAchat_Description", resourceCulture);
+            }
+        }
+        
+        public static string Compte_BonAchat_Reduction {
+            get {
+                return ResourceManager.GetString("Compte_BonAchat_Reduction", resourceCulture);
+            }
+        }
+        
+        public static string Compte_BonAchat_VoirPlus {
+            get {
+                return ResourceManager.GetString("Compte_BonAchat_VoirPlus", resourceCulture);
+            }
+        }
+        
+        public static string Compte_DetailBonAchat_TitreVue {
+            get {
+                return ResourceManager.GetString("Compte_DetailBonAchat_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Compte_EnregistrementCarte_ValidationCarte {
+            get {
+                return ResourceManager.GetString("Compte_EnregistrementCarte_ValidationCarte", resourceCulture);
+            }
+        }
+        
+        public static string Compte_Enregistrement_Creation {
+            get {
+                return ResourceManager.GetString("Compte_Enregistrement_Creation", resourceCulture);
+            }
+        }
+        
+        public static string Compte_Highlight_DescriptionAvecCarte {
+            get {
+                return ResourceManager.GetString("Compte_Highlight_DescriptionAvecCarte", resourceCulture);
+            }
+        }
+        
+        public static string Compte_Highlight_TitreAvecCarte {
+            get {
+                return ResourceManager.GetString("Compte_Highlight_TitreAvecCarte", resourceCulture);
+            }
+        }
+        
+        public static string Compte_ListeBonAchat_TitreVue {
+            get {
+                return ResourceManager.GetString("Compte_ListeBonAchat_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_Bonjour {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_Bonjour", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_CarteCadeau {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_CarteCadeau", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_Decagnotage {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_Decagnotage", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_Solde {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_Solde", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_TicketEtFacture {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_TicketEtFacture", resourceCulture);
+            }
+        }
+        
+        public static string Compte_MonCompte_TitreBudget {
+            get {
+                return ResourceManager.GetString("Compte_MonCompte_TitreBudget", resourceCulture);
+            }
+        }
+        
+        public static string Compte_NoFid_Connexion {
+            get {
+                return ResourceManager.GetString("Compte_NoFid_Connexion", resourceCulture);
+            }
+        }
+        
+        public static string Compte_NoFid_Description {
+            get {
+                return ResourceManager.GetString("Compte_NoFid_Description", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Bandeau_PasFid {
+            get {
+                return ResourceManager.GetString("Coupon_Bandeau_PasFid", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Cellule_Ajouter {
+            get {
+                return ResourceManager.GetString("Coupon_Cellule_Ajouter", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Cellule_AjouterMemo {
+            get {
+                return ResourceManager.GetString("Coupon_Cellule_AjouterMemo", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Cellule_Succes {
+            get {
+                return ResourceManager.GetString("Coupon_Cellule_Succes", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Cellule_Verifier {
+            get {
+                return ResourceManager.GetString("Coupon_Cellule_Verifier", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Cellule_VoirBon {
+            get {
+                return ResourceManager.GetString("Coupon_Cellule_VoirBon", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_DejaSurCarte_DescriptionPopUp {
+            get {
+                return ResourceManager.GetString("Coupon_DejaSurCarte_DescriptionPopUp", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_DejaSurCarte_TitrePopUp {
+            get {
+                return ResourceManager.GetString("Coupon_DejaSurCarte_TitrePopUp", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Detail_AfficherMultipleEan {
+            get {
+                return ResourceManager.GetString("Coupon_Detail_AfficherMultipleEan", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Detail_AjoutSucces {
+            get {
+                return ResourceManager.GetString("Coupon_Detail_AjoutSucces", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Detail_Verifier {
+            get {
+                return ResourceManager.GetString("Coupon_Detail_Verifier", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Detail_VoirListeMemo {
+            get {
+                return ResourceManager.GetString("Coupon_Detail_VoirListeMemo", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_OngletAjout_PasCouponLigne1 {
+            get {
+                return ResourceManager.GetString("Coupon_OngletAjout_PasCouponLigne1", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_OngletAjout_PasCouponLigne2 {
+            get {
+                return ResourceManager.GetString("Coupon_OngletAjout_PasCouponLigne2", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_OngletCarte_PasCouponLigne1 {
+            get {
+                return ResourceManager.GetString("Coupon_OngletCarte_PasCouponLigne1", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_OngletCarte_PasCouponLigne2 {
+            get {
+                return ResourceManager.GetString("Coupon_OngletCarte_PasCouponLigne2", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_SectionExclusif_Titre {
+            get {
+                return ResourceManager.GetString("Coupon_SectionExclusif_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_SectionFenmelin_Titre {
+            get {
+                return ResourceManager.GetString("Coupon_SectionFenmelin_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_SectionPersonaliser_Titre {
+            get {
+                return ResourceManager.GetString("Coupon_SectionPersonaliser_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Tuto_Bouton {
+            get {
+                return ResourceManager.GetString("Coupon_Tuto_Bouton", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Tuto_Description {
+            get {
+                return ResourceManager.GetString("Coupon_Tuto_Description", resourceCulture);
+            }
+        }
+        
+        public static string Coupon_Tuto_Titre {
+            get {
+                return ResourceManager.GetString("Coupon_Tuto_Titre", resourceCulture);
+            }
+        }
+        
+        public static string FastPass_General_TitreVue {
+            get {
+                return ResourceManager.GetString("FastPass_General_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Home_CGU_Titre {
+            get {
+                return ResourceManager.GetString("Home_CGU_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Home_File_Button {
+            get {
+                return ResourceManager.GetString("Home_File_Button", resourceCulture);
+            }
+        }
+        
+        public static string Home_Horaire_FermeA {
+            get {
+                return ResourceManager.GetString("Home_Horaire_FermeA", resourceCulture);
+            }
+        }
+        
+        public static string Home_Horaire_OuvreA {
+            get {
+                return ResourceManager.GetString("Home_Horaire_OuvreA", resourceCulture);
+            }
+        }
+        
+        public static string Home_TuileUtilisateur_Bonjour {
+            get {
+                return ResourceManager.GetString("Home_TuileUtilisateur_Bonjour", resourceCulture);
+            }
+        }
+        
+        public static string Home_Tuile_CGU {
+            get {
+                return ResourceManager.GetString("Home_Tuile_CGU", resourceCulture);
+            }
+        }
+        
+        public static string Home_Tuile_MaSelection {
+            get {
+                return ResourceManager.GetString("Home_Tuile_MaSelection", resourceCulture);
+            }
+        }
+        
+        public static string Home_Tuile_Rayons {
+            get {
+                return ResourceManager.GetString("Home_Tuile_Rayons", resourceCulture);
+            }
+        }
+        
+        public static string Home_Tuile_SansCarteDescription {
+            get {
+                return ResourceManager.GetString("Home_Tuile_SansCarteDescription", resourceCulture);
+            }
+        }
+        
+        public static string Jeux_EmptyMode_Actuellement {
+            get {
+                return ResourceManager.GetString("Jeux_EmptyMode_Actuellement", resourceCulture);
+            }
+        }
+        
+        public static string Jeux_EmptyMode_EnCours {
+            get {
+                return ResourceManager.GetString("Jeux_EmptyMode_EnCours", resourceCulture);
+            }
+        }
+        
+        public static string Jeux_EmptyMode_PasDeJeu {
+            get {
+                return ResourceManager.GetString("Jeux_EmptyMode_PasDeJeu", resourceCulture);
+            }
+        }
+        
+        public static string Legal_UtilisateurActif_Moyenne {
+            get {
+                return ResourceManager.GetString("Legal_UtilisateurActif_Moyenne", resourceCulture);
+            }
+        }
+        
+        public static string Lien_General_TitreListe {
+            get {
+                return ResourceManager.GetString("Lien_General_TitreListe", resourceCulture);
+            }
+        }
+        
+        public static string Magasin_MonMagasin_Applications {
+            get {
+                return ResourceManager.GetString("Magasin_MonMagasin_Applications", resourceCulture);
+            }
+        }
+        
+        public static string Magasin_MonMagasin_MagasinSpecialisesTitre {
+            get {
+                return ResourceManager.GetString("Magasin_MonMagasin_MagasinSpecialisesTitre", resourceCulture);
+            }
+        }
+        
+        public static string Magasin_MonMagasin_SiteTitre {
+            get {
+                return ResourceManager.GetString("Magasin_MonMagasin_SiteTitre", resourceCulture);
+            }
+        }
+        
+        public static string MesCommunications_Incitation_MesBons {
+            get {
+                return ResourceManager.GetString("MesCommunications_Incitation_MesBons", resourceCulture);
+            }
+        }
+        
+        public static string MesCommunications_TicketDemat_Text1 {
+            get {
+                return ResourceManager.GetString("MesCommunications_TicketDemat_Text1", resourceCulture);
+            }
+        }
+        
+        public static string MesCommunications_TicketDemat_Text2 {
+            get {
+                return ResourceManager.GetString("MesCommunications_TicketDemat_Text2", resourceCulture);
+            }
+        }
+        
+        public static string MesCommunications_TicketDemat_Titre {
+            get {
+                return ResourceManager.GetString("MesCommunications_TicketDemat_Titre", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_Deconnection {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_Deconnection", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_Description {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_Description", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_DescriptionDerniereChance {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_DescriptionDerniereChance", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_Email {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_Email", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_EmailObligatoire {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_EmailObligatoire", resourceCulture);
+            }
+        }
+        
+        public static string PCE_AccueilPopin_PlusTard {
+            get {
+                return ResourceManager.GetString("PCE_AccueilPopin_PlusTard", resourceCulture);
+            }
+        }
+        
+        public static string PCE_Accueil_TexteIncitation {
+            get {
+                return ResourceManager.GetString("PCE_Accueil_TexteIncitation", resourceCulture);
+            }
+        }
+        
+        public static string PCE_Accueil_TexteUltimatum {
+            get {
+                return ResourceManager.GetString("PCE_Accueil_TexteUltimatum", resourceCulture);
+            }
+        }
+        
+        public static string PCE_Accueil_TexteUltimatumUnJour {
+            get {
+                return ResourceManager.GetString("PCE_Accueil_TexteUltimatumUnJour", resourceCulture);
+            }
+        }
+        
+        public static string PCE_Communication_EmailEtApp {
+            get {
+                return ResourceManager.GetString("PCE_Communication_EmailEtApp", resourceCulture);
+            }
+        }
+        
+        public static string PCE_IncitationSaisieMail_Titre {
+            get {
+                return ResourceManager.GetString("PCE_IncitationSaisieMail_Titre", resourceCulture);
+            }
+        }
+        
+        public static string PCE_Preference_Valider {
+            get {
+                return ResourceManager.GetString("PCE_Preference_Valider", resourceCulture);
+            }
+        }
+        
+        public static string Plus_Acces_Billetterie {
+            get {
+                return ResourceManager.GetString("Plus_Acces_Billetterie", resourceCulture);
+            }
+        }
+        
+        public static string Plus_Acces_Jeux {
+            get {
+                return ResourceManager.GetString("Plus_Acces_Jeux", resourceCulture);
+            }
+        }
+        
+        public static string Plus_Acces_MaCarte {
+            get {
+                return ResourceManager.GetString("Plus_Acces_MaCarte", resourceCulture);
+            }
+        }
+        
+        public static string Plus_Acces_Reglages {
+            get {
+                return ResourceManager.GetString("Plus_Acces_Reglages", resourceCulture);
+            }
+        }
+        
+        public static string Promotion_Univers_TitreVue {
+            get {
+                return ResourceManager.GetString("Promotion_Univers_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Prospectus_Liste_PasProspectus {
+            get {
+                return ResourceManager.GetString("Prospectus_Liste_PasProspectus", resourceCulture);
+            }
+        }
+        
+        public static string Rayon_Bandeau_VenteDistance {
+            get {
+                return ResourceManager.GetString("Rayon_Bandeau_VenteDistance", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Article5_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_Article5_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_CarteTormelia_ModifierCodeSecret {
+            get {
+                return ResourceManager.GetString("Reglages_CarteTormelia_ModifierCodeSecret", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_CarteTormelia_Supprimer {
+            get {
+                return ResourceManager.GetString("Reglages_CarteTormelia_Supprimer", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_CarteTormelia_Supprimer_SousTitre {
+            get {
+                return ResourceManager.GetString("Reglages_CarteTormelia_Supprimer_SousTitre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_CarteTormelia_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_CarteTormelia_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Dev_EnvoyerToken {
+            get {
+                return ResourceManager.GetString("Reglages_Dev_EnvoyerToken", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Dev_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_Dev_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Dev_ViderCache {
+            get {
+                return ResourceManager.GetString("Reglages_Dev_ViderCache", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_General_TitreVue {
+            get {
+                return ResourceManager.GetString("Reglages_General_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Notification_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_Notification_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Notification_system {
+            get {
+                return ResourceManager.GetString("Reglages_Notification_system", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_PopUp_SupprimerAnnuler {
+            get {
+                return ResourceManager.GetString("Reglages_PopUp_SupprimerAnnuler", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_PopUp_SupprimerDescription {
+            get {
+                return ResourceManager.GetString("Reglages_PopUp_SupprimerDescription", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_PopUp_SupprimerOui {
+            get {
+                return ResourceManager.GetString("Reglages_PopUp_SupprimerOui", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_PopUp_SupprimerTitre {
+            get {
+                return ResourceManager.GetString("Reglages_PopUp_SupprimerTitre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_RGPD_Notification {
+            get {
+                return ResourceManager.GetString("Reglages_RGPD_Notification", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_RGPD_Position {
+            get {
+                return ResourceManager.GetString("Reglages_RGPD_Position", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_RGPD_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_RGPD_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Support_CGU {
+            get {
+                return ResourceManager.GetString("Reglages_Support_CGU", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Support_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_Support_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Support_Tuto {
+            get {
+                return ResourceManager.GetString("Reglages_Support_Tuto", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Veille_Desactiver {
+            get {
+                return ResourceManager.GetString("Reglages_Veille_Desactiver", resourceCulture);
+            }
+        }
+        
+        public static string Reglages_Veille_Titre {
+            get {
+                return ResourceManager.GetString("Reglages_Veille_Titre", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_ListeTicket_AffichageTitreConcept {
+            get {
+                return ResourceManager.GetString("Ticket_ListeTicket_AffichageTitreConcept", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_ListeTicket_AffichageTitreDate {
+            get {
+                return ResourceManager.GetString("Ticket_ListeTicket_AffichageTitreDate", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_Liste_NavigationErreurPasInternet {
+            get {
+                return ResourceManager.GetString("Ticket_Liste_NavigationErreurPasInternet", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_Liste_NavigationErreurTitre {
+            get {
+                return ResourceManager.GetString("Ticket_Liste_NavigationErreurTitre", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_Liste_OpterTicketDemat {
+            get {
+                return ResourceManager.GetString("Ticket_Liste_OpterTicketDemat", resourceCulture);
+            }
+        }
+        
+        public static string Ticket_Liste_PasInternetDuplicata {
+            get {
+                return ResourceManager.GetString("Ticket_Liste_PasInternetDuplicata", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Bouton_Passer {
+            get {
+                return ResourceManager.GetString("Tuto_Bouton_Passer", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_MesBons_TitreVue {
+            get {
+                return ResourceManager.GetString("Tuto_MesBons_TitreVue", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_Bonjour {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_Bonjour", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_Choisir {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_Choisir", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionChoixReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionChoixReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionMarche {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionMarche", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionMemo {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionMemo", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionProspectus {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionProspectus", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_DescriptionSolde {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_DescriptionSolde", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_PiedChoixReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_PiedChoixReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_SousDescriptionChoixReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_SousDescriptionChoixReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_SousDescriptionMemo {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_SousDescriptionMemo", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_SousDescriptionProspectus {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_SousDescriptionProspectus", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_SousDescriptionReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_SousDescriptionReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_SousDescriptionSolde {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_SousDescriptionSolde", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreChoixReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreChoixReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreMarche {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreMarche", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreMemo {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreMemo", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreProspectus {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreProspectus", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreReduction {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreReduction", resourceCulture);
+            }
+        }
+        
+        public static string Tuto_Presentation_TitreSolde {
+            get {
+                return ResourceManager.GetString("Tuto_Presentation_TitreSolde", resourceCulture);
+            }
+        }
     }
 }
