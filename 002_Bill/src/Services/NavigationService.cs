@@ -10,9 +10,8 @@ using Bill.Business.Services;
 using Bill.Core;
 using Bill.Core.Messages.Msg;
 using Bill.Models.Magasin;
-using Bill.Models.Services;
-using Bill.UI.Common;
-using Bill.UI.Dashboard;
+using Bill.Business.Models.Services;
+using Bill.Business.Services.Statistics;
 using Bill.UI.ModeNormal;
 using Bill.UI.OnBoarding;
 using Bill.UI.Scan;
@@ -906,7 +905,7 @@ namespace Bill.Services
             var encodedUrl = UrlHelper.UrlEncode(url);
             if (notOpenInWebview)
             {
-                PushModal(new PageModalWebContentViewModel(encodedUrl, libelle));
+                PushModal(new PageModalWebContentViewModel(encodedUrl, libelle, StatisticsInfo.Modules.None));
                 return Task.CompletedTask;
             }
 

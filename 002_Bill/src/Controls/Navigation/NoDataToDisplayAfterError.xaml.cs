@@ -1,5 +1,5 @@
 using System.Runtime.CompilerServices;
-using Bill.Data;
+using Bill.Business.Resources;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -23,7 +23,7 @@ namespace Bill.Controls.Navigation
         /// </summary>
         private const int TransitionDurationMilliseconds = 350;
 
-        internal TabControl.TabInfo CurrentTabInfo { get; set; }
+        internal UI.TabControl.TabInfo CurrentTabInfo { get; set; }
         internal PageExtended CurrentModalPage { get; set; }
 
         protected Grid GridContentView { get; set; }

@@ -1,3 +1,5 @@
+using Bill.ViewModels.Scan;
+
 namespace Bill.UI.Scan
 {
 	public interface IScanListener
