@@ -222,10 +222,26 @@ namespace Bill.Server.Endpoints
             return WithAccount(call, account => Envelope.Ok(new JsonObject { ["Debits"] = account["Decagnottages"]?.DeepClone() ?? new JsonArray() }));
         }
 
+        /// <summary>The fields of AccountPersonalDataResponse, taken from the account's InfosPerso.</summary>
+        private static readonly string[] PersonalDataFields =
+        {
+            "CiviliteCode", "Prenom", "Nom", "DateNaissance", "AdresseNumero", "Adresse", "AdresseComplement", "CodePostal",
+            "Ville", "PaysCode", "Email", "TelephonePortable", "TelephoneFixe", "TypeHabitationCode"
+        };
+
         /// <summary>AccountPersonalDataResponse: the account's InfosPerso, flat in the envelope.</summary>
         private static object MesInformations(Call call)
         {
-            return WithAccount(call, account => Envelope.Ok((JsonObject)account["InfosPerso"]));
+            return WithAccount(call, account =>
+            {
+                var infos = (JsonObject)account["InfosPerso"];
+                var data = new JsonObject();
+                foreach (var field in PersonalDataFields.Where(infos.ContainsKey))
+                {
+                    data[field] = infos[field]?.DeepClone();
+                }
+                return Envelope.Ok(data);
+            });
         }
 
         /// <summary>
