@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using Bill.Business.Services;
 
 namespace Bill.Services
 {

@@ -32,5 +32,10 @@ namespace Bill.Business.Core
         {
             WriteLog(exception?.ToString());
         }
+
+        public static void WriteLog(object message)
+        {
+            WriteLog(message?.ToString());
+        }
     }
 }

@@ -29,6 +29,13 @@ namespace Bill.Business.Models.Authentication
         public string MagasinId { get; set; }
 
         /// <summary>
+        /// The store id kept under the former storage key, sent only by installs that have no
+        /// point-of-sale id yet.
+        /// </summary>
+        [JsonProperty("NoMagasinRetroCompat", NullValueHandling = NullValueHandling.Ignore)]
+        public string RetroCompatMagasinId { get; set; }
+
+        /// <summary>
         /// Private so instances come only from Create, which fills in the device fields.
         /// </summary>
         private AuthentificationPayload()
@@ -38,7 +45,7 @@ namespace Bill.Business.Models.Authentication
         /// <summary>
         /// The updateReferentials argument is never read in this method.
         /// </summary>
-        public static AuthentificationPayload Create(string magasinId, bool updateReferentials)
+        public static AuthentificationPayload Create(string magasinId, bool updateReferentials = false)
         {
             // Resolves the platform service through Xamarin.Forms; it must be registered before
             // this runs, since the result is dereferenced with no null check.

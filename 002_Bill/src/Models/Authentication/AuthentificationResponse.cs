@@ -1,4 +1,4 @@
-using Bill.Models.Referentials;
+using Bill.Business.Models.Referentials;
 using Newtonsoft.Json;
 
 namespace Bill.Business.Models.Authentication

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 using System;
 using System.Linq;
+using Bill.Business.Models.Magasin;
 
 namespace Bill.Models.Magasin
 {
@@ -32,7 +33,7 @@ namespace Bill.Models.Magasin
         public List<SocialNetwork> ReseauxSociaux { get; set; }
 
         [JsonProperty(PropertyName = "APPLICATIONS_PARTENAIRES")]
-        public List<Bill.Models.Partenaire.Partenaire> Applications { get; set; }
+        public List<Bill.Business.Models.Partenaire.Partenaire> Applications { get; set; }
 
         [JsonProperty(PropertyName = "ADRESSE")]
         public string Address { get; set; }

@@ -6,6 +6,7 @@ using Bill.Business.Resources;
 using Bill.Models.Referentials;
 using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;
+using Bill.Business.Models.Magasin;
 
 namespace Bill.Models.Magasin
 {

@@ -4,7 +4,7 @@ using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 
-using MyBill = Bill.Models;
+using MyBill = Bill.Business.Models;
 
 namespace Bill.Models.Referentials
 {

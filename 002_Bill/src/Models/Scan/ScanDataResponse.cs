@@ -29,6 +29,6 @@ namespace Bill.Models.Scan
         public string Addon { get; set; }
 
         [JsonProperty(PropertyName = "ORIGINE_CONSULTATION")]
-        public InfoProduit.InfoProduitTagOrigin Origin { get; set; }
+        public Business.Models.InfoProduit.InfoProduitTagOrigin Origin { get; set; }
     }
 }

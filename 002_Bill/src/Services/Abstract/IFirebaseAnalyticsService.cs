@@ -2,7 +2,7 @@ namespace Bill.Business.Services.Abstract
 {
 	public interface IFirebaseAnalyticsService
 	{
-		void LogEvent(string eventId, object parameters);
+		void LogEvent(string eventId, object parameters = null);
 
 		void SetUserId(string userId);
 

@@ -2,7 +2,7 @@ using System;
 
 namespace Bill.Business.Models.Magasin
 {
-    using Resources;
+    using Bill.Business.Resources;
     using Referentials;
     using Core;
 

@@ -96,10 +96,11 @@ namespace Bill.Business.Utils.Extensions
 
         /// <summary>
         /// fr-FR day names are lowercase, so capitalizeFirstLetter is needed for a sentence start.
+        /// nameDay false leaves the day name out.
         /// </summary>
-        public static string ToFormattedLongDate(this DateTime dateTime, bool displayYear = true, bool capitalizeFirstLetter = false)
+        public static string ToFormattedLongDate(this DateTime dateTime, bool displayYear = true, bool capitalizeFirstLetter = false, bool nameDay = true)
         {
-            var stringFormatTemp = "dddd d MMMM";
+            var stringFormatTemp = nameDay ? "dddd d MMMM" : "d MMMM";
             if(displayYear)
                 stringFormatTemp += " yyyy";
             var dateToReturn = dateTime.ToString(stringFormatTemp, CurrentCulture);

@@ -62,7 +62,7 @@ namespace Bill.Business.Utils.Extensions
         /// so 12.001 counts as whole and prints "12 €". 12.5 with two decimals prints "12,50 €".
         /// negatif only adds a leading '-' and does not look at the sign of prix.
         /// </summary>
-        public static string ToGalmetroPriceString(this decimal prix, int nbDecimale, string devise, bool negatif)
+        public static string ToGalmetroPriceString(this decimal prix, int nbDecimale = 2, string devise = "€", bool negatif = false)
         {
             string nbDecimaleString = nbDecimale >= 0 && nbDecimale <= 3 ? nbDecimale.ToString() : "2";
             var value = prix.ToString("0.##", CultureInfo.InvariantCulture).IndexOf('.') >= 0
