@@ -8,7 +8,6 @@ using Bill.Business.Core;
 using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Utils.Helpers;
 using Bill.Controls.RoundedBoxView;
-using Bill.Controls.Lottie;
 using Bill.ViewModels.Home;
 using System.Windows.Input;
 using Bill.Controls.ImageExpand;
