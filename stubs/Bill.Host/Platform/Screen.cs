@@ -36,7 +36,14 @@ namespace Bill.Host
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => _dialogs.Add(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => _dialogs.Add(args));
 
-            app.PageAppearing += (sender, page) => { page.IsPlatformEnabled = true; Hook(page); };
+            app.PageAppearing += (sender, page) =>
+            {
+                page.IsPlatformEnabled = true;
+                Hook(page);
+                // A page on the window gets the window's size, as its renderer would give it.
+                if (!(page.Parent is Page) && page.Width <= 0)
+                    page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+            };
             app.PropertyChanging += (sender, e) =>
             {
                 if (e.PropertyName == nameof(Application.MainPage) && ModalStack.Count == 0)
