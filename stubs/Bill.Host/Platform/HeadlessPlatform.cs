@@ -14,6 +14,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Rg.Plugins.Popup.Services;
 
 namespace Bill.Host
 {
@@ -40,6 +41,8 @@ namespace Bill.Host
                 Device.Info = new HeadlessDeviceInfo();
                 DependencyService.Register<ISystemResourcesProvider, SystemResources>();
                 DependencyService.Register<IDeserializer, PropertiesStore>();
+                Screen.TopPopup = () => PopupNavigation.Instance.PopupStack.LastOrDefault();
+                Screen.PopPopup = () => PopupNavigation.Instance.PopAsync();
             }
         }
 

@@ -15,8 +15,8 @@ namespace Bill.Host
     public sealed class Screen : IDisposable
     {
         /// <summary>
-        /// The one hook for popups (Rg.Plugins.Popup): the top popup, and how to close it.
-        /// Until a popup stack is hooked in, no popup is shown.
+        /// The one hook for popups: the top popup, and how to close it (HeadlessPlatform.Init hooks
+        /// in Rg.Plugins.Popup's PopupNavigation stack).
         /// </summary>
         public static Func<Page> TopPopup { get; set; } = () => null;
         public static Func<Task> PopPopup { get; set; } = () => Task.CompletedTask;

@@ -11,6 +11,7 @@ using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Bill.Controls.Containers;
+using Rg.Plugins.Popup.Pages;
 
 namespace Bill.Host
 {
@@ -57,7 +58,11 @@ namespace Bill.Host
                 if (front == null)
                     Line(0, "(no page: the app has not set a MainPage)");
                 else
+                {
                     RenderPage(Screen.Visible(front), front != screen.TopPage() ? "popup" : front == screen.App.MainPage ? null : "modal");
+                    if (front is PopupPage popup)
+                        Action(1, "tap outside the popup", popup, popup.SendBackgroundClick);
+                }
             }
             return _out.ToString();
         }

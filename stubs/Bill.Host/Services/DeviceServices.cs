@@ -1,10 +1,10 @@
 // Stands in for what 004_BillDroid's MainActivity sets up before the app starts: the Android
 // implementations of the app's device interfaces, registered with the DependencyService, and the
 // app's main thread id.
-using Bill.Services;
-using Bill.Services.Abstract;
-using Bill.Services.ActionForSocialNetwork;
-using Bill.Services.DeviceInfo;
+using Bill.Business.Services;
+using Bill.Business.Services.Abstract;
+using Bill.Business.Services.ActionForSocialNetwork;
+using Bill.Business.Services.DeviceInfo;
 using Xamarin.Forms;
 
 namespace Bill.Host.Services
@@ -29,6 +29,8 @@ namespace Bill.Host.Services
             DependencyService.Register<IBrareRioService, HostBrareRioService>();
             DependencyService.Register<IOpenFileHelper, HostOpenFileHelper>();
             DependencyService.Register<ILaunchScanAchatForMC18, HostLaunchScanAchat>();
+            DependencyService.Register<ICalendarService, HostCalendarService>();
+            DependencyService.Register<Bill.Business.Services.StoreReview.IStoreReviewService, HostStoreReviewService>();
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stands in for 004_BillDroid ATTManagerImplementation: Android asks no tracking permission and
 // starts the tracking SDKs (Adjust, Facebook, Firebase) at once.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

@@ -3,7 +3,7 @@
 // separated package names), by default the chain's staff app com.galmetro.galmetro.
 using System;
 using System.Linq;
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

@@ -2,7 +2,7 @@
 // 005_COBrarerioSdk): no bot protection runs here, so no response is a challenge.
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Bill.Services;
+using Bill.Business.Services;
 
 namespace Bill.Host.Services
 {

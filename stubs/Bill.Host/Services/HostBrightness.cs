@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid BrightnessManagement: full screen brightness while a card is shown.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

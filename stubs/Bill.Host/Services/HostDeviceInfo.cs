@@ -4,7 +4,7 @@
 using System;
 using System.Security.Cryptography;
 using System.Text;
-using Bill.Services.DeviceInfo;
+using Bill.Business.Services.DeviceInfo;
 
 namespace Bill.Host.Services
 {
@@ -18,9 +18,9 @@ namespace Bill.Host.Services
 
         public string OSVersion() => Environment.OSVersion.Version.ToString();
 
-        public string AppVersion() => typeof(Bill.Services.Abstract.IAppLinkService).Assembly.GetName().Version?.ToString(3) ?? "-1";
+        public string AppVersion() => typeof(Bill.Business.Services.Abstract.IAppLinkService).Assembly.GetName().Version?.ToString(3) ?? "-1";
 
-        public string AppVersionCode() => typeof(Bill.Services.Abstract.IAppLinkService).Assembly.GetName().Version?.Major.ToString() ?? "-1";
+        public string AppVersionCode() => typeof(Bill.Business.Services.Abstract.IAppLinkService).Assembly.GetName().Version?.Major.ToString() ?? "-1";
 
         public bool IsGalmetroDevice() => new HostAppLinkService().CanOpenStoreUrl("com.galmetro.galmetro");
 

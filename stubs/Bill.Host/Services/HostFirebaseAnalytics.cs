@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid FirebaseAnalyticsServiceImplementation: analytics events, written to the device log.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 using Newtonsoft.Json;
 
 namespace Bill.Host.Services

@@ -1,6 +1,6 @@
 // Stands in for 004_BillDroid LaunchScanAchatForMC18Implementation: starts self-scanning on the
 // store's handheld terminal.
-using Bill.Services;
+using Bill.Business.Services;
 
 namespace Bill.Host.Services
 {

@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid LockScreenManagementImplementation: keeps the screen on.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid LoggingImplementation: release logging (logcat on staff devices).
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

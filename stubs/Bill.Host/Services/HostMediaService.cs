@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid MediaServiceImplementation: sets up the phone's media player.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

@@ -1,7 +1,7 @@
 // Stands in for 004_BillDroid NotificationConfigurationImplementation: whether the app may show
 // notifications (BILL_HOST_NOTIFICATIONS=off says no), and the phone's settings page for them.
 using System;
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 
 namespace Bill.Host.Services
 {

@@ -1,6 +1,6 @@
 // Stands in for 004_BillDroid AndroidOpenFileExternally.OpenFileHelper: opens a file in another app.
 using System.IO;
-using Bill.Services;
+using Bill.Business.Services;
 
 namespace Bill.Host.Services
 {

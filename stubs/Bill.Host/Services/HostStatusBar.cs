@@ -1,5 +1,5 @@
 // Stands in for 004_BillDroid StatusBarImplemented: colours the phone's status bar.
-using Bill.Services.Abstract;
+using Bill.Business.Services.Abstract;
 using Xamarin.Forms;
 
 namespace Bill.Host.Services

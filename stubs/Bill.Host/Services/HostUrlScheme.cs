@@ -1,7 +1,7 @@
 // Stands in for 004_BillDroid AndroidUrlScheme: opens a social network's app link when its app is
 // installed (see HostAppLinkService), else the browser link.
 using System.Linq;
-using Bill.Services.ActionForSocialNetwork;
+using Bill.Business.Services.ActionForSocialNetwork;
 
 namespace Bill.Host.Services
 {

@@ -1,7 +1,8 @@
-using Bill.Data;
+using Bill.Business.Resources;
 using System;
 using System.ComponentModel;
 using Newtonsoft.Json;
+using Bill.Business.Models.FileAttente;
 
 namespace Bill.Models.FileAttente
 {

@@ -1,11 +1,11 @@
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.UI.TabControl;
 using Bill.Utils.Extensions;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace Bill.Models.Notifications
+namespace Bill.Business.Models.Notifications
 {
     /// <summary>
     /// Inbox entry. Only IsUnread raises change events, so bindings read the other properties once.
