@@ -12,6 +12,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Bill.Controls.Containers;
 using Rg.Plugins.Popup.Pages;
+using Xamarin.CommunityToolkit.Effects;
 
 namespace Bill.Host
 {
@@ -109,10 +110,18 @@ namespace Bill.Host
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
-            if (taps != null && taps.Count > 0 && !(element is Button) && !(element is ImageButton))
+            var touches = (element as View)?.Effects.OfType<TouchEffect>().ToList();
+            if ((taps?.Count > 0 || touches?.Count > 0) && !(element is Button) && !(element is ImageButton))
             {
                 var view = (View)element;
-                Action(depth, "tap: " + Summary(element), element, () => { if (view.IsEnabled) taps.ForEach(t => t.SendTapped(view)); });
+                // A finger goes down and up (what the touch effect reports), then the tap is recognised.
+                Action(depth, "tap: " + Summary(element), element, () =>
+                {
+                    if (!view.IsEnabled) return;
+                    touches.ForEach(t => t.HandleTouch(TouchStatus.Started));
+                    touches.ForEach(t => t.HandleTouch(TouchStatus.Completed));
+                    taps.ForEach(t => t.SendTapped(view));
+                });
                 textShown = true;
                 depth++;
             }
