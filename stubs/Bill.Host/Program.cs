@@ -1,6 +1,7 @@
 // Stands in for 004_BillDroid's MainActivity (the Android head, not built here): sets up the
 // platform, registers the device services, starts the app and shows it as text, taking commands
-// from the console or from piped input (end of input quits).
+// from the console or from piped input (end of input quits). An argument is a link the app is
+// started with.
 using System;
 using Bill.Host.Services;
 using Xamarin.Forms;
@@ -23,7 +24,8 @@ namespace Bill.Host
                 return 1;
             }
             Console.WriteLine(HostDriver.Help);
-            Console.WriteLine(driver.Render().TrimEnd());
+            // Started from a link (an intent with a link, on Android): the app gets it once it runs.
+            Console.WriteLine(args.Length > 0 ? driver.Execute("open " + args[0]) : driver.Render().TrimEnd());
             while (true)
             {
                 if (!Console.IsInputRedirected)
