@@ -290,6 +290,7 @@ namespace Bill.Host
             var structured = items as StructuredItemsView;
             if (structured != null) RenderTemplated(structured.Header, structured.HeaderTemplate, items, depth);
             var source = (items.ItemsSource ?? Array.Empty<object>()).Cast<object>().ToList();
+            Prune(items, source);
             if (source.Count == 0)
                 RenderTemplated(items.EmptyView, items.EmptyViewTemplate, items, depth);
             var grouped = items as GroupableItemsView;
@@ -334,6 +335,7 @@ namespace Bill.Host
         void RenderCarousel(CarouselView carousel, int depth)
         {
             var source = (carousel.ItemsSource ?? Array.Empty<object>()).Cast<object>().ToList();
+            Prune(carousel, source);
             if (source.Count == 0)
                 return;
             int position = Math.Max(0, Math.Min(carousel.Position, source.Count - 1));
@@ -376,6 +378,16 @@ namespace Bill.Host
             view.Parent = container;
             views[item] = view;
             return view;
+        }
+
+        /// <summary>Forgets the views of items no longer in the list (a group's items stay while the group does).</summary>
+        static void Prune(Element container, List<object> source)
+        {
+            if (!ItemViews.TryGetValue(container, out var views))
+                return;
+            var keep = new HashSet<object>(source.Concat(source.OfType<IEnumerable>().Where(g => !(g is string)).SelectMany(g => g.Cast<object>())));
+            foreach (var gone in views.Keys.Where(k => !keep.Contains(k)).ToList())
+                views.Remove(gone);
         }
 
         /// <summary>The texts shown inside element, on one line.</summary>
