@@ -48,17 +48,11 @@ namespace Bill.Host
             }
         }
 
-        /// <summary>What MainActivity does before LoadApplication(new App()): device services in, then the app.</summary>
-        static Application CreateApp()
+        /// <summary>What MainActivity does: device services in, then LoadApplication(new App()).</summary>
+        public static Application CreateApp()
         {
             DeviceServices.Register();
-            var appType = Type.GetType("Bill.App, Bill.Business");
-            if (appType == null)
-            {
-                Console.WriteLine("(Bill.App is not in the build yet: running an empty application)");
-                return new Application();
-            }
-            return (Application)Activator.CreateInstance(appType);
+            return new App();
         }
     }
 }

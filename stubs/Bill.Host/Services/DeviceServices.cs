@@ -30,6 +30,7 @@ namespace Bill.Host.Services
             DependencyService.Register<IOpenFileHelper, HostOpenFileHelper>();
             DependencyService.Register<ILaunchScanAchatForMC18, HostLaunchScanAchat>();
             DependencyService.Register<ICalendarService, HostCalendarService>();
+            DependencyService.Register<IHtmlToPdfGenerator, HostHtmlToPdfGenerator>();
             DependencyService.Register<Bill.Business.Services.StoreReview.IStoreReviewService, HostStoreReviewService>();
         }
     }
