@@ -121,11 +121,13 @@ namespace Bill.Host
             protected override void DisableTimer() { }
         }
 
+        /// <summary>The screen of Xamarin.Essentials' main display (BILL_DISPLAY_WIDTH, BILL_DISPLAY_DENSITY), 16:9 upright.</summary>
         sealed class HeadlessDeviceInfo : DeviceInfo
         {
-            public override Size PixelScreenSize => new Size(1080, 1920);
-            public override Size ScaledScreenSize => new Size(360, 640);
-            public override double ScalingFactor => 3;
+            static Xamarin.Essentials.DisplayInfo Display => Xamarin.Essentials.DeviceDisplay.MainDisplayInfo;
+            public override Size PixelScreenSize => new Size(Display.Width, Display.Width * 16 / 9);
+            public override Size ScaledScreenSize => new Size(Display.Width / Display.Density, Display.Width * 16 / 9 / Display.Density);
+            public override double ScalingFactor => Display.Density;
         }
 
         sealed class SystemResources : ISystemResourcesProvider
