@@ -29,6 +29,9 @@ namespace Bill.Host.Services
             DependencyService.Register<IBrareRioService, HostBrareRioService>();
             DependencyService.Register<IOpenFileHelper, HostOpenFileHelper>();
             DependencyService.Register<ILaunchScanAchatForMC18, HostLaunchScanAchat>();
+            DependencyService.Register<ICalendarService, HostCalendarService>();
+            DependencyService.Register<IHtmlToPdfGenerator, HostHtmlToPdfGenerator>();
+            DependencyService.Register<Bill.Business.Services.StoreReview.IStoreReviewService, HostStoreReviewService>();
         }
     }
 }
