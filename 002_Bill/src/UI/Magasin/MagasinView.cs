@@ -12,17 +12,15 @@ using Bill.AttachedProperties;
 using Microcharts;
 using Microcharts.Forms;
 using Bill.Controls.Images;
+using FFImageLoading.Forms;
+using Xamarin.Forms.Internals;
 
 namespace Bill.UI.Magasin
 {
     [Xamarin.Forms.Xaml.XamlFilePath("UI/Magasin/MagasinView.xaml")]
+    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class MagasinView : TabContentView
     {
-        public MagasinView()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Reads Application.Current.Resources, so app resources must be loaded before this view is
         /// built; callers cast the result, so a missing or mistyped key fails here.
@@ -39,6 +37,9 @@ namespace Bill.UI.Magasin
         private void InitializeComponent()
         {
             MagasinViewInstance = this;
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName(nameof(MagasinViewInstance), this);
 
             SetBinding(TabContentView.TitleProperty, "MagasinName");
             SetBinding(TabContentView.SubTitleProperty, "MagasinHoraire");
@@ -211,7 +212,7 @@ namespace Bill.UI.Magasin
             ouverturesCarousel.IndicatorDisplayedMinPageCount = 0;
             ouverturesCarousel.SetBinding(VisualElement.IsVisibleProperty, "Magasin.HasOuvertureExceptionnel");
             ouverturesCarousel.SetBinding(CarouselViewControlExtended.ItemsSourceProperty, "Magasin.OuvertureExceptionnels");
-            ouverturesCarousel.SetValue(CarouselViewControlExtended.ItemTemplateProperty, new DataTemplate(LoadOuvertureExceptionnelleItem));
+            ouverturesCarousel.SetValue(CarouselViewControlExtended.ItemTemplateProperty, CreateHoraireExceptionelTemplate());
             horairesStack.Children.Add(ouverturesCarousel);
 
             var fermeturesSeparator = new BoxView { Style = horizontalSeparatorStyle };
@@ -237,7 +238,7 @@ namespace Bill.UI.Magasin
             fermeturesCarousel.IndicatorDisplayedMinPageCount = 0;
             fermeturesCarousel.SetBinding(VisualElement.IsVisibleProperty, "Magasin.HasFermetureExceptionnels");
             fermeturesCarousel.SetBinding(CarouselViewControlExtended.ItemsSourceProperty, "Magasin.FermetureExceptionnels");
-            fermeturesCarousel.SetValue(CarouselViewControlExtended.ItemTemplateProperty, new DataTemplate(LoadFermetureExceptionnelleItem));
+            fermeturesCarousel.SetValue(CarouselViewControlExtended.ItemTemplateProperty, CreateHoraireExceptionelTemplate());
             horairesStack.Children.Add(fermeturesCarousel);
 
             horairesStack.Children.Add(new BoxView { Style = horizontalSeparatorStyle });
@@ -284,7 +285,7 @@ namespace Bill.UI.Magasin
             };
             carburantList.SetBinding(BindableLayout.ItemsSourceProperty, "InfoCarburants.Carburants");
             carburantList.SetBinding(VisualElement.IsVisibleProperty, "HasCarburant");
-            BindableLayout.SetItemTemplate(carburantList, new DataTemplate(LoadCarburantItem));
+            BindableLayout.SetItemTemplate(carburantList, CreateCarburantTemplate());
             carburantStack.Children.Add(carburantList);
 
             var carburantInfos = new Label();
@@ -327,7 +328,7 @@ namespace Bill.UI.Magasin
 
             var conceptsList = new StackLayout { Spacing = 0d };
             conceptsList.SetBinding(BindableLayout.ItemsSourceProperty, "Magasin.Concepts");
-            BindableLayout.SetItemTemplate(conceptsList, new DataTemplate(LoadConceptItem));
+            BindableLayout.SetItemTemplate(conceptsList, new DataTemplate(new he { parentValues = new object[] { this }, root = this }.LoadDataTemplate));
             conceptsStack.Children.Add(conceptsList);
 
             conceptsFrame.Content = conceptsStack;
@@ -361,7 +362,7 @@ namespace Bill.UI.Magasin
 
             var applicationsList = new StackLayout { Spacing = 0d };
             applicationsList.SetBinding(BindableLayout.ItemsSourceProperty, "Magasin.Applications");
-            BindableLayout.SetItemTemplate(applicationsList, new DataTemplate(LoadApplicationItem));
+            BindableLayout.SetItemTemplate(applicationsList, CreatePartenaireItemTemplate());
             applicationsStack.Children.Add(applicationsList);
 
             applicationsFrame.Content = applicationsStack;
@@ -381,7 +382,7 @@ namespace Bill.UI.Magasin
             socialFrame.SetBinding(VisualElement.IsVisibleProperty, "HasReseauxSociaux");
             var socialList = new StackLayout { Spacing = 0d };
             socialList.SetBinding(BindableLayout.ItemsSourceProperty, "ListKnowedSocialNetwork");
-            BindableLayout.SetItemTemplate(socialList, new DataTemplate(LoadSocialNetworkItem));
+            BindableLayout.SetItemTemplate(socialList, CreateSocialNetworkTemplate());
             socialFrame.Content = socialList;
             mainGrid.Children.Add(socialFrame);
 
@@ -390,6 +391,358 @@ namespace Bill.UI.Magasin
             rootGrid.Children.Add(refreshView);
             rootGrid.Children.Add(new ActivityIndicatorView());
             Content = rootGrid;
+        }
+    
+
+        private MagasinView MagasinViewInstance;
+
+        #region Private methods
+
+        private DataTemplate CreateHoraireExceptionelTemplate()
+        {
+            // The factory runs once per displayed item, so each item gets its own Label bound to
+            // that item's HoraireExceptionelDisplay.
+            return new DataTemplate(() =>
+            {
+                var label = new Label
+                {
+                    VerticalOptions = LayoutOptions.Start
+                };
+                label.SetDynamicResource(Label.TextColorProperty, "TormeliaSecondaryColor");
+                label.SetBinding(Label.TextProperty, nameof(Horaire.HoraireExceptionelDisplay));
+                return label;
+            });
+        }
+
+        private DataTemplate CreateCarburantTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var grid = new Grid();
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                // Auto, star, Auto: the title column takes whatever width the swatch and price
+                // leave.
+                grid.ColumnDefinitions.Add(new ColumnDefinition());
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+                var colorBox = new BoxView
+                {
+                    WidthRequest = 21d,
+                    HeightRequest = 21d,
+                    VerticalOptions = LayoutOptions.Center,
+                    CornerRadius = new CornerRadius(4)
+                };
+                colorBox.SetBinding(VisualElement.BackgroundColorProperty, nameof(Carburant.Color));
+                // No column is set, so the swatch stays in column 0.
+                grid.Children.Add(colorBox);
+
+                var titleLabel = new Label
+                {
+                    VerticalOptions = LayoutOptions.Center
+                };
+                Grid.SetColumn(titleLabel, 1);
+                titleLabel.SetDynamicResource(Label.FontSizeProperty, "FontSizeBody1");
+                titleLabel.SetDynamicResource(Label.FontFamilyProperty, "SemiBoldFont");
+                titleLabel.SetBinding(Label.TextProperty, nameof(Carburant.Titre));
+                grid.Children.Add(titleLabel);
+
+                var priceLabel = new Label
+                {
+                    VerticalOptions = LayoutOptions.Center,
+                    FontFamily = "EdouardBeta"
+                };
+                Grid.SetColumn(priceLabel, 2);
+                priceLabel.SetDynamicResource(Label.FontSizeProperty, "FontSizeH6");
+                priceLabel.SetDynamicResource(Label.TextColorProperty, "TormeliaPrimaryColor");
+                // With Prix 1.85 this shows "1.85 €/L"; the decimal separator follows the current
+                // culture.
+                priceLabel.SetBinding(Label.TextProperty, nameof(Carburant.Prix), stringFormat: "{0} €/L");
+                grid.Children.Add(priceLabel);
+
+                return grid;
+            });
+        }
+
+        #endregion
+
+        private sealed partial class he
+        {
+            internal object LoadDataTemplate()
+            {
+                Grid result = new Grid
+                {
+                    HeightRequest = 60d
+                };
+
+                // This full-size button is added before the content grid so it sits underneath and
+                // takes every tap on the row.
+                Button button = new Button
+                {
+                    BackgroundColor = Color.White,
+                    CornerRadius = 0,
+                    BorderWidth = 0d
+                };
+                // The row's BindingContext is the item, so the command is read from the named
+                // page's own BindingContext, and "." passes the tapped item as its parameter.
+                button.SetBinding(Button.CommandProperty, new Binding("BindingContext.GoToConceptCommand", source: FindReference("MagasinViewInstance")));
+                button.SetBinding(Button.CommandParameterProperty, new Binding("."));
+                result.Children.Add(button);
+
+                // InputTransparent lets taps on the logo, name and chevron fall through to the
+                // button below.
+                Grid grid = new Grid
+                {
+                    Padding = new Thickness(20d, 0d, 26d, 0d),
+                    ColumnSpacing = 10d,
+                    InputTransparent = true
+                };
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                grid.ColumnDefinitions.Add(new ColumnDefinition());
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+                WebImage webImage = new WebImage
+                {
+                    WidthRequest = 40d,
+                    HeightRequest = 40d,
+                    HorizontalOptions = LayoutOptions.Center,
+                    VerticalOptions = LayoutOptions.Center
+                };
+                webImage.SetBinding(CachedImage.SourceProperty, new Binding("UrlLogo"));
+                grid.Children.Add(webImage);
+
+                Label label = new Label
+                {
+                    VerticalOptions = LayoutOptions.Center
+                };
+                Grid.SetColumn(label, 1);
+                label.FontSize = (double)FindResource("FontSizeSubtitle1");
+                label.FontFamily = (string)FindResource("SemiBoldFont");
+                label.SetBinding(Label.TextProperty, new Binding("DisplayedName"));
+                grid.Children.Add(label);
+
+                // The -30 side margins pull the separator out past the 20 and 26 padding so it
+                // reaches the row edges.
+                BoxView boxView = new BoxView
+                {
+                    Margin = new Thickness(-30d, 0d),
+                    VerticalOptions = LayoutOptions.End
+                };
+                Grid.SetColumnSpan(boxView, 3);
+                boxView.Style = (Style)FindResource("HorizontalBoxViewSeparatorStyle");
+                grid.Children.Add(boxView);
+
+                Image image = new Image
+                {
+                    HeightRequest = 13d,
+                    Source = (ImageSource)new ImageSourceConverter().ConvertFromInvariantString("chevron_cta")
+                };
+                Grid.SetColumn(image, 2);
+                grid.Children.Add(image);
+
+                result.Children.Add(grid);
+                return result;
+            }
+
+            private object FindReference(string name)
+            {
+                // The first name scope that knows the name wins; null means the command binding
+                // has no source.
+                foreach (object value in parentValues)
+                {
+                    if (value is BindableObject bindable && NameScope.GetNameScope(bindable) is INameScope scope)
+                    {
+                        object found = scope.FindByName(name);
+                        if (found != null)
+                        {
+                            return found;
+                        }
+                    }
+                }
+                return null;
+            }
+
+            private object FindResource(string key)
+            {
+                foreach (object value in parentValues)
+                {
+                    if (value is VisualElement element && element.Resources != null && element.Resources.TryGetValue(key, out object resource))
+                    {
+                        return resource;
+                    }
+                }
+                // Used only when no parent element defines the key.
+                return Application.Current.Resources[key];
+            }
+        }
+
+        private sealed partial class he
+        {
+            internal object[] parentValues;
+
+            internal MagasinView root;
+        }
+
+        /// <summary>
+        /// The page resources are searched first, then the application's. Returns null if neither
+        /// has the key.
+        /// </summary>
+        private object FindResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            if (Application.Current != null && Application.Current.Resources.TryGetValue(key, out value))
+                return value;
+            return null;
+        }
+
+        private DataTemplate CreatePartenaireItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var container = new Grid { HeightRequest = 60 };
+
+                var button = new Button
+                {
+                    BackgroundColor = Color.White,
+                    CornerRadius = 0,
+                    BorderWidth = 0
+                };
+                // The source is this view, so the command comes from the screen's BindingContext
+                // rather than the row's partner item.
+                button.SetBinding(Button.CommandProperty, new Binding("BindingContext.GoToApplicationCommand", source: this));
+                // "." passes the row's own partner item to the command.
+                button.SetBinding(Button.CommandParameterProperty, new Binding("."));
+                // The button is added first, so the content grid, sharing its cell, draws on top
+                // of it.
+                container.Children.Add(button);
+
+                // InputTransparent lets taps on the logo, name and chevron pass through to the
+                // button underneath.
+                var content = new Grid
+                {
+                    Padding = new Thickness(20, 0, 26, 0),
+                    ColumnSpacing = 10,
+                    InputTransparent = true
+                };
+                content.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                content.ColumnDefinitions.Add(new ColumnDefinition());
+                content.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+
+                var logo = new WebImage
+                {
+                    WidthRequest = 40,
+                    HeightRequest = 40,
+                    HorizontalOptions = LayoutOptions.Center,
+                    VerticalOptions = LayoutOptions.Center
+                };
+                logo.SetBinding(CachedImage.SourceProperty, "LogoImgURL");
+                content.Children.Add(logo);
+
+                var name = new Label { VerticalOptions = LayoutOptions.Center };
+                Grid.SetColumn(name, 1);
+                // This key must exist, because unboxing null to double throws.
+                name.FontSize = (double)FindResource("FontSizeSubtitle1");
+                name.FontFamily = (string)FindResource("SemiBoldFont");
+                name.SetBinding(Label.TextProperty, "Name");
+                content.Children.Add(name);
+
+                // The -30 margin widens the divider beyond the 20 and 26 padding on each side, so
+                // it spans the row's full width.
+                var separator = new BoxView
+                {
+                    Margin = new Thickness(-30, 0),
+                    VerticalOptions = LayoutOptions.End
+                };
+                Grid.SetColumnSpan(separator, 3);
+                separator.Style = (Style)FindResource("HorizontalBoxViewSeparatorStyle");
+                content.Children.Add(separator);
+
+                var chevron = new Image
+                {
+                    HeightRequest = 13,
+                    Source = "chevron_cta"
+                };
+                Grid.SetColumn(chevron, 2);
+                content.Children.Add(chevron);
+
+                container.Children.Add(content);
+                return container;
+            });
+        }
+
+        private DataTemplate CreateSocialNetworkTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                var root = new Grid { HeightRequest = 60d };
+
+                var button = new Button
+                {
+                    BackgroundColor = Color.White,
+                    CornerRadius = 0,
+                    BorderWidth = 0d
+                };
+                // The row's binding context is the list item, so the command is looked up on the
+                // view's own BindingContext through source: this.
+                button.SetBinding(Button.CommandProperty, new Binding("BindingContext.ReseauxSocialCommand", source: this));
+                // Binding to "." passes the whole list item to the command as its parameter.
+                button.SetBinding(Button.CommandParameterProperty, new Binding("."));
+                root.Children.Add(button);
+
+                // Added after the button so it draws on top, while the button still fills the row
+                // as the tap target.
+                var content = new Grid
+                {
+                    Padding = new Thickness(16d, 0d),
+                    ColumnSpacing = 20d,
+                    InputTransparent = true
+                };
+                content.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+                content.ColumnDefinitions.Add(new ColumnDefinition());
+
+                var image = new Image
+                {
+                    WidthRequest = 25d,
+                    HeightRequest = 25d,
+                    VerticalOptions = LayoutOptions.Center
+                };
+                image.SetBinding(Image.SourceProperty, new Binding("Image"));
+                content.Children.Add(image);
+
+                var label = new Label
+                {
+                    VerticalOptions = LayoutOptions.Center,
+                    FontFamily = (string)GetStaticResource("SemiBoldFont"),
+                    FontSize = (double)GetStaticResource("FontSizeSubtitle1"),
+                    TextColor = (Color)GetStaticResource("TormeliaPrimaryColor")
+                };
+                Grid.SetColumn(label, 1);
+                label.SetBinding(Label.TextProperty, new Binding("Description"));
+                content.Children.Add(label);
+
+                var separator = new BoxView
+                {
+                    Margin = new Thickness(-20d, 0d),
+                    VerticalOptions = LayoutOptions.End,
+                    Style = (Style)GetStaticResource("HorizontalBoxViewSeparatorStyle")
+                };
+                Grid.SetColumnSpan(separator, 2);
+                content.Children.Add(separator);
+
+                root.Children.Add(content);
+                return root;
+            });
+        }
+
+        /// <summary>
+        /// Resources on this view take precedence over application resources; a key found in
+        /// neither throws from the application dictionary.
+        /// </summary>
+        private object GetStaticResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+                return value;
+            return Application.Current.Resources[key];
         }
     }
 }
