@@ -392,7 +392,6 @@ namespace Bill.UI.Magasin
             rootGrid.Children.Add(new ActivityIndicatorView());
             Content = rootGrid;
         }
-    
 
         private MagasinView MagasinViewInstance;
 
