@@ -1,6 +1,5 @@
 using System;
 using Bill.Constants;
-using Bill.Controls.Extension;
 using Bill.UI.Compte.ModifyPersonalData;
 using Bill.UI.Divers;
 using Xamarin.Essentials;
@@ -17,33 +16,45 @@ namespace Bill.UI.PCE
         public static readonly BindableProperty EmailProperty
             = BindableProperty.Create(nameof(Email), typeof(string), typeof(PCEView), "", propertyChanged: EmailChanged);
 
-        public static readonly BindableProperty IsEmailValidProperty
-            = BindablePropertyExtension.Create();
+        /// <summary>
+        /// Starts true so the section does not report an invalid e-mail before anything has been
+        /// typed.
+        /// </summary>
+        public static readonly BindableProperty IsEmailValidProperty =
+                    BindableProperty.Create("IsEmailValid", typeof(bool), typeof(PCEView), true, BindingMode.TwoWay);
 
-        public static readonly BindableProperty ForceHideContactProperty
-            = BindablePropertyExtension.Create();
+        public static readonly BindableProperty ForceHideContactProperty =
+            BindableProperty.Create("ForceHideContact", typeof(bool), typeof(PCEView), false);
 
-        public static readonly BindableProperty IsEmailNotExistProperty
-            = BindablePropertyExtension.Create();
+        public static readonly BindableProperty IsEmailNotExistProperty =
+                    BindableProperty.Create("IsEmailNotExist", typeof(bool), typeof(PCEView), true, BindingMode.TwoWay);
 
-        public static readonly BindableProperty PhoneNumberProperty
-            = BindablePropertyExtension.Create();
+        /// <summary>
+        /// Shares its change handler with IsSmsAvailable, so a new number and a change in SMS
+        /// availability take the same path.
+        /// </summary>
+        public static readonly BindableProperty PhoneNumberProperty = BindableProperty.Create("PhoneNumber", typeof(string), typeof(OptinIncitationView), string.Empty, BindingMode.TwoWay,
+                                                                        null, PhoneNumberOrSmsDispoChanged);
 
-        public static readonly BindableProperty IsOptinMailActiveProperty
-            = BindablePropertyExtension.Create();
+        /// <summary>
+        /// Nullable so that "no choice made yet" stays distinct from an explicit refusal; false
+        /// must not be used as the default.
+        /// </summary>
+        public static readonly BindableProperty IsOptinMailActiveProperty = BindableProperty.Create("IsOptinMailActive", typeof(bool?), typeof(OptinIncitationView), null, BindingMode.TwoWay,
+                                                                        null, null);
 
-        public static readonly BindableProperty IsOptinSmsActiveProperty
-            = BindablePropertyExtension.Create();
+        public static readonly BindableProperty IsOptinSmsActiveProperty =
+                    BindableProperty.Create("IsOptinSmsActive", typeof(bool?), typeof(OptinIncitationView), null, BindingMode.TwoWay);
 
-        public static readonly BindableProperty IsOptinComActiveProperty
-            = BindablePropertyExtension.Create();
+        public static readonly BindableProperty IsOptinComActiveProperty =
+                    BindableProperty.Create("IsOptinComActive", typeof(bool?), typeof(OptinIncitationView), null, BindingMode.TwoWay);
 
         public static readonly BindableProperty CurrentCaseProperty
             = BindableProperty.Create(nameof(CurrentCase), typeof(PCEViewContext), typeof(PCEView), PCEViewContext.Preferences, propertyChanged: CurrentCaseChanged);
 
         /// <summary>
-        /// PhoneNumber has no change callback, so DisplayPhonePart refreshes only when SMS
-        /// availability or the context changes.
+        /// PhoneNumber shares this change callback, so DisplayPhonePart refreshes when the number,
+        /// SMS availability or the context changes.
         /// </summary>
         public static readonly BindableProperty IsSmsAvailableProperty
             = BindableProperty.Create(nameof(IsSmsAvailable), typeof(bool), typeof(PCEView), true, propertyChanged: PhoneNumberOrSmsDispoChanged);
@@ -199,6 +210,17 @@ namespace Bill.UI.PCE
             var vm = new TutoHtmlLabelModalViewModel();
             vm.AddParameter("case", TutoHtmlLabelModalViewModel.ShowCase.Achat.ToString());
             _navigationService.PushModal(vm, useNavigationBar: true);
+        }
+
+        /// <summary>
+        /// The explicit values keep the mapping stable if members are reordered; Preferences (0) is
+        /// also the default for CurrentCase.
+        /// </summary>
+        public enum PCEViewContext
+        {
+            Preferences = 0,
+            Encartement = 1,
+            Incitation = 2,
         }
     }
 }
