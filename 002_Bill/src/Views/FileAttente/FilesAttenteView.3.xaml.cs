@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-
-namespace Bill.Views.FileAttente
-{
-    public partial class FilesAttenteView : Controls.Navigation.ContentPageBase
-    {
-    }
-}
