@@ -4,9 +4,15 @@ using Bill.Controls.Navigation;
 using Bill.ViewModels.InfoProduit;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Bill.Business.Models.InfoProduit;
+using FFImageLoading.Forms;
 
 namespace Bill.Views.InfoProduit
 {
+    /// <summary>
+    /// Display all PLU information.
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InfoProduitPage : ContentPageBase
     {
         InfoProduitViewModel _infoProduitViewModel;
@@ -66,5 +72,49 @@ namespace Bill.Views.InfoProduit
         {
             InitializeComponent();
         }
+
+        #region Templates
+
+        /// <summary>
+        /// Item of the product images carousel
+        /// </summary>
+        private DataTemplate CarouselImageTemplate => new DataTemplate(() =>
+        {
+            // Carousel items are fixed at 168 units wide and centred. Each item is wrapped in a
+            // grid.
+            var image = new WebImage
+            {
+                WidthRequest = 168,
+                HorizontalOptions = LayoutOptions.Center
+            };
+            image.SetBinding(WebImage.ViewCellImageSourceProperty, nameof(ProductImage.Url));
+            // Each created item subscribes to this handler, so a late-loading image re-lays out
+            // the video ratio and the indicator.
+            image.PropertyChanged += HandleCarouselImagePropertyChanged;
+
+            var grid = new Grid();
+            grid.Children.Add(image);
+
+            return grid;
+        });
+
+        /// <summary>
+        /// Thumbnail of a product image
+        /// </summary>
+        private DataTemplate ThumbnailImageTemplate => new DataTemplate(() =>
+        {
+            var image = new WebImage
+            {
+                WidthRequest = 60,
+                HeightRequest = 60
+            };
+            // Thumbnails bind the plain image source rather than the view-cell property, so they
+            // never trigger carousel relayout.
+            image.SetBinding(CachedImage.SourceProperty, nameof(ProductImage.Url));
+
+            return image;
+        });
+
+        #endregion
     }
 }
