@@ -40,7 +40,7 @@ namespace Bill.UI.Compte
         private void InitializeComponent()
         {
             MonCompteViewInstance = this;
-            var nameScope = new NameScope();
+            INameScope nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName(nameof(MonCompteViewInstance), this);
             Title = Data.TextResources.Compte_MonCompte_TitreVue;

@@ -37,7 +37,7 @@ namespace Bill.UI.ListeMemo
 			T StaticResource<T>(string key) => (T)Application.Current.Resources[key];
 
 			ListeMemoViewInstance = this;
-			var nameScope = new NameScope();
+			INameScope nameScope = new NameScope();
 			NameScope.SetNameScope(this, nameScope);
 			nameScope.RegisterName(nameof(ListeMemoViewInstance), this);
 			MemoListeView = new CollectionViewExtended();

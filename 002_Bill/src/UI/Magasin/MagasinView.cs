@@ -37,7 +37,7 @@ namespace Bill.UI.Magasin
         private void InitializeComponent()
         {
             MagasinViewInstance = this;
-            var nameScope = new NameScope();
+            INameScope nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
             nameScope.RegisterName(nameof(MagasinViewInstance), this);
 

@@ -43,6 +43,8 @@ namespace Bill.UI.Jeux.Tombola.Result
         public TombolaShowResultView()
         {
             InitializeComponent();
+            // The prize card is built in code (CreatePrizeTemplate).
+            PrizesCarousel.ItemTemplate = CreatePrizeTemplate();
             EltatiaTracker.TrackTombolaResultView(AnalyticsMetadata);
         }
 
