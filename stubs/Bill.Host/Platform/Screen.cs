@@ -15,8 +15,8 @@ namespace Bill.Host
     public sealed class Screen : IDisposable
     {
         /// <summary>
-        /// The one hook for popups (Rg.Plugins.Popup): the top popup, and how to close it.
-        /// Until a popup stack is hooked in, no popup is shown.
+        /// The one hook for popups: the top popup, and how to close it (HeadlessPlatform.Init hooks
+        /// in Rg.Plugins.Popup's PopupNavigation stack).
         /// </summary>
         public static Func<Page> TopPopup { get; set; } = () => null;
         public static Func<Task> PopPopup { get; set; } = () => Task.CompletedTask;
@@ -36,7 +36,14 @@ namespace Bill.Host
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => _dialogs.Add(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => _dialogs.Add(args));
 
-            app.PageAppearing += (sender, page) => { page.IsPlatformEnabled = true; Hook(page); };
+            app.PageAppearing += (sender, page) =>
+            {
+                page.IsPlatformEnabled = true;
+                Hook(page);
+                // A page on the window gets the window's size, as its renderer would give it.
+                if (!(page.Parent is Page) && page.Width <= 0)
+                    page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+            };
             app.PropertyChanging += (sender, e) =>
             {
                 if (e.PropertyName == nameof(Application.MainPage) && ModalStack.Count == 0)

@@ -11,6 +11,8 @@ using System.Text;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Bill.Controls.Containers;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.CommunityToolkit.Effects;
 
 namespace Bill.Host
 {
@@ -57,7 +59,11 @@ namespace Bill.Host
                 if (front == null)
                     Line(0, "(no page: the app has not set a MainPage)");
                 else
+                {
                     RenderPage(Screen.Visible(front), front != screen.TopPage() ? "popup" : front == screen.App.MainPage ? null : "modal");
+                    if (front is PopupPage popup)
+                        Action(1, "tap outside the popup", popup, popup.SendBackgroundClick);
+                }
             }
             return _out.ToString();
         }
@@ -104,10 +110,18 @@ namespace Bill.Host
             if (element is VisualElement visual && !visual.IsVisible)
                 return;
             var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
-            if (taps != null && taps.Count > 0 && !(element is Button) && !(element is ImageButton))
+            var touches = (element as View)?.Effects.OfType<TouchEffect>().ToList();
+            if ((taps?.Count > 0 || touches?.Count > 0) && !(element is Button) && !(element is ImageButton))
             {
                 var view = (View)element;
-                Action(depth, "tap: " + Summary(element), element, () => { if (view.IsEnabled) taps.ForEach(t => t.SendTapped(view)); });
+                // A finger goes down and up (what the touch effect reports), then the tap is recognised.
+                Action(depth, "tap: " + Summary(element), element, () =>
+                {
+                    if (!view.IsEnabled) return;
+                    touches.ForEach(t => t.HandleTouch(TouchStatus.Started));
+                    touches.ForEach(t => t.HandleTouch(TouchStatus.Completed));
+                    taps.ForEach(t => t.SendTapped(view));
+                });
                 textShown = true;
                 depth++;
             }
@@ -276,6 +290,7 @@ namespace Bill.Host
             var structured = items as StructuredItemsView;
             if (structured != null) RenderTemplated(structured.Header, structured.HeaderTemplate, items, depth);
             var source = (items.ItemsSource ?? Array.Empty<object>()).Cast<object>().ToList();
+            Prune(items, source);
             if (source.Count == 0)
                 RenderTemplated(items.EmptyView, items.EmptyViewTemplate, items, depth);
             var grouped = items as GroupableItemsView;
@@ -320,6 +335,7 @@ namespace Bill.Host
         void RenderCarousel(CarouselView carousel, int depth)
         {
             var source = (carousel.ItemsSource ?? Array.Empty<object>()).Cast<object>().ToList();
+            Prune(carousel, source);
             if (source.Count == 0)
                 return;
             int position = Math.Max(0, Math.Min(carousel.Position, source.Count - 1));
@@ -362,6 +378,16 @@ namespace Bill.Host
             view.Parent = container;
             views[item] = view;
             return view;
+        }
+
+        /// <summary>Forgets the views of items no longer in the list (a group's items stay while the group does).</summary>
+        static void Prune(Element container, List<object> source)
+        {
+            if (!ItemViews.TryGetValue(container, out var views))
+                return;
+            var keep = new HashSet<object>(source.Concat(source.OfType<IEnumerable>().Where(g => !(g is string)).SelectMany(g => g.Cast<object>())));
+            foreach (var gone in views.Keys.Where(k => !keep.Contains(k)).ToList())
+                views.Remove(gone);
         }
 
         /// <summary>The texts shown inside element, on one line.</summary>
