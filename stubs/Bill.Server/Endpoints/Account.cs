@@ -68,7 +68,7 @@ namespace Bill.Server.Endpoints
             if (string.IsNullOrWhiteSpace((string)infos?["Email"]))
             {
                 var email = (string)(call.Body["Optins"] as JsonObject)?["Mail"];
-                if (email == null)
+                if (string.IsNullOrWhiteSpace(email))
                 {
                     return Refusal.Of(EmailNotExistCr, "Renseignez votre adresse e-mail pour associer votre carte.");
                 }
