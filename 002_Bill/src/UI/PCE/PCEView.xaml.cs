@@ -221,6 +221,7 @@ namespace Bill.UI.PCE
             Preferences = 0,
             Encartement = 1,
             Incitation = 2,
+            SepaPage = 3,
         }
     }
 }

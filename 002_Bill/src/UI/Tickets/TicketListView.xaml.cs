@@ -366,8 +366,8 @@ namespace Bill.UI.Tickets
             // The invoice stack is hidden when the Factures list converts to false, so a row
             // without invoices keeps no empty space or top margin.
             facturesLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("Factures", converter: (IValueConverter)FindResource("ListCountToBoolConverter")));
-            // Each invoice item is built by CreateFactureCell.
-            BindableLayout.SetItemTemplate(facturesLayout, new DataTemplate(CreateFactureCell));
+            // Each invoice item is built by CreateFactureTemplate.
+            BindableLayout.SetItemTemplate(facturesLayout, CreateFactureTemplate(cell));
             grid.Children.Add(facturesLayout);
 
             var separator = new BoxView {
@@ -571,7 +571,7 @@ namespace Bill.UI.Tickets
             // an empty stack from adding its 10-unit top margin to rows without invoices.
             facturesLayout.SetBinding(VisualElement.IsVisibleProperty,
                 new Binding(nameof(Ticket.Factures), converter: (IValueConverter)FindStaticResource("ListCountToBoolConverter")));
-            BindableLayout.SetItemTemplate(facturesLayout, new DataTemplate(CreateFactureItemView));
+            BindableLayout.SetItemTemplate(facturesLayout, CreateFactureTemplate(grid));
             grid.Children.Add(facturesLayout);
 
             // The negative margins cancel the grid's 20-unit padding on left, right and bottom, so

@@ -47,7 +47,12 @@ namespace Bill.Views.PCE
             /// <summary>
             /// Modal de choix des préférences accessible depuis le magasin d'achat de la facture
             /// </summary>
-            Incitation
+            Incitation,
+
+            /// <summary>
+            /// Connection screen: the phone part shows there only when SMS is available.
+            /// </summary>
+            Connection
         }
 
         /// <summary>
