@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 
-using Bill.Models.Partenaire;
-using Bill.Models.Services;
-using Bill.Services.Http;
+using Bill.Business.Models.Partenaire;
+using Bill.Business.Models.Services;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
+using Bill.Business.Models.Partenaire;
 
 namespace Bill.Models.Referentials
 {

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 using Newtonsoft.Json;
 
-using MyBill = Bill.Models;
+using MyBill = Bill.Business.Models;
 
 namespace Bill.Models.Referentials
 {

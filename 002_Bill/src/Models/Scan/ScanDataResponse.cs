@@ -1,5 +1,5 @@
 using Newtonsoft.Json;
-using Bill.Services.Http;
+using Bill.Business.Services.Http;
 
 namespace Bill.Models.Scan
 {
@@ -29,6 +29,6 @@ namespace Bill.Models.Scan
         public string Addon { get; set; }
 
         [JsonProperty(PropertyName = "ORIGINE_CONSULTATION")]
-        public InfoProduit.InfoProduitTagOrigin Origin { get; set; }
+        public Business.Models.InfoProduit.InfoProduitTagOrigin Origin { get; set; }
     }
 }

@@ -1,8 +1,8 @@
-namespace Bill.Services.Abstract
+namespace Bill.Business.Services.Abstract
 {
 	public interface IFirebaseAnalyticsService
 	{
-		void LogEvent(string eventId, object parameters);
+		void LogEvent(string eventId, object parameters = null);
 
 		void SetUserId(string userId);
 
