@@ -661,11 +661,10 @@ namespace Bill.UI.ListeMemo
 				var found = false;
 				foreach (var parent in parentValues)
 				{
-					var resourcesProvider = parent as IResourcesProvider;
-					// Resources are read only once created, so this lookup does not create an
-					// empty dictionary on every parent. A parent that is itself a
+					var resourcesProvider = parent as VisualElement;
+					// A parent element's own resources are searched; a parent that is itself a
 					// ResourceDictionary is searched directly.
-					var resources = resourcesProvider != null && resourcesProvider.IsResourcesCreated ? resourcesProvider.Resources : parent as ResourceDictionary;
+					var resources = resourcesProvider != null ? resourcesProvider.Resources : parent as ResourceDictionary;
 					if (resources != null && resources.TryGetValue(key, out value))
 					{
 						found = true;
