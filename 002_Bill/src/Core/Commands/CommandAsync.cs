@@ -3,8 +3,10 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 
-namespace Bill.Core.Commands
+namespace Bill
 {
+    // In the namespace Bill that encloses every caller: the view models name it under Bill.Core
+    // or under Bill.Core.Commands.
     /// <summary>
     /// Wraps async delegates in Command without awaiting them, so exceptions from the returned task
     /// are not observed here.
