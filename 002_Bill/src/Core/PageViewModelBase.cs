@@ -7,7 +7,6 @@ using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Services;
-using Bill.ViewModels;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -29,6 +28,13 @@ namespace Bill
         private bool _isRefreshing;
         private bool _noConnectionNoData;
         private CancellationTokenSource _viewModelCancellationTokenSource = new CancellationTokenSource();
+
+        /// <summary>
+        /// A screen that records no statistics.
+        /// </summary>
+        protected PageViewModelBase() : this(StatisticsInfo.Modules.None)
+        {
+        }
 
         protected PageViewModelBase(StatisticsInfo.Modules module) : this(module, BatchProxyService.TrackView.None)
         {
@@ -147,7 +153,7 @@ namespace Bill
             OnPropertyChanged(nameof(IsNetworkConnected));
 
             TrackScreen();
-            TrackView();
+            TagViewOnAppearing();
 
             OnAppearingAsync().FireAndForget();
         }
@@ -201,7 +207,7 @@ namespace Bill
         /// Tags the view on the push SDK; PageViewModelCacheAware defers it until the data is
         /// loaded when asked to.
         /// </summary>
-        protected virtual void TrackView()
+        protected virtual void TagViewOnAppearing()
         {
             TagView();
         }

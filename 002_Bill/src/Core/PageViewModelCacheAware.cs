@@ -108,11 +108,11 @@ namespace Bill
         /// With trackViewOnLoaded the push tag waits for the end of the load instead of the
         /// appearing.
         /// </summary>
-        protected override void TrackView()
+        protected override void TagViewOnAppearing()
         {
             if (!_trackViewOnLoaded)
             {
-                base.TrackView();
+                base.TagViewOnAppearing();
             }
         }
 

@@ -1,7 +1,9 @@
 using System.Runtime.CompilerServices;
 
-namespace Bill.ViewModels
+namespace Bill
 {
+    // In the namespace Bill that encloses its callers: view models of Bill.UI.* and of
+    // Bill.ViewModels.* both name it.
     /// <summary>
     /// Bill's view model base: OneTrust's ViewModelBase (property storage and change notification)
     /// with the call form the app's view models use, where the flag comes before the name.

@@ -100,6 +100,11 @@ namespace Bill.Controls.Navigation
             set => SetValue(NavButtonsProperty, value);
         }
 
+        /// <summary>
+        /// Name of the screen in the tab navigation; its title unless a screen names itself.
+        /// </summary>
+        public virtual string TabName => Title;
+
         internal PageViewModelBase ViewModel => BindingContext as PageViewModelBase;
 
         /// <summary>

@@ -17,6 +17,10 @@ namespace Bill.Core.Collections
         {
         }
 
+        public ObservableRangeCollection(IEnumerable<T> collection) : base(collection)
+        {
+        }
+
         /// <summary>
         /// Adds every item, then raises one Reset (the default) or, with Add, one Add carrying the
         /// added items and their start index. Nothing is raised when there is nothing to add.
