@@ -67,6 +67,17 @@ namespace Bill.Server.Endpoints
             return Results.Text(Envelope.Fail(cr, message).ToJsonString(WriteOptions), "application/json; charset=utf-8", Encoding.UTF8, StatusCodes.Status400BadRequest);
         }
 
+        /// <summary>
+        /// An answer sent as it is, without the DATA wrapping of first-generation calls: for a call whose response
+        /// type has no data of that shape (e.g. GenericResponse&lt;string&gt; of a grid sent).
+        /// </summary>
+        public static object AsIs(object answer)
+        {
+            return answer is JsonObject envelope
+                ? Results.Text(envelope.ToJsonString(WriteOptions), "application/json; charset=utf-8", Encoding.UTF8)
+                : answer;
+        }
+
         /// <summary>A date as the app reads it: local time without zone (the app compares it with DateTime.Now).</summary>
         public static string Date(DateTime date)
         {

@@ -9,7 +9,8 @@ namespace Bill.Server.Endpoints
     /// <summary>
     /// Weko/RecupererProchainTirage (WekoHomeInfo), Weko/SaisirGrille (WekoPayload: Numeros), Weko/RecupererHistorique
     /// (WekoHistoryResponse: WekoHistoriqueTirage) and Weko/RecupererDetailHistorique (GET IdTirage: WekoHistoryDetail),
-    /// from Data/weko.json. The draws are shared by all cards; each card keeps its grids per draw.
+    /// from Data/weko.json, and the same under the first generation's service code Loto. The draws are shared by all
+    /// cards; each card keeps its grids per draw.
     /// </summary>
     public class Weko : IEndpointArea
     {
@@ -21,6 +22,78 @@ namespace Bill.Server.Endpoints
             routes.Add("Weko/SaisirGrille", SaisirGrille);
             routes.Add("Weko/RecupererHistorique", Historique);
             routes.Add("Weko/RecupererDetailHistorique", DetailHistorique);
+            // The first generation's names for the same game (service code Loto, POST with CRC, UPPER_CASE fields).
+            routes.Add("Loto/RecupererProchainTirage", call => FirstGeneration(ProchainTirage(call), call));
+            routes.Add("Loto/SaisirGrille", call => GameKit.AsIs(SaisirGrille(call)));
+            routes.Add("Loto/RecupererHistorique", call => FirstGeneration(Historique(call), call));
+            routes.Add("Loto/RecupererDetailHistorique", call => FirstGeneration(DetailHistorique(call), call));
+        }
+
+        /// <summary>First generation field names of the weko answers (002 Models/Jeux/Weko*).</summary>
+        private static readonly Dictionary<string, string> FirstGenerationNames = new Dictionary<string, string>
+        {
+            ["DateTirage"] = "DATE_TIRAGE", ["DatePrecedentTirage"] = "DATE_PRECEDENT_TIRAGE", ["MontantPartage"] = "MONTANT_PARTAGE",
+            ["TailleGrille"] = "TAILLE_GRILLE", ["NombreNumeroAJouer"] = "NOMBRE_NUMERO_A_JOUER", ["SatutTirageEnCours"] = "STATUT_TIRAGE_EN_COURS",
+            ["Grille"] = "GRILLE", ["NumerosJoues"] = "NUMEROS_JOUES", ["JackpotRemporte"] = "JACKPOT_REMPORTE",
+            ["JoueurADesGains"] = "JOUEUR_A_DES_GAINS", ["GainJoueurNumerique"] = "GAIN_JOUEUR", ["Numeros"] = "NUMEROS",
+            ["IdTirage"] = "ID_TIRAGE", ["Valeur"] = "VALEUR", ["EstMarque"] = "EST_MARQUE", ["NumeroTires"] = "NUMEROS_TIRES",
+            ["AJoue"] = "A_JOUE", ["EstGagnant"] = "EST_GAGNANT", ["EstGagnantAuJackpot"] = "EST_GAGNANT_AU_JACKPOT",
+            ["GainsAttribues"] = "GAINS_ATTRIBUES", ["GainNumerique"] = "GAIN", ["Resultats"] = "RESULTATS",
+            ["NbGagnants"] = "NB_GAGNANTS", ["MontantGain"] = "MONTANT_GAIN", ["NbNumerosGagnants"] = "NB_NUMEROS_GAGNANTS",
+            ["ARetirerEnMagasin"] = "A_RETIRER_EN_MAGASIN"
+        };
+
+        /// <summary>The first generation's TirageStatus names for StatutTirage.</summary>
+        private static readonly Dictionary<string, string> FirstGenerationStatus = new Dictionary<string, string>
+        {
+            ["EnCours"] = "JeuAccessible", ["JeuMaintenance"] = "JeuInAccessible", ["AucunTirage"] = "PasDeTirage"
+        };
+
+        /// <summary>
+        /// A second-generation answer under the first generation's names: gains as text (GAIN_JOUEUR, GAIN), the
+        /// status name, EST_ENCARTE and EST_JOUABLE; the history as a bare list. Refusals go as they are.
+        /// </summary>
+        private static object FirstGeneration(object answer, Call call)
+        {
+            if (answer is not JsonObject envelope)
+            {
+                return answer;
+            }
+            if (envelope["WekoHistoriqueTirage"] is JsonArray history)
+            {
+                return Rename(history);
+            }
+            var renamed = (JsonObject)Rename(envelope);
+            if (renamed["STATUT_TIRAGE_EN_COURS"] is JsonNode status)
+            {
+                var name = (string)status;
+                renamed["STATUT_TIRAGE_EN_COURS"] = FirstGenerationStatus.TryGetValue(name, out var old) ? old : name;
+                renamed["EST_ENCARTE"] = call.Account != null;
+                if (renamed["GRILLE"] is JsonObject grid)
+                {
+                    grid["EST_JOUABLE"] = name == "EnCours" && ((JsonArray)grid["NUMEROS_JOUES"]).Count == 0;
+                }
+            }
+            return renamed;
+        }
+
+        private static JsonNode Rename(JsonNode node)
+        {
+            switch (node)
+            {
+                case JsonObject o:
+                    var renamed = new JsonObject();
+                    foreach (var field in o)
+                    {
+                        var name = FirstGenerationNames.TryGetValue(field.Key, out var old) ? old : field.Key;
+                        renamed[name] = name is "GAIN_JOUEUR" or "GAIN" ? Euros((decimal)field.Value) : Rename(field.Value);
+                    }
+                    return renamed;
+                case JsonArray a:
+                    return new JsonArray(a.Select(Rename).ToArray());
+                default:
+                    return node?.DeepClone();
+            }
         }
 
         private static JsonObject Settings(Call call) => (JsonObject)call.Backend.Data(Area);
@@ -69,7 +142,7 @@ namespace Bill.Server.Endpoints
             }
             var expected = (int)settings["NombreNumeroAJouer"];
             var size = (int)settings["TailleGrille"];
-            var sent = (call.Body["Numeros"] as JsonArray)?.Select(n => n?.ToString()).ToList() ?? new List<string>();
+            var sent = ((call.Body["Numeros"] ?? call.Body["NUMEROS"]) as JsonArray)?.Select(n => n?.ToString()).ToList() ?? new List<string>();
             if (sent.Count != expected)
             {
                 return GameKit.Refuse(2, $"Choisissez exactement {expected} numéros (vous en avez choisi {sent.Count}).");
@@ -116,7 +189,7 @@ namespace Bill.Server.Endpoints
 
         private static object DetailHistorique(Call call)
         {
-            var id = call.Arg("IdTirage");
+            var id = call.Arg("IdTirage") ?? call.Arg("ID_TIRAGE");
             var draw = ((JsonArray)Draws(call)["Tirages"]).OfType<JsonObject>().FirstOrDefault(d => d["IdTirage"].ToString() == id);
             if (draw == null)
             {
