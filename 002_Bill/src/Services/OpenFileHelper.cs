@@ -1,7 +1,7 @@
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Forms;
-using Bill.Core.Messages.Msg;
-using OpenFileService;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Services;
 
 namespace Bill.Services
 {

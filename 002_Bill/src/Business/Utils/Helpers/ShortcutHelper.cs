@@ -21,7 +21,7 @@ namespace Bill.Business.Utils.Helpers
             {
                 var shortcuts = new List<AppAction>
                 {
-                    new AppAction($"tormeliaheyo://{Core.Tabs.Accueil.RootLink}/memo",
+                    new AppAction($"tormeliaheyo://{UI.TabControl.Tabs.Accueil.RootLink}/memo",
                                     TextResources.TabBar_General_Memo,
                                     TextResources.Raccourci_Memo_Description,
                                     "commun_tabbar_memo")
@@ -31,7 +31,7 @@ namespace Bill.Business.Utils.Helpers
                 // after the card changes rebuilds the list without it.
                 if (!string.IsNullOrWhiteSpace(AppContext.Context.FidelityCardNumber))
                 {
-                    shortcuts.Add(new AppAction($"tormeliaheyo://{Core.Tabs.Accueil.RootLink}/macarte", TextResources.Accueil_Carte_PleinEcran,
+                    shortcuts.Add(new AppAction($"tormeliaheyo://{UI.TabControl.Tabs.Accueil.RootLink}/macarte", TextResources.Accueil_Carte_PleinEcran,
                         TextResources.Raccourci_Carte_Description, Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.Android ? "home_icon_carte" : "plus_illustration_carte"));
                 }
 
