@@ -1,0 +1,247 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Bill.Business.Core;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Resources;
+using Bill.Business.Models.Services;
+using Bill.Business.Services;
+using Bill.Business.Services.DeviceInfo;
+using Bill.Business.Services.Http;
+using GalaSoft.MvvmLight.Messaging;
+using Newtonsoft.Json.Linq;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Bill.Tests
+{
+    /// <summary>
+    /// How HttpService reads the back end's envelope: the CR codes for technical errors (90, 91),
+    /// maintenance (100) and an expired token (80), and the HTTP 503 answer.
+    /// </summary>
+    [Collection(BillSettingsCollection.Name)]
+    public class HttpServiceTests : IDisposable
+    {
+        const string BaseUrl = "http://backend.test/";
+        const string CallPath = "/Stats/Envoyer";
+        const string CallUrl = BaseUrl + "Stats/Envoyer";
+
+        readonly FakeBackend _backend = new FakeBackend();
+        readonly List<DisplayStatusMessage> _banners = new List<DisplayStatusMessage>();
+        readonly HttpService _service;
+
+        public HttpServiceTests()
+        {
+            OneTrustTests.FormsTestPlatform.Init();
+            DependencyService.Register<IDeviceInfo, TestDeviceInfo>();
+            DependencyService.Register<IBrareRioService, NoChallenge>();
+            DependencyService.Register<DeviceInfoService>();
+            DependencyService.Register<BrareRioService>();
+            DependencyService.Register<HeaderMiddleware>();
+            DependencyService.Register<CRCCacheService>();
+            DependencyService.Register<HttpService>();
+
+            Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalUrlSetting, BaseUrl);
+            Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalPayloadKeySetting, Convert.ToBase64String(Enumerable.Range(1, 32).Select(i => (byte)i).ToArray()));
+            ConfigurationSettings.SelectCurrentConfiguration(ConfigurationSettings.MOCK_LOCAL_CONFIG);
+
+            HttpService.HttpClient = new HttpClient(_backend);
+            Messenger.Default.Register<DisplayStatusMessage>(this, _banners.Add);
+            _service = DependencyService.Get<HttpService>();
+        }
+
+        public void Dispose()
+        {
+            Messenger.Default.Unregister<DisplayStatusMessage>(this);
+            HttpService.HttpClient = null;
+            Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalUrlSetting, null);
+            Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalPayloadKeySetting, null);
+        }
+
+        [Fact]
+        public async Task Success_ReturnsTheEnvelope_WithoutBanner_AndSendsTheGenericParameters()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":0,\"DATA\":\"ok\"}");
+
+            var response = await _service.Post<GenericResponse<string>>(CallUrl, new { Valeur = 1 });
+
+            Assert.True(response.IsSuccessful);
+            Assert.Equal(0, response.Code);
+            Assert.Equal("ok", response.Data);
+            Assert.Empty(_banners);
+            var request = Assert.Single(_backend.Requests);
+            Assert.Equal("/Stats/Envoyer", request.Uri.AbsolutePath);
+            Assert.Contains("MobileId=device-1", request.Uri.Query);
+            Assert.Contains("RequestId=", request.Uri.Query);
+            Assert.Equal(1, (int)JObject.Parse(request.Body)["Valeur"]);
+        }
+
+        [Fact]
+        public async Task Cr90_ShowsTheTechnicalErrorBanner()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":90,\"MSGERR\":\"Erreur serveur\"}");
+
+            var response = await _service.Post<GenericResponse>(CallUrl);
+
+            Assert.Equal(90, response.Code);
+            var banner = Assert.Single(_banners);
+            Assert.Equal(TextResources.Technical_Server_Error_Post, banner.Message);
+            Assert.Equal(DisplayStatusMessage.Severity.Error, banner.Level);
+        }
+
+        [Fact]
+        public async Task Cr91_ShowsTheServersOwnMessage()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":91,\"MSGERR\":\"Carte inconnue\"}");
+
+            await _service.Post<GenericResponse>(CallUrl);
+
+            Assert.Equal("Carte inconnue", Assert.Single(_banners).Message);
+        }
+
+        [Theory]
+        [InlineData(false, 1)]
+        [InlineData(true, 0)]
+        public async Task Cr100_AnnouncesMaintenance_UnlessSilenced(bool silentMaintenanceMode, int expectedBanners)
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":100}");
+
+            var response = await _service.Post<GenericResponse>(CallUrl, silentMaintenanceMode: silentMaintenanceMode);
+
+            Assert.True(response.IsInMaintenance());
+            Assert.Equal(expectedBanners, _banners.Count);
+            Assert.All(_banners, banner => Assert.Equal(TextResources.Commun_ErreurServerIndisponible_Message, banner.Message));
+        }
+
+        [Theory]
+        [InlineData("{\"CR\":90}", 90)]
+        [InlineData("{\"CR\":91,\"MSGERR\":\"Non\"}", 91)]
+        public async Task TechnicalError_Throws_WhenAsked_WithTheServersCode(string answer, int expectedCode)
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, answer);
+
+            var exception = await Assert.ThrowsAsync<ServerException>(() => _service.Post<GenericResponse>(CallUrl, throwsOnServerException: true, silentErrorMode: true));
+
+            Assert.Equal(expectedCode, exception.Code);
+            Assert.Empty(_banners);
+        }
+
+        [Fact]
+        public async Task Http503_AsksForTheServiceUnavailableScreen()
+        {
+            var asked = 0;
+            _service.OnServiceUnavailableRequested = () => asked++;
+            _backend.Answer(CallPath, HttpStatusCode.ServiceUnavailable, "{}");
+
+            var response = await _service.Post<GenericResponse>(CallUrl, silentErrorMode: true);
+
+            Assert.Equal(1, asked);
+            Assert.False(response.IsSuccessful);
+        }
+
+        [Fact]
+        public async Task Cr80_Reauthenticates_ThenReplaysTheCallWithTheNewToken()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":80}");
+            _backend.Answer("/Authentification/Authentifier", HttpStatusCode.OK, "{\"CR\":0,\"JETON\":\"jeton-2\"}");
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":0,\"DATA\":\"rejoue\"}");
+            string tokenGiven = null;
+
+            var response = await _service.Post<GenericResponse<string>>(CallUrl, new { Valeur = 2 }, token => tokenGiven = token);
+
+            Assert.Equal("rejoue", response.Data);
+            Assert.Equal(new[] { "/Stats/Envoyer", "/Authentification/Authentifier", "/Stats/Envoyer" }, _backend.Requests.Select(r => r.Uri.AbsolutePath));
+            var authentication = JObject.Parse(_backend.Requests[1].Body);
+            Assert.False(string.IsNullOrEmpty((string)authentication["Data"]));
+            Assert.Equal(16, Convert.FromBase64String((string)authentication["Iv"]).Length);
+            Assert.Equal("jeton-2", _backend.Requests[2].Headers["No-Jeton"]);
+            Assert.Equal("jeton-2", tokenGiven);
+            Assert.Equal("jeton-2", Bill.AppContext.Context.Token);
+        }
+
+        [Fact]
+        public async Task Cr60_DisconnectsTheCardAndAsksForTheLoginOnce()
+        {
+            ServiceDescriptor.SetBaseUrls(new List<ListeServicesItem> { new ListeServicesItem { Code = "MonCompte", Uri = BaseUrl + "MonCompte/" } });
+            var loginAsked = 0;
+            var cardDeleted = 0;
+            _service.OnRefreshLoginRequested = () => loginAsked++;
+            Messenger.Default.Register<FidelityCardDeletedMsg>(this, _ => cardDeleted++);
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":60}");
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":60}");
+
+            Assert.Null(await _service.Post<GenericResponse>(CallUrl));
+            Assert.Null(await _service.Post<GenericResponse>(CallUrl));
+
+            Assert.Equal(1, loginAsked);
+            Assert.Equal(1, cardDeleted);
+            Assert.Contains(_backend.Requests, request => request.Uri.AbsolutePath == "/MonCompte/Deconnecter");
+            Messenger.Default.Unregister<FidelityCardDeletedMsg>(this);
+        }
+
+        /// <summary>
+        /// Answers each path from its own queue of answers, in order; a path with none left gets
+        /// an empty success.
+        /// </summary>
+        class FakeBackend : HttpMessageHandler
+        {
+            readonly Dictionary<string, Queue<(HttpStatusCode, string)>> _answers = new Dictionary<string, Queue<(HttpStatusCode, string)>>();
+            readonly List<(Uri Uri, string Body, Dictionary<string, string> Headers)> _requests = new List<(Uri, string, Dictionary<string, string>)>();
+
+            public List<(Uri Uri, string Body, Dictionary<string, string> Headers)> Requests
+            {
+                get { lock (_requests) return _requests.ToList(); }
+            }
+
+            public void Answer(string path, HttpStatusCode status, string body)
+            {
+                lock (_answers)
+                {
+                    if (!_answers.TryGetValue(path, out var queue))
+                        _answers[path] = queue = new Queue<(HttpStatusCode, string)>();
+                    queue.Enqueue((status, body));
+                }
+            }
+
+            protected override async Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
+            {
+                var body = request.Content == null ? null : await request.Content.ReadAsStringAsync();
+                lock (_requests)
+                    _requests.Add((request.RequestUri, body, request.Headers.ToDictionary(h => h.Key, h => string.Join(",", h.Value))));
+                (HttpStatusCode status, string answer) = (HttpStatusCode.OK, "{\"CR\":0}");
+                lock (_answers)
+                {
+                    if (_answers.TryGetValue(request.RequestUri.AbsolutePath, out var queue) && queue.Count > 0)
+                        (status, answer) = queue.Dequeue();
+                }
+                return new HttpResponseMessage(status) { Content = new StringContent(answer, Encoding.UTF8, "application/json"), RequestMessage = request };
+            }
+        }
+
+        class TestDeviceInfo : IDeviceInfo
+        {
+            public string GenerateDeviceId() => "device-1";
+            public string OSCode() => "Android";
+            public string PhoneModel() => "Test";
+            public string OSVersion() => "14";
+            public string AppVersion() => "1.0";
+            public string AppVersionCode() => "1";
+            public bool IsGalmetroDevice() => true;
+            public void KillApp() { }
+        }
+
+        class NoChallenge : IBrareRioService
+        {
+            public void Initialize(string brareRioApiKey) { }
+            public IDictionary<string, string> AddBrareRioHeaders(Dictionary<string, string> headers) => headers;
+            public bool VerifyResponse(Dictionary<string, string> headers, int statusCode, string url) => false;
+            public Task HandleResponse(Dictionary<string, string> headers, int statusCode, string responseContent, string url) => Task.CompletedTask;
+            public void HandleTouchEvent(object motionEvent, object view) { }
+        }
+    }
+}
