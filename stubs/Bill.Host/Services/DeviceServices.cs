@@ -31,6 +31,7 @@ namespace Bill.Host.Services
             DependencyService.Register<ILaunchScanAchatForMC18, HostLaunchScanAchat>();
             DependencyService.Register<ICalendarService, HostCalendarService>();
             DependencyService.Register<IHtmlToPdfGenerator, HostHtmlToPdfGenerator>();
+            DependencyService.Register<IBatchService, HostBatchService>();
             DependencyService.Register<Bill.Business.Services.StoreReview.IStoreReviewService, HostStoreReviewService>();
         }
     }
