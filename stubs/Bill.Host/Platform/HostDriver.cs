@@ -19,8 +19,9 @@ namespace Bill.Host
         public static TimeSpan Settle { get; set; } = TimeSpan.FromMilliseconds(
             int.TryParse(Environment.GetEnvironmentVariable("BILL_HOST_SETTLE_MS"), out var ms) ? ms : 400);
 
-        /// <summary>The longest a command waits for the main thread to settle.</summary>
-        public static TimeSpan Limit { get; set; } = TimeSpan.FromSeconds(20);
+        /// <summary>The longest a command waits for the main thread to settle (BILL_HOST_LIMIT_MS, default 5000): a screen that keeps ticking is read then.</summary>
+        public static TimeSpan Limit { get; set; } = TimeSpan.FromMilliseconds(
+            int.TryParse(Environment.GetEnvironmentVariable("BILL_HOST_LIMIT_MS"), out var limit) ? limit : 5000);
 
         public Screen Screen { get; }
 
