@@ -75,6 +75,7 @@ namespace Bill.Server.Endpoints
         public static IResult Refuse(int cr, string message, string title = null, int httpStatus = 400)
         {
             var body = Envelope.Fail(cr, message, title);
+            Console.WriteLine($"[bill-server] refused CR {cr}: {message}");
             return Results.Text(body.ToJsonString(WriteOptions), "application/json; charset=utf-8", System.Text.Encoding.UTF8, httpStatus);
         }
 

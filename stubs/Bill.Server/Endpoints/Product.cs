@@ -82,8 +82,10 @@ namespace Bill.Server.Endpoints
                 return AccountState.Refuse(2, "Ce produit n'est plus en promotion.", "Produit introuvable", 404);
             }
             var answer = (JsonObject)product.DeepClone();
-            answer.Remove("Id");
-            answer.Remove("Rayon");
+            foreach (var own in new[] { "Id", "Rayon", "Ean", "Audio", "Video" })
+            {
+                answer.Remove(own);
+            }
             var catalogue = Catalogue.Showing(call, id);
             if (catalogue != null)
             {
