@@ -10,6 +10,18 @@ namespace Bill.Controls.Navigation
     /// </summary>
     public class ContentPageBase : PageExtended
     {
+        /// <summary>
+        /// A view shown under the title in place of the text SubTitle (e.g. the store's opening
+        /// state).
+        /// </summary>
+        public static readonly BindableProperty SubTitleCustomViewProperty = BindableProperty.Create(nameof(SubTitleCustomView), typeof(View), typeof(ContentPageBase));
+
+        public View SubTitleCustomView
+        {
+            get => (View)GetValue(SubTitleCustomViewProperty);
+            set => SetValue(SubTitleCustomViewProperty, value);
+        }
+
         protected override bool OnBackButtonPressed()
         {
             if (base.OnBackButtonPressed())

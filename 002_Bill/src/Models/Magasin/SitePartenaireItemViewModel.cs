@@ -1,5 +1,5 @@
 using Bill.Core;
-using Bill.Models.Referentials;
+using Bill.Business.Models.Referentials;
 
 namespace Bill.Models.Magasin
 {

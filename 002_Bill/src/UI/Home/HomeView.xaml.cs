@@ -4,6 +4,8 @@ using Bill.Core;
 using Bill.Core.Messages.Msg;
 using Bill.Utils;
 using Bill.Utils.Helpers;
+using Bill.ViewModels.Home;
+using Bill.Views.Home;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;

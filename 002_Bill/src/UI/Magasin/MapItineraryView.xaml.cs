@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 

@@ -129,7 +129,7 @@ namespace Bill.ViewModels.FileAttente
         #region Cstr
 
         public FilesAttenteDetailViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.MaFileAttente)
+            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.FileAttente)
         {
         }
 
@@ -259,11 +259,11 @@ namespace Bill.ViewModels.FileAttente
             TimingStatusText = !HasTicket ? RayonFileAttente.TimingStatusText : TicketFileAttente.TimingStatusText;
             // True when the ticket is served or is the last one. A null ticket makes both
             // comparisons false.
-            IsTurnIsDone = TicketFileAttente?.TimingStatus == TicketFileAttente.TimingStates.Done || TicketFileAttente?.TimingStatus == TicketFileAttente.TimingStates.Last;
+            IsTurnIsDone = TicketFileAttente?.TimingStatus == TicketFileAttente.TimingStates.Passed || TicketFileAttente?.TimingStatus == TicketFileAttente.TimingStates.Now;
 
             // The expiry text is shown only for a served ticket with at least one minute left;
             // otherwise it is cleared to an empty string.
-            if (!HasTicket || _ticketDeletedMinutes <= 0 || timingStatus != TicketFileAttente.TimingStates.Done)
+            if (!HasTicket || _ticketDeletedMinutes <= 0 || timingStatus != TicketFileAttente.TimingStates.Passed)
             {
                 TicketWillBeDeleted = string.Empty;
             }

@@ -7,8 +7,6 @@ using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
-using Bill.ViewModels.Compte.Login;
-using Bill.ViewModels.Culturel;
 using Xamarin.Forms;
 
 namespace Bill.ViewModels.FileAttente
@@ -139,9 +137,9 @@ namespace Bill.ViewModels.FileAttente
 
         public FilesAttenteViewModel() : base(
             LoadingMode.LoadFromCacheThenServer,
-            StatisticsInfo.Modules.lesfilesdattente,
-            BatchProxyService.TrackView.FilesAttente,
-            isLoaded: true)
+            StatisticsInfo.Modules.FileAttente,
+            BatchProxyService.TrackView.FileAttente,
+            trackViewOnLoaded: true)
         {
         }
 
@@ -191,7 +189,7 @@ namespace Bill.ViewModels.FileAttente
         {
             // Notification UI registration happens here, on the cache load, which runs before the
             // server load in this loading mode.
-            Services.NotificationHelper.RegisterNotificationUI(NotificationRegisterOrigin.ListeFilesAttente);
+            Services.NotificationHelper.RegisterNotificationUI(NotificationRegisterOrigin.FileAttente);
             return LoadDataAsync(false);
         }
         
@@ -241,8 +239,8 @@ namespace Bill.ViewModels.FileAttente
 
                 // Queues with status Ouvert go to the main list; every other status goes to
                 // OtherRayonsList.
-                FilesAttenteList = filesAttente.Where(fileAttente => fileAttente.Status == RayonFileAttenteStatus.Ouvert).ToList();
-                OtherRayonsList = filesAttente.Where(fileAttente => fileAttente.Status != RayonFileAttenteStatus.Ouvert).ToList();
+                FilesAttenteList = filesAttente.Where(fileAttente => fileAttente.Status == RayonFileAttenteStatus.Open).ToList();
+                OtherRayonsList = filesAttente.Where(fileAttente => fileAttente.Status != RayonFileAttenteStatus.Open).ToList();
                 TicketsList = ticketsFilesAttente;
 
                 return true;

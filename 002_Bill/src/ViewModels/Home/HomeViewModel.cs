@@ -24,9 +24,6 @@ using Bill.Core.Collections;
 using Bill.Core.Commands;
 using Bill.Models.Avantages;
 using Bill.Models.Home;
-using Bill.Models.Hyper_Tickets;
-using Bill.Models.Marche;
-using Bill.Resources;
 using Bill.Services;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.Avantages.Activated;
@@ -46,7 +43,6 @@ using Bill.ViewModels.NavigationTutorial;
 using Bill.ViewModels.Notifications;
 using Bill.ViewModels.Scan;
 using Bill.ViewModels.ScanAchat;
-using Bill.ViewModels.WebContent;
 using GalaSoft.MvvmLight.Messaging;
 using OneTrust;
 using Rg.Plugins.Popup.Pages;
@@ -431,7 +427,7 @@ namespace Bill.ViewModels.Home
             _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

@@ -1,5 +1,4 @@
 using Bill.Business.Models.Referentials;
-using Bill.Business.Models.Utils;
 using Bill.Business.Utils.Extensions;
 
 namespace Bill.ViewModels.Magasin

@@ -52,7 +52,7 @@ namespace Bill.ViewModels.Magasin
 
         #region Constructor
 
-        public ConceptViewModel() : base(Business.Services.BatchProxyService.TrackView.None)
+        public ConceptViewModel() : base(Business.Services.Statistics.StatisticsInfo.Modules.None, Business.Services.BatchProxyService.TrackView.None)
         {
 
         }

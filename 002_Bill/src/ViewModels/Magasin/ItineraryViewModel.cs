@@ -48,10 +48,10 @@ namespace Bill.ViewModels.Magasin
 
         #endregion
 
-        public ItineraryViewModel() : base(trackingModule: StatisticsInfo.Modules.ItineraryMagasin)
+        public ItineraryViewModel() : base(trackingModule: StatisticsInfo.Modules.Itinerary)
         { }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             LoadAsync();

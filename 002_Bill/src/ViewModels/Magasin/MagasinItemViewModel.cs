@@ -1,10 +1,8 @@
-using Bill.Business.AssetsRepository;
 using Bill.Business.Core;
 using Bill.Business.Models.Magasin;
 using Bill.Business.Models.Referentials;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
-using Bill.ViewModels.Magasin.Concept;
 using System;
 using System.Collections.Generic;
 using System.Linq;

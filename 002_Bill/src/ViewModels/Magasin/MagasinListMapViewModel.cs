@@ -67,10 +67,10 @@ namespace Bill.ViewModels.Magasin
 
         #endregion
 
-        public MagasinListMapViewModel() : base(trackingModule: StatisticsInfo.Modules.MagasinListMap)
+        public MagasinListMapViewModel() : base(trackingModule: StatisticsInfo.Modules.FirebaseSelectMagasin)
         { }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             // Loading runs off the UI thread, so every bound update inside LoadAsync is marshalled

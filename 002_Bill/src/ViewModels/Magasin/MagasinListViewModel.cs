@@ -6,7 +6,7 @@ using Bill.Business.Core;
 using Bill.Business.Models.Magasin;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -21,7 +21,7 @@ namespace Bill.ViewModels.Magasin
 {
     public class MagasinListViewModel : MagasinListSelectorViewModelBase
     {
-        public MagasinListViewModel() : base(StatisticsInfo.Modules.Magasin, TrackView.StoreSelection)
+        public MagasinListViewModel() : base(StatisticsInfo.Modules.Magasin, TrackView.ChangerMagasin)
         {
             GoToMapVisible = true;
             BackButtonVisible = true;

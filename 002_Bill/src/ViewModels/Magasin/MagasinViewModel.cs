@@ -14,7 +14,6 @@ using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.ViewModels.Magasin.Concept;
 using Bill.ViewModels.Magasin.Plan.List;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Essentials;
@@ -72,6 +71,8 @@ namespace Bill.ViewModels.Magasin
         // Ne pas binder directement sur AppContext.Context.CurrentMagasinHoraire comme du XAML compilé pas de mise à jour du binding à la mise à jour de la propriété
         public string MagasinHoraire => AppContext.Context.CurrentMagasinHoraire;
 
+        public string MagasinName => Magasin?.Name;
+
         
         public List<SocialNetwork> ListKnowedSocialNetwork {
             get
@@ -80,7 +81,7 @@ namespace Bill.ViewModels.Magasin
                 {
                     // Networks of an undefined type are dropped so the view only lists networks it
                     // can open.
-                    return Magasin.ReseauxSociaux.Where(x => x.TypeEnum != SocialNetwork.Type.NotDefined).ToList();
+                    return Magasin.ReseauxSociaux.Where(x => x.TypeEnum != SocialNetworkType.UNKNOWN).ToList();
                 }
 
                 // An empty list rather than null, so HasReseauxSociaux and the bound list work
@@ -123,12 +124,12 @@ namespace Bill.ViewModels.Magasin
         /// The page is tracked under the home module while Initialize receives the detail module,
         /// so later navigation reuses the detail module.
         /// </summary>
-        public MagasinViewModel() : base(Bill.Business.Services.Statistics.StatisticsInfo.Modules.Monmag_home, Bill.Business.Services.BatchProxyService.TrackView.PageMonMagasin)
+        public MagasinViewModel() : base(Bill.Business.Services.Statistics.StatisticsInfo.Modules.Magasin, Bill.Business.Services.BatchProxyService.TrackView.MonMagasin)
         {
-            Initialize(Bill.Business.Services.Statistics.StatisticsInfo.Modules.Monmag_fiche);
+            Initialize(Bill.Business.Services.Statistics.StatisticsInfo.Modules.Magasin);
         }
         
-        public MagasinViewModel(Bill.Business.Services.Statistics.StatisticsInfo.Modules statisticModule) : base(statisticModule, Bill.Business.Services.BatchProxyService.TrackView.PageMonMagasin)
+        public MagasinViewModel(Bill.Business.Services.Statistics.StatisticsInfo.Modules statisticModule) : base(statisticModule, Bill.Business.Services.BatchProxyService.TrackView.MonMagasin)
         {
             Initialize(statisticModule);
         }
@@ -171,7 +172,7 @@ namespace Bill.ViewModels.Magasin
             });
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

@@ -8,7 +8,6 @@ using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.Core.Helpers;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
@@ -82,9 +81,9 @@ namespace Bill.ViewModels.Magasin
 
         #region Commands
 
-        public CommandWithLogging CallMagasinCommand => new CommandWithLogging(CallMagasin, Business.Services.Statistics.StatisticsInfo.Modules.Monmag);
+        public CommandWithLogging CallMagasinCommand => new CommandWithLogging(CallMagasin, Business.Services.Statistics.StatisticsInfo.Modules.CallMagasin);
 
-        public CommandWithLoggingAsync RoadMapCommand => new CommandWithLoggingAsync(RoadMapAsync, Business.Services.Statistics.StatisticsInfo.Modules.roadmap);
+        public CommandWithLoggingAsync RoadMapCommand => new CommandWithLoggingAsync(RoadMapAsync, Business.Services.Statistics.StatisticsInfo.Modules.Itinerary);
 
         public Command MapPopupCommand => new Command(MapPopup);
 

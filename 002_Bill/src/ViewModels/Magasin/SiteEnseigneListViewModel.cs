@@ -32,7 +32,7 @@ namespace Bill.ViewModels.Magasin
 
 
         public SiteEnseigneListViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Monmag_sites_ensei, Business.Services.BatchProxyService.TrackView.PageMonMagasinSiteEnseigne, true)
+            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.SitesAndApps, Business.Services.BatchProxyService.TrackView.MonMagasin, true)
         {
         }
 

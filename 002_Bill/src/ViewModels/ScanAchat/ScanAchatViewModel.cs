@@ -37,7 +37,7 @@ namespace Bill.ViewModels.ScanAchat
 
         public CommandAsync ClickOnScanButtonCommand => new CommandAsync(ClickOnScanButtonAsync);
 
-        public ScanAchatViewModel() : base(StatisticsInfo.Modules.SCAN_ACHAT)
+        public ScanAchatViewModel() : base(StatisticsInfo.Modules.ScanAchat)
         {
             // Stays true until the web view reports its first load end, so later navigations skip
             // the location check and loading setup.

@@ -5,7 +5,6 @@ using Bill.ViewModels.Home;
 
 namespace Bill.Views.Home
 {
-    [XamlFilePath("Views/Home/News/NewsView.xaml")]
     public partial class NewsView : Grid
     {
         public NewsView()

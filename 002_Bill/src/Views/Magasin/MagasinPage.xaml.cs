@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using Bill.Controls.Navigation;
+using Bill.UI.Magasin;
 using System.Collections.Generic;
 using Bill.AttachedProperties;
 using Bill.Business.Resources;
@@ -92,9 +93,9 @@ namespace Bill.Views.Magasin
             var frameStyle = new Style(typeof(Frame));
             frameStyle.Setters.Add(new Setter { Property = Frame.HasShadowProperty, Value = false });
             frameStyle.Setters.Add(new Setter { Property = Frame.CornerRadiusProperty, Value = 0f });
-            frameStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(0) });
+            frameStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(0) });
             frameStyle.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(0, 10, 0, 0) });
-            frameStyle.Setters.Add(new Setter { Property = Layout.IsClippedToBoundsProperty, Value = true });
+            frameStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.IsClippedToBoundsProperty, Value = true });
             Resources.Add(frameStyle);
 
             // Page content

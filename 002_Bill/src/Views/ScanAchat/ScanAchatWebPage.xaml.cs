@@ -1,8 +1,5 @@
-using Bill.Core.UserInterface;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Forms;
-using static Bill.Core.Navigation.NavigationService;
-using static Bill.Utils.FormsUtils;
 
 namespace Bill.Views.ScanAchat
 {
@@ -10,7 +7,7 @@ namespace Bill.Views.ScanAchat
 	{
 		private ViewModels.ScanAchat.ScanAchatViewModel ScanAchatViewModel => BindingContext as ViewModels.ScanAchat.ScanAchatViewModel;
 
-		public ScanAchatWebPage() : base(showFooter: false, hasActionBar: false)
+		public ScanAchatWebPage() : base()
 		{
 			InitializeComponent();
 			

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 using AndroidConf = Xamarin.Forms.PlatformConfiguration.Android;
-using Bill.Data;
 
 namespace Bill.UI.Magasin.ChatClient
 {

@@ -24,7 +24,7 @@ namespace Bill.ViewModels.Home.HomeCarburant
         
         // #CONSTRUCTORS:
         
-        public CarburantSelectPopinViewModel() : base(StatisticsInfo.Modules.HomeCarburantSelection, BatchProxyService.TrackView.Home_CarburantSelection)
+        public CarburantSelectPopinViewModel() : base(StatisticsInfo.Modules.Carburants, BatchProxyService.TrackView.None)
         {
         }
         

@@ -24,7 +24,7 @@ namespace Bill.ViewModels.Home.HomeNews
 
         // #CONSTRUCTORS:
 
-        public NewsPopupViewModel() : base(StatisticsInfo.Modules.Actualites, BatchProxyService.TrackView.Actualites)
+        public NewsPopupViewModel() : base(StatisticsInfo.Modules.Home, BatchProxyService.TrackView.None)
         {
         }
 

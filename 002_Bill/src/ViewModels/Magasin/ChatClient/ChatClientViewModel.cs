@@ -1,13 +1,11 @@
 using System.Threading.Tasks;
-using Bill.Business.Core.Logging;
 using Bill.Business.Models.Magasin.ChatClient;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using Bill.Business.Config;
 using System;
 using Bill.Utils.Helpers;
 using Bill.Business.Utils.Helpers;
@@ -29,7 +27,7 @@ namespace Bill.ViewModels.Magasin.ChatClient
 
         public Command IsNavigatedTriggeredCommand => new Command(IsNavigatedTriggered);
 
-        public ChatClientViewModel() : base(StatisticsInfo.Modules.CHAT_CLIENT)
+        public ChatClientViewModel() : base(StatisticsInfo.Modules.ChatClient)
         {
 
         }

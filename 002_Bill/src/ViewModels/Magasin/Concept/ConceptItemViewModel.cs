@@ -1,6 +1,5 @@
 using Bill.Business.Models.Magasin;
 using Bill.Business.Models.Referentials;
-using Bill.ViewModels.MonMagasin;
 
 namespace Bill.ViewModels.Magasin.Concept
 {

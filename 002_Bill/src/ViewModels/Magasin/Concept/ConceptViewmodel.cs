@@ -7,7 +7,7 @@ using Bill.Business.Models.Magasin;
 using Bill.Business.Models.Referentials;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Core.Commands;
 using GalaSoft.MvvmLight.Messaging;

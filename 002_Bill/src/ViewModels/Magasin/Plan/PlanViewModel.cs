@@ -6,8 +6,6 @@ using Bill.Business.Models.Magasin.Plan;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
-using Bill.Business.Utils.Exceptions;
-using Bill.Business.Utils.Exceptions.Abstractions;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using Bill.Controls.Containers;
@@ -77,8 +75,8 @@ namespace Bill.ViewModels.Magasin.Plan
         #endregion
 
         public PlanViewModel() : base(LoadingMode.LoadFromCacheThenServer,
-            StatisticsInfo.Modules.Plan,
-            TrackView.NoTrackViewExcept, showActivityWhileLoading:true)
+            StatisticsInfo.Modules.Plans,
+            BatchProxyService.TrackView.None)
         {
             PlanItems = new ObservableCollection<IPositionableItem>();
         }
@@ -218,7 +216,7 @@ namespace Bill.ViewModels.Magasin.Plan
                 PlanItems.Remove(specialLocationMarker);
 
             PlanSpecialPointsResponse specialPointsResponse = await Xamarin.Forms.DependencyService.Get<CRCCacheService>()
-                .GetOrFetchAsync<PlanSpecialPointsResponse>(ServiceDescriptor.PLAN_MAGASIN_CENTRES_INTERETS, this.ViewModelCancellationToken, forceServerData:forceServerData);
+                .GetOrFetchAsync<PlanSpecialPointsResponse>(ServiceDescriptor.PLAN_MAGASIN_CENTRES_INTERETS, this.ViewModelCancellationToken, forceUpdate:forceServerData);
            
             // Grouping by category changes only the order. Every point is placed.
             List<SpecialPointsCategory> specialPointsCategory = specialPointsResponse
@@ -291,7 +289,7 @@ namespace Bill.ViewModels.Magasin.Plan
             ZoomLevel = DefaultZoomLevel;
 
             // The zoom is reset before closing so the next opening starts at the default.
-            NavigationService.PopModal(resetTopHeader:true);
+            NavigationService.PopModal();
         }
 
         #endregion

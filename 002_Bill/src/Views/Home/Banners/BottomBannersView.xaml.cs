@@ -1,5 +1,3 @@
-using Bill.Controls.Wave;
-using Bill.Library.Constants;
 using Bill.ViewModels.Home;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Home.QuickAccess
 {
-    [XamlFilePath("Views/Home/QuickAccess/FileAttenteView.xaml")]
     public partial class FileAttenteView : Frame
     {
         /// <summary>

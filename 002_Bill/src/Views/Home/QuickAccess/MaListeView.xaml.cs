@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Home.QuickAccess
 {
-    [XamlFilePath("Views/Home/QuickAccess/MaListeView.xaml")]
     public partial class MaListeView : Frame
     {
         /// <summary>

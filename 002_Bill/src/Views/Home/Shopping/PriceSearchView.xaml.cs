@@ -3,13 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Bill.Business.Resources;
 using Bill.Core.Commands;
-using Bill.Core.Constants;
-using Bill.ViewModels.Cart;
-using Bill.ViewModels.CatalogueViewModel;
-using Bill.ViewModels.CommonView;
 using Bill.ViewModels.Home;
-using Bill.ViewModels.LaunchApp;
-using Bill.ViewModels.Search;
 
 
 namespace Bill.Views.Home.Shopping

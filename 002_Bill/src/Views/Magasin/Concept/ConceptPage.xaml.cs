@@ -1,7 +1,6 @@
 using Bill.Business.Models.Magasin;
 using Bill.Controls.Containers;
 using Bill.Controls.Navigation;
-using Bill.ViewModels.Magasin.Concept;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;

@@ -1,6 +1,5 @@
 using Bill.Business.Resources;
 using Bill.Controls.Containers;
-using Bill.Framework.Services;
 using System;
 using System.ComponentModel;
 using System.Threading.Tasks;

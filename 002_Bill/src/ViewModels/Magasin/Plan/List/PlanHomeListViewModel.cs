@@ -1,11 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Bill.Business.Core.Persistance;
 using Bill.Business.Models.Magasin.Plan;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
@@ -48,7 +47,7 @@ namespace Bill.ViewModels.Magasin.Plan.List
 
         public Command GoToPlanCommand => new Command(GoToPlan);
 
-        public PlanHomeListViewModel() : base(StatisticsInfo.Modules.PLAN)
+        public PlanHomeListViewModel() : base(StatisticsInfo.Modules.Plans)
         {
         }
 
@@ -75,7 +74,7 @@ namespace Bill.ViewModels.Magasin.Plan.List
                 var isNetworkConnected = IsNetworkConnected;
 
                 // offlineMode receives the current connection state as is.
-                var planResponse = await Xamarin.Forms.DependencyService.Get<CRCCacheService>().GetOrFetchAsync<PlanResponse>(ServiceDescriptor.PLAN_MAGASIN, ViewModelCancellationToken, null,offlineMode:isNetworkConnected);
+                var planResponse = await Xamarin.Forms.DependencyService.Get<CRCCacheService>().GetOrFetchAsync<PlanResponse>(ServiceDescriptor.PLAN_MAGASIN, ViewModelCancellationToken, null,forceUpdate:isNetworkConnected);
 
                 // Only the first item's first floor is read; any other floors are never shown.
                 var floor = planResponse?.Items?.FirstOrDefault()?.Floors?.FirstOrDefault();

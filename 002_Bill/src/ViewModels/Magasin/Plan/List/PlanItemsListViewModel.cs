@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Bill.Business.Models.Magasin.Plan;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Xamarin.Forms;
 
@@ -32,7 +32,7 @@ namespace Bill.ViewModels.Magasin.Plan.List
         public string Title { get; set; }
         public Command GoToPlanCommand => new Command(GoToPlan);
 
-        public PlanItemsListViewModel() : base(StatisticsInfo.Modules.PLAN)
+        public PlanItemsListViewModel() : base(StatisticsInfo.Modules.Plans)
         {
         }
 
