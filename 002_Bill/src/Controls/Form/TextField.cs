@@ -140,6 +140,7 @@ namespace Bill.Controls.Form
         public void CheckValidationAndUpdateView()
         {
             var text = Text ?? string.Empty;
+            var isValid = false;
             string error = null;
 
             if (IsMandatory && text.Length == 0)
@@ -158,8 +159,12 @@ namespace Bill.Controls.Form
             {
                 error = TextResources.PCE_IdentificationSaisieMail_ErreurMail;
             }
+            else
+            {
+                isValid = true;
+            }
 
-            IsValid = error == null;
+            IsValid = isValid;
             _errorLabel.Text = error;
             _errorLabel.IsVisible = !string.IsNullOrEmpty(error);
         }
