@@ -222,16 +222,27 @@ namespace Bill.Services
             {
                 ThreadHelper.InvokeOnUIThread(() =>
                 {
-                    var previousView = _currentTabControl.GetViews().LastOrDefault();
+                    var views = _currentTabControl.GetViews().ToList();
+                    var links = _currentTabControl.CurrentTabInfo?.NavigationLinks;
+                    // The tab's root view is never dropped. The dropped view's link goes with it
+                    // when every pushed view has its link.
+                    var dropPrevious = dropCurrent && views.Count > 1;
+                    var previousHasLink = links != null && links.Count > 0 && links.Count == views.Count - 1;
+
                     PushViewFromTabControl(tabContentView);
+
+                    if (dropPrevious && _currentTabControl.GetViews().Contains(tabContentView))
+                    {
+                        _currentTabControl.RemoveView(views.Last());
+                        if (previousHasLink)
+                        {
+                            links.RemoveAt(links.Count - 1);
+                        }
+                    }
+
                     if (generateOnBackupStack)
                     {
                         SavePushState(viewModel.GetType(), viewModel.Parameters);
-                    }
-
-                    if (dropCurrent && previousView != null && _currentTabControl.GetViews().Count() > 2)
-                    {
-                        _currentTabControl.RemoveView(previousView);
                     }
                 });
             }
