@@ -11,7 +11,8 @@ namespace Bill.Server.Endpoints
     /// Promotions/DetailProspectus (payload IdProspectus, Vitesse -> ProspectusDetailsResponse: Titre, UrlPages, PeriodeValidite,
     /// NbPages, Hauteur, Largeur, Pages, Errata), Promotions/PageProspectus (a page image, PNG, no token: UrlPages with
     /// {0} the page number and {1} the quality) and Promotions/RecupererConfigurationExterne (both the first-generation
-    /// names AFFICHER_LIENS_EXTERNE / URL_HOME_PROSPECTUS_EXTERNE and the new ones). Data/catalogues.json.
+    /// names AFFICHER_LIENS_EXTERNE / URL_HOME_PROSPECTUS_EXTERNE and the new ones); the departments of the first generation:
+    /// Promotions/RecupererUnivers and RecupererListeProduitParSousUnivers. Data/catalogues.json, products.json.
     /// </summary>
     public class Catalogue : IEndpointArea
     {
@@ -23,6 +24,63 @@ namespace Bill.Server.Endpoints
             routes.Add("Promotions/DetailProspectus", Detail);
             routes.Add("Promotions/PageProspectus", PageImage, needsToken: false);
             routes.Add("Promotions/RecupererConfigurationExterne", Configuration);
+            routes.Add("Promotions/RecupererUnivers", Departments);
+            routes.Add("Promotions/RecupererListeProduitParSousUnivers", DepartmentProducts);
+        }
+
+        /// <summary>
+        /// The promoted departments (first generation, LISTE_UNIVERS): one per "Rayon" of the product file, each with one
+        /// sub-department of its products: [{ID, NOM, URL_IMAGE, URL_IMAGE_ENTETE, SOUS_UNIVERS [{ID, NOM, NB_PRODUITS}]}].
+        /// </summary>
+        private static object Departments(Call call)
+        {
+            var list = new JsonArray();
+            foreach (var (department, index) in Product.All(call).GroupBy(p => (string)p["Rayon"]).Select((g, i) => (g, i)))
+            {
+                var id = 100 + index;
+                list.Add(new JsonObject
+                {
+                    ["ID"] = id,
+                    ["NOM"] = department.Key,
+                    ["URL_IMAGE"] = $"{call.Backend.Settings.BaseUrl}/Images/rayon-{id}.png",
+                    ["URL_IMAGE_ENTETE"] = $"{call.Backend.Settings.BaseUrl}/Images/rayon-{id}-entete.png",
+                    ["SOUS_UNIVERS"] = new JsonArray(new JsonObject
+                    {
+                        ["ID"] = id * 10 + 1,
+                        ["NOM"] = $"{department.Key} : nos promotions",
+                        ["NB_PRODUITS"] = $"{department.Count()} produit(s)"
+                    })
+                });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The products of a sub-department (DETAIL_SOUS_UNIVERS; payload ID_SOUS_UNIVERS, IdSousUnivers or Id):
+        /// [{ID, DESIGNATION, URL_IMAGE, URL_STICKER, VALIDITE, PRIX, DATE_FIN_VALIDITE}].
+        /// </summary>
+        private static object DepartmentProducts(Call call)
+        {
+            var text = call.Arg("ID_SOUS_UNIVERS") ?? call.Arg("IdSousUnivers") ?? call.Arg("Id") ?? call.Arg("ID");
+            long.TryParse(text, out var subId);
+            var index = (int)(subId / 10) - 100;
+            var department = Product.All(call).GroupBy(p => (string)p["Rayon"]).ElementAtOrDefault(index);
+            var list = new JsonArray();
+            foreach (var product in department ?? Enumerable.Empty<JsonObject>())
+            {
+                var catalogue = Showing(call, (long)product["Id"]);
+                list.Add(new JsonObject
+                {
+                    ["ID"] = product["Id"]?.DeepClone(),
+                    ["DESIGNATION"] = product["Designation"]?.DeepClone(),
+                    ["URL_IMAGE"] = ((JsonArray)product["ImageProduits"])?.OfType<JsonObject>().Select(i => i["UrlProduit"]?.DeepClone()).FirstOrDefault(),
+                    ["URL_STICKER"] = product["UrlSticker"]?.DeepClone(),
+                    ["VALIDITE"] = catalogue?["PeriodeValidite"]?.DeepClone() ?? "Offre de la semaine",
+                    ["PRIX"] = product["Prix"]?.DeepClone(),
+                    ["DATE_FIN_VALIDITE"] = catalogue?["DateFin"]?.DeepClone() ?? AccountState.Date(DateTime.Today.AddDays(7))
+                });
+            }
+            return list;
         }
 
         private static IEnumerable<JsonObject> Running(Call call)
