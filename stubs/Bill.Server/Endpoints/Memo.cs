@@ -28,23 +28,14 @@ namespace Bill.Server.Endpoints
             routes.Add("MesRecettes/Page", Recipes, needsToken: false);
         }
 
-        /// <summary>The list's owner: the linked card, else the device.</summary>
-        private static string Owner(Call call)
-        {
-            return AccountState.Card(call) ?? "appareil:" + call.Session.MobileId;
-        }
-
+        /// <summary>
+        /// The memo token names the device (base64url of its MobileId), so it stays valid across a card change and a server
+        /// reset; the list it reaches is that of the card the device has linked at the time of the call, else the device's own.
+        /// </summary>
         private static object Token(Call call)
         {
-            var owner = Owner(call);
-            var state = AccountState.ForCard(call, DataName, owner);
-            var token = (string)state["Jeton"];
-            if (token == null)
-            {
-                token = "memo-" + Guid.NewGuid().ToString("N");
-                state["Jeton"] = token;
-                Tokens(call)[token] = owner;
-            }
+            var token = "memo-" + Convert.ToBase64String(Encoding.UTF8.GetBytes(call.Session.MobileId ?? string.Empty))
+                .TrimEnd('=').Replace('+', '-').Replace('/', '_');
             return Envelope.Ok(new JsonObject
             {
                 ["Token"] = token,
@@ -52,15 +43,24 @@ namespace Bill.Server.Endpoints
             });
         }
 
-        private static JsonObject Tokens(Call call)
+        /// <summary>The owner of the list a memo token reaches, or null when the token is not one this server gave.</summary>
+        private static string OwnerOfToken(Call call, string token)
         {
-            var data = (JsonObject)AccountState.Data(call, DataName);
-            if (data["Jetons"] is not JsonObject tokens)
+            if (token == null || !token.StartsWith("memo-", StringComparison.Ordinal))
             {
-                tokens = new JsonObject();
-                data["Jetons"] = tokens;
+                return null;
             }
-            return tokens;
+            string mobileId;
+            try
+            {
+                var text = token.Substring(5).Replace('-', '+').Replace('_', '/');
+                mobileId = Encoding.UTF8.GetString(Convert.FromBase64String(text.PadRight(text.Length + (4 - text.Length % 4) % 4, '=')));
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+            return call.Backend.SessionOfDevice(mobileId)?.CardNumber ?? "appareil:" + mobileId;
         }
 
         private static string Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(CultureInfo.InvariantCulture);
@@ -114,7 +114,7 @@ namespace Bill.Server.Endpoints
         /// </summary>
         private static object Synchronise(Call call)
         {
-            var owner = (string)Tokens(call)[call.Arg("sToken") ?? string.Empty];
+            var owner = OwnerOfToken(call, call.Arg("sToken"));
             if (owner == null)
             {
                 return SyncAnswer(2, null);
@@ -222,7 +222,7 @@ namespace Bill.Server.Endpoints
         /// <summary>Up to 10 suggestions: product names and common expressions starting with, then containing, the text.</summary>
         private static object Suggest(Call call)
         {
-            if (Tokens(call)[call.Arg("sToken") ?? string.Empty] == null)
+            if (OwnerOfToken(call, call.Arg("sToken")) == null)
             {
                 return new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 2 }, ["objExpSug"] = new JsonArray() };
             }

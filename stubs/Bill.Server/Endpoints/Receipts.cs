@@ -94,11 +94,13 @@ namespace Bill.Server.Endpoints
                 tickets = tickets.Where(t => DateOf(t) < end.Value.Date.AddDays(1));
             }
             var type = call.Arg("Type");
-            if (type is "1" or "Garantie" or "ByGuarantee")
+            // The app's callers name the filters ByDate and ByGuarantee, its payload model Top5 and Garantie: both are taken,
+            // as names or as their values in either order of declaration.
+            if (type is "1" or "3" or "Garantie" or "ByGuarantee")
             {
                 tickets = tickets.Where(t => Articles(t).Any(a => a["Garantie"] != null));
             }
-            else if (type is "0" or "Top5" or "ByDate" && start == null && end == null && string.IsNullOrEmpty(store))
+            else if (type is "0" or "2" or "Top5" or "ByDate" && start == null && end == null && string.IsNullOrEmpty(store))
             {
                 tickets = tickets.Take(5);
             }

@@ -70,6 +70,12 @@ namespace Bill.Server.Server
             return token != null && _sessionsByToken.TryGetValue(token, out var session) ? session : null;
         }
 
+        /// <summary>The session of a device, or null when it has not authenticated since the start or the last reset.</summary>
+        public Session SessionOfDevice(string mobileId)
+        {
+            return mobileId != null && _sessionsByDevice.TryGetValue(mobileId, out var session) ? session : null;
+        }
+
         /// <summary>
         /// Gives the device a new token. Its earlier tokens stay valid, so calls already on their way
         /// are not turned away.
