@@ -44,7 +44,7 @@ namespace Bill.Server.Endpoints
             foreach (var offer in Offers(call).Where(o => (int?)o["Type"] != 4))
             {
                 var id = (string)offer["Id"];
-                list.Add(new JsonObject
+                var coupon = new JsonObject
                 {
                     ["ID_BON"] = id,
                     ["ID_OFFRE_IXNELIA"] = id,
@@ -57,12 +57,36 @@ namespace Bill.Server.Endpoints
                     ["URL_PHOTO"] = offer["UrlProduit"]?.DeepClone(),
                     ["URL_STICKER"] = offer["UrlSticker"]?.DeepClone(),
                     ["EAN"] = (offer["Eans"] as JsonArray)?.Select(e => (string)e).FirstOrDefault(),
+                    ["EANS"] = offer["Eans"]?.DeepClone() ?? new JsonArray(),
+                    ["MAGASIN"] = offer["PerimetreUtilisation"]?.DeepClone(),
+                    ["EST_TEL"] = (int?)offer["Type"] is 3 or 5,
                     ["DATE_DEBUT"] = offer["DateDebutDisponibilite"]?.DeepClone(),
                     ["DATE_FIN_ACTIVATION"] = offer["DateFinDisponibilite"]?.DeepClone(),
                     ["SUR_CARTE"] = actives.Contains(id)
-                });
+                };
+                AddPrices(call, offer, coupon);
+                list.Add(coupon);
             }
             return Envelope.Ok(new JsonObject { ["BONS"] = list });
+        }
+
+        /// <summary>
+        /// PRIX_ORIGINE and PRIX_APRES_REDUCTION ("1,49 €") when the coupon covers a product of the file and its amount is a
+        /// percentage ("30 %") or euros ("2,00 €").
+        /// </summary>
+        private static void AddPrices(Call call, JsonObject offer, JsonObject coupon)
+        {
+            var ean = (string)coupon["EAN"];
+            var product = ean == null ? null : Product.ByEan(call, ean);
+            var price = (decimal?)product?["Prix"];
+            var amount = ((string)offer["Montant"] ?? string.Empty).Replace("€", string.Empty).Replace("%", string.Empty).Trim();
+            if (price == null || !decimal.TryParse(amount, System.Globalization.NumberStyles.Number, AccountState.French, out var value))
+            {
+                return;
+            }
+            var after = ((string)offer["Montant"]).Contains('%') ? price.Value * (1 - value / 100m) : price.Value - value;
+            coupon["PRIX_ORIGINE"] = AccountState.Euros(price.Value);
+            coupon["PRIX_APRES_REDUCTION"] = AccountState.Euros(Math.Max(0m, Math.Round(after, 2)));
         }
 
         /// <summary>Payload {Id, JETON, IxneliaOffreId}: activates the offer; answers GenericResponse&lt;CouponAddResponse&gt;.</summary>
@@ -113,6 +137,7 @@ namespace Bill.Server.Endpoints
                     ["MONTANT"] = offer["Montant"]?.DeepClone(),
                     ["ORIGINE"] = offer["BaOrigine"]?.DeepClone() ?? 4,
                     ["EAN"] = offer["CodeSaisie"]?.DeepClone(),
+                    ["CODE_BARRE"] = offer["CodeSaisie"]?.DeepClone(),
                     ["DATE_DEBUT"] = offer["DateDebutDisponibilite"]?.DeepClone(),
                     ["DATE_FIN"] = offer["DateFinDisponibilite"]?.DeepClone(),
                     ["CONDITIONS"] = offer["ConditionsUtilisation"]?.DeepClone(),
