@@ -8,7 +8,7 @@ namespace Bill.Server.Endpoints
     /// InfosProduit/Scanner (ScanPayload {Code, Type, AddOn, OrigineConsultation} -> ScanDataResponse {Type, Objet}:
     /// "INFOS_PRODUIT" with the InfoProduitDetails of the product, else "MESSAGE" with the text to show),
     /// Promotions/DetailProduit (IdProduit -> InfoProduitProspectus), MaSelection/Recuperer (MaSelectionInfo) and
-    /// Marche/Recuperer (MarcheResponse). Data/products.json, selection.json, market.json, catalogues.json.
+    /// Marche/Recuperer (MarcheResponse); Scan/Scanner is the first-generation scan. Data/products.json, selection.json, market.json, catalogues.json.
     /// </summary>
     public class Product : IEndpointArea
     {
@@ -21,6 +21,7 @@ namespace Bill.Server.Endpoints
         public void Register(Routes routes)
         {
             routes.Add("InfosProduit/Scanner", Scan);
+            routes.Add("Scan/Scanner", FirstGenerationScan);
             routes.Add("Promotions/DetailProduit", Detail);
             routes.Add("MaSelection/Recuperer", Selection);
             routes.Add("Marche/Recuperer", call => Envelope.Ok(new JsonObject { ["Offres"] = AccountState.Data(call, "market")["Offres"]?.DeepClone() }));
@@ -71,6 +72,57 @@ namespace Bill.Server.Endpoints
                 }
             }
             return Envelope.Ok(new JsonObject { ["Type"] = "INFOS_PRODUIT", ["Objet"] = details });
+        }
+
+        /// <summary>
+        /// The first-generation scan (payload CODE, TYPE, ADD_ON, ORIGINE_CONSULTATION; answer wrapped with the CRC):
+        /// DATA {TYPE, OBJET} with the product under its first-generation names (EAN, DESIGNATION, PRIX_NUMERIQUE ...).
+        /// </summary>
+        private static object FirstGenerationScan(Call call)
+        {
+            var code = call.Arg("CODE") ?? call.Arg("Code");
+            var product = ByEan(call, code);
+            if (product == null)
+            {
+                return Envelope.Ok(new JsonObject { ["TYPE"] = "MESSAGE", ["OBJET"] = $"Le produit {code} n'est pas référencé dans votre magasin." });
+            }
+            var images = new JsonArray();
+            foreach (var image in ((JsonArray)product["ImageProduits"])?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                images.Add(new JsonObject { ["URL_PRODUIT"] = image["UrlProduit"]?.DeepClone(), ["TYPE_IMAGE"] = image["TypeImage"]?.DeepClone() });
+            }
+            var details = new JsonObject
+            {
+                ["EAN"] = product["Ean"]?.DeepClone(),
+                ["DESIGNATION"] = product["Designation"]?.DeepClone(),
+                ["PRIX_NUMERIQUE"] = product["Prix"]?.DeepClone(),
+                ["PRIX_BARRE"] = (decimal?)product["PrixBarre"] is decimal crossed ? AccountState.Euros(crossed) : null,
+                ["URL_STICKER"] = product["UrlSticker"]?.DeepClone(),
+                ["IMAGE_PRODUITS"] = images
+            };
+            if (product["Audio"] is JsonObject audio)
+            {
+                details["AUDIO"] = new JsonObject
+                {
+                    ["AVEC_EXTRAIT"] = audio["AvecExtrait"]?.DeepClone(),
+                    ["PISTES"] = new JsonArray(((JsonArray)audio["Pistes"]).OfType<JsonObject>().Select(t => (JsonNode)new JsonObject
+                    {
+                        ["TITRE"] = t["Titre"]?.DeepClone(),
+                        ["DISQUE"] = t["Disque"]?.DeepClone(),
+                        ["URL_EXTRAIT"] = t["UrlExtrait"]?.DeepClone()
+                    }).ToArray())
+                };
+            }
+            if (product["Video"] is JsonObject video)
+            {
+                details["VIDEO"] = new JsonObject
+                {
+                    ["RESUME"] = video["Resume"]?.DeepClone(),
+                    ["AVEC_EXTRAIT"] = video["AvecExtrait"]?.DeepClone(),
+                    ["URL_EXTRAIT"] = video["UrlExtrait"]?.DeepClone()
+                };
+            }
+            return Envelope.Ok(new JsonObject { ["TYPE"] = "INFOS_PRODUIT", ["OBJET"] = details });
         }
 
         /// <summary>Payload InfoProduitPayload {IdProduit, OrigineConsultation}; the catalogue that shows the product gives its name and dates.</summary>
