@@ -75,7 +75,7 @@ namespace Bill.Server.Endpoints
                     ["DESIGNATION"] = product["Designation"]?.DeepClone(),
                     ["URL_IMAGE"] = ((JsonArray)product["ImageProduits"])?.OfType<JsonObject>().Select(i => i["UrlProduit"]?.DeepClone()).FirstOrDefault(),
                     ["URL_STICKER"] = product["UrlSticker"]?.DeepClone(),
-                    ["VALIDITE"] = catalogue?["PeriodeValidite"]?.DeepClone() ?? "Offre de la semaine",
+                    ["VALIDITE"] = (catalogue == null ? null : Period(catalogue)) ?? "Offre de la semaine",
                     ["PRIX"] = product["Prix"]?.DeepClone(),
                     ["DATE_FIN_VALIDITE"] = catalogue?["DateFin"]?.DeepClone() ?? AccountState.Date(DateTime.Today.AddDays(7))
                 });
@@ -98,6 +98,21 @@ namespace Bill.Server.Endpoints
                 .Any(page => ((JsonArray)page["Produits"])?.OfType<JsonObject>().Any(pr => (long?)pr["IdProduit"] == productId) == true) == true);
         }
 
+        /// <summary>The validity text of a catalogue: "Du 8 au 31 décembre", "Du 28 novembre au 5 décembre".</summary>
+        public static string Period(JsonObject catalogue)
+        {
+            var start = AccountState.DateOf(catalogue["DateDebut"]);
+            var end = AccountState.DateOf(catalogue["DateFin"]);
+            if (start == null || end == null)
+            {
+                return null;
+            }
+            var first = start.Value.Month == end.Value.Month && start.Value.Year == end.Value.Year
+                ? start.Value.Day.ToString(CultureInfo.InvariantCulture)
+                : start.Value.ToString("d MMMM", AccountState.French);
+            return $"Du {first} au {end.Value.ToString("d MMMM", AccountState.French)}";
+        }
+
         public static string CoverUrl(Call call, JsonObject catalogue)
         {
             return $"{call.Backend.Settings.BaseUrl}/Promotions/PageProspectus?id={catalogue["IdProspectus"]}&page=1&qualite=0";
@@ -113,7 +128,7 @@ namespace Bill.Server.Endpoints
                     ["IdProspectus"] = catalogue["IdProspectus"]?.DeepClone(),
                     ["CodeProspectus"] = catalogue["CodeProspectus"]?.DeepClone(),
                     ["UrlCouverture"] = CoverUrl(call, catalogue),
-                    ["PeriodeValidite"] = catalogue["PeriodeValidite"]?.DeepClone(),
+                    ["PeriodeValidite"] = Period(catalogue),
                     ["Vitesse"] = catalogue["Vitesse"]?.DeepClone(),
                     ["Hauteur"] = catalogue["Hauteur"]?.DeepClone(),
                     ["Largeur"] = catalogue["Largeur"]?.DeepClone(),
@@ -141,7 +156,7 @@ namespace Bill.Server.Endpoints
             {
                 ["Titre"] = catalogue["Titre"]?.DeepClone(),
                 ["UrlPages"] = $"{call.Backend.Settings.BaseUrl}/Promotions/PageProspectus?id={id}&page={{0}}&qualite={{1}}",
-                ["PeriodeValidite"] = catalogue["PeriodeValidite"]?.DeepClone(),
+                ["PeriodeValidite"] = Period(catalogue),
                 ["NbPages"] = pages.Count,
                 ["Hauteur"] = catalogue["Hauteur"]?.DeepClone(),
                 ["Largeur"] = catalogue["Largeur"]?.DeepClone(),

@@ -143,7 +143,7 @@ namespace Bill.Server.Endpoints
             {
                 answer["NomProspectus"] = catalogue["Titre"]?.DeepClone();
                 answer["CodeProspectus"] = catalogue["CodeProspectus"]?.DeepClone();
-                answer["PeriodeValidite"] = catalogue["PeriodeValidite"]?.DeepClone();
+                answer["PeriodeValidite"] = Catalogue.Period(catalogue);
                 answer["DateFinValidite"] = catalogue["DateFin"]?.DeepClone();
                 answer["DateFin"] = catalogue["DateFin"]?.DeepClone();
                 answer["UrlImageProspectus"] = Catalogue.CoverUrl(call, catalogue);
