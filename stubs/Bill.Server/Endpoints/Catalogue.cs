@@ -192,14 +192,14 @@ namespace Bill.Server.Endpoints
             return Results.Bytes(Png(100 * scale, 140 * scale, Colour(hue)), "image/png");
         }
 
-        private static (byte R, byte G, byte B) Colour(int hue)
+        internal static (byte R, byte G, byte B) Colour(int hue)
         {
             double h = hue / 60.0, x = 1 - Math.Abs(h % 2 - 1);
             (double r, double g, double b) = h switch { < 1 => (1.0, x, 0.3), < 2 => (x, 1.0, 0.3), < 3 => (0.3, 1.0, x), < 4 => (0.3, x, 1.0), < 5 => (x, 0.3, 1.0), _ => (1.0, 0.3, x) };
             return ((byte)(r * 230), (byte)(g * 230), (byte)(b * 230));
         }
 
-        private static byte[] Png(int width, int height, (byte R, byte G, byte B) colour)
+        internal static byte[] Png(int width, int height, (byte R, byte G, byte B) colour)
         {
             var raw = new byte[(width * 3 + 1) * height];
             for (var y = 0; y < height; y++)
