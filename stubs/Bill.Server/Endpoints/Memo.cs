@@ -108,8 +108,8 @@ namespace Bill.Server.Endpoints
 
         /// <summary>
         /// Merges what the app sends into the owner's list. An entry without iIdExp is new (unless the list already holds
-        /// the same text); a known entry is taken from the app when the app changed it (ndModifCli not "0") no earlier than
-        /// the server did, and removed when the app marks it fSupprime. Entries the app does not mention (added elsewhere)
+        /// the same text); a known entry is taken from the app when the app changed it (its ndModifCli is not "0" and not the
+        /// one the server holds), and removed when the app marks it fSupprime. Entries the app does not mention (added elsewhere)
         /// stay. Positions follow the app's iOrdre, the others after them.
         /// </summary>
         private static object Synchronise(Call call)
@@ -179,14 +179,13 @@ namespace Bill.Server.Endpoints
                 {
                     continue; // removed meanwhile by another device
                 }
-                var changedByClient = clientTime > 0 && clientTime >= Number(current["dModifSrv"]);
+                // The app sends an entry it did not touch as the copy the server gave it (same ndModifCli); a changed entry
+                // carries the time of the app's change.
+                var changedByClient = clientTime > 0 && expression["ndModifCli"]?.ToJsonString() != current["ndModifCli"]?.ToJsonString();
                 if (deleted)
                 {
-                    if (changedByClient || clientTime == 0)
-                    {
-                        stored.Remove(current);
-                        order.Remove(current);
-                    }
+                    stored.Remove(current);
+                    order.Remove(current);
                     continue;
                 }
                 if (changedByClient)
