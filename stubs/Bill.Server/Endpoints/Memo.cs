@@ -81,6 +81,17 @@ namespace Bill.Server.Endpoints
             return 0;
         }
 
+        private static readonly System.Text.Json.JsonSerializerOptions WriteOptions = new System.Text.Json.JsonSerializerOptions
+        {
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+        };
+
+        /// <summary>The memo site answers its own JSON, without the backend's envelope (no CR).</summary>
+        private static IResult Site(JsonObject answer)
+        {
+            return Results.Text(answer.ToJsonString(WriteOptions), "application/json; charset=utf-8", Encoding.UTF8);
+        }
+
         /// <summary>An answer the app reads: it needs objCR, objIdMemo and objMemo.lstExp before it looks at the status.</summary>
         private static JsonObject SyncAnswer(int status, JsonObject list)
         {
@@ -117,14 +128,14 @@ namespace Bill.Server.Endpoints
             var owner = OwnerOfToken(call, call.Arg("sToken"));
             if (owner == null)
             {
-                return SyncAnswer(2, null);
+                return Site(SyncAnswer(2, null));
             }
             var state = AccountState.ForCard(call, DataName, owner);
             var list = state["Liste"] as JsonObject;
             var sentId = (string)call.Body["objIdMemo"]?["tIdMemoExt"] ?? (string)call.Body["objMemo"]?["tIdMemoExt"];
             if (sentId != null && sentId != (string)list?["Id"])
             {
-                return SyncAnswer(3, list);
+                return Site(SyncAnswer(3, list));
             }
 
             var now = Now();
@@ -202,7 +213,7 @@ namespace Bill.Server.Endpoints
             var limit = (int?)AccountState.Data(call, DataName)["LimiteExpressions"] ?? 100;
             if (stored.Count > limit)
             {
-                return SyncAnswer(4, list);
+                return Site(SyncAnswer(4, list));
             }
 
             var ordered = stored.OfType<JsonObject>().OrderBy(e => order.TryGetValue(e, out var o) ? o : double.MaxValue).ThenBy(e => Number(e["iIdExp"])).ToList();
@@ -215,7 +226,7 @@ namespace Bill.Server.Endpoints
             }
             working["DateModif"] = now;
             state["Liste"] = working;
-            return SyncAnswer(0, working);
+            return Site(SyncAnswer(0, working));
         }
 
         /// <summary>Up to 10 suggestions: product names and common expressions starting with, then containing, the text.</summary>
@@ -223,7 +234,7 @@ namespace Bill.Server.Endpoints
         {
             if (OwnerOfToken(call, call.Arg("sToken")) == null)
             {
-                return new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 2 }, ["objExpSug"] = new JsonArray() };
+                return Site(new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 2 }, ["objExpSug"] = new JsonArray() });
             }
             var wanted = Plain(call.Arg("sExp"));
             var candidates = Product.All(call).Select(p => (string)p["Designation"])
@@ -243,7 +254,7 @@ namespace Bill.Server.Endpoints
             {
                 list.Add(new JsonObject { ["sExp"] = suggestion });
             }
-            return new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 0 }, ["objExpSug"] = list };
+            return Site(new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 0 }, ["objExpSug"] = list });
         }
 
         /// <summary>Lower case without accents, for matching.</summary>
