@@ -1,5 +1,6 @@
 using System;
 using Bill.Core;
+using Bill.Business.Core;
 using Bill.Business.Resources;
 using Bill.Utils.Helpers;
 using Newtonsoft.Json;

@@ -1,4 +1,5 @@
 using Bill.Services;
+using Bill.Business.Services;
 using Bill.Business.Resources;
 using Xamarin.Forms;
 

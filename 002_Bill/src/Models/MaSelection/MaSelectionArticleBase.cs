@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Bill.Core;
+using Bill.Core.Commands;
 using Bill.Utils;
 using Newtonsoft.Json;
 using Xamarin.Forms;

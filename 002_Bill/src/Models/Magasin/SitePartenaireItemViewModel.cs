@@ -1,4 +1,5 @@
 using Bill.Core;
+using Bill.Core.Commands;
 using Bill.Models.Referentials;
 
 namespace Bill.Models.Magasin
