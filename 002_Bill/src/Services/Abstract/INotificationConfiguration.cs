@@ -7,5 +7,10 @@ namespace Bill.Business.Services.Abstract
     {
         bool IsNotificationEnabled();
         void GoToSetting();
+
+        /// <summary>
+        /// The name other callers (and the Android head) give to the same settings page.
+        /// </summary>
+        void GoToOSSettings() => GoToSetting();
     }
 }
