@@ -48,9 +48,12 @@ namespace Bill.Host
             }
         }
 
-        /// <summary>What MainActivity does: device services in, then LoadApplication(new App()).</summary>
+        /// <summary>What MainActivity does: screen size and device services in, then LoadApplication(new App()).</summary>
         public static Application CreateApp()
         {
+            App.ScreenWidth = Device.Info.ScaledScreenSize.Width;
+            App.ScreenHeight = Device.Info.ScaledScreenSize.Height;
+            App.Density = Device.Info.ScalingFactor;
             DeviceServices.Register();
             return new App();
         }

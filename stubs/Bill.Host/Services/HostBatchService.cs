@@ -23,7 +23,7 @@ namespace Bill.Host.Services
             public double HoursAgo { get; set; }
         }
 
-        static string InboxPath => Environment.GetEnvironmentVariable("BILL_HOST_INBOX") ?? Path.Combine(AppContext.BaseDirectory, "inbox.json");
+        static string InboxPath => Environment.GetEnvironmentVariable("BILL_HOST_INBOX") ?? Path.Combine(System.AppContext.BaseDirectory, "inbox.json");
 
         public void TrackEvent(string eventOrView) => DeviceLog.Log("push SDK event " + eventOrView);
 
