@@ -11,7 +11,8 @@ namespace Bill.Server.Endpoints
     /// Promotions/DetailProspectus (payload IdProspectus, Vitesse -> ProspectusDetailsResponse: Titre, UrlPages, PeriodeValidite,
     /// NbPages, Hauteur, Largeur, Pages, Errata), Promotions/PageProspectus (a page image, PNG, no token: UrlPages with
     /// {0} the page number and {1} the quality) and Promotions/RecupererConfigurationExterne (both the first-generation
-    /// names AFFICHER_LIENS_EXTERNE / URL_HOME_PROSPECTUS_EXTERNE and the new ones). Data/catalogues.json.
+    /// names AFFICHER_LIENS_EXTERNE / URL_HOME_PROSPECTUS_EXTERNE and the new ones); the departments of the first generation:
+    /// Promotions/RecupererUnivers and RecupererListeProduitParSousUnivers. Data/catalogues.json, products.json.
     /// </summary>
     public class Catalogue : IEndpointArea
     {
@@ -23,6 +24,63 @@ namespace Bill.Server.Endpoints
             routes.Add("Promotions/DetailProspectus", Detail);
             routes.Add("Promotions/PageProspectus", PageImage, needsToken: false);
             routes.Add("Promotions/RecupererConfigurationExterne", Configuration);
+            routes.Add("Promotions/RecupererUnivers", Departments);
+            routes.Add("Promotions/RecupererListeProduitParSousUnivers", DepartmentProducts);
+        }
+
+        /// <summary>
+        /// The promoted departments (first generation, LISTE_UNIVERS): one per "Rayon" of the product file, each with one
+        /// sub-department of its products: [{ID, NOM, URL_IMAGE, URL_IMAGE_ENTETE, SOUS_UNIVERS [{ID, NOM, NB_PRODUITS}]}].
+        /// </summary>
+        private static object Departments(Call call)
+        {
+            var list = new JsonArray();
+            foreach (var (department, index) in Product.All(call).GroupBy(p => (string)p["Rayon"]).Select((g, i) => (g, i)))
+            {
+                var id = 100 + index;
+                list.Add(new JsonObject
+                {
+                    ["ID"] = id,
+                    ["NOM"] = department.Key,
+                    ["URL_IMAGE"] = $"{call.Backend.Settings.BaseUrl}/Images/rayon-{id}.png",
+                    ["URL_IMAGE_ENTETE"] = $"{call.Backend.Settings.BaseUrl}/Images/rayon-{id}-entete.png",
+                    ["SOUS_UNIVERS"] = new JsonArray(new JsonObject
+                    {
+                        ["ID"] = id * 10 + 1,
+                        ["NOM"] = $"{department.Key} : nos promotions",
+                        ["NB_PRODUITS"] = $"{department.Count()} produit(s)"
+                    })
+                });
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The products of a sub-department (DETAIL_SOUS_UNIVERS; payload ID_SOUS_UNIVERS, IdSousUnivers or Id):
+        /// [{ID, DESIGNATION, URL_IMAGE, URL_STICKER, VALIDITE, PRIX, DATE_FIN_VALIDITE}].
+        /// </summary>
+        private static object DepartmentProducts(Call call)
+        {
+            var text = call.Arg("ID_SOUS_UNIVERS") ?? call.Arg("IdSousUnivers") ?? call.Arg("Id") ?? call.Arg("ID");
+            long.TryParse(text, out var subId);
+            var index = (int)(subId / 10) - 100;
+            var department = Product.All(call).GroupBy(p => (string)p["Rayon"]).ElementAtOrDefault(index);
+            var list = new JsonArray();
+            foreach (var product in department ?? Enumerable.Empty<JsonObject>())
+            {
+                var catalogue = Showing(call, (long)product["Id"]);
+                list.Add(new JsonObject
+                {
+                    ["ID"] = product["Id"]?.DeepClone(),
+                    ["DESIGNATION"] = product["Designation"]?.DeepClone(),
+                    ["URL_IMAGE"] = ((JsonArray)product["ImageProduits"])?.OfType<JsonObject>().Select(i => i["UrlProduit"]?.DeepClone()).FirstOrDefault(),
+                    ["URL_STICKER"] = product["UrlSticker"]?.DeepClone(),
+                    ["VALIDITE"] = (catalogue == null ? null : Period(catalogue)) ?? "Offre de la semaine",
+                    ["PRIX"] = product["Prix"]?.DeepClone(),
+                    ["DATE_FIN_VALIDITE"] = catalogue?["DateFin"]?.DeepClone() ?? AccountState.Date(DateTime.Today.AddDays(7))
+                });
+            }
+            return list;
         }
 
         private static IEnumerable<JsonObject> Running(Call call)
@@ -40,6 +98,21 @@ namespace Bill.Server.Endpoints
                 .Any(page => ((JsonArray)page["Produits"])?.OfType<JsonObject>().Any(pr => (long?)pr["IdProduit"] == productId) == true) == true);
         }
 
+        /// <summary>The validity text of a catalogue: "Du 8 au 31 décembre", "Du 28 novembre au 5 décembre".</summary>
+        public static string Period(JsonObject catalogue)
+        {
+            var start = AccountState.DateOf(catalogue["DateDebut"]);
+            var end = AccountState.DateOf(catalogue["DateFin"]);
+            if (start == null || end == null)
+            {
+                return null;
+            }
+            var first = start.Value.Month == end.Value.Month && start.Value.Year == end.Value.Year
+                ? start.Value.Day.ToString(CultureInfo.InvariantCulture)
+                : start.Value.ToString("d MMMM", AccountState.French);
+            return $"Du {first} au {end.Value.ToString("d MMMM", AccountState.French)}";
+        }
+
         public static string CoverUrl(Call call, JsonObject catalogue)
         {
             return $"{call.Backend.Settings.BaseUrl}/Promotions/PageProspectus?id={catalogue["IdProspectus"]}&page=1&qualite=0";
@@ -55,7 +128,7 @@ namespace Bill.Server.Endpoints
                     ["IdProspectus"] = catalogue["IdProspectus"]?.DeepClone(),
                     ["CodeProspectus"] = catalogue["CodeProspectus"]?.DeepClone(),
                     ["UrlCouverture"] = CoverUrl(call, catalogue),
-                    ["PeriodeValidite"] = catalogue["PeriodeValidite"]?.DeepClone(),
+                    ["PeriodeValidite"] = Period(catalogue),
                     ["Vitesse"] = catalogue["Vitesse"]?.DeepClone(),
                     ["Hauteur"] = catalogue["Hauteur"]?.DeepClone(),
                     ["Largeur"] = catalogue["Largeur"]?.DeepClone(),
@@ -83,7 +156,7 @@ namespace Bill.Server.Endpoints
             {
                 ["Titre"] = catalogue["Titre"]?.DeepClone(),
                 ["UrlPages"] = $"{call.Backend.Settings.BaseUrl}/Promotions/PageProspectus?id={id}&page={{0}}&qualite={{1}}",
-                ["PeriodeValidite"] = catalogue["PeriodeValidite"]?.DeepClone(),
+                ["PeriodeValidite"] = Period(catalogue),
                 ["NbPages"] = pages.Count,
                 ["Hauteur"] = catalogue["Hauteur"]?.DeepClone(),
                 ["Largeur"] = catalogue["Largeur"]?.DeepClone(),
@@ -119,14 +192,14 @@ namespace Bill.Server.Endpoints
             return Results.Bytes(Png(100 * scale, 140 * scale, Colour(hue)), "image/png");
         }
 
-        private static (byte R, byte G, byte B) Colour(int hue)
+        internal static (byte R, byte G, byte B) Colour(int hue)
         {
             double h = hue / 60.0, x = 1 - Math.Abs(h % 2 - 1);
             (double r, double g, double b) = h switch { < 1 => (1.0, x, 0.3), < 2 => (x, 1.0, 0.3), < 3 => (0.3, 1.0, x), < 4 => (0.3, x, 1.0), < 5 => (x, 0.3, 1.0), _ => (1.0, 0.3, x) };
             return ((byte)(r * 230), (byte)(g * 230), (byte)(b * 230));
         }
 
-        private static byte[] Png(int width, int height, (byte R, byte G, byte B) colour)
+        internal static byte[] Png(int width, int height, (byte R, byte G, byte B) colour)
         {
             var raw = new byte[(width * 3 + 1) * height];
             for (var y = 0; y < height; y++)
