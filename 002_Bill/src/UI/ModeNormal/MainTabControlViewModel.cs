@@ -1,5 +1,6 @@
+using Bill.Business.Services;
 using Bill.Services;
-using Bill.Services.Statistics;
+using Bill.Business.Services.Statistics;
 using Xamarin.Essentials;
 
 namespace Bill.UI.ModeNormal

@@ -4,10 +4,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using System.CodeDom.Compiler;
-using Bill.Data;
 using System.Collections;
 using System.Collections.Generic;
-using Bill.Managers;
 
 namespace Bill.UI.OnBoarding
 {

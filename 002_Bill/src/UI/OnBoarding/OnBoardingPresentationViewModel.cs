@@ -3,9 +3,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using Bill.Core;
 using Bill.Core.Messages.Msg;
-using Bill.Data;
-using Bill.Services.DeviceInfo;
-using Bill.Utils.Helpers;
+using Bill.Business.Core;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Resources;
+using Bill.Business.Services.DeviceInfo;
+using Bill.Business.Utils.Extensions;
+using Bill.Business.Utils.Helpers;
+using Bill.ViewModels.OnBoarding;
 using GalaSoft.MvvmLight.Messaging;
 using OneTrust;
 using Xamarin.Forms;
@@ -88,7 +92,7 @@ namespace Bill.UI.OnBoarding
 
 
         public OnBoardingPresentationViewModel()
-            : base(Services.Statistics.StatisticsInfo.Modules.FirebaseOnBoarding)
+            : base(Bill.Business.Services.Statistics.StatisticsInfo.Modules.FirebaseOnBoarding)
         {
             AvailableConfigs = ConfigurationSettings.ALL_CONFIGS.ToList();
             // The last entry of ALL_CONFIGS is the default. An empty list gives index -1, and
@@ -119,12 +123,12 @@ namespace Bill.UI.OnBoarding
         
         private void OnConsentChanged()
         {
-            Services.CacheService.Current.UpdateCacheForOneTrust();
+            Bill.Business.Services.CacheService.Current.UpdateCacheForOneTrust();
             // The RGPD tag is only sent once a store is chosen, which never happens on the first
             // consent during onboarding.
             if (App.AppContext.CurrentMagasin != null)
-                DependencyService.Get<Services.PrivateDataTagService>().SendRGPDTag();
-           DependencyService.Get<Services.Abstract.IATTManager>().AskAppTrackingIfNeededAndSetSDK();
+                DependencyService.Get<Bill.Business.Services.PrivateDataTagService>().SendRGPDTag();
+           DependencyService.Get<Bill.Business.Services.Abstract.IATTManager>().AskAppTrackingIfNeededAndSetSDK();
         }
 
         private void GoToMagasinSelection()

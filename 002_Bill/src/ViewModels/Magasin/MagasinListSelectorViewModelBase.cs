@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Utils.Extensions;
 using Bill.Core.Commands;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 
 namespace Bill.ViewModels.Magasin
 {
@@ -53,7 +53,7 @@ namespace Bill.ViewModels.Magasin
         public bool GoToMapVisible { get; set; }
         public bool BackButtonVisible { get; set; }
 
-        protected MagasinListSelectorViewModelBase(StatisticsInfo.Modules statisticModuleKey, TrackView tagview = TrackView.Undefined) : base(statisticModuleKey, tagview)
+        protected MagasinListSelectorViewModelBase(StatisticsInfo.Modules statisticModuleKey, TrackView tagview = TrackView.None) : base(statisticModuleKey, tagview)
         {
             _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
         }

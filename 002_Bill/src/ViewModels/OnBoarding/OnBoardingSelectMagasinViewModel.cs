@@ -8,7 +8,7 @@ using Bill.Business.Models.Magasin;
 using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Abstract;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.DeviceInfo;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
@@ -69,7 +69,7 @@ namespace Bill.ViewModels.OnBoarding
         }
 
         public OnBoardingSelectMagasinViewModel() 
-            : base(StatisticsInfo.Modules.ONBOARDING, TrackView.PageChooseCurrentMagasin)
+            : base(StatisticsInfo.Modules.FirebaseOnBoarding, TrackView.ChangerMagasin)
         {
             AvailableConfigs = ConfigurationSettings.ALL_CONFIGS.ToList();
         }

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Magasin
 {
-    [XamlFilePath("Views/Magasin/MagasinListSelectorView.xaml")]
     public partial class MagasinListSelectorView : Grid
     {
         /// <summary>
