@@ -116,6 +116,11 @@ namespace Bill
         public bool IsNetworkConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         /// <summary>
+        /// Name of the current store, the subtitle most screens show.
+        /// </summary>
+        public string MagasinName => AppContext.Context.CurrentMagasin?.Name;
+
+        /// <summary>
         /// Cancelled when the screen disappears for good; a new token is handed out afterwards.
         /// </summary>
         public CancellationToken ViewModelCancellationToken => _viewModelCancellationTokenSource.Token;

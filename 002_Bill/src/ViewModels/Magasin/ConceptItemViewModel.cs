@@ -13,6 +13,8 @@ namespace Bill.ViewModels.Magasin
 
         public string CustomizedName { get; set; }
 
+        public bool IsPriseRendezVousAvailable { get; }
+
         /// <summary>
         /// The customized name wins when it is not blank. Otherwise Name is used, and a null or
         /// blank Name becomes an empty string, so bindings never receive null.
@@ -50,6 +52,7 @@ namespace Bill.ViewModels.Magasin
         {
             UrlLogo = conceptMagasinResponse.UrlPhoto;
             CustomizedName = conceptMagasinResponse.CustomizedName;
+            IsPriseRendezVousAvailable = conceptMagasinResponse.IsPriseRendezVousAvailable;
         }
 
         #endregion

@@ -71,8 +71,6 @@ namespace Bill.ViewModels.Magasin
         // Ne pas binder directement sur AppContext.Context.CurrentMagasinHoraire comme du XAML compilé pas de mise à jour du binding à la mise à jour de la propriété
         public string MagasinHoraire => AppContext.Context.CurrentMagasinHoraire;
 
-        public string MagasinName => Magasin?.Name;
-
         
         public List<SocialNetwork> ListKnowedSocialNetwork {
             get
