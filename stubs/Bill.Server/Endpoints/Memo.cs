@@ -28,23 +28,14 @@ namespace Bill.Server.Endpoints
             routes.Add("MesRecettes/Page", Recipes, needsToken: false);
         }
 
-        /// <summary>The list's owner: the linked card, else the device.</summary>
-        private static string Owner(Call call)
-        {
-            return AccountState.Card(call) ?? "appareil:" + call.Session.MobileId;
-        }
-
+        /// <summary>
+        /// The memo token names the device (base64url of its MobileId), so it stays valid across a card change and a server
+        /// reset; the list it reaches is that of the card the device has linked at the time of the call, else the device's own.
+        /// </summary>
         private static object Token(Call call)
         {
-            var owner = Owner(call);
-            var state = AccountState.ForCard(call, DataName, owner);
-            var token = (string)state["Jeton"];
-            if (token == null)
-            {
-                token = "memo-" + Guid.NewGuid().ToString("N");
-                state["Jeton"] = token;
-                Tokens(call)[token] = owner;
-            }
+            var token = "memo-" + Convert.ToBase64String(Encoding.UTF8.GetBytes(call.Session.MobileId ?? string.Empty))
+                .TrimEnd('=').Replace('+', '-').Replace('/', '_');
             return Envelope.Ok(new JsonObject
             {
                 ["Token"] = token,
@@ -52,15 +43,24 @@ namespace Bill.Server.Endpoints
             });
         }
 
-        private static JsonObject Tokens(Call call)
+        /// <summary>The owner of the list a memo token reaches, or null when the token is not one this server gave.</summary>
+        private static string OwnerOfToken(Call call, string token)
         {
-            var data = (JsonObject)AccountState.Data(call, DataName);
-            if (data["Jetons"] is not JsonObject tokens)
+            if (token == null || !token.StartsWith("memo-", StringComparison.Ordinal))
             {
-                tokens = new JsonObject();
-                data["Jetons"] = tokens;
+                return null;
             }
-            return tokens;
+            string mobileId;
+            try
+            {
+                var text = token.Substring(5).Replace('-', '+').Replace('_', '/');
+                mobileId = Encoding.UTF8.GetString(Convert.FromBase64String(text.PadRight(text.Length + (4 - text.Length % 4) % 4, '=')));
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+            return call.Backend.SessionOfDevice(mobileId)?.CardNumber ?? "appareil:" + mobileId;
         }
 
         private static string Now() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds().ToString(CultureInfo.InvariantCulture);
@@ -79,6 +79,17 @@ namespace Bill.Server.Endpoints
                 }
             }
             return 0;
+        }
+
+        private static readonly System.Text.Json.JsonSerializerOptions WriteOptions = new System.Text.Json.JsonSerializerOptions
+        {
+            Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping
+        };
+
+        /// <summary>The memo site answers its own JSON, without the backend's envelope (no CR).</summary>
+        private static IResult Site(JsonObject answer)
+        {
+            return Results.Text(answer.ToJsonString(WriteOptions), "application/json; charset=utf-8", Encoding.UTF8);
         }
 
         /// <summary>An answer the app reads: it needs objCR, objIdMemo and objMemo.lstExp before it looks at the status.</summary>
@@ -108,23 +119,23 @@ namespace Bill.Server.Endpoints
 
         /// <summary>
         /// Merges what the app sends into the owner's list. An entry without iIdExp is new (unless the list already holds
-        /// the same text); a known entry is taken from the app when the app changed it (ndModifCli not "0") no earlier than
-        /// the server did, and removed when the app marks it fSupprime. Entries the app does not mention (added elsewhere)
+        /// the same text); a known entry is taken from the app when the app changed it (its ndModifCli is not "0" and not the
+        /// one the server holds), and removed when the app marks it fSupprime. Entries the app does not mention (added elsewhere)
         /// stay. Positions follow the app's iOrdre, the others after them.
         /// </summary>
         private static object Synchronise(Call call)
         {
-            var owner = (string)Tokens(call)[call.Arg("sToken") ?? string.Empty];
+            var owner = OwnerOfToken(call, call.Arg("sToken"));
             if (owner == null)
             {
-                return SyncAnswer(2, null);
+                return Site(SyncAnswer(2, null));
             }
             var state = AccountState.ForCard(call, DataName, owner);
             var list = state["Liste"] as JsonObject;
             var sentId = (string)call.Body["objIdMemo"]?["tIdMemoExt"] ?? (string)call.Body["objMemo"]?["tIdMemoExt"];
             if (sentId != null && sentId != (string)list?["Id"])
             {
-                return SyncAnswer(3, list);
+                return Site(SyncAnswer(3, list));
             }
 
             var now = Now();
@@ -179,14 +190,13 @@ namespace Bill.Server.Endpoints
                 {
                     continue; // removed meanwhile by another device
                 }
-                var changedByClient = clientTime > 0 && clientTime >= Number(current["dModifSrv"]);
+                // The app sends an entry it did not touch as the copy the server gave it (same ndModifCli); a changed entry
+                // carries the time of the app's change.
+                var changedByClient = clientTime > 0 && expression["ndModifCli"]?.ToJsonString() != current["ndModifCli"]?.ToJsonString();
                 if (deleted)
                 {
-                    if (changedByClient || clientTime == 0)
-                    {
-                        stored.Remove(current);
-                        order.Remove(current);
-                    }
+                    stored.Remove(current);
+                    order.Remove(current);
                     continue;
                 }
                 if (changedByClient)
@@ -203,7 +213,7 @@ namespace Bill.Server.Endpoints
             var limit = (int?)AccountState.Data(call, DataName)["LimiteExpressions"] ?? 100;
             if (stored.Count > limit)
             {
-                return SyncAnswer(4, list);
+                return Site(SyncAnswer(4, list));
             }
 
             var ordered = stored.OfType<JsonObject>().OrderBy(e => order.TryGetValue(e, out var o) ? o : double.MaxValue).ThenBy(e => Number(e["iIdExp"])).ToList();
@@ -216,15 +226,15 @@ namespace Bill.Server.Endpoints
             }
             working["DateModif"] = now;
             state["Liste"] = working;
-            return SyncAnswer(0, working);
+            return Site(SyncAnswer(0, working));
         }
 
         /// <summary>Up to 10 suggestions: product names and common expressions starting with, then containing, the text.</summary>
         private static object Suggest(Call call)
         {
-            if (Tokens(call)[call.Arg("sToken") ?? string.Empty] == null)
+            if (OwnerOfToken(call, call.Arg("sToken")) == null)
             {
-                return new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 2 }, ["objExpSug"] = new JsonArray() };
+                return Site(new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 2 }, ["objExpSug"] = new JsonArray() });
             }
             var wanted = Plain(call.Arg("sExp"));
             var candidates = Product.All(call).Select(p => (string)p["Designation"])
@@ -244,7 +254,7 @@ namespace Bill.Server.Endpoints
             {
                 list.Add(new JsonObject { ["sExp"] = suggestion });
             }
-            return new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 0 }, ["objExpSug"] = list };
+            return Site(new JsonObject { ["objCR"] = new JsonObject { ["eEtat"] = 0 }, ["objExpSug"] = list });
         }
 
         /// <summary>Lower case without accents, for matching.</summary>
