@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 
-namespace Bill.Models.Prospectus.Catalogue
+namespace Bill.Business.Models.Prospectus.Catalogue
 {
 	public interface IPageListener
 	{

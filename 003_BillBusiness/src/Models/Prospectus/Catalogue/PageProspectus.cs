@@ -82,10 +82,27 @@ namespace Bill.Business.Models.Prospectus.Catalogue
     }
 
     /// <summary>
-    /// A product placed on a catalogue page.
+    /// A product placed on a catalogue page: its place in fractions of the page's width and height.
     /// </summary>
     public class ProspectusProductResponse
     {
+        [JsonProperty("IdProduit")]
+        public long Id { get; set; }
+
+        [JsonProperty("Gauche")]
+        public double Left { get; set; }
+
+        [JsonProperty("Haut")]
+        public double Top { get; set; }
+
+        [JsonProperty("Largeur")]
+        public double Width { get; set; }
+
+        [JsonProperty("Hauteur")]
+        public double Height { get; set; }
+
+        [JsonIgnore]
+        public Xamarin.Forms.Rectangle Rect => new Xamarin.Forms.Rectangle(Left, Top, Width, Height);
     }
 
     /// <summary>
