@@ -1,6 +1,6 @@
 using Bill.Core;
 using Bill.Core.Commands;
-using Bill.Models.Referentials;
+using Bill.Business.Models.Referentials;
 
 namespace Bill.Models.Magasin
 {
