@@ -125,6 +125,12 @@ namespace Bill
         /// </summary>
         public CancellationToken ViewModelCancellationToken => _viewModelCancellationTokenSource.Token;
 
+        /// <summary>
+        /// False keeps the pending work running the next time the screen disappears (e.g. under a
+        /// modal it opens); it is true again afterwards.
+        /// </summary>
+        protected bool CancelOperationsOnNextDisappearing { get; set; } = true;
+
         #endregion
 
         #region Parameters
@@ -178,10 +184,11 @@ namespace Bill
         /// </summary>
         public virtual void OnDisappearing(bool mustPersist = false)
         {
-            if (!mustPersist)
+            if (!mustPersist && CancelOperationsOnNextDisappearing)
             {
                 _viewModelCancellationTokenSource.Cancel();
             }
+            CancelOperationsOnNextDisappearing = true;
 
             OnDisappearing();
             OnDisappearingAsync().FireAndForget();
@@ -196,6 +203,11 @@ namespace Bill
         #endregion
 
         #region Tracking
+
+        /// <summary>
+        /// Records the screen again (e.g. once the card state the statistics carry has changed).
+        /// </summary>
+        protected void ResendStatistic() => TrackScreen();
 
         private void TrackScreen()
         {

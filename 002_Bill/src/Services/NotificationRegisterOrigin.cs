@@ -10,5 +10,6 @@ namespace Bill.Business.Services
 		Grattage,
 		RGPD,
 		FileAttente,
+		HomePage,
 	}
 }

@@ -1,5 +1,6 @@
 using Bill.Services;
 using Bill.Business.Services;
+using Bill.Business.Models.Home;
 using Bill.Business.Resources;
 using Xamarin.Forms;
 

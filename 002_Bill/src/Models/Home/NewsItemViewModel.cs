@@ -1,3 +1,5 @@
+using Bill.Business.Models.Home;
+
 namespace Bill.Models.Home
 {
     /// <summary>

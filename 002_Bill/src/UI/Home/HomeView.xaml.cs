@@ -4,6 +4,9 @@ using Bill.Core;
 using Bill.Core.Messages.Msg;
 using Bill.Utils;
 using Bill.Utils.Helpers;
+using Bill.Business.Core;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Utils.Helpers;
 using Bill.ViewModels.Home;
 using Bill.Views.Home;
 using GalaSoft.MvvmLight.Messaging;
@@ -24,6 +27,8 @@ namespace Bill.UI.Home
         public static double MonCompteFidBlockSize = 205;
         public static double MonCompteNoFidBlockSize = 220;
         public static double NormalBlockSize = 100;
+        public static double MaSelectionBlockSize = 90;
+        public static double QELMC_BlockSize = 90;
         public static double ProspectusBlockSize = 390;
         public static double JeuxBlockSize = 340;
         public const double MarketBlockSize = 300;

@@ -2,9 +2,9 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Services;
-using Bill.UI.Compte.Login;
+using Bill.ViewModels.Compte.Login;
 
 namespace Bill.UI.Home
 {
@@ -21,7 +21,7 @@ namespace Bill.UI.Home
         private void GotToRegisterClicked(object sender, EventArgs e)
         {
             // Opens the sign-in screen as a full-screen modal.
-            DependencyService.Get<NavigationService>().PushModal<PreLoginViewModel>(fullscreen: true);
+            DependencyService.Get<NavigationService>().PushModal<PreLoginViewModel>();
         }
     }
 }

@@ -25,6 +25,7 @@ using Bill.Core.Commands;
 using Bill.Models.Avantages;
 using Bill.Models.Home;
 using Bill.Services;
+using Bill.UI.TabControl;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.Avantages.Activated;
 using Bill.ViewModels.CarteCadeau;
@@ -43,6 +44,7 @@ using Bill.ViewModels.NavigationTutorial;
 using Bill.ViewModels.Notifications;
 using Bill.ViewModels.Scan;
 using Bill.ViewModels.ScanAchat;
+using Bill.ViewModels.WebContent;
 using GalaSoft.MvvmLight.Messaging;
 using OneTrust;
 using Rg.Plugins.Popup.Pages;
@@ -419,8 +421,7 @@ namespace Bill.ViewModels.Home
 
         public HomeViewModel() : base(
             LoadingMode.LoadFromCacheThenServer,
-            StatisticsInfo.Modules.Home,
-            autorefreshOnReconnectEnabled: true)
+            StatisticsInfo.Modules.Home)
         {
             // Static back-reference to this instance.
             Current = this; //Just here to be able to access indirectly the current homepage from inside it.
@@ -718,7 +719,7 @@ namespace Bill.ViewModels.Home
 
                 if (homeInformation?.LastTicket != null)
                 {
-                    var lastTicket = new LastTicketItemViewModel(homeInformation?.LastTicket, new CommandWithLogging(GoToLastTicket, StatisticsInfo.Modules.Hypertickets), new Command(HideLastTicket));
+                    var lastTicket = new LastTicketItemViewModel(homeInformation?.LastTicket, new CommandWithLogging(GoToLastTicket, StatisticsInfo.Modules.LastTicket), new Command(HideLastTicket));
 
                     LastTicketItem = lastTicket;
                     dataModification = true;
@@ -1098,7 +1099,7 @@ namespace Bill.ViewModels.Home
         async Task GoToRecettesAsync()
         {
             var requestUrl = await ServiceDescriptor.MES_RECETTES.GetRequestUrl();
-            NavigationService.PushModal(new WebContentModalViewModel(requestUrl, TextResources.Recettes_General_Titre, StatisticsInfo.Modules.RecettesListe), true);
+            NavigationService.PushModal(new WebContentModalViewModel(requestUrl, TextResources.Recettes_General_Titre, StatisticsInfo.Modules.Recette), true);
         }
 
         private void GoToCagnottage()
@@ -1382,7 +1383,7 @@ namespace Bill.ViewModels.Home
 
         private void GoToMagasinFromHoraireExceptionnel()
         {
-            NavigationService.Push(new MagasinViewModel(StatisticsInfo.Modules.InformationsMagasin));
+            NavigationService.Push(new MagasinViewModel(StatisticsInfo.Modules.Magasin));
         }
 
         private void GoToMarcheSelection()

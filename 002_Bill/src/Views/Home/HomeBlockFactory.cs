@@ -31,7 +31,7 @@ namespace Bill.Views.Home
                 Predicate = viewModel => HasContent(viewModel.HomeInformation.BannerTopList),
             },
 
-            new BlockItemDefinition<HeaderView>
+            new BlockItemDefinition<HeaderInformationsPart>
             {
                 Id = "Header",
                 Predicate = viewModel => true,
@@ -61,7 +61,7 @@ namespace Bill.Views.Home
                 Predicate = viewModel => viewModel.Compte != null,
             },
 
-            new BlockItemDefinition<UserNoFidView>
+            new BlockItemDefinition<Bill.UI.Home.Home_UserNoFid>
             {
                 Id = "User",
                 Predicate = viewModel => viewModel.Compte == null,

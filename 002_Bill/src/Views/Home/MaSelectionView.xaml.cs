@@ -1,6 +1,7 @@
 using Bill.Business.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using HomeView = Bill.UI.Home.HomeView;
 
 namespace Bill.Views.Home
 {

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using HomeView = Bill.UI.Home.HomeView;
 
 namespace Bill.Views.Home
 {

@@ -2,6 +2,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Bill.Business.Resources;
 using Bill.ViewModels.Home;
+using HomeView = Bill.UI.Home.HomeView;
 
 namespace Bill.Views.Home.Shopping
 {
