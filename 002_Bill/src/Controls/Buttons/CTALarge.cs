@@ -215,7 +215,7 @@ namespace Bill.Controls.Buttons
             // ImageName defaults to an empty string, so the icon starts hidden.
             if (!string.IsNullOrEmpty(ImageName))
             {
-                 _image.Source = ImageSource.FromResource(ImageName, default);              
+                 _image.Source = ImageSource.FromResource(ImageName, default(System.Reflection.Assembly));              
             }
             _image.TintColor = ForegroundColor;
             _image.HeightRequest = 28;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Bill.Core;
+using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Containers

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Bill.Effects;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,6 +4,8 @@ using System;
 using System.Collections;
 using System.Linq;
 using System.Threading.Tasks;
+using Bill.Business.Utils.Helpers;
+using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Containers

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Bill.Utils.Extensions;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 
 namespace Bill.Controls.Containers
