@@ -49,12 +49,14 @@ namespace Bill {
             resourceDictionary.Add("basePadding", new Thickness(12d, 8d, 12d, 8d));
 
             // These font keys map to the names of Roboto families bundled with the app.
-            // SemiBoldFont uses the Medium weight, and PriceBoldFont uses Black.
+            // SemiBoldFont uses the Medium weight, PriceBoldFont uses Black, and ItalicFont (the
+            // offers' validity, settings and account footers) uses Italic.
             resourceDictionary.Add("LightFont", "RobotoLight");
             resourceDictionary.Add("RegularFont", "RobotoRegular");
             resourceDictionary.Add("SemiBoldFont", "RobotoMedium");
             resourceDictionary.Add("BoldFont", "RobotoBold");
             resourceDictionary.Add("PriceBoldFont", "RobotoBlack");
+            resourceDictionary.Add("ItalicFont", "RobotoItalic");
 
             // LineHeight is a multiplier of the font size, so 1.3 at size 16 gives about 20.8
             // units per line.
