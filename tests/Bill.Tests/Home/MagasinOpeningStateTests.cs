@@ -11,7 +11,7 @@ namespace Bill.Tests.Home
     /// The store's opening state (home header, store page) as MagasinOpeningStateUpdater works it
     /// out from today's hours: open until, opens at, closed.
     /// </summary>
-    [Collection("AppContext")]
+    [Collection(BillSettingsCollection.Name)]
     public class MagasinOpeningStateTests
     {
         private static TimeSpan? At(int minutesFromNow) =>
