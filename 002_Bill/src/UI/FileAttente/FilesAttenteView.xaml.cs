@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Bill.Models.FileAttente;
+using Bill.Business.Models.FileAttente;
 
 namespace Bill.UI.FileAttente
 {
