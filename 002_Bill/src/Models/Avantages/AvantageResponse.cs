@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace Bill.Models.Avantages
+namespace Bill.Business.Models.Avantages
 {
     /// <summary>
     /// One voucher as listed to the customer, with display data, EANs and action flags.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Bill.Models.Home;
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
+using Bill.Business.Models.Avantages;
 
 namespace Bill.Models.Avantages
 {

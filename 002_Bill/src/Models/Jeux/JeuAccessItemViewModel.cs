@@ -1,6 +1,6 @@
 using Bill.Business.Resources;
 
-namespace Bill.Models.Jeux
+namespace Bill.Business.Models.Jeux
 {
     public class JeuAccessItemViewModel
     {

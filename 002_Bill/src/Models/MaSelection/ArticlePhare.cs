@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class ArticlePhare : MaSelectionArticleBase
     {

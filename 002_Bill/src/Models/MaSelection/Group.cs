@@ -1,6 +1,6 @@
 using System.Collections.ObjectModel;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class Group : ObservableCollection<SousGroupBase>
     {

@@ -6,7 +6,7 @@ using Bill.Utils;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class MaSelectionArticleBase : INotifyPropertyChanged
     {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     /// <summary>
     /// Either section is null when its key is missing from the JSON.

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class ProduitsPhares
     {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class SousGroupMultiple : SousGroupBase
     {

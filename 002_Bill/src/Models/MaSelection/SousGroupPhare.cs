@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     /// <summary>
     /// Same behaviour as SousGroupMultiple; only the type differs.

@@ -1,4 +1,4 @@
-namespace Bill.Models.MaSelection
+namespace Bill.Business.Models.MaSelection
 {
     public class SousGroupSingle : SousGroupBase
     {

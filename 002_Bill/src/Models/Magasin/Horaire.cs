@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System;
 
-namespace Bill.Models.Magasin
+namespace Bill.Business.Models.Magasin
 {
     public class Horaire
     {

@@ -2,7 +2,7 @@ using System;
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.PCE
+namespace Bill.Business.Models.PCE
 {
     public class GetOptinPayload : GenericPayload
     {

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace Bill.Models.PCE
+namespace Bill.Business.Models.PCE
 {
     /// <summary>
     /// Consent flags and mobile number as received; the JSON key OPTIN_PROFILAGE binds to OptinCom.

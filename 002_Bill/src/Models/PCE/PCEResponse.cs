@@ -1,7 +1,7 @@
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.PCE
+namespace Bill.Business.Models.PCE
 {
     /// <summary>
     /// Adds only two email-related code constants, 50 and 51, to GenericResponse.

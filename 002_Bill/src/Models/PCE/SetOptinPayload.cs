@@ -1,7 +1,7 @@
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.PCE
+namespace Bill.Business.Models.PCE
 {
     /// <summary>
     /// Same consent keys as Optins, with EMAIL in place of TEL_MOBILE; OPTIN_PROFILAGE again binds

@@ -1,5 +1,5 @@
-using Bill.Models.PCE;
 using Newtonsoft.Json;
+using Bill.Business.Models.PCE;
 
 namespace Bill.Models.Compte.Login
 {

@@ -1,6 +1,6 @@
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
-using Bill.Models.PCE;
+using Bill.Business.Models.PCE;
 
 namespace Bill.Models.Compte.Login
 {
