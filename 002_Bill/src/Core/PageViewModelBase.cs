@@ -116,6 +116,11 @@ namespace Bill
         public bool IsNetworkConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         /// <summary>
+        /// True once a loyalty card is linked to the app.
+        /// </summary>
+        public bool HasAccount => !string.IsNullOrEmpty(AppContext.Context.FidelityCardNumber);
+
+        /// <summary>
         /// Cancelled when the screen disappears for good; a new token is handed out afterwards.
         /// </summary>
         public CancellationToken ViewModelCancellationToken => _viewModelCancellationTokenSource.Token;

@@ -4,6 +4,7 @@ using Bill.Business.Utils.Helpers;
 using Bill.Core;
 using Bill.ViewModels.Compte.Login;
 using Xamarin.Forms;
+using Bill.UI.TabControl;
 
 namespace Bill.Services
 {

@@ -1,11 +1,11 @@
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
-namespace Bill.Models.PCE
+namespace Bill.Business.Models.PCE
 {
     /// <summary>
-    /// Same consent keys as Optins, with EMAIL in place of TEL_MOBILE; OPTIN_PROFILAGE again binds
-    /// OptinCom.
+    /// Same consent keys as Optins, with EMAIL in place of TEL_MOBILE; OPTIN_PROFILAGE binds
+    /// OptinProfilage.
     /// </summary>
     public class SetOptinPayload : GenericPayload
     {
@@ -16,7 +16,7 @@ namespace Bill.Models.PCE
         public bool OptinMail { get; set; }
 
         [JsonProperty(PropertyName = "OPTIN_PROFILAGE")]
-        public bool OptinCom { get; set; }
+        public bool OptinProfilage { get; set; }
 
         [JsonProperty(PropertyName = "EMAIL")]
         public string Email { get; set; }

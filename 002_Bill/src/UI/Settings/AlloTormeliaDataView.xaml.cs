@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Bill.ViewModels.AlloTormelia;
 
 namespace Bill.UI.Settings
 {

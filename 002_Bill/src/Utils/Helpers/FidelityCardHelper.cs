@@ -1,6 +1,7 @@
+using Bill.Business.Utils.Helpers;
 using Bill.Business.Resources;
 using Bill.Services;
-using Bill.UI.Compte.ResetPassword;
+using Bill.ViewModels.Compte.ResetPassword;
 
 namespace Bill.Utils.Helpers
 {

@@ -1,6 +1,7 @@
 using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Models.Preferences;
 using Bill.Business.Models.Services;
+using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
@@ -22,6 +23,7 @@ namespace Bill.ViewModels.AlloTormelia
 
         #region Properties
         public string Url { get { return _url; } set { SetDataBoundProperty(ref _url, value); } }
+        public string PageTitle => TextResources.Compte_MonCompte_AlloTormelia;
         #endregion
 
         #region Commands
@@ -29,7 +31,7 @@ namespace Bill.ViewModels.AlloTormelia
         public Command PageLoadedCommand => new Command(PageLoaded);
         #endregion
 
-        public AlloTormeliaDataViewModel() : base(StatisticsInfo.Modules.Web, BatchProxyService.TrackView.statistics)
+        public AlloTormeliaDataViewModel() : base(StatisticsInfo.Modules.AlloTormelia, BatchProxyService.TrackView.None)
         {
         }
 

@@ -31,7 +31,7 @@ namespace Bill.ViewModels.CGU
             set => SetDataBoundProperty(ref _htmlContent, value);
         }
 
-        public TermsAndCondtionsServerViewModel() : base(StatisticsInfo.Modules.GENERAL_INFORMATIONS_LEGALES)
+        public TermsAndCondtionsServerViewModel() : base(StatisticsInfo.Modules.InfosLegales)
         {
         }
 

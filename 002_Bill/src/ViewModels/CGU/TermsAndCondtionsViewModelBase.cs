@@ -1,6 +1,5 @@
 using Bill.Business.Core;
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using System;
 using System.IO;
@@ -13,7 +12,7 @@ namespace Bill.ViewModels.CGU
     public class TermsAndCondtionsViewModelBase : PageViewModelBase, ITermsAndCondtionsViewModelBase
     {
         #region Constructor
-        public TermsAndCondtionsViewModelBase() : base(StatisticsInfo.Modules.CGU_CDP, 0)
+        public TermsAndCondtionsViewModelBase() : base(StatisticsInfo.Modules.FirebaseAccount, 0)
         {
         }
 
@@ -58,7 +57,7 @@ namespace Bill.ViewModels.CGU
 
         #region Methods
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

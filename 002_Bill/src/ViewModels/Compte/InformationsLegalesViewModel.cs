@@ -19,7 +19,7 @@ namespace Bill.ViewModels.Compte
         #region Constructor
 
         public InformationsLegalesViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.InfoLegales, Business.Services.BatchProxyService.TrackView.Default, true)
+            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.InfosLegales, Business.Services.BatchProxyService.TrackView.None, true)
         { }
 
         #endregion

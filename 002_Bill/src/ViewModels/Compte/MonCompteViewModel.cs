@@ -11,7 +11,6 @@ using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using Bill.Core;
-using Bill.Core.Managers.Navigation;
 using Bill.Core.Commands;
 using Bill.ViewModels.AlloTormelia;
 using Bill.ViewModels.CarteCadeau;
@@ -26,6 +25,7 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using static Bill.Business.Resources.TextResources;
+using Bill.UI.TabControl;
 
 namespace Bill.ViewModels.Compte
 {
@@ -70,7 +70,7 @@ namespace Bill.ViewModels.Compte
 
         public MonCompteViewModel()
             : base(
-                  StatisticsInfo.Modules.MonCompte,
+                  StatisticsInfo.Modules.Account,
                   Business.Services.BatchProxyService.TrackView.MonCompte)
         {
         }
@@ -173,12 +173,12 @@ namespace Bill.ViewModels.Compte
         public CommandWithLogging GotoRendezVousCommand
             => new CommandWithLogging(
                 GotoRendezVous,
-                StatisticsInfo.Modules.MonCompte_GestionRDV);
+                StatisticsInfo.Modules.PriseRendezVousMesRendezVous);
 
         public CommandWithLogging GotoSAVCommand
             => new CommandWithLogging(
                 GotoSAV,
-                StatisticsInfo.Modules.MonCompte_GestionSAV);
+                StatisticsInfo.Modules.SAV);
 
         public Command LogoutFidelityCardCommand
             => new Command(LogoutFidelityCard);
@@ -192,7 +192,7 @@ namespace Bill.ViewModels.Compte
 
         private void GoToMyCard()
         {
-            _firebaseStatisticService.SendTapOnShowAccountEvent(StatisticsInfo.Modules.MonCompte, ScreenName);
+            _firebaseStatisticService.SendTapOnShowAccountEvent(StatisticsInfo.Modules.Account, ScreenName);
             NavigationService.SelectTab(Tabs.MaCarte);
         }
 
@@ -215,7 +215,7 @@ namespace Bill.ViewModels.Compte
         {
             var pageToDisplay = new NavigationTutorial.NavigationTutorialViewModel(
                 true,
-                StatisticsInfo.Modules.MonCompte_VisiteGuidee);
+                StatisticsInfo.Modules.Tutorial);
 
             NavigationService.PushModal(pageToDisplay);
         }
@@ -299,7 +299,7 @@ namespace Bill.ViewModels.Compte
                 {
                     await ClearAccountAsync();
 
-                    _statisticService.AddStatistic(StatisticsInfo.Modules.CompteLogout, true);
+                    _statisticService.AddStatistic(StatisticsInfo.Modules.Disconnect, true);
                 }
             }
             finally
@@ -345,7 +345,7 @@ namespace Bill.ViewModels.Compte
                 if (accountResponse.IsSuccessful)
                 {
                     // Unlike logout, the statistic is recorded before local data is cleared.
-                    _statisticService.AddStatistic(StatisticsInfo.Modules.CompteSuppressionCarteFid, true);
+                    _statisticService.AddStatistic(StatisticsInfo.Modules.SupprCompte, true);
                     await ClearAccountAsync();
                 }
             }

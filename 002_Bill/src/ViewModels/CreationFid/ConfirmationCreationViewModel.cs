@@ -22,18 +22,18 @@ namespace Bill.ViewModels.CreationFid
 
         public string FidelityCardNumber { get; set; }
 
-        public ConfirmationCreationViewModel() : base(StatisticsInfo.Modules.creationFid)
+        public ConfirmationCreationViewModel() : base(StatisticsInfo.Modules.CreationFid)
         {
             _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 
             // Reports the confirmation step to the creation funnel statistics every time the page
             // appears.
-            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.ConfirmationCreation);
+            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.ConfirmationCreationStep);
         }
 
         private Task GoToEnrollAsync()

@@ -11,7 +11,7 @@ using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.ViewModel.Compte;
+using Bill.Models.PCE;
 using Bill.ViewModels.CGU;
 using Bill.ViewModels.Compte;
 using GalaSoft.MvvmLight.Messaging;
@@ -136,7 +136,7 @@ namespace Bill.ViewModels.CreationFid
         // Payload
         private readonly CreationCardPayload _creationCardPayload;
 
-        public ContactStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.Compte)
+        public ContactStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.CreationFid)
         {
             // service
             _creationCardPayload = creationCardPayload;
@@ -148,10 +148,10 @@ namespace Bill.ViewModels.CreationFid
             ValidateContactInfoCommand = new CommandAsync(ValidateContactInfoAsync, CanValidateContact);
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
-            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.Email);
+            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.ContactStep);
             // Fire-and-forget: async void, so an exception thrown here is not observed by
             // OnAppearing; the documents reload each time the page appears.
             LoadAvailableDocumentsAsync();
@@ -183,7 +183,7 @@ namespace Bill.ViewModels.CreationFid
                 var documentsCGU = await DependencyService.Get<CRCCacheService>().FetchAsync<
                         InformationsLegalDocument>(ServiceDescriptor.GET_INFO_LEGALES_RECUPERER_DOCUMENT_BY_TYPE,
                         ViewModelCancellationToken, new InformationsLegalesPayload(InformationsLegalesPayload
-                            .TypeDocument.Cgu));
+                            .TypeDocument.CGUCarte));
 
                 // If either fetch fails, the list keeps its previous value, null on first load,
                 // and no document is shown.
@@ -193,7 +193,7 @@ namespace Bill.ViewModels.CreationFid
                 var documentPrivacyPolicy = await DependencyService.Get<CRCCacheService>().FetchAsync<
                         InformationsLegalDocument>(ServiceDescriptor.GET_INFO_LEGALES_RECUPERER_DOCUMENT_BY_TYPE,
                         ViewModelCancellationToken, new InformationsLegalesPayload(InformationsLegalesPayload
-                            .TypeDocument.PolitiqueConfidentialite));
+                            .TypeDocument.CDPCarte));
                 if (!documentPrivacyPolicy.IsSuccessful)
                     return;
 
@@ -242,13 +242,13 @@ namespace Bill.ViewModels.CreationFid
                     await NavigationService.PushAsync(pceStepViewModel);
                     
                 }
-                else if (emailResponse.Code == (int) CodeError.EmailGlobalError)
+                else if (emailResponse.Code == PCEResponse.PCEEmailInvalidCR)
                 {
                     IsEmailValid = false;
                     IsEmailNotExist = false;
                     FocusEmail?.Invoke(this, EventArgs.Empty);
                 }
-                else if (emailResponse.Code == (int) CodeError.EmailNotExist)
+                else if (emailResponse.Code == PCEResponse.PCEEmailNotExistCR)
                 {
                     IsEmailNotExist = true;
                     IsEmailValid = true;

@@ -78,7 +78,7 @@ namespace Bill.ViewModels.CreationFid
         // event
         public event EventHandler<GeoPostalPoint> GeoPointSelected; 
 
-        public GeopostalInputViewModel() : base(StatisticsInfo.Modules.Compte)
+        public GeopostalInputViewModel() : base(StatisticsInfo.Modules.CreationFid)
         {
             // Throttle emits on a timer thread, so UpdateList and the property updates it triggers
             // do not run on the UI thread.

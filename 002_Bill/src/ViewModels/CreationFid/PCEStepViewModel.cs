@@ -79,7 +79,7 @@ namespace Bill.ViewModels.CreationFid
         // payload
         private readonly CreationCardPayload _creationCardPayload;
 
-        public PCEStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.Compte)
+        public PCEStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.CreationFid)
         {
             // payload
             _creationCardPayload = creationCardPayload;
@@ -91,10 +91,10 @@ namespace Bill.ViewModels.CreationFid
             ValidatePCECommand = new CommandAsync(ValidatePCEAsync, CanValidatePCE);
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
-            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.Pce);
+            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.PceStep);
         }
 
         private bool CanValidatePCE()

@@ -61,7 +61,7 @@ namespace Bill.ViewModels.CreationFid
         // event
         public event EventHandler AskPasswordModeChanged;
 
-        public PasswordStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.Compte)
+        public PasswordStepViewModel(CreationCardPayload creationCardPayload) : base(StatisticsInfo.Modules.CreationFid)
         {
             // payload
             _creationCardPayload = creationCardPayload;
@@ -73,10 +73,10 @@ namespace Bill.ViewModels.CreationFid
             ValidateCreationCommand = new CommandAsync(ValidateCreationAsync, CanValidateCreation);
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
-            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.Code);
+            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.PasswordStep);
         }
 
         private bool CanValidateCreation()

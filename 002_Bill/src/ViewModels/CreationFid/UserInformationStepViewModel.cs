@@ -4,7 +4,6 @@ using Bill.Business.Resources;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
-using Bill.Core.Managers.Navigation;
 using Bill.Core.Commands;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
@@ -28,8 +27,8 @@ namespace Bill.ViewModels.CreationFid
         private readonly FirebaseStatisticService _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
 
         public UserInformationStepViewModel() : base(
-            StatisticsInfo.Modules.AjoutCarte,
-            Business.Services.BatchProxyService.TrackView.Default)
+            StatisticsInfo.Modules.CreationFid,
+            Business.Services.BatchProxyService.TrackView.None)
         {
             // The can-execute predicate is re-evaluated only when a setter calls ChangeCanExecute,
             // so every new input that feeds CanGoToNextStep must do the same.
@@ -40,11 +39,11 @@ namespace Bill.ViewModels.CreationFid
 
         #region Overrides
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 
-            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.Step1);
+            _firebaseStatisticService.SendCreationFidStep(FirebaseStatisticService.CreateFidStep.UserInformationStep);
         }
 
         #endregion
@@ -284,7 +283,7 @@ namespace Bill.ViewModels.CreationFid
             !string.IsNullOrWhiteSpace(Gender)
             && !string.IsNullOrWhiteSpace(FirstName)
             && !string.IsNullOrWhiteSpace(LastName)
-            && PostalCodeHelper.Validate(PostalCode)
+            && PostalCodeHelper.Validate(PostalCode, true)
             && (BirthDate?.Date.AddYears(ServiceMinimumRequiredAge) <= DateTime.Now.Date);
 
         private void ShowNotEditable() =>

@@ -42,11 +42,11 @@ namespace Bill.ViewModels.Divers
             TicketDemat,
         }
 
-        public TutoHtmlLabelModalViewModel() : base(StatisticsInfo.Modules.Unknown)
+        public TutoHtmlLabelModalViewModel() : base(StatisticsInfo.Modules.FirebaseAccount)
         {
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

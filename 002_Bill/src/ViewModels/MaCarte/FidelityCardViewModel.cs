@@ -1,8 +1,8 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Models.Referentials;
+using Bill.Business.Services;
 using Bill.Business.Services.Abstract;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.ViewModels.Compte.CheckSecret;
 using Bill.ViewModels.MaCarte.Fullscreen;
@@ -17,13 +17,13 @@ namespace Bill.ViewModels.MaCarte
     {
         internal static FidelityCardViewModel Current { get; private set; }
 
-        public FidelityCardViewModel() : base(PageViewModelCacheAware.LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.CARD)
+        public FidelityCardViewModel() : base(PageViewModelCacheAware.LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.FidelityCard)
         {
             // The latest instance is kept in a static, so other code can reach the open page.
             Current = this;
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             // Brightness is raised only when there is an account, but it is always reset on
@@ -120,11 +120,11 @@ namespace Bill.ViewModels.MaCarte
         }
         public string FidelityCardNumberDisplay => AppContext.Context.FidelityCardNumber ?? "0000000000000";
 
-        protected FidelityCardViewModelBase(LoadingMode loadingMode, StatisticsInfo.Modules statisticModuleKey, BatchProxyService.TrackView tagview = BatchProxyService.TrackView.NONE) : base(loadingMode, statisticModuleKey, tagview, true)
+        protected FidelityCardViewModelBase(LoadingMode loadingMode, StatisticsInfo.Modules statisticModuleKey, BatchProxyService.TrackView tagview = BatchProxyService.TrackView.None) : base(loadingMode, statisticModuleKey, tagview, true)
         {
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             OnPropertyChanged(nameof(FidelityCardNumberDisplay));
@@ -185,7 +185,7 @@ namespace Bill.ViewModels.MaCarte
 
         private void GoToFullScreen()
         {
-            DependencyService.Get<FirebaseStatisticService>().SendTapOnShowCardEvent(StatisticsInfo.Modules.CARD, ScreenName);
+            DependencyService.Get<FirebaseStatisticService>().SendTapOnShowCardEvent(StatisticsInfo.Modules.FidelityCard, ScreenName);
             // The full-screen page starts in the same reveal state as this page.
             var fullscreenFidelityCardViewModel = new FullscreenFidelityCardViewModel()
             {

@@ -22,6 +22,7 @@ namespace Bill.ViewModels.PCE
 
         public Command ValidateCommand { get; }
         public Command CheckCommand => new Command(Check);
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
         public SetOptinPayload Payload { get; set; }
         public bool IsCheck { get; set; }
 

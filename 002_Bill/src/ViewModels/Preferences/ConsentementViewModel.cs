@@ -20,7 +20,7 @@ namespace Bill.ViewModels.Preferences
         private bool _isOptinSmsEnabled;
         private bool _isOptinMailEnabled;
 
-        public ConsentementViewModel() : base(StatisticsInfo.Modules._PREFERENCES_CONSENTEMENT) {}
+        public ConsentementViewModel() : base(StatisticsInfo.Modules.None) {}
 
         public bool IsOptinSmsEnabled
         {

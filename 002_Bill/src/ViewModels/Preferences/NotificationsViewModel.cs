@@ -18,7 +18,7 @@ namespace Bill.ViewModels.Preferences
         private bool _isOptinCommunicationToggled;
         private bool _isOptinGamesToggled;
 
-        public NotificationsViewModel() : base(StatisticsInfo.Modules._PREFERENCES_NOTIFICATIONS) { }
+        public NotificationsViewModel() : base(StatisticsInfo.Modules.None) { }
 
         public bool IsOptinCommunicationToggled
         {
@@ -32,7 +32,7 @@ namespace Bill.ViewModels.Preferences
                 _firebaseStatisticService.SetUserProperties("optin_offer", value ? "1" : "0");
                 // RegisterNotificationAsync is not awaited, so failures are not seen here and the
                 // toggle keeps the new value.
-                DependencyService.Get<NotificationService>().RegisterNotificationAsync(NotificationRegisterOrigin.Preferences, _isOptinCommunicationToggled);
+                DependencyService.Get<NotificationService>().RegisterNotificationAsync(NotificationRegisterOrigin.Bons, _isOptinCommunicationToggled);
             }
         }
 
@@ -44,7 +44,7 @@ namespace Bill.ViewModels.Preferences
                 if (SetDataBoundProperty(ref _isOptinGamesToggled, value) is false) return;
             
                 _firebaseStatisticService.SetUserProperties("optin_games", value ? "1" : "0");
-                DependencyService.Get<NotificationService>().RegisterNotificationAsync(NotificationRegisterOrigin.Games, _isOptinGamesToggled);
+                DependencyService.Get<NotificationService>().RegisterNotificationAsync(NotificationRegisterOrigin.Grattage, _isOptinGamesToggled);
             }
         }
 

@@ -27,7 +27,7 @@ namespace Bill.ViewModels.Preferences
 
         public ConsentementViewModel ConsentementViewModel { get; } = new ConsentementViewModel();
 
-        public PreferencesViewModel() : base(PageViewModelCacheAware.LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules._PREFERENCES) { }
+        public PreferencesViewModel() : base(PageViewModelCacheAware.LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Preferences) { }
 
         public override async Task<bool> LoadDataFromCache()
         {

@@ -10,7 +10,6 @@ using Bill.Business.Services.DeviceInfo;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
-using Bill.ViewModels.Splash;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using OneTrust;
@@ -60,15 +59,15 @@ namespace Bill.ViewModels.Preferences
 
         // Command
         public Command GoToOSSettingsCommand => new Command(GoToOSSettings);
-        public Core.Commands.CommandAsync GoToOneTrustPreferencesCommand => new Core.Commands.CommandAsync(GoToOneTrustPreferencesAsync);
-        public Core.Commands.CommandAsync ClearCacheCommand => new Core.Commands.CommandAsync(ClearCacheAsync);
-        public Core.Commands.CommandAsync SendTokenCommand => new Core.Commands.CommandAsync(SendTokenAsync);
+        public CommandAsync GoToOneTrustPreferencesCommand => new CommandAsync(GoToOneTrustPreferencesAsync);
+        public CommandAsync ClearCacheCommand => new CommandAsync(ClearCacheAsync);
+        public CommandAsync SendTokenCommand => new CommandAsync(SendTokenAsync);
         public Command ShowInstallationIdCommand => new Command(ShowInstallationId);
-        public Core.Commands.CommandAsync ReinitializeAvantagesNewIndicatorCommand => new Core.Commands.CommandAsync(ReinitializeAvantagesNewIndicatorAsync);
+        public CommandAsync ReinitializeAvantagesNewIndicatorCommand => new CommandAsync(ReinitializeAvantagesNewIndicatorAsync);
 
         public Command DisableWebViewCacheCommand => new Command(DisableWebViewCache);
 
-        public SettingsViewModel() : base(StatisticsInfo.Modules._PREFERENCES_PARAMETRES) { }
+        public SettingsViewModel() : base(StatisticsInfo.Modules.None) { }
 
         public override async Task OnAppearingAsync()
         {
@@ -133,7 +132,7 @@ namespace Bill.ViewModels.Preferences
             await AppContext.Context.ClearDataOnLogoutAsync();
             Business.Utils.Helpers.ShortcutHelper.SetShortcuts();
             OneTrustBuilder.Instance.RemoveCache();
-            await CacheService.Current.ClearCacheAsync(exclusionFileList: null, isFullDataKey: true, doRestart: true);
+            await CacheService.Current.ClearCacheAsync(listExceptions: null, clearAll: true);
             MessageHelper.DisplayConfirmation("Vider le cache", "Le cache a été vidé.",
                 response =>
                 {
@@ -187,7 +186,7 @@ namespace Bill.ViewModels.Preferences
 
         private static void GoToOSSettings()
         {
-            DependencyService.Get<INotificationConfiguration>().GoToOSSettings();
+            DependencyService.Get<INotificationConfiguration>().GoToSetting();
         }
 
         private Task GoToOneTrustPreferencesAsync()

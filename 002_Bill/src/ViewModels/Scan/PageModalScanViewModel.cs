@@ -70,7 +70,7 @@ namespace Bill.ViewModels.Scan
             }
         }
 
-        public PageModalScanViewModel(IScanListener callerListener, List<string> lookingFor = null, bool isSaisieVisible = true, bool needInternet = true, bool needInfosProduitService = true) : base(StatisticsInfo.Modules.SUPER_SCAN_PAGEWEB)
+        public PageModalScanViewModel(IScanListener callerListener, List<string> lookingFor = null, bool isSaisieVisible = true, bool needInternet = true, bool needInfosProduitService = true) : base(StatisticsInfo.Modules.Scan)
         {
             SaisieManuelle = isSaisieVisible;
             TitleSaisieManuelle = TextResources.Scan_ScanControle_Saisie;
@@ -107,7 +107,7 @@ namespace Bill.ViewModels.Scan
             }
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             IsAnalyzing = true;

@@ -35,7 +35,7 @@ namespace Bill.Views.CGU
                 e.Cancel = true;
                 navigationService.PopModal(false, true, () =>
                 {
-                    navigationService.NavigateFromLink(e.Url.ToString(), true);
+                    navigationService.NavigateFromLink(e.Url.ToString());
                 });
             }
         }

@@ -1,5 +1,4 @@
 using Bill.Controls.Navigation;
-using Bill.Core.Navigation.Animations;
 using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.CreationFid

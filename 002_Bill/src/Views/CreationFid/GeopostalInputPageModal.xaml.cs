@@ -1,3 +1,4 @@
+using Bill.Controls.Navigation;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,7 +2,6 @@ using Bill.Controls;
 using Bill.Controls.Form;
 using Bill.Controls.Navigation;
 using Bill.Core.Commands;
-using Bill.Core.Extensions;
 using Bill.ViewModels.Compte.PersonalData;
 using Bill.ViewModels.CreationFid;
 using Xamarin.Forms;

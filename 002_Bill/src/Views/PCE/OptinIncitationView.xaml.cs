@@ -4,7 +4,6 @@ using Bill.Business.Models.PCE;
 using Bill.Business.Resources;
 using Bill.Services;
 using Bill.ViewModels.PCE;
-using Bill.Views.Popin;
 using Xamarin.Forms;
 
 namespace Bill.Views.PCE

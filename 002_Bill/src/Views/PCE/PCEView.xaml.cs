@@ -307,7 +307,7 @@ namespace Bill.Views.PCE
             _navigationService = DependencyService.Get<Services.NavigationService>();
             // This binding has no source, so it reads the binding context and hides the whole view
             // when offline with no data.
-            SetBinding(IsVisibleProperty, "NoConnectionNoData", converter: App.Current.Resources["BoolToReversedBoolConverter"] as IValueConverter);
+            this.SetBinding(IsVisibleProperty, "NoConnectionNoData", converter: App.Current.Resources["BoolToReversedBoolConverter"] as IValueConverter);
 
             EmailControl.PlaceholderOnFocus = TextResources.Compte_ModificationInfosPersonnelles_PlaceholderMail;
             // With source set to this view, the path must go through BindingContext to reach

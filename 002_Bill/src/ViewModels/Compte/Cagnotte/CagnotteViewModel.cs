@@ -3,15 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Core;
-using Bill.Business.Core.Exceptions;
-using Bill.Business.Core.Stockage;
 using Bill.Business.Models.Compte.Cagnotte;
 using Bill.Business.Models.Referentials;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Abstract;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -122,7 +119,7 @@ namespace Bill.ViewModels.Compte.Cagnotte
             // answer.
             var response = await DependencyService.Get<CRCCacheService>()
                 .GetOrFetchAsync<FidelityInfo>(ServiceDescriptor.MON_COMPTE_SOLDES_CARTE_FID,
-                    ViewModelCancellationToken, forceServerData: forceServerData);
+                    ViewModelCancellationToken, forceUpdate: forceServerData);
 
             if (!response.IsSuccessful)
             {
@@ -160,7 +157,7 @@ namespace Bill.ViewModels.Compte.Cagnotte
                 if (DependencyService.Get<IPassKitService>().IsAlreadyAdded() == false)
                 {
                     var result = await DependencyService.Get<HttpService>()
-                        .PostBytes(ServiceDescriptor.PASSBOOK_APPLE);
+                        .PostBytes(ServiceDescriptor.PASSBOOK_APPLE, null);
 
                     if (result == null)
                     {

@@ -26,7 +26,7 @@ namespace Bill.ViewModels.Compte.Cagnotte
             set => SetDataBoundProperty(ref _decagnottageHistoryGroupList, value);
         }
 
-        public DecagnottageHistoryViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.COMPTE_FIDELITE_CAGNOTTE_HISTORIQUE, hasUserLoggedScudos: true)
+        public DecagnottageHistoryViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Cagnotte)
         {
         }
 

@@ -85,7 +85,7 @@ namespace Bill.ViewModels.Compte.CheckSecret
             FidelityCardNumber = AppContext.Context.FidelityCardNumber;
         }
         /// <inheritdoc/>
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             OnPropertyChanged(nameof(IsValidButtonEnable));

@@ -1,4 +1,3 @@
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.ViewModels.Compte.Login;
 using Xamarin.Forms;
@@ -11,7 +10,7 @@ namespace Bill.ViewModels.Compte.Incitation
     /// </summary>
     public class IncitationFidInputViewModel : PageViewModelBase
     {
-        public IncitationFidInputViewModel() : base(Modules.Prime_en_telechargement_reassort)
+        public IncitationFidInputViewModel() : base(Modules.FirebasePopin)
         {
         }
 

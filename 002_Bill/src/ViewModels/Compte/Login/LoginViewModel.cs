@@ -84,7 +84,7 @@ namespace Bill.ViewModels.Compte.Login
             this.IsLoaded = true;
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             // Resets the button on every appearance; raised by hand since it is set directly, not
@@ -110,7 +110,7 @@ namespace Bill.ViewModels.Compte.Login
             bool canScan = await ScanHelper.CanAccessToScan();
 
             this.NavigationService.PushModal(
-                new PageModalScanViewModel(this, new System.Collections.Generic.List<string>() { "EAN_13" }, hasLightButton: false, canGoBack: false, scanSynchronously: false)
+                new PageModalScanViewModel(this, new System.Collections.Generic.List<string>() { "EAN_13" })
                 {
                     Tips = TextResources.Scan_ScanControle_ConseilCarte,
                     CanScan = canScan
@@ -124,7 +124,7 @@ namespace Bill.ViewModels.Compte.Login
                 () =>
                 {
                     // Runs on the UI thread because the scan result may arrive on another thread.
-                    this.NavigationService.PopModal(animated: false, forceNotification: true);
+                    this.NavigationService.PopModal(animated: false);
 
                     this.FidelityCardNumber = result.BarcodeValue;
                     // The view listens for this message to move focus to the PIN entry.
@@ -134,7 +134,7 @@ namespace Bill.ViewModels.Compte.Login
 
         private void CloseModal()
         {
-            this.NavigationService.PopModal(animated: false, forceNotification: true);
+            this.NavigationService.PopModal(animated: false);
         }
 
         private void ValidateInput()
@@ -153,18 +153,18 @@ namespace Bill.ViewModels.Compte.Login
             return this
                 .ProcessFidelityCardRegistrationAsync(
                     cardNumber: this.FidelityCardNumber,
-                    cardPassword: this.FidelityCardPassword,
+                    password: this.FidelityCardPassword,
                     email: this.Email,
-                    successCallback: () =>
+                    actionOnSuccess: () =>
                     {
                         ThreadHelper.InvokeOnUIThread(
                             () =>
                             {
                                 FidelityCardViewModel.Current?.RefreshUI();
-                                this.NavigationService.PopModal(forceNotification: true);
+                                this.NavigationService.PopModal();
                             });
                     },
-                    handlePCEError: this.HandlePCEErrors);
+                    errorHandler: this.HandlePCEErrors);
         }
 
         private bool HandlePCEErrors(int responseCode)

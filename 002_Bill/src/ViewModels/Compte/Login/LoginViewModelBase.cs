@@ -1,13 +1,11 @@
 using System;
 using System.Threading.Tasks;
-using Bill.Business.Core.Stockage;
 using Bill.Business.Models.Compte;
 using Bill.Business.Models.Compte.Login;
 using Bill.Business.Models.Referentials;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
@@ -27,7 +25,7 @@ namespace Bill.ViewModels.Compte.Login
         private readonly FirebaseStatisticService _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
         private bool _isValidButtonEnable;
 
-        protected LoginViewModelBase() : base(Modules.ConnexionFid)
+        protected LoginViewModelBase() : base(Modules.FirebaseCard)
         {
         }
 

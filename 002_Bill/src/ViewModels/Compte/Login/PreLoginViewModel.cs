@@ -14,7 +14,7 @@ namespace Bill.ViewModels.Compte.Login
     public class PreLoginViewModel : PageViewModelBase
     {
         /// <inheritdoc/>
-        public PreLoginViewModel() : base(Modules.ConnexionFid)
+        public PreLoginViewModel() : base(Modules.FirebaseCard)
         {
         }
 
@@ -33,7 +33,7 @@ namespace Bill.ViewModels.Compte.Login
         /// </summary>
         public Command CreateCardCommand => new Command(CreateFidelityCard);
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

@@ -1,4 +1,3 @@
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using static Bill.Business.Services.Statistics.StatisticsInfo;
 
@@ -14,7 +13,7 @@ namespace Bill.ViewModels.Compte.Login
         /// The popup shown after a card is linked, when the server reports the user is eligible for
         /// the download bonus.
         /// </summary>
-        public PrimeTelechargementViewModel() : base(Modules.Prime_en_telechargement_reassort)
+        public PrimeTelechargementViewModel() : base(Modules.FirebasePopin)
         {
         }
         #endregion

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using static Bill.Business.Core.Messages.Msg.DisplayStatusMessage;
 using static Bill.Business.Services.Statistics.StatisticsInfo;
+using Bill.UI.TabControl;
 
 namespace Bill.ViewModels.Compte.Login
 {
@@ -64,7 +65,7 @@ namespace Bill.ViewModels.Compte.Login
         public string FidelityCardNumber { get; internal set; }
         public string FirstName { get; internal set; }
         /// <inheritdoc/>
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

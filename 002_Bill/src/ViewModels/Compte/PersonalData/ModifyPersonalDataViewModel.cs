@@ -102,7 +102,7 @@ namespace Bill.ViewModels.Compte.PersonalData
 
         private bool _accountPersonalDataModified;
 
-        public ModifyPersonalDataViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Compte_InformationPerso, trackViewOnLoaded: true)
+        public ModifyPersonalDataViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.InfosPerso, trackViewOnLoaded: true)
         {
             // Created once so ChangeCanExecute can be raised on the same instance the view is
             // bound to.
@@ -244,7 +244,7 @@ namespace Bill.ViewModels.Compte.PersonalData
                            IsTextField = true,
                            MaxLength = 8,
                            Keyboard = Keyboard.Numeric,
-                           CustomValidationFunc = (readingModeValue) => PostalCodeHelper.Validate(readingModeValue: readingModeValue, trimValue: false),
+                           CustomValidationFunc = (readingModeValue) => PostalCodeHelper.Validate(readingModeValue, true),
                            CustomValidationMessage = TextResources.Compte_InfoPerso_CodePostalInvalid
                        },
                        new AccountPersonnalDataItemViewModel(accountPersonalDataResponse.City)
@@ -285,7 +285,7 @@ namespace Bill.ViewModels.Compte.PersonalData
                            IsEditable = true,
                            IsTextField = true,
                            Keyboard = Keyboard.Telephone,
-                           CustomValidationFunc = (readingModeValue) => PhoneHelper.Validate(readingModeValue: readingModeValue, acceptFirst0: true),
+                           CustomValidationFunc = (readingModeValue) => PhoneHelper.Validate(readingModeValue, true),
                            CustomValidationMessage = TextResources.Compte_ModificationInfosPersonnelles_ErreurMobile
                        },
                        new AccountPersonnalDataItemViewModel(accountPersonalDataResponse.PhoneNumber?.Replace(" ", string.Empty))
@@ -386,10 +386,8 @@ namespace Bill.ViewModels.Compte.PersonalData
             var result = await DependencyService
                 .Get<HttpService>()
                 .Post<GenericResponse>(
-                    operationName: ServiceDescriptor.MON_COMPTE_MODIFIER_INFORMATIONS,
-                    body: payload,
-                    getUseCache: false,
-                    postUseCache: false);
+                    serviceDescriptor: ServiceDescriptor.MON_COMPTE_MODIFIER_INFORMATIONS,
+                    payload: payload);
 
             if (!result.IsSuccessful)
             {
@@ -397,8 +395,8 @@ namespace Bill.ViewModels.Compte.PersonalData
                 if (!string.IsNullOrWhiteSpace(result.ErrorMsg))
                 {
                     MessageHelper.DisplayError(
-                        header: TextResources.Commun_PopUp_Oups,
-                        message: result.ErrorMsg);
+                        title: TextResources.Commun_PopUp_Oups,
+                        content: result.ErrorMsg);
                 }
 
                 ThreadHelper.InvokeOnUIThread(() => { this.IsLoading = false; });
@@ -442,8 +440,8 @@ namespace Bill.ViewModels.Compte.PersonalData
 
             MessageHelper.DisplayConfirmation(
                 TextResources.Compte_ModificationInfosPersonnelles_TitreAnnuler,
-                message: TextResources.Compte_ModificationInfosPersonnelles_TextAnnuler,
-                answerCallback: (answer) =>
+                content: TextResources.Compte_ModificationInfosPersonnelles_TextAnnuler,
+                actionOnResponse: (answer) =>
                                 {
                                     if (answer)
                                     {
@@ -462,8 +460,8 @@ namespace Bill.ViewModels.Compte.PersonalData
             {
                 MessageHelper.DisplayConfirmation(
                     TextResources.Compte_ModificationInfosPersonnelles_TitreAnnuler,
-                    message: TextResources.Compte_ModificationInfosPersonnelles_TextAnnuler,
-                    answerCallback: (answer) =>
+                    content: TextResources.Compte_ModificationInfosPersonnelles_TextAnnuler,
+                    actionOnResponse: (answer) =>
                                     {
                                         if (answer)
                                         {

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
@@ -34,7 +33,7 @@ namespace Bill.ViewModels.Compte.PersonalData
 
         public CommandAsync ValidationCommand { get; private set; }
 
-        public VerifyPasswordModifyPersonalDataViewModel() : base(StatisticsInfo.Modules.Compte_InformationPerso_Confirm)
+        public VerifyPasswordModifyPersonalDataViewModel() : base(StatisticsInfo.Modules.None)
         {
             this.ValidationCommand = new CommandAsync(this.ValidationModificationAsync, this.CanValidateModification);
         }
@@ -44,8 +43,8 @@ namespace Bill.ViewModels.Compte.PersonalData
             if (!this.IsNetworkConnected)
             {
                 MessageHelper.DisplayError(
-                    header: TextResources.Commun_PopUp_Oups,
-                    message: TextResources.Commun_PasDeConnexion_Description);
+                    title: TextResources.Commun_PopUp_Oups,
+                    content: TextResources.Commun_PasDeConnexion_Description);
 
                 return;
             }

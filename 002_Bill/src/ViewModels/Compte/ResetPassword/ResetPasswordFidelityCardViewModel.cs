@@ -35,8 +35,8 @@ namespace Bill.ViewModels.Compte.ResetPassword
 
         public ResetPasswordFidelityCardViewModel()
             : base(
-                  StatisticsInfo.Modules.MonCompte_MotDePasseOublie,
-                  Business.Services.BatchProxyService.TrackView.Default)
+                  StatisticsInfo.Modules.Account,
+                  Business.Services.BatchProxyService.TrackView.None)
         {
             // The connectivity check runs once at construction, so a later reconnection does not
             // update these flags.

@@ -1,5 +1,4 @@
 using Bill.Business.Services.Abstract;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Xamarin.Forms;
 
@@ -47,11 +46,11 @@ namespace Bill.ViewModels.MaCarte.Fullscreen
 
         public Command CloseModalCommand => new Command(CloseModal);
 
-        public FullscreenFidelityCardViewModel() : base(StatisticsInfo.Modules.CARD)
+        public FullscreenFidelityCardViewModel() : base(StatisticsInfo.Modules.FidelityCard)
         {
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

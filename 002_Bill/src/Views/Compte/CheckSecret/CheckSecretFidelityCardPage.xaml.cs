@@ -1,6 +1,5 @@
 using Bill.Business.Resources;
 using Bill.Controls.Navigation;
-using Bill.ViewModels.Base;
 using Bill.ViewModels.Compte.CheckSecret;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using Bill.Business.Extensions;
 using Bill.Business.Resources;
 using Bill.ViewModels.Compte.Login;
 

@@ -15,7 +15,7 @@ namespace Bill.Views.Compte.Login
     public partial class LoginPage : ContentPageBaseModal
     {
         LoginViewModel _fillFidelityCardViewModel;
-        public LoginPage() : base(withScrollView: false, withActionBarPadding: false)
+        public LoginPage() : base(false, false)
         {
             InitializeComponent();
         }

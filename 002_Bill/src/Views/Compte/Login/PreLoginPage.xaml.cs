@@ -3,7 +3,6 @@ using Bill.Business.Resources;
 using Bill.Controls.Form;
 using Bill.Controls.Navigation;
 using Bill.ViewModels.Compte.Login;
-using Bill.ViewModels.OAuth;
 using Bill.Views.Compte.Incitation;
 
 using Xamarin.Forms;
