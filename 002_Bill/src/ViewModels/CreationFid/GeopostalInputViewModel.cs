@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
 using System.Threading.Tasks;
+using Bill.Business.Core;
 using Bill.Business.Models.Compte.FidelityCardCreation;
 using Bill.Business.Resources;
 using Bill.Business.Services;
@@ -112,9 +113,11 @@ namespace Bill.ViewModels.CreationFid
                 // throttle's timer.
                 ThreadHelper.InvokeOnUIThread(() => { IsLoading = true; });
                 
+                // On this machine's stand-in configuration (MOCK_LOCAL) the address search is served by its server.
+                var addressApiUrl = ConfigurationSettings.CurrentConfig == ConfigurationSettings.MOCK_LOCAL_CONFIG ? ConfigurationSettings.Current.BaseUrl : "https://api-adresse.data.gouv.fr/";
                 var response = await DependencyService.Get<HttpService>()
                     .GetExternalApi<GeoPostalResponse>(
-                        $"https://api-adresse.data.gouv.fr/search/?q={Uri.EscapeDataString(input)}&type=housenumber&autocomplete=1");
+                        $"{addressApiUrl}search/?q={Uri.EscapeDataString(input)}&type=housenumber&autocomplete=1");
                 
                 if (!response.Features.Any())
                 {
