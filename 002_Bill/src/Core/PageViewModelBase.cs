@@ -116,14 +116,14 @@ namespace Bill
         public bool IsNetworkConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         /// <summary>
-        /// Name of the current store, the subtitle most screens show.
-        /// </summary>
-        public string MagasinName => AppContext.Context.CurrentMagasin?.Name;
-
-        /// <summary>
         /// True once a loyalty card is linked to the app.
         /// </summary>
         public bool HasAccount => !string.IsNullOrEmpty(AppContext.Context.FidelityCardNumber);
+
+        /// <summary>
+        /// Name of the current store, the subtitle most screens show.
+        /// </summary>
+        public string MagasinName => AppContext.Context.CurrentMagasin?.Name;
 
         /// <summary>
         /// Cancelled when the screen disappears for good; a new token is handed out afterwards.
