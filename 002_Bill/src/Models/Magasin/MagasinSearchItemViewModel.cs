@@ -47,6 +47,8 @@ namespace Bill.Models.Magasin
 
         public string ZipAndCity => $"{ZipCode} {City}";
 
+        public string CompleteAddress => $"{Adress} {ZipAndCity}";
+
         public bool DisplayDistance { get; set; }
 
         /// <summary>
