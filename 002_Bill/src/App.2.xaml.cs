@@ -10,6 +10,9 @@ namespace Bill
 {
     public partial class App : Xamarin.Forms.Application
     {
+        // The start (constructor, OnStart/OnSleep/OnResume) and the screens' registrations, one
+        // block per area: App.Start.cs.
+
         /// <summary>
         /// Social networks the app can link to; UNKNOWN is the first member, so it is the default
         /// value.

@@ -1,0 +1,158 @@
+using Bill.Business.Services;
+using Bill.Business.Services.DeviceInfo;
+using Bill.Business.Services.Http;
+using Bill.Business.Services.Statistics;
+using Bill.Business.Services.StoreReview;
+using Bill.Services;
+using Bill.UI.ModeNormal;
+using Bill.UI.OnBoarding;
+using Bill.UI.TabControl;
+using Bill.ViewModels.OnBoarding;
+using Bill.Views.OnBoarding;
+using Xamarin.Forms;
+
+namespace Bill
+{
+    /// <summary>
+    /// The program's start: the app's own services, the screens (view model, view and links) and
+    /// the first page.
+    /// </summary>
+    public partial class App
+    {
+        /// <summary>
+        /// The platform head registers its device services (IDeviceInfo, IStatusBarService ...)
+        /// before it makes the App.
+        /// </summary>
+        public App()
+        {
+            InitializeComponent();
+
+            DependencyService.Register<CRCCacheService>();
+            DependencyService.Register<HttpService>();
+            DependencyService.Register<HeaderMiddleware>();
+            DependencyService.Register<NavigationService>();
+            DependencyService.Register<ViewFactory>();
+            DependencyService.Register<FirebaseStatisticService>();
+            DependencyService.Register<StatisticsService>();
+            DependencyService.Register<DeviceInfoService>();
+            DependencyService.Register<BatchProxyService>();
+            DependencyService.Register<NotificationService>();
+            DependencyService.Register<LinkService>();
+            DependencyService.Register<LocalDataService>();
+            DependencyService.Register<StoreReviewClient>();
+            DependencyService.Register<BrareRioService>();
+            DependencyService.Register<ScanService>();
+            DependencyService.Register<PrivateDataTagService>();
+            DependencyService.Register<GeolocationPopinService>();
+
+            var viewFactory = DependencyService.Get<ViewFactory>();
+            if (viewFactory.IsNotLoaded())
+            {
+                RegisterViews(viewFactory);
+            }
+        }
+
+        /// <summary>
+        /// First start (no store chosen yet, or no environment): the onboarding. Otherwise the
+        /// context of the chosen store is loaded and the tabs are shown.
+        /// </summary>
+        protected override async void OnStart()
+        {
+            // Made here: with no app version kept (a first start), the context clears what an
+            // earlier install left in the secure storage. The version is then kept, so a later
+            // start finds the chosen store and InitializeAsync can tell an update.
+            var appContext = AppContext;
+            if (CacheService.Current.GetMobileVersion() == null)
+            {
+                CacheService.Current.UpdateCurrentCacheMobileVersion();
+            }
+
+            var navigationService = DependencyService.Get<NavigationService>();
+            if (!await appContext.IsDataContextReadyAsync())
+            {
+                navigationService.DisplayOnBoarding();
+                return;
+            }
+
+            await appContext.InitializeAsync();
+            appContext.Load();
+            navigationService.DisplayMainTabs();
+        }
+
+        protected override void OnSleep()
+        {
+            AppContext.IsInForeground = false;
+        }
+
+        protected override void OnResume()
+        {
+            AppContext.IsInForeground = true;
+        }
+
+        /// <summary>
+        /// Each screen's view model with its view, the tab a link to it opens in, the card status
+        /// the link needs and the link templates. One block per area.
+        /// </summary>
+        private static void RegisterViews(ViewFactory viewFactory)
+        {
+            // Start and main tab host
+            viewFactory.Register<MainTabControlViewModel, MainTabControlView>();
+
+            // Onboarding
+            viewFactory.Register<OnBoardingPresentationViewModel, OnBoardingPresentationView>();
+
+            // Store selection (onboarding)
+            viewFactory.Register<OnBoardingSelectMagasinViewModel, OnBoardingSelectMagasinView>();
+
+            // Consent (OneTrust)
+
+            // Log in, loyalty card link, forgotten code, session re-login
+
+            // Loyalty card creation
+
+            // My card, savings pot, personal data
+
+            // Preferences, settings, opt-ins, legal documents
+
+            // Account hub
+
+            // Guided tour, support page
+
+            // Home
+
+            // Fuel
+
+            // Store: information, change, plan, partners, chat
+
+            // Queue tickets
+
+            // Self-scanning, product scan, product sheet
+
+            // Offers
+
+            // Catalogues and departments
+
+            // My selection, the market
+
+            // Shopping list
+
+            // Web content (recipes, ticketing)
+
+            // Gift cards
+
+            // Receipts and invoices
+
+            // Appointments
+
+            // After-sales cases
+
+            // Games
+
+            // Notifications
+
+            // Coupons, purchase vouchers, fast pass, budget, links, advantages history, More
+
+            // Maintenance
+        }
+    }
+}

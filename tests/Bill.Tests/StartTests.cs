@@ -1,0 +1,56 @@
+using Bill.Business.Core;
+using Bill.Tests.Harness;
+using Xunit;
+
+namespace Bill.Tests
+{
+    /// <summary>
+    /// Job 1: the program's start on an empty data folder shows the onboarding; the staff device
+    /// chooses the environment the app talks to.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class StartTests
+    {
+        /// <summary>
+        /// The start (002_Bill/src/App.Start.cs) and its screens come into the build with the spine
+        /// (PageViewModelBase, NavigationService, ViewFactory); until then these tests cannot run.
+        /// Remove this skip from them once App.Start.cs is off 002_Bill/LeftOut.props.
+        /// </summary>
+        internal const string StartNotBuilt = "App.Start.cs is left out until the spine is in the build";
+
+        [Theory(Skip = StartNotBuilt)]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void FirstStart_ShowsTheOnboarding_WithTheEnvironmentChoiceOnlyOnTheStaffDevice(bool staffDevice)
+        {
+            using var session = AppSession.Start(null, staffDevice: staffDevice);
+
+            var screen = session.Screen();
+            Assert.Equal("OnBoardingPresentationView", session.Page?.GetType().Name);
+            Assert.Contains("carousel: page 1/6", screen);
+            Assert.Equal(staffDevice, screen.Contains("Choix de l'environnement"));
+
+            session.Tap("Passer");
+            Assert.Contains("Choisir mon magasin", session.Screen());
+        }
+
+        [Fact(Skip = StartNotBuilt)]
+        public void StaffDevice_ChoosesMockLocal_AndTheStoresComeFromTheStandInServer()
+        {
+            using var server = StandInServer.Start();
+            using var session = AppSession.Start(server);
+            session.Tap("Passer");
+            session.Tap("Choisir mon magasin");
+            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
+            // The store choice starts on the default environment, the last one (production),
+            // which has no address here: no store.
+            Assert.Equal(ConfigurationSettings.PRD_CONFIG, ConfigurationSettings.CurrentConfig);
+            Assert.DoesNotContain("Bill Hyper Lyon Confluence", session.Screen());
+
+            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Bill Hyper Lyon Confluence")));
+            Assert.Equal(ConfigurationSettings.MOCK_LOCAL_CONFIG, ConfigurationSettings.CurrentConfig);
+        }
+    }
+}
