@@ -116,9 +116,25 @@ namespace Bill
         public bool IsNetworkConnected => Connectivity.NetworkAccess == NetworkAccess.Internet;
 
         /// <summary>
+        /// True once a loyalty card is linked to the app.
+        /// </summary>
+        public bool HasAccount => !string.IsNullOrEmpty(AppContext.Context.FidelityCardNumber);
+
+        /// <summary>
+        /// Name of the current store, the subtitle most screens show.
+        /// </summary>
+        public string MagasinName => AppContext.Context.CurrentMagasin?.Name;
+
+        /// <summary>
         /// Cancelled when the screen disappears for good; a new token is handed out afterwards.
         /// </summary>
         public CancellationToken ViewModelCancellationToken => _viewModelCancellationTokenSource.Token;
+
+        /// <summary>
+        /// False keeps the pending work running the next time the screen disappears (e.g. under a
+        /// modal it opens); it is true again afterwards.
+        /// </summary>
+        protected bool CancelOperationsOnNextDisappearing { get; set; } = true;
 
         #endregion
 
@@ -173,10 +189,11 @@ namespace Bill
         /// </summary>
         public virtual void OnDisappearing(bool mustPersist = false)
         {
-            if (!mustPersist)
+            if (!mustPersist && CancelOperationsOnNextDisappearing)
             {
                 _viewModelCancellationTokenSource.Cancel();
             }
+            CancelOperationsOnNextDisappearing = true;
 
             OnDisappearing();
             OnDisappearingAsync().FireAndForget();
@@ -191,6 +208,11 @@ namespace Bill
         #endregion
 
         #region Tracking
+
+        /// <summary>
+        /// Records the screen again (e.g. once the card state the statistics carry has changed).
+        /// </summary>
+        protected void ResendStatistic() => TrackScreen();
 
         private void TrackScreen()
         {
