@@ -119,14 +119,30 @@ namespace Bill
             // Guided tour, support page
 
             // Home
+            viewFactory.Register<Bill.ViewModels.Home.HomeViewModel, Bill.UI.Home.HomeView>(Tabs.Accueil, ViewFactory.CardStatus.All, Tabs.Accueil.RootLink);
+            viewFactory.Register<Bill.ViewModels.Home.HomeNews.NewsPopupViewModel, Bill.Views.Home.HomeNews.NewsPopup>();
 
             // Fuel
+            viewFactory.Register<Bill.ViewModels.Home.HomeCarburant.CarburantSelectPopinViewModel, Bill.Views.Home.HomeCarburant.CarburantSelectPopinView>();
 
             // Store: information, change, plan, partners, chat
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinViewModel, Bill.Views.Magasin.MagasinPage>(null, ViewFactory.CardStatus.All, Bill.ViewModels.Magasin.MagasinViewModel.RootLink);
+            viewFactory.Register<Bill.ViewModels.Magasin.ItineraryViewModel, Bill.Views.Magasin.ItineraryView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListViewModel, Bill.Views.Magasin.MagasinListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListMapViewModel, Bill.Views.Magasin.MagasinListMapView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanHomeListViewModel, Bill.Views.Magasin.Plan.List.PlanHomeListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanItemsListViewModel, Bill.Views.Magasin.Plan.List.PlanItemsListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.PlanViewModel, Bill.Views.Magasin.Plan.PlanView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.ConceptViewModel, Bill.Views.Magasin.Concept.ConceptPage>();
+            viewFactory.Register<Bill.ViewModels.Magasin.SiteEnseigneListViewModel, Bill.Views.Magasin.SiteEnseigneListPage>();
+            viewFactory.Register<Bill.ViewModels.Magasin.ChatClient.ChatClientViewModel, Bill.UI.Magasin.ChatClient.ChatClientView>();
 
             // Queue tickets
+            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteViewModel, Bill.UI.FileAttente.FilesAttenteView>(null, ViewFactory.CardStatus.All, Bill.ViewModels.FileAttente.FilesAttenteViewModel.RootLink);
+            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteDetailViewModel, Bill.Views.FileAttente.FileAttenteDetailView>();
 
             // Self-scanning, product scan, product sheet
+            viewFactory.Register<Bill.ViewModels.ScanAchat.ScanAchatViewModel, Bill.Views.ScanAchat.ScanAchatWebPage>();
 
             // Offers
 

@@ -21,6 +21,8 @@ namespace Bill.ViewModels.Home.HomeCarburant
         
         // #COMMANDS
         public CommandAsync SaveCarburantCommand => new CommandAsync(SaveCarburantAsync);
+
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
         
         // #CONSTRUCTORS:
         
