@@ -34,7 +34,5 @@ namespace Bill.UI.TabControl
         public string Title => _title?.Invoke();
 
         public string Icon { get; }
-
-        public override string ToString() => RootLink;
     }
 }
