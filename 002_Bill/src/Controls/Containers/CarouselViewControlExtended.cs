@@ -29,6 +29,8 @@ namespace Bill.Controls.Containers
         public static readonly BindableProperty IndicatorColorProperty = BindableProperty.Create(nameof(IndicatorColor), typeof(Color), typeof(CarouselViewControlExtended), Color.Default, propertyChanged: OnIndicatorsChanged);
         public static readonly BindableProperty IndicatorSelectedColorProperty = BindableProperty.Create(nameof(IndicatorSelectedColor), typeof(Color), typeof(CarouselViewControlExtended), Color.Default, propertyChanged: OnIndicatorsChanged);
         public static readonly BindableProperty IndicatorDisplayedMaxPageCountProperty = BindableProperty.Create(nameof(IndicatorDisplayedMaxPageCount), typeof(int), typeof(CarouselViewControlExtended), int.MaxValue, propertyChanged: OnIndicatorsChanged);
+        public static readonly BindableProperty IsSwipeEnabledProperty = BindableProperty.Create(nameof(IsSwipeEnabled), typeof(bool), typeof(CarouselViewControlExtended), true, propertyChanged: (b, o, n) => ((CarouselViewControlExtended)b)._carousel.IsSwipeEnabled = (bool)n);
+        public static readonly BindableProperty CustomIndicatorProperty = BindableProperty.Create(nameof(CustomIndicator), typeof(IndicatorView), typeof(CarouselViewControlExtended), propertyChanged: OnCustomIndicatorChanged);
         public static readonly BindableProperty IndicatorDisplayedMinPageCountProperty = BindableProperty.Create(nameof(IndicatorDisplayedMinPageCount), typeof(int), typeof(CarouselViewControlExtended), 0, propertyChanged: OnIndicatorsChanged);
 
         private readonly CarouselView _carousel;
@@ -68,6 +70,13 @@ namespace Bill.Controls.Containers
         public Color IndicatorSelectedColor { get => (Color)GetValue(IndicatorSelectedColorProperty); set => SetValue(IndicatorSelectedColorProperty, value); }
         public int IndicatorDisplayedMaxPageCount { get => (int)GetValue(IndicatorDisplayedMaxPageCountProperty); set => SetValue(IndicatorDisplayedMaxPageCountProperty, value); }
         public int IndicatorDisplayedMinPageCount { get => (int)GetValue(IndicatorDisplayedMinPageCountProperty); set => SetValue(IndicatorDisplayedMinPageCountProperty, value); }
+        public bool IsSwipeEnabled { get => (bool)GetValue(IsSwipeEnabledProperty); set => SetValue(IsSwipeEnabledProperty, value); }
+
+        /// <summary>
+        /// An indicator laid out by the page itself; it then shows the pages instead of the
+        /// carousel's own indicators, which are hidden.
+        /// </summary>
+        public IndicatorView CustomIndicator { get => (IndicatorView)GetValue(CustomIndicatorProperty); set => SetValue(CustomIndicatorProperty, value); }
 
         #endregion
 
@@ -101,6 +110,13 @@ namespace Bill.Controls.Containers
             PositionChanged?.Invoke(this, e);
         }
 
+        private static void OnCustomIndicatorChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            var control = (CarouselViewControlExtended)bindable;
+            control._carousel.IndicatorView = (IndicatorView)newValue ?? control._indicators;
+            control.UpdateIndicators();
+        }
+
         private static void OnIndicatorsChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((CarouselViewControlExtended)bindable).UpdateIndicators();
@@ -125,6 +141,12 @@ namespace Bill.Controls.Containers
             if (IndicatorSelectedColor != Color.Default)
             {
                 _indicators.SelectedIndicatorColor = IndicatorSelectedColor;
+            }
+
+            if (CustomIndicator != null)
+            {
+                _indicators.IsVisible = false;
+                return;
             }
 
             switch (IndicatorsVisibility)

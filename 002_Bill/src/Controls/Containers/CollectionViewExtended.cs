@@ -19,8 +19,18 @@ namespace Bill.Controls.Containers
 
         public event EventHandler<double> OnContentScroll;
 
+        /// <summary>
+        /// Raised by BringCellToFront for the platform list, which draws that cell above the
+        /// others (a cell sliding out during its animation).
+        /// </summary>
+        public event EventHandler<View> CellBroughtToFront;
+
         public CollectionViewExtended() {
             Scrolled += ListViewExtended_Scrolled;
+        }
+
+        public void BringCellToFront(View cell) {
+            CellBroughtToFront?.Invoke(this, cell);
         }
 
         public void ListViewExtended_Scrolled(object sender, ItemsViewScrolledEventArgs e) {
