@@ -16,7 +16,7 @@ using Bill.UI.ModeNormal;
 using Bill.UI.OnBoarding;
 using Bill.UI.Scan;
 using Bill.UI.TabControl;
-using Bill.UI.WebContent;
+using Bill.ViewModels.WebContent;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Bill.Business.Utils.Helpers;
@@ -908,7 +908,7 @@ namespace Bill.Services
         }
 
         /// <summary>
-        /// When notOpenInWebview is true, the URL opens in a PageModalWebContentViewModel modal;
+        /// When notOpenInWebview is true, the URL opens in a WebContentModalViewModel modal;
         /// otherwise it goes to LinkService. The URL is encoded once before either path.
         /// </summary>
         public Task OpenWebUrlAsync(string url, string libelle, bool notOpenInWebview)
@@ -916,7 +916,7 @@ namespace Bill.Services
             var encodedUrl = UrlHelper.UrlEncode(url);
             if (notOpenInWebview)
             {
-                PushModal(new PageModalWebContentViewModel(encodedUrl, libelle, StatisticsInfo.Modules.None));
+                PushModal(new WebContentModalViewModel(encodedUrl, libelle, StatisticsInfo.Modules.None));
                 return Task.CompletedTask;
             }
 

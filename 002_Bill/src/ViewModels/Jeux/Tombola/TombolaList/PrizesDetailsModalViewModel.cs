@@ -82,7 +82,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 					NavigationService.PushModal(
 						new WebContentModalViewModel(UrlHelper.UrlEncode(_urlReglement),
 							TextResources.Jeux_ReglementModal_TitreVue,
-							module: StatisticsInfo.Modules.GAME));
+							statisticsInfo: StatisticsInfo.Modules.GAME));
 				}
 			}
 		}
