@@ -50,7 +50,22 @@ namespace Bill
             {
                 RegisterViews(viewFactory);
             }
+
+            InitializeLoginStateUi();
+            InitializeGeneralMaintenance();
         }
+
+        /// <summary>
+        /// HttpService's session callbacks (re-login of the card, logout) shown by the screens:
+        /// App.LoginState.cs, built once LoginStateUiHandler and its screens are.
+        /// </summary>
+        partial void InitializeLoginStateUi();
+
+        /// <summary>
+        /// HttpService's outage callback (HTTP 503) shown by the maintenance popup:
+        /// App.Maintenance.cs, built once GeneralMaintenanceHandler and its popup are.
+        /// </summary>
+        partial void InitializeGeneralMaintenance();
 
         /// <summary>
         /// First start (no store chosen yet, or no environment): the onboarding. Otherwise the
