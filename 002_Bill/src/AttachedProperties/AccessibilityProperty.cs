@@ -27,7 +27,7 @@ namespace Bill.AttachedProperties
             object oldValue,
             object newValue)
         {
-            var view = (View)bindable;
+            var view = (Element)bindable;
 
             view.SetValue(AutomationProperties.IsInAccessibleTreeProperty,
                 true);

@@ -13,12 +13,12 @@ namespace Bill.AttachedProperties
         public static readonly BindableProperty ZoomUrlProperty = BindableProperty.CreateAttached("ZoomUrl", typeof(string), typeof(ZoomImage), string.Empty, BindingMode.OneWay, null, ZoomUrlChanged);
         const string ZoomGestureId = "ZoomTapGesture";
 
-        public static string GetZoomAvailable(BindableObject view)
+        public static string GetZoomUrl(BindableObject view)
         {
             return (string)view.GetValue(ZoomUrlProperty);
         }
 
-        public static void SetZoomAvailable(BindableObject view, string value)
+        public static void SetZoomUrl(BindableObject view, string value)
         {
             view.SetValue(ZoomUrlProperty, value);
         }

@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using Bill.Business.Core;
+using Bill.Tests.Harness;
+using Xunit;
+
+namespace Bill.Tests.Home
+{
+    /// <summary>
+    /// Jobs 15-23 through the app on the stand-in server: the home of the chosen store, its store
+    /// page and plan, the change of store, the queue tickets.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class HomeStoreQueueTests : IDisposable
+    {
+        internal const string Lyon = "Bill Hyper Lyon Confluence";
+        internal const string Villeurbanne = "Bill Super Villeurbanne Gratte-Ciel";
+        internal const string Paris = "Bill Market Paris Bastille";
+
+        private readonly StandInServer _server = StandInServer.Start();
+        public void Dispose() => _server.Dispose();
+
+        /// <summary>From the first start to the home of a store chosen in the onboarding.</summary>
+        internal static AppSession StartOnTheHome(StandInServer server, string postcode = "69002", string store = Lyon, double? latitude = null, double? longitude = null)
+        {
+            var session = AppSession.Start(server, latitude: latitude, longitude: longitude);
+            session.Tap("Passer");
+            session.Tap("Choisir mon magasin");
+            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
+            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+            session.Type("Ville, Code postal", postcode);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(store)));
+            session.TapAfter(store);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == store));
+            return session;
+        }
+
+        private static string PageName(AppSession session) => session.OnMain(() => session.Page?.GetType().Name);
+
+        /// <summary>Job 15: the home of the chosen store, with its opening state worked out from its hours.</summary>
+        [Fact(Skip = StartTests.StartNotBuilt)]
+        public void Home_ShowsTheChosenStore_AndItsOpeningState()
+        {
+            using var session = StartOnTheHome(_server);
+
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.HomeInformation) != null));
+            Assert.Contains(Lyon, session.Screen());
+            var state = session.OnMain(() => App.AppContext.CurrentMagasinStateText);
+            Assert.Contains(state, new[] { Bill.Business.Resources.TextResources.Home_Horaire_Ouvert, Bill.Business.Resources.TextResources.Home_Horaire_OuvreProchainement, Bill.Business.Resources.TextResources.Home_Horaire_Fermeture });
+        }
+
+        /// <summary>Jobs 17 and 19: the store page from the home's header, then its plan.</summary>
+        [Fact(Skip = StartTests.StartNotBuilt)]
+        public void StorePage_FromTheHome_ThenItsPlan()
+        {
+            using var session = StartOnTheHome(_server, "69100", Villeurbanne);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("40 avenue des Tilleuls")));
+
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
+        }
+
+        /// <summary>Job 18: the store page's change of store, from the list.</summary>
+        [Fact(Skip = StartTests.StartNotBuilt)]
+        public void ChangeOfStore_FromTheList()
+        {
+            using var session = StartOnTheHome(_server, "69100", Villeurbanne);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).ChangeMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinListView"));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Paris)));
+            session.TapAfter(Paris);
+
+            Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == Paris, 20000));
+            Assert.Equal("0304", session.OnMain(() => App.AppContext.IdMagasin));
+        }
+    }
+}
