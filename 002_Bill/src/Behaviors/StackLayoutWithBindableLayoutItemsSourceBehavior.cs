@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 
 namespace Bill.Behaviors

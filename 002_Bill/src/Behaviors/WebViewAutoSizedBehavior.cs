@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Bill.Controls;
 using Bill.Core;
+using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
 
 namespace Bill.Behaviors
