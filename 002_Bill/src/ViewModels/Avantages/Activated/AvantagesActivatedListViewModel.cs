@@ -87,7 +87,7 @@ namespace Bill.ViewModels.Avantages.Activated
         /// Reset so new-item markers are recomputed each time the page appears, not just the first
         /// time.
         /// </summary>
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             //on doit pouvoir réactualiser les new indicator à chaque fois

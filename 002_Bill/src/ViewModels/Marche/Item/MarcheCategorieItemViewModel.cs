@@ -1,4 +1,3 @@
-using Bill.Business.Models.Cart.Services;
 using Bill.Business.Models.Marche;
 using Bill.Business.Resources;
 using Bill.Business.Utils.Extensions;

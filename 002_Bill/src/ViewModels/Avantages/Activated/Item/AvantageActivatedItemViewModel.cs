@@ -15,7 +15,6 @@ using Bill.Models.Avantages;
 using Bill.Services;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.Avantages.Item;
-using Bill.ViewModels.Popups.DeactivateCoupon;
 using Bill.ViewModels.Scan;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Essentials;
