@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System;
 
-namespace Bill.Business.Models.Magasin
+namespace Bill.Models.Magasin
 {
     public class Horaire
     {
