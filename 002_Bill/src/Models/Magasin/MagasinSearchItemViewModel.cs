@@ -1,13 +1,12 @@
-using System;
-using Bill.Business.Models.Magasin;
+using System.Globalization;
 using Bill.Business.Services.Statistics;
 using Xamarin.Essentials;
 
 namespace Bill.Models.Magasin
 {
     /// <summary>
-    /// One store of the store pickers (onboarding, change of store, map), built from the store
-    /// search list; the "around" groups copy it with DisplayDistance and the Distance in km.
+    /// A store of the store search lists: its name and address, its district (the list groups by
+    /// it) and, in the "around" group, its distance in kilometres.
     /// </summary>
     public class MagasinSearchItemViewModel : IAnalyticsMagasinSelectionEvent
     {
@@ -15,26 +14,38 @@ namespace Bill.Models.Magasin
         {
         }
 
-        public MagasinSearchItemViewModel(MagasinSearchResponse magasin)
+        public MagasinSearchItemViewModel(Bill.Business.Models.Magasin.MagasinSearchResponse magasin)
         {
             Id = magasin.Id;
             Name = magasin.Name;
-            Adress = magasin.Coordonnees.Address;
-            City = magasin.Coordonnees.City;
-            ZipCode = magasin.Coordonnees.ZipCode;
-            Departement = magasin.Coordonnees.Departement;
-            Longitude = magasin.Coordonnees.Longitude;
-            Latitude = magasin.Coordonnees.Latitude;
+            Type = magasin.Type;
+            Adress = magasin.Coordonnees?.Address;
+            City = magasin.Coordonnees?.City;
+            ZipCode = magasin.Coordonnees?.ZipCode;
+            Departement = magasin.Coordonnees?.Departement;
+            Latitude = magasin.Coordonnees?.Latitude ?? 0;
+            Longitude = magasin.Coordonnees?.Longitude ?? 0;
         }
 
         public string Id { get; set; }
+
         public string Name { get; set; }
+
+        public string Type { get; set; } = "Hyper";
+
         public string Adress { get; set; }
+
         public string City { get; set; }
+
         public string ZipCode { get; set; }
+
         public string Departement { get; set; }
-        public double Longitude { get; set; }
+
         public double Latitude { get; set; }
+
+        public double Longitude { get; set; }
+
+        public string ZipAndCity => $"{ZipCode} {City}";
 
         public bool DisplayDistance { get; set; }
 
@@ -43,16 +54,7 @@ namespace Bill.Models.Magasin
         /// </summary>
         public double Distance { get; set; }
 
-        public string DistanceFormat => $"{Distance:0.0} km";
-
-        public string ZipAndCity => $"{ZipCode} {City}";
-
-        public string CompleteAddress => $"{Adress} {ZipAndCity}";
-
-        /// <summary>
-        /// The store type the analytics events carry, as for every store of the search list.
-        /// </summary>
-        public string Type => "Hyper";
+        public string DistanceFormat => Distance.ToString("0.#", CultureInfo.GetCultureInfo("fr-FR")) + " km";
 
         public double DistanceFromPosition(double latitude, double longitude)
         {
@@ -60,9 +62,15 @@ namespace Bill.Models.Magasin
         }
 
         /// <summary>
-        /// Kilometres from the current store, which must be set.
+        /// Kilometres from the current store; with no current store every store is as far.
         /// </summary>
-        public double DistanceFromCurrentMagasin =>
-            DistanceFromPosition(AppContext.Context.CurrentMagasin.Coordonnees.Latitude, AppContext.Context.CurrentMagasin.Coordonnees.Longitude);
+        public double DistanceFromCurrentMagasin
+        {
+            get
+            {
+                var coordonnees = AppContext.Context.CurrentMagasin?.Coordonnees;
+                return coordonnees == null ? 0 : DistanceFromPosition(coordonnees.Latitude, coordonnees.Longitude);
+            }
+        }
     }
 }
