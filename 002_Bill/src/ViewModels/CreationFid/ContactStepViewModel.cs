@@ -126,6 +126,7 @@ namespace Bill.ViewModels.CreationFid
 
         // command
         public CommandAsync ValidateContactInfoCommand { get; private set; }
+        public CommandAsync GoBackCommand => new CommandAsync(() => NavigationService.PopBackInNavigationPageAsync());
 
         /// <summary>
         /// A new Command is built on each read; the item view models keep the instance they were

@@ -75,6 +75,7 @@ namespace Bill.ViewModels.CreationFid
 
         // commands
         public CommandAsync ValidatePCECommand { get; private set; }
+        public CommandAsync GoBackCommand => new CommandAsync(() => NavigationService.PopBackInNavigationPageAsync());
 
         // payload
         private readonly CreationCardPayload _creationCardPayload;

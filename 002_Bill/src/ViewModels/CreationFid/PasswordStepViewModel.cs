@@ -55,6 +55,7 @@ namespace Bill.ViewModels.CreationFid
         public Command ChangePasswordModeCommand => new Command(ChangePasswordMode);
         
         public CommandAsync ValidateCreationCommand { get; set; }
+        public CommandAsync GoBackCommand => new CommandAsync(() => NavigationService.PopBackInNavigationPageAsync());
         
         private readonly CreationCardPayload _creationCardPayload;
         

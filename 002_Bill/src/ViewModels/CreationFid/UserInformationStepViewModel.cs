@@ -199,6 +199,7 @@ namespace Bill.ViewModels.CreationFid
         #region Commands
 
         public CommandAsync GoToNextStepCommand { get; private set; }
+        public Command GoBackCommand => new Command(() => NavigationService.PopModal());
         public Command ShowNotEditableMessageCommand => new Command(ShowNotEditable);
         public Command GoToPostalInputCommand => new Command(GoToPostalInput);
 

@@ -16,6 +16,8 @@ namespace Bill.ViewModels.Compte.Incitation
 
         public Command GotoPreLoginCommand => new Command(GotoPrelogin);
 
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
+
         private void GotoPrelogin()
         {
             // The popup is closed without waiting, and the pre-login modal is pushed right away.

@@ -52,7 +52,7 @@ namespace Bill.ViewModels.Compte.Login
 
         private void CreateFidelityCard()
         {   
-            NavigationService.PushModal<UserInformationStepViewModel>();
+            NavigationService.PushModal<UserInformationStepViewModel>(createNavigationPage: true);
         }
 
         private void CloseRegistration()
