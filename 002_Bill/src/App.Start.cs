@@ -107,16 +107,43 @@ namespace Bill
             // Consent (OneTrust)
 
             // Log in, loyalty card link, forgotten code, session re-login
+            viewFactory.Register<ViewModels.Compte.Login.PreLoginViewModel, Views.Compte.Login.PreLoginPage>();
+            viewFactory.Register<ViewModels.Compte.Login.LoginViewModel, Views.Compte.Login.LoginPage>();
+            viewFactory.Register<ViewModels.Compte.Login.PrimeTelechargementViewModel, Views.Compte.Login.PrimeTelechargementPopupPage>();
+            viewFactory.Register<ViewModels.Compte.Login.RefreshFidelityCardViewModel, Views.Compte.Login.RefreshFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.ResetPassword.ResetPasswordFidelityCardViewModel, Views.Compte.ResetPassword.ResetPasswordFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.Incitation.IncitationFidInputViewModel, Views.Compte.Incitation.IncitationFidInputPopupPage>();
 
             // Loyalty card creation
+            viewFactory.Register<ViewModels.CreationFid.UserInformationStepViewModel, Views.CreationFid.UserInformationStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.GeopostalInputViewModel, Views.CreationFid.GeopostalInputPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.ContactStepViewModel, Views.CreationFid.ContactStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.PCEStepViewModel, Views.CreationFid.PCEStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.PasswordStepViewModel, Views.CreationFid.PasswordStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.ConfirmationCreationViewModel, Views.CreationFid.ConfirmationCreationPageModal>();
 
             // My card, savings pot, personal data
+            viewFactory.Register<ViewModels.MaCarte.FidelityCardViewModel, Views.MaCarte.FidelityCardPage>();
+            viewFactory.Register<ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel, Views.MaCarte.Fullscreen.FullscreenFidelityCardView>(Tabs.Accueil, ViewFactory.CardStatus.WithCard, Tabs.Accueil.RootLink + "/macarte");
+            viewFactory.Register<ViewModels.Compte.CheckSecret.CheckSecretFidelityCardViewModel, Views.Compte.CheckSecret.CheckSecretFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.Cagnotte.CagnotteViewModel, Views.Compte.Cagnotte.CagnottePage>();
+            viewFactory.Register<ViewModels.Compte.Cagnotte.DecagnottageHistoryViewModel, Views.Compte.Cagnotte.DecagnottageHistoryPage>();
+            viewFactory.Register<ViewModels.Divers.TutoHtmlLabelModalViewModel, Views.Divers.TutoHtmlLabelPageModal>();
+            viewFactory.Register<ViewModels.Compte.PersonalData.ModifyPersonalDataViewModel, Views.Compte.PersonalData.ModifyPersonalDataPage>();
+            viewFactory.Register<ViewModels.Compte.PersonalData.VerifyPasswordModifyPersonalDataViewModel, Views.Compte.PersonalData.VerifyPasswordModifyPersonalDataPopupPage>();
 
             // Preferences, settings, opt-ins, legal documents
+            viewFactory.Register<ViewModels.Preferences.PreferencesViewModel, Views.Preferences.PreferencesPage>();
+            viewFactory.Register<ViewModels.PCE.OptinValidationViewModel, Views.PCE.OptinValidationView>();
+            viewFactory.Register<ViewModels.Compte.InformationsLegalesViewModel, Views.Compte.InformationsLegalesPage>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsViewModel, Views.CGU.TermsAndCondtionsPage>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsModalViewModel, Views.CGU.TermsAndCondtionsPageModal>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsServerViewModel, Views.CGU.TermsAndCondtionsServerPage>();
 
             // Account hub
 
             // Guided tour, support page
+            viewFactory.Register<ViewModels.AlloTormelia.AlloTormeliaDataViewModel, UI.Settings.AlloTormeliaDataView>();
 
             // Home
 

@@ -11,7 +11,7 @@ using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.Models.PCE;
+using Bill.Business.Models.PCE;
 using Bill.ViewModels.CGU;
 using Bill.ViewModels.Compte;
 using GalaSoft.MvvmLight.Messaging;
