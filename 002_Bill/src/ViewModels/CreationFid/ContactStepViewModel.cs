@@ -11,7 +11,7 @@ using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.Models.PCE;
+using Bill.Business.Models.PCE;
 using Bill.ViewModels.CGU;
 using Bill.ViewModels.Compte;
 using GalaSoft.MvvmLight.Messaging;
@@ -126,6 +126,7 @@ namespace Bill.ViewModels.CreationFid
 
         // command
         public CommandAsync ValidateContactInfoCommand { get; private set; }
+        public CommandAsync GoBackCommand => new CommandAsync(() => NavigationService.PopBackInNavigationPageAsync());
 
         /// <summary>
         /// A new Command is built on each read; the item view models keep the instance they were
