@@ -11,14 +11,7 @@ namespace Bill.Tests
     [Collection(AppCollection.Name)]
     public class StartTests
     {
-        /// <summary>
-        /// The start (002_Bill/src/App.Start.cs) and its screens come into the build with the spine
-        /// (PageViewModelBase, NavigationService, ViewFactory); until then these tests cannot run.
-        /// Remove this skip from them once App.Start.cs is off 002_Bill/LeftOut.props.
-        /// </summary>
-        internal const string StartNotBuilt = "App.Start.cs is left out until the spine is in the build";
-
-        [Theory(Skip = StartNotBuilt)]
+        [AppTheory]
         [InlineData(true)]
         [InlineData(false)]
         public void FirstStart_ShowsTheOnboarding_WithTheEnvironmentChoiceOnlyOnTheStaffDevice(bool staffDevice)
@@ -34,7 +27,7 @@ namespace Bill.Tests
             Assert.Contains("Choisir mon magasin", session.Screen());
         }
 
-        [Fact(Skip = StartNotBuilt)]
+        [AppFact]
         public void StaffDevice_ChoosesMockLocal_AndTheStoresComeFromTheStandInServer()
         {
             using var server = StandInServer.Start();

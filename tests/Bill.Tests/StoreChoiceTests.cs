@@ -49,7 +49,7 @@ namespace Bill.Tests
         static bool ShowsTheTabs(AppSession session) =>
             session.OnMain(() => App.Current.MainPage?.Navigation.NavigationStack.FirstOrDefault()?.GetType().Name) == "MainTabControlView";
 
-        [Theory(Skip = StartTests.StartNotBuilt)]
+        [AppTheory]
         [InlineData("69002", new[] { Lyon })]
         [InlineData("38130", new[] { Echirolles })]
         [InlineData("69", new[] { Lyon, Villeurbanne })]
@@ -68,7 +68,7 @@ namespace Bill.Tests
             Assert.Equal(expected, Listed(session));
         }
 
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void EmptySearch_WithThePosition_ListsTheNearestStoresFirst()
         {
             // Next to Lyon Confluence.
@@ -81,7 +81,7 @@ namespace Bill.Tests
             Assert.True(groups[0].All(magasin => magasin.DisplayDistance));
         }
 
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void ServerFails_TheStoreListTheAppShipsIsShown()
         {
             _server.Force(503, "MonMagasin/RecupererMagasins", count: 0);
@@ -92,7 +92,7 @@ namespace Bill.Tests
             Assert.Equal(new[] { Echirolles, Lyon, Villeurbanne, Paris }, Listed(session));
         }
 
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void ChoosingAStore_InitialisesTheContext_AndShowsTheTabs_ThenAndAtTheNextStart()
         {
             string dataFolder;
