@@ -122,26 +122,69 @@ namespace Bill
             // Consent (OneTrust)
 
             // Log in, loyalty card link, forgotten code, session re-login
+            viewFactory.Register<ViewModels.Compte.Login.PreLoginViewModel, Views.Compte.Login.PreLoginPage>();
+            viewFactory.Register<ViewModels.Compte.Login.LoginViewModel, Views.Compte.Login.LoginPage>();
+            viewFactory.Register<ViewModels.Compte.Login.PrimeTelechargementViewModel, Views.Compte.Login.PrimeTelechargementPopupPage>();
+            viewFactory.Register<ViewModels.Compte.Login.RefreshFidelityCardViewModel, Views.Compte.Login.RefreshFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.ResetPassword.ResetPasswordFidelityCardViewModel, Views.Compte.ResetPassword.ResetPasswordFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.Incitation.IncitationFidInputViewModel, Views.Compte.Incitation.IncitationFidInputPopupPage>();
 
             // Loyalty card creation
+            viewFactory.Register<ViewModels.CreationFid.UserInformationStepViewModel, Views.CreationFid.UserInformationStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.GeopostalInputViewModel, Views.CreationFid.GeopostalInputPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.ContactStepViewModel, Views.CreationFid.ContactStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.PCEStepViewModel, Views.CreationFid.PCEStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.PasswordStepViewModel, Views.CreationFid.PasswordStepPageModal>();
+            viewFactory.Register<ViewModels.CreationFid.ConfirmationCreationViewModel, Views.CreationFid.ConfirmationCreationPageModal>();
 
             // My card, savings pot, personal data
+            viewFactory.Register<ViewModels.MaCarte.FidelityCardViewModel, Views.MaCarte.FidelityCardPage>();
+            viewFactory.Register<ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel, Views.MaCarte.Fullscreen.FullscreenFidelityCardView>(Tabs.Accueil, ViewFactory.CardStatus.WithCard, Tabs.Accueil.RootLink + "/macarte");
+            viewFactory.Register<ViewModels.Compte.CheckSecret.CheckSecretFidelityCardViewModel, Views.Compte.CheckSecret.CheckSecretFidelityCardPage>();
+            viewFactory.Register<ViewModels.Compte.Cagnotte.CagnotteViewModel, Views.Compte.Cagnotte.CagnottePage>();
+            viewFactory.Register<ViewModels.Compte.Cagnotte.DecagnottageHistoryViewModel, Views.Compte.Cagnotte.DecagnottageHistoryPage>();
+            viewFactory.Register<ViewModels.Divers.TutoHtmlLabelModalViewModel, Views.Divers.TutoHtmlLabelPageModal>();
+            viewFactory.Register<ViewModels.Compte.PersonalData.ModifyPersonalDataViewModel, Views.Compte.PersonalData.ModifyPersonalDataPage>();
+            viewFactory.Register<ViewModels.Compte.PersonalData.VerifyPasswordModifyPersonalDataViewModel, Views.Compte.PersonalData.VerifyPasswordModifyPersonalDataPopupPage>();
 
             // Preferences, settings, opt-ins, legal documents
+            viewFactory.Register<ViewModels.Preferences.PreferencesViewModel, Views.Preferences.PreferencesPage>();
+            viewFactory.Register<ViewModels.PCE.OptinValidationViewModel, Views.PCE.OptinValidationView>();
+            viewFactory.Register<ViewModels.Compte.InformationsLegalesViewModel, Views.Compte.InformationsLegalesPage>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsViewModel, Views.CGU.TermsAndCondtionsPage>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsModalViewModel, Views.CGU.TermsAndCondtionsPageModal>();
+            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsServerViewModel, Views.CGU.TermsAndCondtionsServerPage>();
 
             // Account hub
 
             // Guided tour, support page
+            viewFactory.Register<ViewModels.AlloTormelia.AlloTormeliaDataViewModel, UI.Settings.AlloTormeliaDataView>();
 
             // Home
+            viewFactory.Register<Bill.ViewModels.Home.HomeViewModel, Bill.UI.Home.HomeView>(Tabs.Accueil, ViewFactory.CardStatus.All, Tabs.Accueil.RootLink);
+            viewFactory.Register<Bill.ViewModels.Home.HomeNews.NewsPopupViewModel, Bill.Views.Home.HomeNews.NewsPopup>();
 
             // Fuel
+            viewFactory.Register<Bill.ViewModels.Home.HomeCarburant.CarburantSelectPopinViewModel, Bill.Views.Home.HomeCarburant.CarburantSelectPopinView>();
 
             // Store: information, change, plan, partners, chat
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinViewModel, Bill.Views.Magasin.MagasinPage>(null, ViewFactory.CardStatus.All, Bill.ViewModels.Magasin.MagasinViewModel.RootLink);
+            viewFactory.Register<Bill.ViewModels.Magasin.ItineraryViewModel, Bill.Views.Magasin.ItineraryView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListViewModel, Bill.Views.Magasin.MagasinListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListMapViewModel, Bill.Views.Magasin.MagasinListMapView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanHomeListViewModel, Bill.Views.Magasin.Plan.List.PlanHomeListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanItemsListViewModel, Bill.Views.Magasin.Plan.List.PlanItemsListView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.Plan.PlanViewModel, Bill.Views.Magasin.Plan.PlanView>();
+            viewFactory.Register<Bill.ViewModels.Magasin.ConceptViewModel, Bill.Views.Magasin.Concept.ConceptPage>();
+            viewFactory.Register<Bill.ViewModels.Magasin.SiteEnseigneListViewModel, Bill.Views.Magasin.SiteEnseigneListPage>();
+            viewFactory.Register<Bill.ViewModels.Magasin.ChatClient.ChatClientViewModel, Bill.UI.Magasin.ChatClient.ChatClientView>();
 
             // Queue tickets
+            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteViewModel, Bill.UI.FileAttente.FilesAttenteView>(null, ViewFactory.CardStatus.All, Bill.ViewModels.FileAttente.FilesAttenteViewModel.RootLink);
+            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteDetailViewModel, Bill.Views.FileAttente.FileAttenteDetailView>();
 
             // Self-scanning, product scan, product sheet
+            viewFactory.Register<Bill.ViewModels.ScanAchat.ScanAchatViewModel, Bill.Views.ScanAchat.ScanAchatWebPage>();
 
             // Offers
 
