@@ -44,6 +44,7 @@ namespace Bill
             DependencyService.Register<ScanService>();
             DependencyService.Register<PrivateDataTagService>();
             DependencyService.Register<GeolocationPopinService>();
+            new LoginStateUiHandler().Initialize();
 
             var viewFactory = DependencyService.Get<ViewFactory>();
             if (viewFactory.IsNotLoaded())

@@ -27,7 +27,7 @@ namespace Bill.Services
             {
                 // The modal's callback releases App.DesyncSemaphore, which lets whatever waits on
                 // the refresh continue.
-                DependencyService.Get<NavigationService>()?.PushModal(new RefreshFidelityCardViewModel(() => App.DesyncSemaphore.Release())
+                DependencyService.Get<NavigationService>()?.PushModal(new RefreshFidelityCardViewModel(() => AppContext.DesyncSemaphore.Release())
                 {
                     FidelityCardNumber = AppContext.Context.FidelityCardNumber,
                     FirstName = AppContext.Context.CurrentAccount?.Infos?.FirstName
