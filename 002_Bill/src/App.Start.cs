@@ -44,7 +44,6 @@ namespace Bill
             DependencyService.Register<ScanService>();
             DependencyService.Register<PrivateDataTagService>();
             DependencyService.Register<GeolocationPopinService>();
-            new LoginStateUiHandler().Initialize();
 
             var viewFactory = DependencyService.Get<ViewFactory>();
             if (viewFactory.IsNotLoaded())

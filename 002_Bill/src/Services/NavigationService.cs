@@ -1103,7 +1103,7 @@ namespace Bill.Services
                             "Annuler")
                     )
                     {
-                        PushModal<UI.Compte.Login.PreLoginViewModel>();
+                        PushModal<ViewModels.Compte.Login.PreLoginViewModel>();
                     }
                 });
             }

@@ -81,7 +81,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 4: link the card; a wrong code is refused with the server's message; incomplete fields do nothing.
-        [Theory(Skip = StartTests.StartNotBuilt)]
+        [AppTheory]
         [InlineData(Code, true)]
         [InlineData("0000", false)]
         public void LogIn_WithTheCardAndItsCode_LinksTheCard(string code, bool linked)
@@ -96,7 +96,7 @@ namespace Bill.Tests.Account
             Assert.Equal(!linked, session.Alerts.Any(alert => alert.Contains("Code secret incorrect")));
         }
 
-        [Theory(Skip = StartTests.StartNotBuilt)]
+        [AppTheory]
         [InlineData("290000000001", Code)]
         [InlineData(Card, "123")]
         [InlineData(null, null)]
@@ -111,7 +111,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 4: a card without e-mail (CR 50) shows the e-mail field; the card is linked once it is given.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void LogIn_CardWithoutEmail_AsksForIt()
         {
             using var session = StartOnTheTabs(_server);
@@ -127,7 +127,7 @@ namespace Bill.Tests.Account
         }
 
         // Jobs 5 and 48: the server has lost the link (CR 60): the app logs out and asks for the code again.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void Desync_LogsOut_AndAsksForTheCodeAgain()
         {
             using var session = LoggedIn(_server);
@@ -140,7 +140,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 48: a replaced (CR 61) or deactivated (CR 63) card: the app says so and logs out.
-        [Theory(Skip = StartTests.StartNotBuilt)]
+        [AppTheory]
         [InlineData(61)]
         [InlineData(63)]
         public void ReplacedOrDeactivatedCard_LogsOut(int cr)
@@ -156,7 +156,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 7: the card's number is shown once the secret code is checked by the server.
-        [Theory(Skip = StartTests.StartNotBuilt)]
+        [AppTheory]
         [InlineData(Code, true)]
         [InlineData("9999", false)]
         public void CheckSecret_RevealsTheNumber_OnlyWithTheCode(string code, bool shown)
@@ -178,7 +178,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 8: the savings pot comes from MonCompte/SoldesCarte.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void SavingsPot_ShowsTheBalance()
         {
             using var session = LoggedIn(_server);
@@ -189,7 +189,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 9: the personal data come from MonCompte/MesInformations.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void PersonalData_ShowsTheAccountsData()
         {
             using var session = LoggedIn(_server);
@@ -200,7 +200,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 11: the legal documents' list.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void LegalDocuments_AreListed()
         {
             using var session = StartOnTheTabs(_server);
@@ -211,7 +211,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 14: the support page's address comes from ParametreMobile/Recuperer.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void SupportPage_LoadsTheConfiguredAddress()
         {
             using var session = StartOnTheTabs(_server);
@@ -222,7 +222,7 @@ namespace Bill.Tests.Account
         }
 
         // Job 6: the creation starts with the identity step of a modal flow.
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void CreateCard_StartsWithTheIdentityStep()
         {
             using var session = StartOnTheTabs(_server);
