@@ -119,98 +119,108 @@ namespace Bill
             // Store selection (onboarding)
             viewFactory.Register<OnBoardingSelectMagasinViewModel, OnBoardingSelectMagasinView>();
 
-            // Consent (OneTrust)
-
-            // Log in, loyalty card link, forgotten code, session re-login
-            viewFactory.Register<ViewModels.Compte.Login.PreLoginViewModel, Views.Compte.Login.PreLoginPage>();
-            viewFactory.Register<ViewModels.Compte.Login.LoginViewModel, Views.Compte.Login.LoginPage>();
-            viewFactory.Register<ViewModels.Compte.Login.PrimeTelechargementViewModel, Views.Compte.Login.PrimeTelechargementPopupPage>();
-            viewFactory.Register<ViewModels.Compte.Login.RefreshFidelityCardViewModel, Views.Compte.Login.RefreshFidelityCardPage>();
-            viewFactory.Register<ViewModels.Compte.ResetPassword.ResetPasswordFidelityCardViewModel, Views.Compte.ResetPassword.ResetPasswordFidelityCardPage>();
-            viewFactory.Register<ViewModels.Compte.Incitation.IncitationFidInputViewModel, Views.Compte.Incitation.IncitationFidInputPopupPage>();
-
-            // Loyalty card creation
-            viewFactory.Register<ViewModels.CreationFid.UserInformationStepViewModel, Views.CreationFid.UserInformationStepPageModal>();
-            viewFactory.Register<ViewModels.CreationFid.GeopostalInputViewModel, Views.CreationFid.GeopostalInputPageModal>();
-            viewFactory.Register<ViewModels.CreationFid.ContactStepViewModel, Views.CreationFid.ContactStepPageModal>();
-            viewFactory.Register<ViewModels.CreationFid.PCEStepViewModel, Views.CreationFid.PCEStepPageModal>();
-            viewFactory.Register<ViewModels.CreationFid.PasswordStepViewModel, Views.CreationFid.PasswordStepPageModal>();
-            viewFactory.Register<ViewModels.CreationFid.ConfirmationCreationViewModel, Views.CreationFid.ConfirmationCreationPageModal>();
-
-            // My card, savings pot, personal data
-            viewFactory.Register<ViewModels.MaCarte.FidelityCardViewModel, Views.MaCarte.FidelityCardPage>();
-            viewFactory.Register<ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel, Views.MaCarte.Fullscreen.FullscreenFidelityCardView>(Tabs.Accueil, ViewFactory.CardStatus.WithCard, Tabs.Accueil.RootLink + "/macarte");
-            viewFactory.Register<ViewModels.Compte.CheckSecret.CheckSecretFidelityCardViewModel, Views.Compte.CheckSecret.CheckSecretFidelityCardPage>();
-            viewFactory.Register<ViewModels.Compte.Cagnotte.CagnotteViewModel, Views.Compte.Cagnotte.CagnottePage>();
-            viewFactory.Register<ViewModels.Compte.Cagnotte.DecagnottageHistoryViewModel, Views.Compte.Cagnotte.DecagnottageHistoryPage>();
-            viewFactory.Register<ViewModels.Divers.TutoHtmlLabelModalViewModel, Views.Divers.TutoHtmlLabelPageModal>();
-            viewFactory.Register<ViewModels.Compte.PersonalData.ModifyPersonalDataViewModel, Views.Compte.PersonalData.ModifyPersonalDataPage>();
-            viewFactory.Register<ViewModels.Compte.PersonalData.VerifyPasswordModifyPersonalDataViewModel, Views.Compte.PersonalData.VerifyPasswordModifyPersonalDataPopupPage>();
-
-            // Preferences, settings, opt-ins, legal documents
-            viewFactory.Register<ViewModels.Preferences.PreferencesViewModel, Views.Preferences.PreferencesPage>();
-            viewFactory.Register<ViewModels.PCE.OptinValidationViewModel, Views.PCE.OptinValidationView>();
-            viewFactory.Register<ViewModels.Compte.InformationsLegalesViewModel, Views.Compte.InformationsLegalesPage>();
-            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsViewModel, Views.CGU.TermsAndCondtionsPage>();
-            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsModalViewModel, Views.CGU.TermsAndCondtionsPageModal>();
-            viewFactory.Register<ViewModels.CGU.TermsAndCondtionsServerViewModel, Views.CGU.TermsAndCondtionsServerPage>();
-
-            // Account hub
-
-            // Guided tour, support page
-            viewFactory.Register<ViewModels.AlloTormelia.AlloTormeliaDataViewModel, UI.Settings.AlloTormeliaDataView>();
-
-            // Home
-            viewFactory.Register<Bill.ViewModels.Home.HomeViewModel, Bill.UI.Home.HomeView>(Tabs.Accueil, ViewFactory.CardStatus.All, Tabs.Accueil.RootLink);
-            viewFactory.Register<Bill.ViewModels.Home.HomeNews.NewsPopupViewModel, Bill.Views.Home.HomeNews.NewsPopup>();
-
-            // Fuel
-            viewFactory.Register<Bill.ViewModels.Home.HomeCarburant.CarburantSelectPopinViewModel, Bill.Views.Home.HomeCarburant.CarburantSelectPopinView>();
-
-            // Store: information, change, plan, partners, chat
-            viewFactory.Register<Bill.ViewModels.Magasin.MagasinViewModel, Bill.Views.Magasin.MagasinPage>(null, ViewFactory.CardStatus.All, Bill.ViewModels.Magasin.MagasinViewModel.RootLink);
-            viewFactory.Register<Bill.ViewModels.Magasin.ItineraryViewModel, Bill.Views.Magasin.ItineraryView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListViewModel, Bill.Views.Magasin.MagasinListView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.MagasinListMapViewModel, Bill.Views.Magasin.MagasinListMapView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanHomeListViewModel, Bill.Views.Magasin.Plan.List.PlanHomeListView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.Plan.List.PlanItemsListViewModel, Bill.Views.Magasin.Plan.List.PlanItemsListView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.Plan.PlanViewModel, Bill.Views.Magasin.Plan.PlanView>();
-            viewFactory.Register<Bill.ViewModels.Magasin.ConceptViewModel, Bill.Views.Magasin.Concept.ConceptPage>();
-            viewFactory.Register<Bill.ViewModels.Magasin.SiteEnseigneListViewModel, Bill.Views.Magasin.SiteEnseigneListPage>();
-            viewFactory.Register<Bill.ViewModels.Magasin.ChatClient.ChatClientViewModel, Bill.UI.Magasin.ChatClient.ChatClientView>();
-
-            // Queue tickets
-            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteViewModel, Bill.UI.FileAttente.FilesAttenteView>(null, ViewFactory.CardStatus.All, Bill.ViewModels.FileAttente.FilesAttenteViewModel.RootLink);
-            viewFactory.Register<Bill.ViewModels.FileAttente.FilesAttenteDetailViewModel, Bill.Views.FileAttente.FileAttenteDetailView>();
-
-            // Self-scanning, product scan, product sheet
-            viewFactory.Register<Bill.ViewModels.ScanAchat.ScanAchatViewModel, Bill.Views.ScanAchat.ScanAchatWebPage>();
-
-            // Offers
-
-            // Catalogues and departments
-
-            // My selection, the market
-
-            // Shopping list
-
-            // Web content (recipes, ticketing)
-
-            // Gift cards
-
-            // Receipts and invoices
-
-            // Appointments
-
-            // After-sales cases
-
-            // Games
-
-            // Notifications
-
-            // Coupons, purchase vouchers, fast pass, budget, links, advantages history, More
-
-            // Maintenance
+            // Every other area: its own file App.Views.<Area>.cs (a partial method below), built as
+            // soon as its screens are; an area whose file is not built yet registers nothing.
+            RegisterConsentViews(viewFactory);
+            RegisterLoginViews(viewFactory);
+            RegisterCardCreationViews(viewFactory);
+            RegisterMyCardViews(viewFactory);
+            RegisterPreferencesViews(viewFactory);
+            RegisterAccountViews(viewFactory);
+            RegisterTourAndSupportViews(viewFactory);
+            RegisterHomeViews(viewFactory);
+            RegisterFuelViews(viewFactory);
+            RegisterStoreViews(viewFactory);
+            RegisterQueueViews(viewFactory);
+            RegisterScanViews(viewFactory);
+            RegisterOffersViews(viewFactory);
+            RegisterCataloguesViews(viewFactory);
+            RegisterSelectionAndMarketViews(viewFactory);
+            RegisterShoppingListViews(viewFactory);
+            RegisterWebContentViews(viewFactory);
+            RegisterGiftCardsViews(viewFactory);
+            RegisterReceiptsViews(viewFactory);
+            RegisterAppointmentsViews(viewFactory);
+            RegisterAfterSalesViews(viewFactory);
+            RegisterGamesViews(viewFactory);
+            RegisterNotificationsViews(viewFactory);
+            RegisterVouchersViews(viewFactory);
+            RegisterMaintenanceViews(viewFactory);
         }
+
+        /// <summary>Consent (OneTrust): App.Views.Consent.cs.</summary>
+        static partial void RegisterConsentViews(ViewFactory viewFactory);
+
+        /// <summary>Log in, loyalty card link, forgotten code, session re-login: App.Views.Login.cs.</summary>
+        static partial void RegisterLoginViews(ViewFactory viewFactory);
+
+        /// <summary>Loyalty card creation: App.Views.CardCreation.cs.</summary>
+        static partial void RegisterCardCreationViews(ViewFactory viewFactory);
+
+        /// <summary>My card, savings pot, personal data: App.Views.MyCard.cs.</summary>
+        static partial void RegisterMyCardViews(ViewFactory viewFactory);
+
+        /// <summary>Preferences, settings, opt-ins, legal documents: App.Views.Preferences.cs.</summary>
+        static partial void RegisterPreferencesViews(ViewFactory viewFactory);
+
+        /// <summary>Account hub: App.Views.Account.cs.</summary>
+        static partial void RegisterAccountViews(ViewFactory viewFactory);
+
+        /// <summary>Guided tour, support page: App.Views.TourAndSupport.cs.</summary>
+        static partial void RegisterTourAndSupportViews(ViewFactory viewFactory);
+
+        /// <summary>Home: App.Views.Home.cs.</summary>
+        static partial void RegisterHomeViews(ViewFactory viewFactory);
+
+        /// <summary>Fuel: App.Views.Fuel.cs.</summary>
+        static partial void RegisterFuelViews(ViewFactory viewFactory);
+
+        /// <summary>Store: information, change, plan, partners, chat: App.Views.Store.cs.</summary>
+        static partial void RegisterStoreViews(ViewFactory viewFactory);
+
+        /// <summary>Queue tickets: App.Views.Queue.cs.</summary>
+        static partial void RegisterQueueViews(ViewFactory viewFactory);
+
+        /// <summary>Self-scanning, product scan, product sheet: App.Views.Scan.cs.</summary>
+        static partial void RegisterScanViews(ViewFactory viewFactory);
+
+        /// <summary>Offers: App.Views.Offers.cs.</summary>
+        static partial void RegisterOffersViews(ViewFactory viewFactory);
+
+        /// <summary>Catalogues and departments: App.Views.Catalogues.cs.</summary>
+        static partial void RegisterCataloguesViews(ViewFactory viewFactory);
+
+        /// <summary>My selection, the market: App.Views.SelectionAndMarket.cs.</summary>
+        static partial void RegisterSelectionAndMarketViews(ViewFactory viewFactory);
+
+        /// <summary>Shopping list: App.Views.ShoppingList.cs.</summary>
+        static partial void RegisterShoppingListViews(ViewFactory viewFactory);
+
+        /// <summary>Web content (recipes, ticketing): App.Views.WebContent.cs.</summary>
+        static partial void RegisterWebContentViews(ViewFactory viewFactory);
+
+        /// <summary>Gift cards: App.Views.GiftCards.cs.</summary>
+        static partial void RegisterGiftCardsViews(ViewFactory viewFactory);
+
+        /// <summary>Receipts and invoices: App.Views.Receipts.cs.</summary>
+        static partial void RegisterReceiptsViews(ViewFactory viewFactory);
+
+        /// <summary>Appointments: App.Views.Appointments.cs.</summary>
+        static partial void RegisterAppointmentsViews(ViewFactory viewFactory);
+
+        /// <summary>After-sales cases: App.Views.AfterSales.cs.</summary>
+        static partial void RegisterAfterSalesViews(ViewFactory viewFactory);
+
+        /// <summary>Games: App.Views.Games.cs.</summary>
+        static partial void RegisterGamesViews(ViewFactory viewFactory);
+
+        /// <summary>Notifications: App.Views.Notifications.cs.</summary>
+        static partial void RegisterNotificationsViews(ViewFactory viewFactory);
+
+        /// <summary>Coupons, purchase vouchers, fast pass, budget, links, advantages history, More: App.Views.Vouchers.cs.</summary>
+        static partial void RegisterVouchersViews(ViewFactory viewFactory);
+
+        /// <summary>Maintenance: App.Views.Maintenance.cs.</summary>
+        static partial void RegisterMaintenanceViews(ViewFactory viewFactory);
     }
 }
