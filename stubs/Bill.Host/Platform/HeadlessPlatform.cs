@@ -26,7 +26,7 @@ namespace Bill.Host
         public static MainLoop Loop { get; private set; }
 
         /// <summary>Where the device keeps the app's files: Xamarin.Essentials' AppDataDirectory (BILL_DATA_DIR).</summary>
-        public static string DataDirectory { get; private set; }
+        public static string DataDirectory => Xamarin.Essentials.FileSystem.AppDataDirectory;
 
         /// <summary>Sets up Xamarin.Forms for a headless run; call once before creating the App (again is harmless).</summary>
         public static void Init()
@@ -35,7 +35,6 @@ namespace Bill.Host
             {
                 if (Loop != null)
                     return;
-                DataDirectory = Xamarin.Essentials.FileSystem.AppDataDirectory;
                 Loop = new MainLoop();
                 Device.PlatformServices = new PlatformServices(Loop);
                 Device.Info = new HeadlessDeviceInfo();
