@@ -49,7 +49,7 @@ namespace Bill.ViewModels.Notifications
             }
         }
 
-        public NotificationCenterViewModel() : base(LoadingMode.LoadFromCacheOrServer, StatisticsInfo.Modules.NotificationCenter, isFirstUpdateAllowed: true)
+        public NotificationCenterViewModel() : base(LoadingMode.LoadFromCacheOrServer, StatisticsInfo.Modules.CentreNotifications, isFirstUpdateAllowed: true)
         {
             _firebaseStatisticService = DependencyService.Get<IFirebaseAnalyticsService>();
         }
@@ -91,7 +91,7 @@ namespace Bill.ViewModels.Notifications
 
         private async Task GotoNotificationAsync(BatchInboxNotification notification)
         {
-            DependencyService.Get<FirebaseStatisticService>().SendTapOnNotification(StatisticsInfo.Modules.NotificationCenter, ScreenName);
+            DependencyService.Get<FirebaseStatisticService>().SendTapOnNotification(StatisticsInfo.Modules.CentreNotifications, ScreenName);
             // Notifications without a link are still marked as read.
             if (notification.DeepLink != null)
             {

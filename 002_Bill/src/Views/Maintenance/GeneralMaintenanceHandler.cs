@@ -31,7 +31,7 @@ namespace Bill.Views.Maintenance
                 {
                     _isMaintenanceInformationPageDisplayed = true;
 
-                    navigationService.PushPopup(new GeneralMaintenanceViewModel(() =>
+                    navigationService.PushPopupAsync(new GeneralMaintenanceViewModel(() =>
                     {
                         // Runs when the popup closes; from then on outages raise a toast instead.
                         _hasMaintenanceInformationPageBeenDisplayed = true;

@@ -9,7 +9,6 @@ using Bill.Business.Models.PCE;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -113,7 +112,7 @@ namespace Bill.ViewModels.Avantages.Activation
         {
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             // Both flags are reset on each appearance so the opt-in prompt can show again and new
             // offers are detected again on every visit.
