@@ -10,6 +10,7 @@ using Bill.Business.Services;
 using Bill.Core;
 using Bill.Core.Messages.Msg;
 using Bill.Models.Magasin;
+using Bill.Business.Models.Magasin;
 using Bill.Business.Models.Services;
 using Bill.Business.Services.Statistics;
 using Bill.UI.ModeNormal;
@@ -1103,7 +1104,7 @@ namespace Bill.Services
                             "Annuler")
                     )
                     {
-                        PushModal<UI.Compte.Login.PreLoginViewModel>();
+                        PushModal<ViewModels.Compte.Login.PreLoginViewModel>();
                     }
                 });
             }
@@ -1132,10 +1133,10 @@ namespace Bill.Services
         {
             Task.Factory.StartNew(() =>
             {
-                List<MagasinSearchResult> magasinList = null;
+                List<MagasinSearchResponse> magasinList = null;
                 AsyncHelper.RunSync(async () =>
                 {
-                    magasinList = await CacheService.Current.GetDataIfExistAsync<List<MagasinSearchResult>>(ServiceDescriptor.LISTE_MAGASINS.DataBlobName, false);
+                    magasinList = await CacheService.Current.GetDataIfExistAsync<List<MagasinSearchResponse>>(ServiceDescriptor.LISTE_MAGASINS.DataBlobName, false);
                     return magasinList;
                 });
 

@@ -188,7 +188,7 @@ namespace Bill.ViewModels.Avantages
 
         #region ViewModel life cycle
 
-        public AvantagesHomeViewModel() : base(LoadingMode.LoadFromCacheThenServer, Business.Services.Statistics.StatisticsInfo.Modules.AVANTAGES)
+        public AvantagesHomeViewModel() : base(LoadingMode.LoadFromCacheThenServer, Business.Services.Statistics.StatisticsInfo.Modules.Avantages)
         {
         }
 
@@ -296,7 +296,7 @@ namespace Bill.ViewModels.Avantages
         private async Task LoadBannerAsync()
         {
             var response = await DependencyService.Get<CRCCacheService>()
-                                         .FetchAsync<BannerListResponse>(ServiceDescriptor.BANNERS, ViewModelCancellationToken, body: new BannerPayload(BannerPayload.BannerPage.AVANTAGES));
+                                         .FetchAsync<BannerListResponse>(ServiceDescriptor.BANNERS, ViewModelCancellationToken, body: new BannerPayload(BannerPayload.BannerPage.Avantage));
 
             if (response.IsSuccessful)
             {

@@ -53,7 +53,7 @@ namespace Bill.ViewModels.Notifications
                     ContentTitle = TextResources.Notification_RGPD_Titre;
                     ContentText = TextResources.Notification_RGPD_Description;
                     break;
-                case NotificationRegisterOrigin.File:
+                case NotificationRegisterOrigin.FileAttente:
                     ContentTitle = TextResources.File_Notification_Titre;
                     ContentText = TextResources.File_Notification_Description;
                     break;

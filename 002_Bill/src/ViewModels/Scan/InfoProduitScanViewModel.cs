@@ -65,7 +65,7 @@ namespace Bill.ViewModels.Scan
         /// Each time the page shows, scanning resumes and any loading indicator left from an
         /// earlier scan is cleared.
         /// </summary>
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             IsAnalyzing = true;

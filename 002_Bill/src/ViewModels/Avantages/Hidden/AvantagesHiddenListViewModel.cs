@@ -22,7 +22,7 @@ namespace Bill.ViewModels.Avantages.Hidden
 
         public ObservableRangeCollection<AvantagesHiddenItemViewModel> AvantagesHiddenList { get; set; } = new ObservableRangeCollection<AvantagesHiddenItemViewModel>();
 
-        public AvantagesHiddenListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.AVANTAGES_LISTE, BatchProxyService.TrackView.LISTE_AVANTAGES_NON_ACTIVES, true)
+        public AvantagesHiddenListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.AvantagesHidden, BatchProxyService.TrackView.LISTE_AVANTAGES_NON_ACTIVES, true)
         {
         }
 

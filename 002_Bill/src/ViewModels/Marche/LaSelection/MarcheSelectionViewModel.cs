@@ -61,7 +61,7 @@ namespace Bill.ViewModels.Marche.LaSelection
             }
         }
 
-        public MarcheSelectionViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.LeMarche, BatchProxyService.TrackView.NONE, true)
+        public MarcheSelectionViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Market, BatchProxyService.TrackView.None, true)
         {
             MarketDataPresent = false;
         }
