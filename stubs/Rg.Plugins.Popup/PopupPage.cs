@@ -37,5 +37,13 @@ namespace Rg.Plugins.Popup.Pages
         {
             return CloseWhenBackgroundIsClicked;
         }
+
+        /// <summary>
+        /// The back key is not handled by the popup itself: the platform then closes it.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            return false;
+        }
     }
 }
