@@ -94,6 +94,15 @@ namespace Bill
             navigationService.DisplayMainTabs();
         }
 
+        /// <summary>
+        /// A link the system hands to the app (an Android intent with a link): opened as the app's
+        /// own links are.
+        /// </summary>
+        protected override void OnAppLinkRequestReceived(System.Uri uri)
+        {
+            DependencyService.Get<NavigationService>().NavigateFromLink(uri.ToString());
+        }
+
         protected override void OnSleep()
         {
             AppContext.IsInForeground = false;
