@@ -39,7 +39,7 @@ namespace Bill.ViewModels.CarteCadeau
         /// Brightness is forced to full while the page is visible so a scanner can read the
         /// barcode. OnDisappearing must restore it, so the two calls stay paired.
         /// </summary>
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

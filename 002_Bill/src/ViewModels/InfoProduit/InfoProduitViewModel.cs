@@ -1,5 +1,4 @@
 using Bill.Business.Models;
-using Bill.Business.Models.Errors;
 using Bill.Business.Models.InfoProduit;
 using Bill.Business.Models.Liste;
 using Bill.Business.Models.Services;

@@ -15,7 +15,7 @@ namespace Bill.ViewModels.Marche
         /// </summary>
         public string Title => Label.Name;
 
-        public MarcheDetailLabelPopInViewModel(MarcheLabelItemViewModel label) : base(StatisticsInfo.Modules.LeMarche, BatchProxyService.TrackView.NONE)
+        public MarcheDetailLabelPopInViewModel(MarcheLabelItemViewModel label) : base(StatisticsInfo.Modules.Market, BatchProxyService.TrackView.None)
         {
             Label = label;
         }

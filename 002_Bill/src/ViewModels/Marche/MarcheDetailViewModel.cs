@@ -59,7 +59,7 @@ namespace Bill.ViewModels.Marche
             set => SetDataBoundProperty(ref _productList, value);
         }
 
-        public MarcheDetailViewModel() : base(StatisticsInfo.Modules.LeMarche, BatchProxyService.TrackView.NONE)
+        public MarcheDetailViewModel() : base(StatisticsInfo.Modules.Market, BatchProxyService.TrackView.None)
         {
         }
 
