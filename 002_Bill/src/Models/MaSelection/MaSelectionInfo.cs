@@ -1,3 +1,4 @@
+using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
 namespace Bill.Business.Models.MaSelection
@@ -5,7 +6,7 @@ namespace Bill.Business.Models.MaSelection
     /// <summary>
     /// Either section is null when its key is missing from the JSON.
     /// </summary>
-    public class MaSelectionInfo
+    public class MaSelectionInfo : GenericResponse
     {
         [JsonProperty("ARTICLES_PROMO")]
         public ArticlesPromo ArticlesPromo { get; set; }

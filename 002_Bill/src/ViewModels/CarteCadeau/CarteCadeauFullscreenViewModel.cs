@@ -48,7 +48,7 @@ namespace Bill.ViewModels.CarteCadeau
 
         private void CloseModal()
         {
-            NavigationService.PopModal(withAnimation: false);
+            NavigationService.PopModal(animated: false);
         }
 
         protected override void OnDisappearing()

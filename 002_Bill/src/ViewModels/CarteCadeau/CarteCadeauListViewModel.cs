@@ -69,7 +69,7 @@ namespace Bill.ViewModels.CarteCadeau
         public CarteCadeauListViewModel()
             : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_LISTE)
         {
-            RefreshCommand = new Command(async delegate
+            RefreshCommand = new Command(async () =>
             {
                 await RefreshAsync();
             });
@@ -147,7 +147,7 @@ namespace Bill.ViewModels.CarteCadeau
         /// </summary>
         public void GotScanResult(ScanResult result)
         {
-            NavigationService.PopModal(withAnimation: false, disposeViewModel: false, delegate
+            NavigationService.PopModal(animated: false, actionAnimationFinish: delegate
             {
                 // The full scanned value is kept for the add request. The popup text uses only the
                 // extracted card number.

@@ -7,7 +7,6 @@ using Bill.Business.Models.Liste;
 using Bill.Business.Models.Scan;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -75,7 +74,7 @@ namespace Bill.ViewModels.ListeMemo
             set => SetDataBoundProperty(ref _isScanVisible, value);
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

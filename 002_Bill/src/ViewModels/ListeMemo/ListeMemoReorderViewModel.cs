@@ -1,10 +1,8 @@
 using Bill.Business.Models.Liste;
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Core.Collections;
 using Bill.Core.Commands;
-using Bill.Core.Models.Authentification;
 using Bill.ViewModels.Scan;
 using System.Collections.Generic;
 using System.Linq;

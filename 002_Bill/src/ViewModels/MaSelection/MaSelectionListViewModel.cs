@@ -105,22 +105,22 @@ namespace Bill.ViewModels.MaSelection
                 
                 // Headline articles share one group; each sub-group key keeps only its first
                 // article, and later articles with the same key are not added.
-                if (response.ProduitsPhares?.Any() == true)
+                if (response.ProduitsPhares?.Articles?.Any() == true)
                 {
                     var sousGroupsPhareSet = new Dictionary<string, SousGroupPhare>();
-                    foreach (var articlePhare in response.ProduitsPhares)
+                    foreach (var articlePhare in response.ProduitsPhares.Articles)
                     {
                         SetArticlePhrase(articlePhare, produitPharesTitre, listArticles, sousGroupsPhareSet);
                     }
                 }
 
                 //ARTICLES PROMO
-                if (response.ArticlesPromo?.Any() == true)
+                if (response.ArticlesPromo?.Articles?.Any() == true)
                 {
                     var sousGroupsPromoSet = new Dictionary<string, List<MaSelectionArticleBase>>();
                     // Promotions are ordered by Order1, then Order2, then Order3 before grouping,
                     // so the first article of each sub-group is the one with the lowest order.
-                    foreach (var articlePromo in response.ArticlesPromo.OrderBy(x => x.Order1).ThenBy(x => x.Order2).ThenBy(x => x.Order3))
+                    foreach (var articlePromo in response.ArticlesPromo.Articles.OrderBy(x => x.Order1).ThenBy(x => x.Order2).ThenBy(x => x.Order3))
                     {
                         SetArticlePromo(articlePromo, listArticles, sousGroupsPromoSet);
                     }
@@ -172,7 +172,7 @@ namespace Bill.ViewModels.MaSelection
         {
             articlePhare.GoToArticleCommand = GoToArticleCommand;
             articlePhare.AddArticleToMemoCommand = AddToMemoCommand;
-            articlePhare.LibelleGroupKey = produitPharesTitre;
+            articlePhare.LibelleGroupCle = produitPharesTitre;
 
             var groupKey = Group.GetGroupKey(articlePhare);
             var group = listArticles.FirstOrDefault(x => x.Key == groupKey);
@@ -187,7 +187,7 @@ namespace Bill.ViewModels.MaSelection
 
             if (sousGroupPhare is null)
             {
-                sousGroupPhare = new SousGroupPhare(articlePhare);
+                sousGroupPhare = new SousGroupPhare(sousGroupKey, new List<MaSelectionArticleBase> { articlePhare });
                 group.Add(sousGroupPhare);
                 sousGroupsPhareSet.Add(sousGroupKey, sousGroupPhare);
             }
@@ -201,13 +201,13 @@ namespace Bill.ViewModels.MaSelection
         {
             articlePromo.GoToArticleCommand = GoToArticleCommand;
             articlePromo.AddArticleToMemoCommand = AddToMemoCommand;
-            articlePromo.LibelleGroupKey = GetLibelle(articlePromo.LibelleGroupKey);
+            articlePromo.LibelleGroupCle = GetLibelle(articlePromo.LibelleGroupCle);
 
             var groupKey = Group.GetGroupKey(articlePromo);
             var group = listArticles.FirstOrDefault(x => x.Key == groupKey);
             if (group is null)
             {
-                group = new Group(Group.GetGroupKey(articlePromo), articlePromo.LibelleGroupKey);
+                group = new Group(Group.GetGroupKey(articlePromo), articlePromo.LibelleGroupCle);
                 listArticles.Add(group);
             }
 
