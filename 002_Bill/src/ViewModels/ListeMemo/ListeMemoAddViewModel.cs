@@ -7,6 +7,7 @@ using Bill.Business.Models.Liste;
 using Bill.Business.Models.Scan;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -136,7 +137,7 @@ namespace Bill.ViewModels.ListeMemo
         public void GotScanResult(ScanResult result)
         {
             // The new item is added only after the scan modal has closed, inside the pop callback.
-            NavigationService.PopModal(animate: false, typed: true, () => {
+            NavigationService.PopModal(animated: false, actionAnimationFinish: () => {
                 AddItemFromScan(result).FireAndForget();
             });
         }
@@ -163,7 +164,7 @@ namespace Bill.ViewModels.ListeMemo
                     if (infoProduitDetails is not null)
                     {
                         var ExpMemoMetadata = new ExpMemoMetadata("Info produit", "0", infoProduitDetails.Ean, null, AppContext.Context.CurrentMagasin.Name);
-                        await ListeMemoManager.Shared.AddAsync(infoProduitDetails.Libelle, infoProduitDetails.Ean, metadata: ExpMemoMetadata).ConfigureAwait(false);
+                        await ListeMemoManager.Shared.AddAsync(infoProduitDetails.Libelle, infoProduitDetails.Ean, expressionMemoPayload: ExpMemoMetadata).ConfigureAwait(false);
 
                         success = true;
                         await NavigationService.PopAsync();
@@ -189,10 +190,7 @@ namespace Bill.ViewModels.ListeMemo
             // result.
             NavigationService.PushModal(new global::Bill.ViewModels.Scan.PageModalScanViewModel(
                 this,
-                types,
-                codeReaderVisible: true,
-                soundVisible: true,
-                callbackCancelVisible: true)
+                types.ToList())
             {
                 Tips = TextResources.Scan_ScanControle_ConseilProduit,
                 SaisieManuelle = true,

@@ -60,7 +60,7 @@ namespace Bill.ViewModels.MaSelection
                 HasBackButton = true,
                 HasScanButton = false
             };
-            ficheProduitViewModel.AddParameter("ecranorigine",Business.Models.InfoProduit.InfoProduitTagOrigin.MAsélection.ToString());
+            ficheProduitViewModel.AddParameter("ecranorigine",Business.Models.InfoProduit.InfoProduitTagOrigin.Selection.ToString());
             ficheProduitViewModel.AddParameter("ean", article.Ean);
 
             NavigationService.Push(ficheProduitViewModel,false);
@@ -260,7 +260,7 @@ namespace Bill.ViewModels.MaSelection
         {
             // The metadata is given DateTime.MinValue as its expiration date.
             var memoMetadata = new ExpMemoMetadata("Ma sélection", "0", article.Ean, DateTime.MinValue, AppContext.Context.CurrentMagasin.Name);
-            await ListeMemoManager.Shared.AddAsync(article.Designation, article.Ean, price: decimal.ToDouble(article.Prix), metadata: memoMetadata);
+            await ListeMemoManager.Shared.AddAsync(article.Designation, article.Ean, price: decimal.ToDouble(article.Prix), expressionMemoPayload: memoMetadata);
             ThreadHelper.InvokeOnUIThread(() => 
             {
                 // Set on the UI thread because the article's flag is bound to the view.

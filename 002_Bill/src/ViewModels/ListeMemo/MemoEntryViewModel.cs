@@ -1,14 +1,10 @@
 using System;
-using Bill.Data.Remote.Provider;
-using Bill.Models.Liste;
-using Bill.Models.Services;
-using Bill.Services.Images;
-using Bill.Utils.Extensions;
-using Bill.Utils.Ui;
-using Xamarin.Forms;
-using Bill.Data;
+using Bill.Business.Models.Liste;
+using Bill.Business.Models.Services;
+using Bill.Business.Resources;
+using Bill.Business.Utils.Extensions;
 
-namespace Bill.UI.ListeMemo
+namespace Bill.ViewModels.ListeMemo
 {
     public class MemoEntryViewModel : ViewModelBase, IMemoEntry
     {
