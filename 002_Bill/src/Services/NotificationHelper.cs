@@ -19,7 +19,7 @@ namespace Bill.Services
             {
                 DependencyService
                     .Get<NavigationService>()
-                    .PushPopupAsync(new AskNotificationViewModel(StatisticsInfo.Modules.Accueil_PourraiteActiverNotifications, origin, showLaterCase, onNotificationAnsweredAction));
+                    .PushPopupAsync(new AskNotificationViewModel(StatisticsInfo.Modules.FirebasePopin, origin, showLaterCase, onNotificationAnsweredAction));
             }
             else
             {

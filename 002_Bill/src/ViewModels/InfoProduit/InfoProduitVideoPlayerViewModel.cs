@@ -30,7 +30,7 @@ namespace Bill.ViewModels.InfoProduit
         /// <summary>
         /// The URL is fixed at construction and raises a change so the player picks it up.
         /// </summary>
-        public InfoProduitVideoPlayerViewModel(string videoUrl) : base(StatisticsInfo.Modules.VideoPlayer)
+        public InfoProduitVideoPlayerViewModel(string videoUrl) : base(StatisticsInfo.Modules.InfoProduct)
         {
             VideoUrl = videoUrl;
         }

@@ -68,7 +68,7 @@ namespace Bill.ViewModels.InfoProduit
         private InfoProduitTagOrigin _infoProduitTagOrigin;
 
         public InfoProduitViewModel()
-            : base(Business.Services.Statistics.StatisticsInfo.Modules.SEARCH)
+            : base(Business.Services.Statistics.StatisticsInfo.Modules.InfoProduct)
         {
             _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
 
@@ -347,7 +347,7 @@ namespace Bill.ViewModels.InfoProduit
                 // was given, takes the catalogue branch.
                 if (ServiceOriginId == "Info produit")
                 {
-                    DependencyService.Get<FirebaseStatisticService>().SendScreenView(Business.Services.Statistics.StatisticsInfo.Modules.SEARCH, ScreenName);
+                    DependencyService.Get<FirebaseStatisticService>().SendScreenView(Business.Services.Statistics.StatisticsInfo.Modules.InfoProduct, ScreenName);
 
                     await DependencyService.Get<ScanService>().AnalyzeAsync(
                         Ean,
@@ -375,7 +375,7 @@ namespace Bill.ViewModels.InfoProduit
                 }
                 else
                 {
-                    DependencyService.Get<FirebaseStatisticService>().SendScreenView(Business.Services.Statistics.StatisticsInfo.Modules.PROMOTION, ScreenName);
+                    DependencyService.Get<FirebaseStatisticService>().SendScreenView(Business.Services.Statistics.StatisticsInfo.Modules.Promotions, ScreenName);
 
                     var payload = new InfoProduitPayload
                     {
@@ -383,9 +383,9 @@ namespace Bill.ViewModels.InfoProduit
                         Origin = (int)_infoProduitTagOrigin
                     };
 
-                    // allowCacheData is false, so each appearance fetches fresh data; a null
+                    // forceUpdate is set, so each appearance fetches fresh data; a null
                     // result is treated as no connection and skips the derived flags.
-                    var infoProduitProspectus = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<InfoProduitProspectus>(new ServiceDescriptor(ServiceDescriptor.PROMOTIONS_INFOS_PRODUIT, PromotionProductId.ToString()), ViewModelCancellationToken, customPayload: payload, allowCacheData: false);
+                    var infoProduitProspectus = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<InfoProduitProspectus>(new ServiceDescriptor(ServiceDescriptor.PROMOTIONS_INFOS_PRODUIT, PromotionProductId.ToString()), ViewModelCancellationToken, payload: payload, forceUpdate: true);
                     if (infoProduitProspectus == null)
                     {
                         NoConnectionNoData = true;
@@ -498,7 +498,7 @@ namespace Bill.ViewModels.InfoProduit
 
         private void ShowInfoOmnibus()
         {
-            MessageHelper.DisplayInformation(body: InfoProduit.InfoOmnibus);
+            MessageHelper.DisplayInformation(string.Empty, InfoProduit.InfoOmnibus);
         }
 
         private void ProcessInfoProductDetails(InfoProduitDetails scanDataInfoProduct)

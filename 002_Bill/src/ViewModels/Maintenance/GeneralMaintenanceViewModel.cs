@@ -11,7 +11,7 @@ namespace Bill.ViewModels.Maintenance
     {
         private Action _onCloseAction;
 
-        public GeneralMaintenanceViewModel(Action onCloseAction) : base(trackingModule: StatisticsInfo.Modules.GeneralMaintenance)
+        public GeneralMaintenanceViewModel(Action onCloseAction) : base(trackingModule: StatisticsInfo.Modules.None)
         {
             _onCloseAction = onCloseAction;
         }

@@ -59,7 +59,7 @@ namespace Bill.ViewModels.NavigationTutorial
         public bool IsDetailedMode { get; private set; }
         public CommandAsync SkipStepCommand => new CommandAsync(SkipStepAsync);
 
-        public NavigationTutorialViewModel(bool isDetailedMode, StatisticsInfo.Modules statisticModule) : base(statisticModule)
+        public NavigationTutorialViewModel(bool isDetailedMode, StatisticsInfo.Modules statisticModule = StatisticsInfo.Modules.Start) : base(statisticModule)
         {
             IsDetailedMode = isDetailedMode;
             HomeViewModel = HomeViewModel.Current;
@@ -167,7 +167,7 @@ namespace Bill.ViewModels.NavigationTutorial
             {
                 if (!IsDetailedMode)
                 {
-                    GoBack();
+                    NavigationService.PopModal();
                 }
 
                 return false;

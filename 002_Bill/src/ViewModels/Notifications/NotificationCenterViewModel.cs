@@ -49,7 +49,7 @@ namespace Bill.ViewModels.Notifications
             }
         }
 
-        public NotificationCenterViewModel() : base(LoadingMode.LoadFromCacheOrServer, StatisticsInfo.Modules.CentreNotifications, isFirstUpdateAllowed: true)
+        public NotificationCenterViewModel() : base(LoadingMode.LoadFromCacheOrServer, StatisticsInfo.Modules.CentreNotifications, trackViewOnLoaded: true)
         {
             _firebaseStatisticService = DependencyService.Get<IFirebaseAnalyticsService>();
         }
@@ -95,7 +95,7 @@ namespace Bill.ViewModels.Notifications
             // Notifications without a link are still marked as read.
             if (notification.DeepLink != null)
             {
-                DependencyService.Get<NavigationService>().NavigateFromLink(notification.DeepLink, false);
+                DependencyService.Get<NavigationService>().NavigateFromLink(notification.DeepLink);
             }
 
             await _batchProxyService.SetNotificationAsReadAsync(notification);

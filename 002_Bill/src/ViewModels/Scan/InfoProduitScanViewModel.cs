@@ -11,6 +11,7 @@ using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core;
+using Bill.UI.TabControl;
 using Bill.ViewModels.InfoProduit;
 using Bill.ViewModels.WebContent;
 using GalaSoft.MvvmLight.Messaging;
@@ -110,7 +111,7 @@ namespace Bill.ViewModels.Scan
                 if (UrlHelper.CheckWebUrl(ref urlToCheck))
                 {
                     // The last argument turns scanning back on when the web modal closes.
-                    NavigationService.PushModal(new WebContentModalViewModel(urlToCheck, string.Empty, StatisticsInfo.Modules.SUPER_SCAN_PAGEWEB, null, true, () => IsAnalyzing = true), true);
+                    NavigationService.PushModal(new WebContentModalViewModel(urlToCheck, string.Empty, StatisticsInfo.Modules.None, null, true, () => IsAnalyzing = true), true);
                     return;
                 }
                 IsLoading = true;
@@ -120,7 +121,7 @@ namespace Bill.ViewModels.Scan
                 {
                     ScanService service = DependencyService.Get<ScanService>();
                     await service.AnalyzeAsync(result.BarcodeValue, result.BarcodeFormat, result.BarcodeAddon,
-                                               InfoProduitTagOrigin.SCAN, (type, data) =>
+                                               InfoProduitTagOrigin.Scan, (type, data) =>
                                                {
                                                        switch (type)
                                                        {
@@ -148,7 +149,7 @@ namespace Bill.ViewModels.Scan
                                                                    {
                                                                        HasScanButton = true
                                                                    };
-                                                                   page.AddParameter("ecranorigine", InfoProduitTagOrigin.SCAN.ToString());
+                                                                   page.AddParameter("ecranorigine", InfoProduitTagOrigin.Scan.ToString());
                                                                    page.AddParameter("ean", details.Ean);
                                                                    NavigationService.Push(page);
                                                                });

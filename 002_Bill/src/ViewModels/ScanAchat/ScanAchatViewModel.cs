@@ -138,8 +138,8 @@ namespace Bill.ViewModels.ScanAchat
                                                                                 , "UPC_E"
                                                                                 , "CODE_128"
                                                                             },
-                                                                            isScanImage: true, isSupportedCodeShow: true,
-                                                                            overflow: false)
+                                                                            isSaisieVisible: true, needInternet: true,
+                                                                            needInfosProduitService: false)
             {
                 Tips = TextResources.Scan_ScanControle_ConseilProduit,
                 TitleSaisieManuelle = TextResources.Scan_ScanControle_Saisie,
