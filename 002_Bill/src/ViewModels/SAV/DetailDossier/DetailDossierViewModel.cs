@@ -73,7 +73,7 @@ namespace Bill.ViewModels.SAV.DetailDossier
             set;
         } = new ObservableRangeCollection<DossierStepItemViewModel>();
 
-        public DetailDossierViewModel() : base(StatisticsInfo.Modules.SUPER_SCAN_PAGEWEB) { }
+        public DetailDossierViewModel() : base(StatisticsInfo.Modules.SAV) { }
 
         public string MagasinFormatted
         {
