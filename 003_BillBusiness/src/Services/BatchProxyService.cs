@@ -39,6 +39,7 @@ namespace Bill.Business.Services
             ChangerMagasin,
             Billetterie,
             FileAttente,
+            LISTE_AVANTAGES_NON_ACTIVES,
         }
 
         public enum UserProperties

@@ -83,7 +83,9 @@ namespace Bill.Business.Models.Avantages
             Perso = 2,
             ComCaisse = 3,
             Achat = 4,
-            ComCaisseSansCoupon = 5
+            ComCaisseSansCoupon = 5,
+            AchatEnLigne = 6, Service = 7, Reduction = 8, ThemeMois = 9, CartesCadeaux = 10, BonAchat = 11, BonAchatWeko = 12,
+            BonAchatPapier = 13, BonAchatTexte = 14, Fidelite = 15, InfopaysEan = 16, REDUCTION = 17, ARTICLE = 18, BON_ACHAT = 19
         }
 
         public enum BonAchatType
@@ -91,7 +93,8 @@ namespace Bill.Business.Models.Avantages
             Weko = 1,
             Tombola = 2,
             Grattage = 3,
-            Default = 4
+            Default = 4,
+            InfopaysManuel = 5, WEKO = 6, GRATTAGE = 7, TOMBOLA = 8, UNDEFINED = 9
         } 
     }
 }

@@ -235,7 +235,7 @@ namespace Bill.ViewModels.Avantages
             var crcCahce = DependencyService.Get<CRCCacheService>();
 
             var avantagesInfo = loadFromServer
-                ? await crcCahce.FetchAsync<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken, download: false) 
+                ? await crcCahce.FetchAsync<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken) 
                 : await crcCahce.Get<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken);
 
             // A failed or unchanged response returns false and keeps the previous counts and
@@ -269,7 +269,7 @@ namespace Bill.ViewModels.Avantages
             JeuAccessResponse? jeuAccessResponse = null;
 
             if (loadFromServer)
-                jeuAccessResponse = await crcCahce.FetchAsync<JeuAccessResponse>(ServiceDescriptor.HOME_GAME_ACCESS_LIST, ViewModelCancellationToken, download: false);
+                jeuAccessResponse = await crcCahce.FetchAsync<JeuAccessResponse>(ServiceDescriptor.HOME_GAME_ACCESS_LIST, ViewModelCancellationToken);
             else
                 jeuAccessResponse = await crcCahce.Get<JeuAccessResponse>(ServiceDescriptor.HOME_GAME_ACCESS_LIST, ViewModelCancellationToken);
 
@@ -296,7 +296,7 @@ namespace Bill.ViewModels.Avantages
         private async Task LoadBannerAsync()
         {
             var response = await DependencyService.Get<CRCCacheService>()
-                                         .FetchAsync<BannerListResponse>(ServiceDescriptor.BANNERS, ViewModelCancellationToken, body: new BannerPayload(BannerPayload.BannerPage.Avantage));
+                                         .FetchAsync<BannerListResponse>(ServiceDescriptor.BANNERS, ViewModelCancellationToken, payload: new BannerPayload(BannerPayload.BannerPage.Avantage));
 
             if (response.IsSuccessful)
             {

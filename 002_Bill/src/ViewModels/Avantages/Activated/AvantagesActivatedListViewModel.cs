@@ -77,7 +77,7 @@ namespace Bill.ViewModels.Avantages.Activated
 
         #region CST
         public AvantagesActivatedListViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Avantages, BatchProxyService.TrackView.statistics, true)
+            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Avantages, BatchProxyService.TrackView.None, true)
         {
         }
         #endregion CST

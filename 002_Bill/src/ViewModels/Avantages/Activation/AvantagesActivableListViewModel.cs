@@ -108,7 +108,7 @@ namespace Bill.ViewModels.Avantages.Activation
         public ObservableRangeCollection<AvantagesGroupViewModel> AvantagesActivableGroups { get; } = new ObservableRangeCollection<AvantagesGroupViewModel>();
 
         public AvantagesActivableListViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, Business.Services.Statistics.StatisticsInfo.Modules.Avantages, TrackView.True)
+            : base(LoadingMode.LoadFromCacheThenServer, Business.Services.Statistics.StatisticsInfo.Modules.Avantages, BatchProxyService.TrackView.None)
         {
         }
 

@@ -551,7 +551,7 @@ namespace Bill.ViewModels.Avantages.Detail
         {
             // Relies on a current store being set. A null CurrentMagasin throws here.
             var meta = new ExpMemoMetadata("Bon", _id, _endDate, AppContext.Context.CurrentMagasin.Name);
-            var res = await ListeMemoManager.Shared.AddAsync(AvantageLabel, meta: meta);
+            var res = await ListeMemoManager.Shared.AddAsync(AvantageLabel, expressionMemoPayload: meta);
             if (res)
             {
                 Messenger.Default.Send(new DisplayStatusMessage(TextResources.Coupon_Cellule_MemoOK,
@@ -576,7 +576,7 @@ namespace Bill.ViewModels.Avantages.Detail
         {
             // The result is handled only after the scan modal has closed, so the toast or error
             // popup appears on the detail page rather than on the scanner.
-            NavigationService.PopModal(action: () =>
+            NavigationService.PopModal(actionAnimationFinish: () =>
             {
                 var scannedEntry = result.BarcodeValue;
                 // Padding only runs when the list has entries, so a scan against an offer with no

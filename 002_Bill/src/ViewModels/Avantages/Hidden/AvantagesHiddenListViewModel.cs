@@ -42,7 +42,7 @@ namespace Bill.ViewModels.Avantages.Hidden
         {
             var crcService = DependencyService.Get<CRCCacheService>();
             var response = loadFromServer
-                               ? await crcService.FetchAsync<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken, download: false)
+                               ? await crcService.FetchAsync<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken)
                                : await crcService.Get<AvantagesInfoResponse>(ServiceDescriptor.LISTE_AVANTAGES, ViewModelCancellationToken);
 
             if (response.IsSuccessful)

@@ -112,7 +112,7 @@ namespace Bill.ViewModels.Avantages.Activated.Item
         {
             // The result is handled after the modal closes so the toast or error popup shows over
             // the list, not the scanner.
-            navigationService.PopModal(completion: () =>
+            navigationService.PopModal(actionAnimationFinish: () =>
                           {
                               string scannedEntry = result.BarcodeValue;
                               // With no EANs nothing is shown at all.
