@@ -17,6 +17,7 @@ using Bill.UI.ModeNormal;
 using Bill.UI.OnBoarding;
 using Bill.UI.Scan;
 using Bill.UI.TabControl;
+using Bill.ViewModels.Scan;
 using Bill.ViewModels.WebContent;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
@@ -1068,7 +1069,7 @@ namespace Bill.Services
             // shown.
             if (viewModelExtended is InfoProduitScanViewModel infoProduitScanViewModel)
             {
-                var isScanAccessible = await ScanView.CanAccessToScan();
+                var isScanAccessible = await ScanHelper.CanAccessToScan();
                 infoProduitScanViewModel.CanScan = isScanAccessible;
             }
 
