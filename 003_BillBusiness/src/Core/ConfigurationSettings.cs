@@ -55,6 +55,7 @@ namespace Bill.Business.Core
         {
             public string MockLocalUrl { get; set; }
             public string MockLocalPayloadKey { get; set; }
+            public string MockLocalOneTrustApiKey { get; set; }
         }
 
         public static string CurrentConfig { get; private set; }
@@ -105,6 +106,7 @@ namespace Bill.Business.Core
                         Name = config,
                         BaseUrl = WithEndSlash(Environment.GetEnvironmentVariable(MockLocalUrlSetting) ?? file?.MockLocalUrl),
                         PayloadEncryptionKey = Environment.GetEnvironmentVariable(MockLocalPayloadKeySetting) ?? file?.MockLocalPayloadKey,
+                        OneTrustApiKey = file?.MockLocalOneTrustApiKey,
                     };
                 default:
                     return null;
