@@ -58,7 +58,7 @@ namespace Bill.AttachedProperties
             var view = sender as View;
             // The URL is read at tap time, so a changed value is shown without re-registering the
             // gesture.
-            var popupModel = new UI.Divers.PopUpImageViewModel((view.GetValue(ZoomUrlProperty).ToString()));
+            var popupModel = new ViewModels.Divers.ImagePopupViewModel((view.GetValue(ZoomUrlProperty).ToString()));
             // The popup task is not awaited, so the tap handler returns immediately.
             DependencyService.Get<Bill.Services.NavigationService>().PushPopupAsync(popupModel);
         }

@@ -1066,7 +1066,7 @@ namespace Bill.Services
 
             // Scan access is resolved before the push, so the view model knows it when the view is
             // shown.
-            if (viewModelExtended is InfoProduitScanViewModel infoProduitScanViewModel)
+            if (viewModelExtended is ViewModels.Scan.InfoProduitScanViewModel infoProduitScanViewModel)
             {
                 var isScanAccessible = await ScanView.CanAccessToScan();
                 infoProduitScanViewModel.CanScan = isScanAccessible;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using System.Windows.Input;
 using Bill.Business.Resources;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.Scan;
@@ -26,6 +27,8 @@ namespace Bill.UI.Scan
         public static readonly BindableProperty ManualInputEnabledProperty = BindableProperty.Create(nameof(ManualInputEnabled), typeof(bool), typeof(ScanView), false, propertyChanged: OnManualInputChanged);
         public static readonly BindableProperty ManualInputInProgressProperty = BindableProperty.Create(nameof(ManualInputInProgress), typeof(bool), typeof(ScanView), false, BindingMode.TwoWay, propertyChanged: OnManualInputChanged);
         public static readonly BindableProperty TipsProperty = BindableProperty.Create(nameof(Tips), typeof(string), typeof(ScanView), default(string));
+        public static readonly BindableProperty ManualInputTitleProperty = BindableProperty.Create(nameof(ManualInputTitle), typeof(string), typeof(ScanView), TextResources.Scan_ScanControle_Saisie);
+        public static readonly BindableProperty CloseCommandProperty = BindableProperty.Create(nameof(CloseCommand), typeof(ICommand), typeof(ScanView), propertyChanged: OnCloseCommandChanged);
         public static readonly BindableProperty ScanResultListenerProperty = BindableProperty.Create(nameof(ScanResultListener), typeof(IScanListener), typeof(ScanView));
 
         #endregion
@@ -33,29 +36,37 @@ namespace Bill.UI.Scan
         private readonly Entry _manualEntry;
         private readonly Button _manualButton;
         private readonly Button _validateButton;
+        private readonly Button _closeButton;
 
         public ScanView()
         {
             RowSpacing = 8;
             Padding = new Thickness(20);
+            RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
             RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
             RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
 
+            // Shown only when the screen gives a CloseCommand (the scan modal's cross).
+            _closeButton = new Button { Text = TextResources.Commun_PopUp_Annuler, HorizontalOptions = LayoutOptions.End, IsVisible = false };
+            _closeButton.SetBinding(Button.CommandProperty, new Binding(nameof(CloseCommand), source: this));
+            Children.Add(_closeButton, 0, 0);
+
             var tips = new Label { HorizontalTextAlignment = TextAlignment.Center, VerticalOptions = LayoutOptions.End };
             tips.SetBinding(Label.TextProperty, new Binding(nameof(Tips), source: this));
-            Children.Add(tips, 0, 0);
+            Children.Add(tips, 0, 1);
 
-            _manualButton = new Button { Text = TextResources.Scan_ScanControle_Saisie };
+            _manualButton = new Button();
+            _manualButton.SetBinding(Button.TextProperty, new Binding(nameof(ManualInputTitle), source: this));
             _manualButton.Clicked += (sender, e) => ManualInputInProgress = true;
-            Children.Add(_manualButton, 0, 1);
+            Children.Add(_manualButton, 0, 2);
 
             _manualEntry = new Entry { Keyboard = Keyboard.Numeric };
             _manualEntry.Completed += (sender, e) => SubmitManualInput();
             _validateButton = new Button { Text = TextResources.Commun_PopUp_OK };
             _validateButton.Clicked += (sender, e) => SubmitManualInput();
             var manualLayout = new StackLayout { Children = { _manualEntry, _validateButton } };
-            Children.Add(manualLayout, 0, 2);
+            Children.Add(manualLayout, 0, 3);
 
             IsCameraActive = true;
             UpdateManualInput();
@@ -70,6 +81,8 @@ namespace Bill.UI.Scan
         public bool ManualInputEnabled { get => (bool)GetValue(ManualInputEnabledProperty); set => SetValue(ManualInputEnabledProperty, value); }
         public bool ManualInputInProgress { get => (bool)GetValue(ManualInputInProgressProperty); set => SetValue(ManualInputInProgressProperty, value); }
         public string Tips { get => (string)GetValue(TipsProperty); set => SetValue(TipsProperty, value); }
+        public string ManualInputTitle { get => (string)GetValue(ManualInputTitleProperty); set => SetValue(ManualInputTitleProperty, value); }
+        public ICommand CloseCommand { get => (ICommand)GetValue(CloseCommandProperty); set => SetValue(CloseCommandProperty, value); }
         public IScanListener ScanResultListener { get => (IScanListener)GetValue(ScanResultListenerProperty); set => SetValue(ScanResultListenerProperty, value); }
 
         /// <summary>
@@ -140,6 +153,11 @@ namespace Bill.UI.Scan
         private static void OnManualInputChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((ScanView)bindable).UpdateManualInput();
+        }
+
+        private static void OnCloseCommandChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            ((ScanView)bindable)._closeButton.IsVisible = newValue != null;
         }
 
         private void UpdateManualInput()

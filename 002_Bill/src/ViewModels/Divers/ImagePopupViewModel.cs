@@ -11,7 +11,9 @@ namespace Bill.ViewModels.Divers
     {
         public string Url { get; internal set; }
 
-        public ImagePopupViewModel(string urlImage) : base(StatisticsInfo.Modules.imagePopup)
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
+
+        public ImagePopupViewModel(string urlImage) : base(StatisticsInfo.Modules.FirebasePopin)
         {
             this.Url = urlImage;
         }
