@@ -11,6 +11,8 @@ namespace Bill
         static partial void RegisterScanViews(ViewFactory viewFactory)
         {
             viewFactory.Register<Bill.ViewModels.ScanAchat.ScanAchatViewModel, Bill.Views.ScanAchat.ScanAchatWebPage>();
+            viewFactory.Register<Bill.ViewModels.Scan.InfoProduitScanViewModel, Bill.Views.Scan.InfoProduitScanPage>(null, ViewFactory.CardStatus.All, Bill.ViewModels.Scan.InfoProduitScanViewModel.RootLink);
+            viewFactory.Register<Bill.ViewModels.Scan.PageModalScanViewModel, Bill.Views.Scan.ScanPageModal>();
         }
     }
 }
