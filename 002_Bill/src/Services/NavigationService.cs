@@ -1067,7 +1067,7 @@ namespace Bill.Services
 
             // Scan access is resolved before the push, so the view model knows it when the view is
             // shown.
-            if (viewModelExtended is InfoProduitScanViewModel infoProduitScanViewModel)
+            if (viewModelExtended is ViewModels.Scan.InfoProduitScanViewModel infoProduitScanViewModel)
             {
                 var isScanAccessible = await ScanHelper.CanAccessToScan();
                 infoProduitScanViewModel.CanScan = isScanAccessible;
