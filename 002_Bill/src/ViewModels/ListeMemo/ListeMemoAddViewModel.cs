@@ -28,7 +28,7 @@ namespace Bill.ViewModels.ListeMemo
         private bool _isServiceInfoProduitActive = false;
 
         public ListeMemoAddViewModel()
-            : base(StatisticsInfo.Modules.LISTE_COURSES, TrackView.LISTE_DE_COURSE_AJOUT_POPIN)
+            : base(StatisticsInfo.Modules.ListMemo, TrackView.ListeMemo)
         {
         }
 

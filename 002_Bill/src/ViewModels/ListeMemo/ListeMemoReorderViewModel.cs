@@ -21,7 +21,7 @@ namespace Bill.ViewModels.ListeMemo
         private ObservableRangeCollection<IMemoEntry> _list = new ObservableRangeCollection<IMemoEntry>();
 
         public ListeMemoReorderViewModel()
-            : base(StatisticsInfo.Modules.LISTE_COURSES_REORGANISATION)
+            : base(StatisticsInfo.Modules.FirebaseMemo)
         {
             ReloadList();
         }

@@ -42,7 +42,7 @@ namespace Bill.ViewModels.MaSelection
 
         public ObservableRangeCollection<Group> GroupArticles { get; set; } = new ObservableRangeCollection<Group>();
 
-        public MaSelectionListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.EDitoMaSelection, BatchProxyService.TrackView.TRACK_PAGEVIEW_AND_ADDITIONALHITS, true)
+        public MaSelectionListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.MaSelection, BatchProxyService.TrackView.MaSelection, true)
         {
         }
 
