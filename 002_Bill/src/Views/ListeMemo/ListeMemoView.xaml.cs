@@ -44,8 +44,9 @@ namespace Bill.Views.ListeMemo
 			_focusedEntry?.Unfocus();
 		}
 
-		protected override void BindingContextJustSet()
+		protected override void OnBindingContextChanged()
 		{
+			base.OnBindingContextChanged();
 			if (this.BindingContext is ListeMemoViewModel _viewModel)
 			{
 				MemoListeView.On<Xamarin.Forms.PlatformConfiguration.Android>().SetIsSwipeEnabled(false);

@@ -1,7 +1,7 @@
 using Bill.Controls.Navigation;
 using Xamarin.Forms.Xaml;
 using Bill.Business.Resources;
-using Bill.Business.Services.Navigation.Interfaces;
+using Bill.Services;
 using Bill.Controls;
 using Bill.Controls.Buttons;
 using Bill.Controls.Images;
@@ -50,7 +50,7 @@ public partial class MarcheDetailView : ContentPageBase
         }
 
         // The returned task is not awaited, so this override returns before the pop finishes.
-        DependencyService.Resolve<INavigationService>().PopAsync();
+        DependencyService.Resolve<NavigationService>().PopAsync();
     }
 
     /// <summary>

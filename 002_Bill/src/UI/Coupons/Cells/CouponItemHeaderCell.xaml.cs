@@ -3,7 +3,6 @@ using Bill.Core;
 
 namespace Bill.UI.Coupons.Cells
 {
-    [XamlFilePath("UI/Coupons/Cells/CouponItemHeaderCell.xaml")]
     public partial class CouponItemHeaderCell : Xamarin.Forms.ViewCell
     {
         public CommandAsync<bool> TapCommand => CouponsViewModel.Current.ChangeHeaderCommand;

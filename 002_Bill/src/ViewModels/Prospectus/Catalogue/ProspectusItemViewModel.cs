@@ -1,4 +1,3 @@
-using Bill.Business.Models.Catalogue;
 using Bill.Business.Models.Prospectus.Catalogue;
 using Xamarin.Forms;
 

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Core;
-using Bill.Business.Extensions;
 using Bill.Business.Models.Banners;
 using Bill.Business.Models.Prospectus.Catalogue;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
@@ -105,7 +104,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
 
         #region Constructor
 
-        public ProspectusListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Prospectus, TrackView.No)
+        public ProspectusListViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Prospectus, TrackView.None)
         {
         }
 
@@ -113,7 +112,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
 
         #region Override methods
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             

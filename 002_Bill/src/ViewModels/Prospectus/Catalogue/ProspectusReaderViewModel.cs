@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Models.Prospectus.Catalogue;
 using Bill.Business.Models.Services;
-using Bill.Business.Models.Services.Commons;
 using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -152,7 +151,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
 
         #region Override methods
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             

@@ -2,8 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Bill.Business.Resources;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Bill.Business.Tools;
-using Bill.Business.Services.Interfaces.Facades;
 
 namespace Bill.Views.MaSelection.Parts
 {

@@ -4,16 +4,13 @@ using Bill.Business.Utils.Helpers;
 using Bill.ViewModels.Prospectus.Catalogue;
 using Xamarin.Forms;
 using Bill.Controls.Navigation;
-using Bill.Controls.Extensions;
 using Bill.Controls;
 using Bill.Controls.Images;
-using Bill.Controls.Extensions.Animations;
 using Bill.Effects;
 using Bill.Business.Models.Prospectus.Catalogue;
 
 namespace Bill.Views.Prospectus.Catalogue
 {
-    [XamlFilePath("Views/Prospectus/Catalogue/ProspectusReaderPage.xaml")]
     public partial class ProspectusReaderView : ContentPageBase
     {
         public ProspectusReaderView()
