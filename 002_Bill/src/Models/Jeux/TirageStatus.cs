@@ -9,6 +9,13 @@ namespace Bill.Business.Models.Jeux
         PasDeTirage,
         PasDAchats,
         JeuAccessible,
-        JeuInAccessible
+        JeuInAccessible,
+
+        /// <summary>
+        /// The same states under the names the second generation (WekoHomeInfo) reads and sends.
+        /// </summary>
+        EnCours = JeuAccessible,
+        JeuMaintenance = JeuInAccessible,
+        AucunTirage = PasDeTirage
     }
 }

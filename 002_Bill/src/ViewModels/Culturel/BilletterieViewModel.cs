@@ -28,7 +28,7 @@ namespace Bill.ViewModels.Culturel
             set => SetDataBoundProperty(ref _url, value);
         }
 
-        public BilletterieViewModel() : base(StatisticsInfo.Modules.Billetterie, BatchProxyService.TrackView.Billeterie)
+        public BilletterieViewModel() : base(StatisticsInfo.Modules.Culturel, BatchProxyService.TrackView.Billetterie)
         {
         }
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Business.Services.CachingService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
@@ -13,10 +12,8 @@ using Bill.Services;
 using Bill.ViewModels.Jeux.Grattage;
 using Bill.ViewModels.Jeux.Tombola.TombolaList;
 using Bill.ViewModels.LuckyCart;
-using Bill.ViewModels.PPV.Reservation;
 using Bill.ViewModels.WebContent;
 using Xamarin.Forms;
-using static Bill.Business.AnalyticsConfig;
 using static Bill.Business.Models.Jeux.JeuResponse;
 
 namespace Bill.ViewModels.Jeux
@@ -36,35 +33,35 @@ namespace Bill.ViewModels.Jeux
                 case JeuType.Tombola:
                     navigationService.Push<TombolaListViewModel>
                     (
-                        keepNavigationHistory: true
+                        generateOnBackupStack: true
                     );
                     break;
 
                 case JeuType.Grattage:
                     navigationService.Push<GrattageListViewModel>
                     (
-                        keepNavigationHistory: true
+                        generateOnBackupStack: true
                     );
                     break;
 
                 case JeuType.Weko:
                     navigationService.Push<Weko.WekoHomeViewModel>
                     (
-                        keepNavigationHistory: true
+                        generateOnBackupStack: true
                     );
                     break;
 
                 case JeuType.Mirabet:
-                case JeuType.LuckyCart:
+                case JeuType.LuckyCarte2:
                     // When email confirmation is still required, the confirmation popin opens
                     // instead of the web view and the method returns here, so nothing is pushed
                     // until the popin acts.
                     if (LuckyCartEmailConfirmationPopinViewModel.IsConfirmationRequired())
                     {
                         var popin = new LuckyCartEmailConfirmationPopinViewModel(
-                            url: jeuAccess.NationalAccessUrl,
-                            title: jeuAccess.NationalTitle,
-                            statisticsInfo: jeuAccess.Type == JeuType.Mirabet ? StatisticsInfo.Modules.MirabetAuPsv : StatisticsInfo.Modules.LuckyCartAuPsv);
+                            luckyCartUrlRedirect: jeuAccess.NationalAccessUrl,
+                            luckyCartWebviewTitle: jeuAccess.NationalTitle,
+                            statisticsInfo: jeuAccess.Type == JeuType.Mirabet ? StatisticsInfo.Modules.MirabetAuPsv : StatisticsInfo.Modules.LuckyCarte2);
 
                         // The popup push is not awaited, so GoToGame returns before the popin is
                         // shown.
@@ -76,7 +73,7 @@ namespace Bill.ViewModels.Jeux
                     navigationService.Push(new WebContentViewModel(
                         url: jeuAccess.NationalAccessUrl,
                         title: jeuAccess.NationalTitle,
-                        statisticsInfo: jeuAccess.Type == JeuType.Mirabet ? StatisticsInfo.Modules.MirabetAuPsv : StatisticsInfo.Modules.LuckyCartAuPsv));
+                        statisticsInfo: jeuAccess.Type == JeuType.Mirabet ? StatisticsInfo.Modules.MirabetAuPsv : StatisticsInfo.Modules.LuckyCarte2));
                     break;
 
                 case JeuType.Reservation:

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Bill.Business.Core;
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Core.Commands;
 using Bill.ViewModels.WebContent;

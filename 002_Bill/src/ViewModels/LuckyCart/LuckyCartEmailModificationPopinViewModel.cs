@@ -28,7 +28,7 @@ namespace Bill.ViewModels.LuckyCart
         {
             _accessToLuckyCartContentFunc = accessToLuckyCartContentFunc;
         }
-        public Core.Commands.CommandAsync ValidateEmailAddressCommand { get => new Core.Commands.CommandAsync(ValidateEmailAddressAsync); }
+        public CommandAsync ValidateEmailAddressCommand { get => new CommandAsync(ValidateEmailAddressAsync); }
 
         public bool IsEmailValid
         {

@@ -71,7 +71,12 @@ namespace Bill.Business.Models.Jeux
             LuckyCart1,
             Dolmen,
             Standard,
-            ParcourBonusPlus
+            ParcourBonusPlus,
+            Mirabet,
+            Reservation,
+            ModeTelecommande,
+            ModeClassementReservations,
+            ModeClassementParticipations
         }
     }
 }

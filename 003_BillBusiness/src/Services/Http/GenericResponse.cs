@@ -7,6 +7,15 @@ namespace Bill.Business.Services.Http
     /// </summary>
     public class GenericResponse
     {
+        /// <summary>
+        /// Server codes (CR) that callers test by name.
+        /// </summary>
+        public enum StatusCode
+        {
+            AdressMail_nonExistant = 50,
+            AdressMail_Invalide = 51
+        }
+
         [JsonIgnore]
         public bool IsSuccessful { get; set; }
 

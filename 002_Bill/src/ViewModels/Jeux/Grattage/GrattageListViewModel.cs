@@ -153,7 +153,7 @@ namespace Bill.ViewModels.Jeux.Grattage
 
 		#region Constructeurs & destructeurs
 
-		public GrattageListViewModel() : base(StatisticsInfo.Modules.ScratchCard, Business.Services.BatchProxyService.TrackView.AccueilGratter)
+		public GrattageListViewModel() : base(StatisticsInfo.Modules.Grattage, Business.Services.BatchProxyService.TrackView.GrattageHome)
 		{
 			var messenger = Messenger.Default;
 			// Sent by GrattageViewModel when a card was reported scratched: the list is emptied at
@@ -440,7 +440,7 @@ namespace Bill.ViewModels.Jeux.Grattage
 				}
 				else
 				{
-					NavigationService.PushModal(new WebContentModalViewModel(UrlHelper.UrlEncode(selectedGame.RegulationUrl), TextResources.Jeux_ReglementModal_TitreVue, StatisticsInfo.Modules.GrattageReglement) );
+					NavigationService.PushModal(new WebContentModalViewModel(UrlHelper.UrlEncode(selectedGame.RegulationUrl), TextResources.Jeux_ReglementModal_TitreVue, StatisticsInfo.Modules.Grattage) );
 				}
 			}
 		}
@@ -450,7 +450,7 @@ namespace Bill.ViewModels.Jeux.Grattage
 			CacheService.Current.AddValueString("IsDoneTuto", bool.TrueString);
 			IsOnBoardingVisible = false;
 			// Re-runs the appearing flow so PreLoadAsync now loads the cards.
-			SendOnAppearing();
+			OnAppearing();
 		}
 
 		#endregion

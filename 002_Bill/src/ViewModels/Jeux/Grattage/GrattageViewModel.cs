@@ -8,6 +8,7 @@ using Bill.Core;
 using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Http;
+using Bill.Business.Models.Services;
 using Bill.Services;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Services.StoreReview;
@@ -88,7 +89,7 @@ namespace Bill.ViewModels.Jeux.Grattage
 
 		#region Constructeurs & destructeurs
 
-		public GrattageViewModel() : base(StatisticsInfo.Modules.ScratchCard)
+		public GrattageViewModel() : base(StatisticsInfo.Modules.Grattage)
 		{
 		}
 

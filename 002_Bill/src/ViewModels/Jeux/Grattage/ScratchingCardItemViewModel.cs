@@ -52,8 +52,8 @@ namespace Bill.ViewModels.Jeux.Grattage
 			GainMax = gainMax.ToGalmetroPriceString();
 			// The image name ends with the card type's description, so each card type needs both
 			// matching image assets.
-			BackgroundImage = "Grattage_Etiquette_a_gratter_" + scratchingCardResponseResponse.CardType.GetDescription();
-			BackgroundImageAlreadyPlayed = "Grattage_Etiquette_deja_gratte_" + scratchingCardResponseResponse.CardType.GetDescription();
+			BackgroundImage = "Grattage_Etiquette_a_gratter_" + EnumHelper.GetDescription(scratchingCardResponseResponse.CardType);
+			BackgroundImageAlreadyPlayed = "Grattage_Etiquette_deja_gratte_" + EnumHelper.GetDescription(scratchingCardResponseResponse.CardType);
 		}
 	}
 }

@@ -58,12 +58,12 @@ namespace Bill.ViewModels.Jeux.Tombola
 		/// <summary>
 		/// A formatted representation of the DateTirage.
 		/// </summary>
-		public string DateFormated => string.Format(TextResources.Tombola_Commun_DateTirage, DateTirage.ToFormattedDate(includingHour: false, relative: true));
+		public string DateFormated => string.Format(TextResources.Tombola_Commun_DateTirage, DateTirage.ToFormattedDate(false, true));
 
 		/// <summary>
 		/// A formatted representation of the DateDesactivationDefi.
 		/// </summary>
-		public string DateDesactivationFormated => string.Format(TextResources.Tombola_DefiListe_DateFin, DateDesactivationDefi.ToFormattedDate(includingHour: true, relative: true));
+		public string DateDesactivationFormated => string.Format(TextResources.Tombola_DefiListe_DateFin, DateDesactivationDefi.ToFormattedDate(true, true));
 
 		/// <summary>
 		/// A flag indicating if the user won the tombola.
@@ -73,7 +73,7 @@ namespace Bill.ViewModels.Jeux.Tombola
 		/// <summary>
 		/// A flag indicating if the user played all its bulletins for this week.
 		/// </summary>
-		public bool IsDoneNotPlayed => Status == TombolaGame.TombolaState.WinNotPlayed;
+		public bool IsDoneNotPlayed => Status == TombolaGame.TombolaState.FiniNonJouer;
 
 		/// <summary>
 		/// The current status of the Tombola game.

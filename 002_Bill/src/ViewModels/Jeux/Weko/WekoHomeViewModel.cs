@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Bill.Business.Core.Extensions;
 using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Models.Document;
 using Bill.Business.Models.Jeux;
@@ -9,8 +8,6 @@ using Bill.Business.Models.Preferences;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
-using Bill.Business.Services.CachingService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
@@ -20,9 +17,7 @@ using Bill.Utils.Helpers;
 using Bill.ViewModels.WebContent;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Forms;
-using static Bill.Business.AppContext;
-
-using Bill.Business.Logs;
+using static Bill.AppContext;
 
 namespace Bill.ViewModels.Jeux.Weko
 {
@@ -127,7 +122,7 @@ namespace Bill.ViewModels.Jeux.Weko
         public bool ReglementAvailable => _reglement != null;
 
         public WekoHomeViewModel()
-            : base(StatisticsInfo.Modules.JeuxHome, BatchProxyService.TrackView.Weko)
+            : base(StatisticsInfo.Modules.Jeux, BatchProxyService.TrackView.WekoHome)
         {
             // A change of account reloads the screen and refreshes the registration flags, since
             // they all read Context.CurrentAccount.
@@ -243,8 +238,8 @@ namespace Bill.ViewModels.Jeux.Weko
                     }
                 }
 
-                // fetchFromError lets the cache be used when the live call fails.
-                Info = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<WekoHomeInfo>(ServiceDescriptor.GET_WEKOHOME, ViewModelCancellationToken, fetchFromError: true);
+                // forceUpdate asks the server each time, so a grid just played shows.
+                Info = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<WekoHomeInfo>(ServiceDescriptor.GET_WEKOHOME, ViewModelCancellationToken, forceUpdate: true);
             }
             finally
             {
@@ -281,7 +276,7 @@ namespace Bill.ViewModels.Jeux.Weko
                         NavigationService.PushModal(new WebContentModalViewModel(
                             url: UrlHelper.UrlEncode(_reglement.Url),
                             title: TextResources.Jeux_ReglementModal_TitreVue,
-                            statisticsInfo: StatisticsInfo.Modules.Text));
+                            statisticsInfo: StatisticsInfo.Modules.Weko));
                     }
                 }
             }

@@ -68,7 +68,7 @@ namespace Bill.ViewModels.Jeux.Weko
             int maxSelection,
             DateTime dateTirage
         )
-            : base(StatisticsInfo.Modules.JeuxHome, BatchProxyService.TrackView.Unknown)
+            : base(StatisticsInfo.Modules.Jeux, BatchProxyService.TrackView.None)
         {
             GridSize = gridSize;
             MaxSelection = maxSelection;
@@ -83,7 +83,7 @@ namespace Bill.ViewModels.Jeux.Weko
             UpdateTextNumberMissing();
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             // The handler is attached only while the page is visible and removed on disappearing,
@@ -119,7 +119,7 @@ namespace Bill.ViewModels.Jeux.Weko
                 Numbers = SelectedNumbers.Select(n => n.ToString()).ToArray(),
             };
 
-            GenericResponse response = await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.SET_WEKOGRID, payload, isZip: false);
+            GenericResponse response = await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.SET_WEKOGRID, payload);
 
             // A failure with no server message shows a generic error; a failure with one shows
             // that message under an apology title.
@@ -145,12 +145,12 @@ namespace Bill.ViewModels.Jeux.Weko
             MessageHelper.DisplayInformation(
                 TextResources.Jeux_JouerWeko_ConfirmationTitre,
                 string.Format(TextResources.Jeux_JouerWeko_ConfirmationDescription, _dateTirage.ToFormattedDateTime()),
-                action: () =>
+                actionOnContinue: () =>
                     {
                         // On success the play screen is closed from the confirmation's callback
                         // and the notification prompt is offered.
                         NavigationService.Pop();
-                        NotificationHelper.RegisterNotificationUI(Business.Services.NotificationRegisterOrigin.WEKO);
+                        NotificationHelper.RegisterNotificationUI(Business.Services.NotificationRegisterOrigin.Weko);
                     });
         }
 

@@ -6,6 +6,7 @@ using Bill.Business.Services.StoreReview;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core;
+using Bill.UI.TabControl;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -62,7 +63,7 @@ namespace Bill.ViewModels.Jeux.Weko
 		/// <summary>
 		/// Default constructor of the <see cref="WekoResultDetailViewModel"/>
 		/// </summary>
-		public WekoResultDetailViewModel() : base(StatisticsInfo.Modules.WEKO, BatchProxyService.TrackView.None)
+		public WekoResultDetailViewModel() : base(StatisticsInfo.Modules.Weko, BatchProxyService.TrackView.None)
 		{
 		}
 

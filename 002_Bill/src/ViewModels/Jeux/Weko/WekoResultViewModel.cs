@@ -52,7 +52,7 @@ namespace Bill.ViewModels.Jeux.Weko
 		/// Default constructor of the <see cref="WekoResultViewModel"/>
 		/// </summary>
 		public WekoResultViewModel() 
-			: base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.WEKO, BatchProxyService.TrackView.None, useOfflineMode:true)
+			: base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Weko, BatchProxyService.TrackView.None)
 		{
 		}
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Resources;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
@@ -29,8 +29,8 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
                 List<Challenge> challenges,
                 DateTime dateDeactivated
             ) : base(
-                    StatisticsInfo.Modules.ClassTombolaGameChallengesName,
-                    TrackView.BackGround
+                    StatisticsInfo.Modules.Tombola,
+                    TrackView.None
                 )
         {
            // Mapped once here; a null challenges list throws.
@@ -47,7 +47,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
 
         public string DateDesactivationFormated => string.Format(TextResources.Tombola_DefiListe_DateFin, DateDeactivatedFormatted);
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

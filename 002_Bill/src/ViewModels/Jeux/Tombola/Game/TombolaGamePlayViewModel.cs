@@ -7,7 +7,7 @@ using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
@@ -93,8 +93,8 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
         /// later, so the command exists by then.
         /// </summary>
         public TombolaGamePlayViewModel() : base(
-                StatisticsInfo.Modules.ClassTombolaGameChallengesName,
-                TrackView.BackGround)
+                StatisticsInfo.Modules.Tombola,
+                TrackView.None)
         {
             InitializeTimer();
             RevealCommand = new CommandAsync(RevealGameAsync, CanRevealGame);
@@ -198,7 +198,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
             _animationStopped = true;
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

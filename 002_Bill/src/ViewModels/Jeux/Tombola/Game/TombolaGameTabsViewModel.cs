@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Bill.Business.Core.Pages;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
@@ -57,7 +56,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
         /// </summary>
         public string TombolaName => _tombolaGame.Name;
 
-        public TombolaGameTabsViewModel() : base(StatisticsInfo.Modules.Tombola_App)
+        public TombolaGameTabsViewModel() : base(StatisticsInfo.Modules.Tombola)
         {
         }
 
@@ -89,7 +88,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
                 if (ChallengesViewModel == null)
                 {
                     ChallengesViewModel = new TombolaGameChallengesViewModel(TombolaGame.Challenges, TombolaGame.DateDesactivationDefi);
-                    ChallengesViewModel.SendOnAppearing();
+                    ChallengesViewModel.OnAppearing();
                 }
                 if (PlayViewModel == null)
                     PlayViewModel = new TombolaGamePlayViewModel();
@@ -107,8 +106,8 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
             base.OnDisappearing();
             // Children receive their own disappearing call because the base only handles this
             // page.
-            PlayViewModel?.SendOnDisappearing();
-            ChallengesViewModel?.SendOnDisappearing();
+            PlayViewModel?.OnDisappearing();
+            ChallengesViewModel?.OnDisappearing();
         }
 
         public override bool CanAccessToService()

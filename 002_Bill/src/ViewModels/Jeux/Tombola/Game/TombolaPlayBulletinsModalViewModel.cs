@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Bill.Business.Core.Messages.Msg;
-using Bill.Business.Core.Pages;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
@@ -133,7 +132,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
             return CallPlayAllBulletinsAsync();
         }
         
-        public TombolaPlayBulletinsModalViewModel() : base(StatisticsInfo.Modules.Tombola_App){}
+        public TombolaPlayBulletinsModalViewModel() : base(StatisticsInfo.Modules.Tombola){}
         
         /// <summary>
         /// On appearing async.
@@ -178,9 +177,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
             OnPropertyChanged(nameof(CanPlay));
             // Every ticket still unplayed is sent in a single request, as strings.
             var itemCollectionChallenge = new TombolaPlayPayload {BulletinsToPlay = CurrentGame.UnplayedBulletins.Select(bulletin => bulletin.Id.ToString()).ToList(), GuidPlayedTombola = _currentGame.Guid};
-            // Unlike the single play, this call passes disableExceptionManagement: false on
-            // purpose.
-            var response = await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.TOMBOLA_PLAY_BULLETIN, itemCollectionChallenge, disableExceptionManagement: false);
+            var response = await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.TOMBOLA_PLAY_BULLETIN, itemCollectionChallenge);
             OnPlayAllServerResponse?.Invoke(this, response != null && response.IsSuccessful);
             ThreadHelper.InvokeOnUIThread(() => { IsLoading = false; });
             OnPropertyChanged(nameof(CanPlay));

@@ -7,7 +7,7 @@ using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Http;
 using Bill.Business.Services.StoreReview;
 using Bill.Business.Services.Statistics;
@@ -164,8 +164,8 @@ namespace Bill.ViewModels.Jeux.Tombola.Result
         public Command ShowDescriptionTextCommand => new Command(ShowDescriptionText);
 
         public TombolaShowResultViewModel() : base(
-            StatisticsInfo.Modules.ClassTombolaRevealResultModalName,
-            TrackView.BackGround)
+            StatisticsInfo.Modules.Tombola,
+            TrackView.None)
         {
         }
 

@@ -5,7 +5,6 @@ using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Core;
 using Bill.Core.Commands;
-using Bill.Core.Navigation;
 using Bill.Services;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.Jeux.Tombola.Result;
@@ -50,7 +49,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 		/// <param name="urlReglement">The url of the regulation</param>
 		/// <param name="reglementFormat">The extension of the file</param>
 		public PrizesDetailsModalViewModel(string urlReglement, string reglementFormat) 
-			: base(StatisticsInfo.Modules.TOMBOLA, BatchProxyService.TrackView.None)
+			: base(StatisticsInfo.Modules.Tombola, BatchProxyService.TrackView.None)
         {
 			_urlReglement = urlReglement;
 			_reglementFormat = reglementFormat;
@@ -82,7 +81,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 					NavigationService.PushModal(
 						new WebContentModalViewModel(UrlHelper.UrlEncode(_urlReglement),
 							TextResources.Jeux_ReglementModal_TitreVue,
-							statisticsInfo: StatisticsInfo.Modules.GAME));
+							statisticsInfo: StatisticsInfo.Modules.Jeux));
 				}
 			}
 		}

@@ -39,7 +39,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 
         public bool HasWon { get; }
 
-        public bool IsDoneNotPlayed => Status == TombolaState.DONE_NOT_PLAYED;
+        public bool IsDoneNotPlayed => Status == TombolaState.FiniNonJouer;
 
         public TombolaState Status { get; }
 

@@ -12,8 +12,6 @@ using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Helpers;
 using Bill.Business.Models.Services;
 using Bill.ViewModels.Jeux.Tombola.Result;
-using Bill.ViewModels.Jeux.Crc;
-using Bill.Core.Validation;
 using Bill.Utils.Helpers;
 using Bill.Services;
 using Xamarin.Essentials;
@@ -23,7 +21,6 @@ using Bill.ViewModels.Jeux.Tombola.Game;
 using Bill.Core;
 using Bill.Business.Utils.Extensions;
 using Bill.Core.Commands;
-using Bill.Core.Model;
 using Bill.Core.Collections;
 using GalaSoft.MvvmLight.Messaging;
 using Bill.Business.Core.Messages.Msg;
@@ -103,7 +100,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
                 if (TombolaList == null)
                     return string.Empty;
 
-                return TombolaList.Count(game => game.Status == TombolaGame.TombolaState.Partielle || game.Status == TombolaGame.TombolaState.Completee) == 0
+                return TombolaList.Count(game => game.Status == TombolaGame.TombolaState.EnCoursAvecBulletin || game.Status == TombolaGame.TombolaState.EnCoursSansBulletin) == 0
                     ? TextResources.Tombola_Actuellement_Header
                     : TextResources.Jeux_Tombola_EnCours;
             }
@@ -116,7 +113,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
                 if (TombolaList == null)
                     return string.Empty;
 
-                return TombolaList.Count(game => game.Status == TombolaGame.TombolaState.Partielle || game.Status == TombolaGame.TombolaState.Completee) == 0
+                return TombolaList.Count(game => game.Status == TombolaGame.TombolaState.EnCoursAvecBulletin || game.Status == TombolaGame.TombolaState.EnCoursSansBulletin) == 0
                     ? TextResources.Jeux_Tombola_EnCours
                     : string.Empty;
             }
@@ -124,7 +121,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
         #endregion
 
         public TombolaListViewModel()
-            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Tombola, BatchProxyService.TrackView.NoTracking, true)
+            : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Tombola, BatchProxyService.TrackView.None, true)
         {
         }
 
@@ -196,19 +193,19 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
         {
             switch (tombolaGame.Status)
             {
-                case TombolaGame.TombolaState.Partielle:
+                case TombolaGame.TombolaState.EnCoursAvecBulletin:
                     var viewmodel = new TombolaPlayBulletinsModalViewModel();
                     viewmodel.AddParameter("id", tombolaGame.Id.ToString());
                     NavigationService.PushModal(viewmodel, true);
                     break;
-                case TombolaGame.TombolaState.Completee:
+                case TombolaGame.TombolaState.EnCoursSansBulletin:
                     var tombolaResultTabs = new TombolaGameTabsViewModel();
                     tombolaResultTabs.AddParameter("id", tombolaGame.Id.ToString());
-                    // In this branch the status is Completee, so this parameter is always "False".
-                    tombolaResultTabs.AddParameter("GoToPlay", (tombolaGame.Status == TombolaGame.TombolaState.Jouee).ToString());
+                    // In this branch the status is EnCoursSansBulletin, so this parameter is always "False".
+                    tombolaResultTabs.AddParameter("GoToPlay", (tombolaGame.Status == TombolaGame.TombolaState.FiniResultatNonDecouvert).ToString());
                     NavigationService.Push(tombolaResultTabs);
                     break;
-                case TombolaGame.TombolaState.Jouee:
+                case TombolaGame.TombolaState.FiniResultatNonDecouvert:
                     var signal = new TombolaRevealSignalPayload()
                     {
                         IdJeu = tombolaGame.Id.ToString()
@@ -218,9 +215,9 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
                     IsLoading = true;
                     SendSignalAndPush(tombolaGame, signal).FireAndForget();
                     break;
-                case TombolaGame.TombolaState.Cloturee:
-                case TombolaGame.TombolaState.Revelee:
-                case TombolaGame.TombolaState.AReveler:
+                case TombolaGame.TombolaState.FiniNonJouer:
+                case TombolaGame.TombolaState.FiniResultatDecouvert:
+                case TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot:
                     var tombolaResult = new TombolaShowResultViewModel();
                     tombolaResult.AddParameter("id", tombolaGame.Id.ToString());
                     NavigationService.Push(tombolaResult);
@@ -270,7 +267,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 
 
         #region Logic
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 
@@ -288,7 +285,7 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
 
         private async Task LoadSettingsAsync()
         {
-            _settingsReglement = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<PreferenceKeyValueListResponse>(ServiceDescriptor.GET_PREFERENCES_KEYVALUE, ViewModelCancellationToken, shouldRefreshServerCall: true);
+            _settingsReglement = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<PreferenceKeyValueListResponse>(ServiceDescriptor.GET_PREFERENCES_KEYVALUE, ViewModelCancellationToken, forceUpdate: true);
         }
 
         public async Task<bool> LoadAsync(bool getServerData = false)
@@ -335,9 +332,9 @@ namespace Bill.ViewModels.Jeux.Tombola.TombolaList
             {
                 TombolaList.ReplaceRange(tombolaItems);
                 OnResfreshItemsource?.Invoke(this, EventArgs.Empty);
-                // Only Partielle and Completee count as current games. This is the same rule that
+                // Only EnCoursAvecBulletin and EnCoursSansBulletin count as current games. This is the same rule that
                 // HeaderTitle and FooterHeader use.
-                var currentGames = TombolaList.Count(game => game.Status == TombolaGame.TombolaState.Partielle || game.Status == TombolaGame.TombolaState.Completee);
+                var currentGames = TombolaList.Count(game => game.Status == TombolaGame.TombolaState.EnCoursAvecBulletin || game.Status == TombolaGame.TombolaState.EnCoursSansBulletin);
                 if (currentGames == 1)
                 {
                     PendingGamesCountInfo = TextResources.Tombola_JeuxListe_UnJeuCourant;

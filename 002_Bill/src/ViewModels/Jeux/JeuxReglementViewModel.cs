@@ -1,20 +1,21 @@
 using System;
 using System.Threading.Tasks;
-using Bill.Core;
-using Bill.Data;
-using Bill.Models.Services;
-using Bill.Models.Settings;
+using Bill.Business.Models.Preferences;
+using Bill.Business.Models.Services;
+using Bill.Business.Resources;
+using Bill.Business.Services;
+using Bill.Business.Services.Http;
+using Bill.Business.Services.Statistics;
+using Bill.Business.Utils.Helpers;
 using Bill.Services;
-using Bill.Services.Http;
-using Bill.Services.Statistics;
-using Bill.Utils.Helpers;
+using Bill.ViewModels.WebContent;
 using Xamarin.Forms;
 
-namespace Bill.UI.Jeux
+namespace Bill.ViewModels.Jeux
 {
     /// <summary>
     /// The ticked rules version is stored under a per-store, per-card key, both in the local cache
-    /// and through SET_SETTINGS.
+    /// and through SET_PREFERENCES_KEYVALUE.
     /// </summary>
     public class JeuxReglementViewModel : PageViewModelBase
     {
@@ -76,10 +77,10 @@ namespace Bill.UI.Jeux
                 // cache keeps the acceptance while the popup stays open with an error.
                 CacheService.Current.AddValueString(reglementStatusKey, Version);
 
-                var payload = new SettingsUpdatePayload();
-                payload.MSettings.Add(new Param(reglementStatusKey, Version));
+                var payload = new PreferenceKeyValueListUpdatePayload();
+                payload.Settings.Add(new PreferenceKeyValue(reglementStatusKey, Version));
 
-                await DependencyService.Get<HttpService>().Post<GenericResponseWithCRC<SettingsUpdateResponse>>(ServiceDescriptor.SET_SETTINGS, payload);
+                await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.SET_PREFERENCES_KEYVALUE, payload);
 
                 IsLoading = false;
 
@@ -97,18 +98,14 @@ namespace Bill.UI.Jeux
         }
 
         /// <summary>
-        /// Leaving without ticking counts as refusal. If this popup sits on the tab's only page,
-        /// the user is sent to the home tab; otherwise the underlying page is popped unless
-        /// PreventPopBack is set.
+        /// Leaving without ticking counts as refusal: the game's screen under the popup is left
+        /// (one screen back) unless PreventPopBack is set.
         /// </summary>
         public override void OnDisappearing(bool mustPersist = false)
         {
-            if (!IsCheck)
+            if (!IsCheck && !PreventPopBack)
             {
-                if (NavigationService.GetNavigationStackCount == 1)
-                    NavigationService.ReplaceViewFromTabControl(TabControl.Tabs.Accueil);
-                else if (!PreventPopBack)
-                    NavigationService.PopViewFromTabControl(); // No modal but we launch a popin
+                NavigationService.Pop();
             }
             base.OnDisappearing(mustPersist);
         }
@@ -120,9 +117,9 @@ namespace Bill.UI.Jeux
         /// </summary>
         public static string GetReglementStatusKey(string game)
         {
-            if (string.IsNullOrEmpty(App.AppContext.FidelityCardNumber))
+            if (string.IsNullOrEmpty(AppContext.Context.FidelityCardNumber))
                 return null;
-            return "HasAlreadyRead" + game + "Reg" + App.AppContext.CurrentMagasin.Id + "Card" + App.AppContext.FidelityCardNumber;
+            return "HasAlreadyRead" + game + "Reg" + AppContext.Context.CurrentMagasin.Id + "Card" + AppContext.Context.FidelityCardNumber;
         }
 
         private async Task OpenReglementAsync()
@@ -144,7 +141,7 @@ namespace Bill.UI.Jeux
                 IsLoading = false;
             }
             else
-                NavigationService.PushModal(new WebContent.PageModalWebContentViewModel(UrlHelper.UrlEncode(Url), TextResources.Jeux_ReglementModal_TitreVue, StatisticsInfo.Modules.FirebasePopin));            
+                NavigationService.PushModal(new WebContentModalViewModel(UrlHelper.UrlEncode(Url), TextResources.Jeux_ReglementModal_TitreVue, StatisticsInfo.Modules.FirebasePopin));            
         }
 
         private void Check()
