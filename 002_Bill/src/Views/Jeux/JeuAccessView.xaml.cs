@@ -1,11 +1,11 @@
 using System;
+using Bill.Business.Models.Jeux;
 using Bill.ViewModels.Jeux;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Jeux;
 
-[XamlFilePath("Views/Jeux/JeuAccessView.xaml")]
 public partial class JeuAccessView : Frame
 {
 	public JeuAccessView()

@@ -142,10 +142,10 @@ namespace Bill.Views.Jeux.Tombola
             switch (tombolaGameItemViewModel.Status)
             {
                 // These four states share the default layouts.
-                case Business.Models.Jeux.TombolaGame.TombolaState.SoldOut:
-                case Business.Models.Jeux.TombolaGame.TombolaState.Started:
-                case Business.Models.Jeux.TombolaGame.TombolaState.Published:
-                case Business.Models.Jeux.TombolaGame.TombolaState.Unsold:
+                case Business.Models.Jeux.TombolaGame.TombolaState.EnCoursAvecBulletin:
+                case Business.Models.Jeux.TombolaGame.TombolaState.FiniResultatNonDecouvert:
+                case Business.Models.Jeux.TombolaGame.TombolaState.EnCoursSansBulletin:
+                case Business.Models.Jeux.TombolaGame.TombolaState.FiniNonJouer:
 
                     // Prizes must not be null. A count of 1 maps to the one-prize layout, 2 to the
                     // two-prize layout, and anything else, including 0 or 4, to the three-prize
@@ -163,7 +163,7 @@ namespace Bill.Views.Jeux.Tombola
                     }
 
                 // In this state every item uses the win layouts, whatever HasWon holds.
-                case Business.Models.Jeux.TombolaGame.TombolaState.WinningNumbersPublished:
+                case Business.Models.Jeux.TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot:
 
                     switch (tombolaGameItemViewModel.Prizes.Count)
                     {
@@ -177,7 +177,7 @@ namespace Bill.Views.Jeux.Tombola
                             return WinTombolaThreePrize;
                     }
 
-                case Business.Models.Jeux.TombolaGame.TombolaState.Finished:
+                case Business.Models.Jeux.TombolaGame.TombolaState.FiniResultatDecouvert:
 
                     // Only an explicit true picks the win history layouts. A finished raffle that
                     // was not won falls back to the default layouts.

@@ -7,7 +7,6 @@ using Bill.Views.Jeux.Weko.Parts;
 
 namespace Bill.Views.Jeux.Weko
 {
-    [XamlFilePath("Views/Jeux/Weko/WekoResultView.xaml")]
     public partial class WekoResultView : ContentPageBase
     {
         public WekoResultView()

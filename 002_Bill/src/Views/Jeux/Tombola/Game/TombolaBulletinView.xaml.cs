@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Jeux.Tombola.Game
 {
-    [XamlFilePath("Views/Jeux/Tombola/Game/TombolaBulletinView.xaml")]
     public partial class TombolaBulletinView : PanContainer
     {
         public event EventHandler<PanEventArgs> BulletinPanCompleted;

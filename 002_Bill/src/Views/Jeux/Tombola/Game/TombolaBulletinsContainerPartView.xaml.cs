@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Bill.Business.Utils.Helpers;
-using Bill.Controls.Containers.PanContainer;
+using static Bill.Controls.Containers.PanContainer;
 using Bill.Utils.Extensions;
 using Bill.ViewModels.Jeux.Tombola.Game;
 using Xamarin.Forms;

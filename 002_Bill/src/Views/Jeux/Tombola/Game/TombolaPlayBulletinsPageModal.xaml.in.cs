@@ -5,7 +5,7 @@ using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Resources;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
-using Bill.Controls.Containers.PanContainer;
+using static Bill.Controls.Containers.PanContainer;
 using Bill.Controls.Navigation;
 using Bill.Services;
 using Bill.Utils.Extensions;
@@ -188,7 +188,7 @@ namespace Bill.Views.Jeux.Tombola.Game
 			// The length matches the play-all duration so both paths hand off to the server at the
 			// same pace.
 			TombolaBulletinsContainerPartView.AnimateBulletinToPosition(bulletinView, centerLocation.X, centerLocation.Y, null)
-				.Commit(this, "compositeAnimation", length: (uint)TombolaBulletinsContainerPartView.PlayAllBulletinsAnimationDuration.TotalMilliseconds, callback: (d, l) =>
+				.Commit(this, "compositeAnimation", length: (uint)TombolaBulletinsContainerPartView.PlayAllBulletinsAnimationDuration.TotalMilliseconds, finished: (d, l) =>
 				{
 					_viewModel.IsDragging = false;
 					AnimationScreen.Pause();
@@ -349,7 +349,7 @@ namespace Bill.Views.Jeux.Tombola.Game
 
 				// The same animation name as the forward move means this commit replaces any
 				// animation of that name still running on the page.
-				revertAnimation.Commit(this, "compositeAnimation", length: 250, callback: (d, l) =>
+				revertAnimation.Commit(this, "compositeAnimation", length: 250, finished: (d, l) =>
 				{
 					AnimationErrorCheck.Opacity = 1;
 					AnimationErrorCheck.Play();

@@ -1,4 +1,4 @@
-using Bill.Business.Models.Jeux.TombolaGame;
+using static Bill.Business.Models.Jeux.TombolaGame;
 using Bill.ViewModels.Jeux.Tombola;
 using Bill.ViewModels.Jeux.Tombola.Result;
 using Xamarin.Forms;
@@ -30,8 +30,8 @@ namespace Bill.Views.Jeux.Tombola.Layout
         }
 
         /// <summary>
-        /// Shows the translucent white overlay only while the raffle is in transaction or its
-        /// config is in review, and hides it for every other state. The overlay is
+        /// Shows the translucent white overlay only once the raffle is over (result revealed, or
+        /// drawn without a played ticket), and hides it for every other state. The overlay is
         /// input-transparent, so taps still reach the card beneath it.
         /// </summary>
         internal static void UpdateStateUI(TombolaGameItemViewModel tombolaItemViewModel, Grid opacityGrid)
@@ -39,8 +39,8 @@ namespace Bill.Views.Jeux.Tombola.Layout
             TombolaState state = tombolaItemViewModel.Status;
             switch (state)
             {
-                case TombolaState.InTransaction:
-                case TombolaState.ConfigInReview:
+                case TombolaState.FiniResultatDecouvert:
+                case TombolaState.FiniNonJouer:
                     {
                         opacityGrid.IsVisible = true;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Bill.AttachedProperties;
-using Bill.Business.Models.Jeux.TombolaGame;
+using static Bill.Business.Models.Jeux.TombolaGame;
 using Bill.Business.Resources;
 using Bill.Business.Utils.Extensions;
 using Bill.Core.Commands;
@@ -64,7 +64,7 @@ namespace Bill.Views.Jeux.Tombola.Parts
 
             switch (viewModel.Status)
             {
-                case TombolaState.ENCOURS:
+                case TombolaState.EnCoursAvecBulletin:
                     // Exactly one bulletin gets the singular text; zero or several go through the
                     // count format, e.g. 3 is formatted into the plural text.
                     if (viewModel.UnplayedBulletins.Count == 1)
@@ -78,11 +78,11 @@ namespace Bill.Views.Jeux.Tombola.Parts
 
                     break;
 
-                case TombolaState.GAGNANT_WAITING_RESULT:
+                case TombolaState.FiniResultatNonDecouvert:
                     PrincipalButton.Text = TextResources.Tombola_JeuxListe_FiniResultatInconnuBouton;
                     break;
 
-                case TombolaState.GAGNANT_TAKE_LOT_NEEDED:
+                case TombolaState.FiniGagnantAttenteRecuperationLot:
 
                     // Plural only when two or more prizes are won but not yet taken; zero or one
                     // gives the singular.
@@ -97,7 +97,7 @@ namespace Bill.Views.Jeux.Tombola.Parts
 
                     break;
 
-                case TombolaState.NON_GAGNANT_PLAY_NEEDED:
+                case TombolaState.EnCoursSansBulletin:
 
                     // Here the plural follows the challenge count, not the prizes.
                     if (viewModel.Challenges.Count > 1)
@@ -111,11 +111,11 @@ namespace Bill.Views.Jeux.Tombola.Parts
 
                     break;
 
-                case TombolaState.FINISHED:
+                case TombolaState.FiniResultatDecouvert:
                     PrincipalButton.Text = TextResources.Tombola_JeuxListe_FiniResultatConnuBouton;
                     break;
 
-                case TombolaState.VOID:
+                case TombolaState.FiniNonJouer:
                     PrincipalButton.Text = TextResources.Tombola_JeuxListe_FiniNonJouerBouton;
                     break;
                 default:

@@ -35,7 +35,7 @@ namespace Bill.Views.Jeux.Tombola.Parts
             // The earliest deadline is shown because it is the first claim to expire.
             var lastDate = prizes.Min(j => j.LimitDate);
 
-            HeaderSubtitleText.Text = string.Format(TextResources.Tombola_JeuxListe_SousTitreGagnant, lastDate.ToFormattedDate(showYear: true));
+            HeaderSubtitleText.Text = string.Format(TextResources.Tombola_JeuxListe_SousTitreGagnant, lastDate.ToFormattedDate(displayYear: true));
         }
     }
 }
