@@ -9,7 +9,7 @@ namespace Bill.Server.Endpoints
     /// ParametreMobile/Recuperer (PreferenceKeyValueListResponse), ParametreMobile/Sauvegarder
     /// (PreferenceKeyValueListUpdatePayload), ParametreMobile/Reglages (PreferencesResponse) and
     /// ParametreMobile/MajInfosNotif (PrefrencesUpdatePayload). The key/values and notification opt-ins are
-    /// kept per device (Session.Values), starting from Data/preferences.json.
+    /// kept per device (Session.Values), starting from Data/preferences.json (and the games' rules accepted, Data/preferences-games.json).
     /// </summary>
     public class Preferences : IEndpointArea
     {
@@ -126,7 +126,8 @@ namespace Bill.Server.Endpoints
             if (call.Session.Values["Parametres"] is not JsonObject settings)
             {
                 settings = new JsonObject();
-                foreach (var parameter in ((JsonArray)call.Backend.Data("preferences")["Parametres"]).OfType<JsonObject>())
+                // The device's settings and the games' rules already accepted (Data/preferences-games.json).
+                foreach (var parameter in ((JsonArray)call.Backend.Data("preferences")["Parametres"]).Concat((JsonArray)call.Backend.Data("preferences-games")["Parametres"]).OfType<JsonObject>())
                 {
                     settings[(string)parameter["Cle"]] = parameter["Valeur"]?.DeepClone();
                 }
