@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Essentials.Browser, Launcher, Map, PhoneDialer, Email and Share (with
-// BrowserLaunchMode, MapLaunchOptions, NavigationMode, EmailMessage, ShareTextRequest): this machine
+// BrowserLaunchMode, MapLaunchOptions, NavigationMode, EmailMessage, ShareTextRequest, ShareFileRequest, ShareFile): this machine
 // opens no other app, so each prints to standard output, on one line, what it would open.
 using System;
 using System.Globalization;
@@ -39,6 +39,26 @@ namespace Xamarin.Essentials
         public string Subject { get; set; }
 
         public string Text { get; set; }
+    }
+
+    public class ShareFileRequest
+    {
+        public string Title { get; set; }
+
+        public ShareFile File { get; set; }
+    }
+
+    public class ShareFile
+    {
+        public ShareFile(string fullPath, string contentType)
+        {
+            FullPath = fullPath;
+            ContentType = contentType;
+        }
+
+        public string FullPath { get; }
+
+        public string ContentType { get; }
     }
 
     internal static class Opened
@@ -108,6 +128,13 @@ namespace Xamarin.Essentials
             if (request == null)
                 throw new ArgumentNullException(nameof(request));
             return Opened.Print("share", $"title: {request.Title} | subject: {request.Subject} | text: {request.Text}");
+        }
+
+        public static Task RequestAsync(ShareFileRequest request)
+        {
+            if (request?.File == null)
+                throw new ArgumentNullException(nameof(request));
+            return Opened.Print("share", $"title: {request.Title} | file: {request.File.FullPath} ({request.File.ContentType})");
         }
     }
 }

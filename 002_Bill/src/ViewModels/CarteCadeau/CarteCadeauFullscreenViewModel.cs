@@ -19,7 +19,7 @@ namespace Bill.ViewModels.CarteCadeau
 
         public Command CloseModalCommand => new Command(CloseModal);
 
-        public CarteCadeauFullscreenViewModel(string barcode, string formattedCardNumber, decimal soldeOrigin, bool isCardNumberVisible) : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_AJOUT)
+        public CarteCadeauFullscreenViewModel(string barcode, string formattedCardNumber, decimal soldeOrigin, bool isCardNumberVisible) : base(StatisticsInfo.Modules.FirebaseCarteCadeau)
         {
             Barcode = barcode;
             FormattedCardNumber = formattedCardNumber;
@@ -31,7 +31,7 @@ namespace Bill.ViewModels.CarteCadeau
         /// Parameterless constructor. It leaves Barcode, the number and the balances at their
         /// defaults.
         /// </summary>
-        public CarteCadeauFullscreenViewModel() : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_AJOUT)
+        public CarteCadeauFullscreenViewModel() : base(StatisticsInfo.Modules.FirebaseCarteCadeau)
         {
         }
 

@@ -67,7 +67,7 @@ namespace Bill.ViewModels.CarteCadeau
         public ObservableRangeCollection<CarteCadeauItemViewModel> CarteCadeauItems { get; } = new ObservableRangeCollection<CarteCadeauItemViewModel>();
 
         public CarteCadeauListViewModel()
-            : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_LISTE)
+            : base(StatisticsInfo.Modules.CarteCadeau)
         {
             RefreshCommand = new Command(async () =>
             {

@@ -45,7 +45,7 @@ namespace Bill.ViewModels.CarteCadeau
         }
 
         public CarteCadeauSecurityPinViewModel(string carteCadeauNumber)
-            : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_AJOUT)
+            : base(StatisticsInfo.Modules.FirebaseCarteCadeau)
         {
             _carteCadeauNumber = carteCadeauNumber;
             ValidationCommand = new CommandAsync(ValidationAsync, CanValidateModification);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Bill.ViewModels.PriseRendezVous.ChoiceDateHeure;
 
 namespace Bill.ViewModels.PriseRendezVous
 {

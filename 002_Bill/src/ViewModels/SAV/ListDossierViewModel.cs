@@ -33,7 +33,7 @@ namespace Bill.ViewModels.SAV
             get => new Command<DossierItemViewModel>(GoToDossierDetail);
         }
 
-        public ListDossierViewModel() : base(StatisticsInfo.Modules.SAV_ACCUEIL)
+        public ListDossierViewModel() : base(StatisticsInfo.Modules.SAV)
         {
         }
 

@@ -1,4 +1,4 @@
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 
 namespace Bill.ViewModels.Tickets
@@ -25,7 +25,7 @@ namespace Bill.ViewModels.Tickets
 
         #region Constructors
 
-        public TicketZoomViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        public TicketZoomViewModel() : base(StatisticsInfo.Modules.Tickets, TrackView.TicketsFactures)
         {
         }
 

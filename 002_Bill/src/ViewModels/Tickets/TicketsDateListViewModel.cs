@@ -53,7 +53,7 @@ namespace Bill.ViewModels.Tickets
         #endregion
 
         #region Constructors
-        public TicketsDateListViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_List)
+        public TicketsDateListViewModel() : base(StatisticsInfo.Modules.Tickets)
         {
            
         }
@@ -71,7 +71,7 @@ namespace Bill.ViewModels.Tickets
             {
                 var ticketSearch = new TicketSearchPayload
                 {
-                    Filter = TicketSearchPayload.FilterType.ByDate
+                    Filter = TicketSearchPayload.FilterType.Top5
                 };
                 var response = await DependencyService.Get<CRCCacheService>().FetchAsync<ListTicketResponse>(ServiceDescriptor.GET_TICKETS, ViewModelCancellationToken, ticketSearch, true, true);
 

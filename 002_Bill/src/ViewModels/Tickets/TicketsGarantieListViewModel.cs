@@ -39,7 +39,7 @@ namespace Bill.ViewModels.Tickets
 
         #region Constructors
 
-        public TicketsGarantieListViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_List)
+        public TicketsGarantieListViewModel() : base(StatisticsInfo.Modules.Tickets)
         {
         }
 
@@ -63,7 +63,7 @@ namespace Bill.ViewModels.Tickets
 
             var ticketSearch = new TicketSearchPayload
             {
-                Filter = TicketSearchPayload.FilterType.ByGuarantee
+                Filter = TicketSearchPayload.FilterType.Garantie
             };
             var response = await DependencyService.Get<CRCCacheService>().FetchAsync<ListTicketResponse>(ServiceDescriptor.GET_TICKETS, ViewModelCancellationToken, ticketSearch, true);
 

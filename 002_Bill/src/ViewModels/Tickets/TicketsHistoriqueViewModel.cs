@@ -10,7 +10,7 @@ using Bill.Business.Services.Http;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 
 namespace Bill.ViewModels.Tickets
@@ -54,7 +54,7 @@ namespace Bill.ViewModels.Tickets
 
         #region Constructors
 
-        public TicketsHistoriqueViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        public TicketsHistoriqueViewModel() : base(StatisticsInfo.Modules.Tickets, TrackView.TicketsFactures)
         {
         }
 

@@ -8,7 +8,7 @@ using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Utils.Extensions;
 using Xamarin.Forms;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 
 namespace Bill.ViewModels.Tickets
@@ -56,7 +56,7 @@ namespace Bill.ViewModels.Tickets
 
         #region Constructors
 
-        public TicketsListViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        public TicketsListViewModel() : base(StatisticsInfo.Modules.Tickets, TrackView.TicketsFactures)
         {
         }
 
@@ -64,7 +64,7 @@ namespace Bill.ViewModels.Tickets
 
         #region Methods
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

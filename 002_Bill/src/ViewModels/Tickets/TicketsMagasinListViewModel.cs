@@ -32,12 +32,12 @@ namespace Bill.ViewModels.Tickets
             set => SetDataBoundProperty(ref _ticketsMagasinList, value);
         }
 
-        public Core.Commands.CommandAsync RefreshCommand => new Core.Commands.CommandAsync(RefreshAsync);
+        public CommandAsync RefreshCommand => new CommandAsync(RefreshAsync);
         #endregion
 
         #region Constructors
 
-        public TicketsMagasinListViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_List)
+        public TicketsMagasinListViewModel() : base(StatisticsInfo.Modules.Tickets)
         {
         }
 

@@ -3,7 +3,7 @@ using Bill.Business.Resources;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 
 namespace Bill.ViewModels.Tickets
@@ -63,7 +63,7 @@ namespace Bill.ViewModels.Tickets
         TicketsMagasinListViewModel _ticketsMagasinViewModel = new TicketsMagasinListViewModel();
         TicketsGarantieListViewModel _ticketsGarantieViewModel = new TicketsGarantieListViewModel();
 
-        public TicketsTabsViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        public TicketsTabsViewModel() : base(StatisticsInfo.Modules.Tickets, TrackView.TicketsFactures)
         {
             // Wires the date tab's empty state to this page, so the date tab can raise it without
             // knowing this page.

@@ -9,7 +9,7 @@ namespace Bill.Views.CarteCadeau
     public partial class CarteCadeauFullscreenPageModal
     {
         public CarteCadeauFullscreenPageModal()
-            : base(backgroundClickedToClose: false, animate: false)
+            : base(false, false)
         {
             InitializeComponent();
         }

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 
 using Bill.Controls.Navigation;
-using Bill.Core.MVVM;
 using Xamarin.Forms.Xaml;
 using Bill.Controls;
 

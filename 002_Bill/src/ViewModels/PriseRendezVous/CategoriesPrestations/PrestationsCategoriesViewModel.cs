@@ -7,7 +7,6 @@ using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Core.Collections;
-using Bill.Resources.Utils;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.PriseRendezVous.Prestations;
 using Xamarin.Forms;
@@ -32,7 +31,7 @@ namespace Bill.ViewModels.PriseRendezVous.CategoriesPrestations
         }
 
         public PrestationsCategoriesViewModel()
-            : base(StatisticsInfo.Modules.RDV_DemandeRDV_CategoryRDV, TrackView.Yes)
+            : base(StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous, TrackView.None)
         {
         }
 
@@ -67,10 +66,7 @@ namespace Bill.ViewModels.PriseRendezVous.CategoriesPrestations
             var categoriesResponse = await crcCacheService.FetchAsync<PrestationCategoriesResponse>(
                 ServiceDescriptor.GET_CATEGORIES_PRESTATIONS,
                 ViewModelCancellationToken,
-                payload,
-                isFullResponseCall: false,
-                replaceFakeData: false,
-                isApimSubscriptionRequired: true
+                payload
             );
 
             if (!categoriesResponse.IsSuccessful)

@@ -36,7 +36,7 @@ namespace Bill.ViewModels.PriseRendezVous.MesRendezVous
         public CommandAsync<MesRendezVousItemViewModel> CancelRendezVousCommand => new(CancelRendezVousAsync);
         public Command<MesRendezVousItemViewModel> GoToRendezVousDetailCommand => new(GoToRendezVousDetail);
         
-        public MesRendezVousViewModel() : base(Business.Services.Statistics.StatisticsInfo.Modules.None, BatchProxyService.TrackView.B10_Tunnel_Prise_RDV)
+        public MesRendezVousViewModel() : base(Business.Services.Statistics.StatisticsInfo.Modules.None, BatchProxyService.TrackView.None)
         {
         }
 

@@ -6,7 +6,6 @@ using Bill.Business.Models.Services;
 using Bill.Business.Services;
 using Bill.Business.Services.Statistics;
 using Bill.Core.Collections;
-using Bill.Resources.Utils;
 using Bill.Utils.Helpers;
 using Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelection;
 using Bill.ViewModels.PriseRendezVous.Prestations.PrestationInfo;
@@ -25,7 +24,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations
         public ObservableRangeCollection<PrestationItemViewModel> PrestationList { get; } = new ObservableRangeCollection<PrestationItemViewModel>();
 
         public PrestationsViewModel()
-            :base(StatisticsInfo.Modules.RDV_DemandeRDV_ServiceChoice, TrackView.Yes)
+            :base(StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous, TrackView.None)
         {
         }
 
@@ -58,10 +57,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations
             var prestationResponse = await crcCacheService.FetchAsync<PrestationsResponse>(
                 ServiceDescriptor.GET_PRESTATION,
                 ViewModelCancellationToken,
-                payload,
-                isFullResponseCall: true,
-                replaceFakeData: false,
-                isApimSubscriptionRequired: true
+                payload
             );
 
             if (!prestationResponse.IsSuccessful)

@@ -31,7 +31,7 @@ namespace Bill.ViewModels.PriseRendezVous.PriseRendezVousConfirmed
         public Command AddToCalendarCommand => new Command(AddToCalendar);
 
         public PriseRendezVousConfirmedViewModel() 
-            : base(StatisticsInfo.Modules.RDV_DemandeRDV_ConcessionaireChosen, TrackView.Yes)
+            : base(StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous, TrackView.None)
         {
         }
 

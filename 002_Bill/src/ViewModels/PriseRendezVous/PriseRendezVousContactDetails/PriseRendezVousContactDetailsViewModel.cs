@@ -14,7 +14,6 @@ using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
 using Bill.Core.Commands;
-using Bill.Resources.Utils;
 using Bill.Services;
 using Bill.Utils;
 using Bill.Utils.Helpers;
@@ -220,12 +219,12 @@ namespace Bill.ViewModels.PriseRendezVous.PriseRendezVousContactDetails
         { get; private set; }
 
         public PriseRendezVousContactDetailsViewModel()
-            : base(StatisticsInfo.Modules.RDV_DemandeRDV_CoordonneesConsommateur_View, TrackView.Yes)
+            : base(StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous, TrackView.None)
         {
             this.ComfirmRendezVousCommand = new CommandWithLoggingAsync(
                 this.ComfirmRendezVousAsync,
                 CanExecuteConfirmRendezVous,
-                StatisticsInfo.Modules.RDV_DemandeRDV_CoordonneesConsommateur_ValiderRDVButton_Click
+                StatisticsInfo.Modules.PriseRendezVousValiderRendezVous
             );
         }
 
@@ -282,10 +281,7 @@ namespace Bill.ViewModels.PriseRendezVous.PriseRendezVousContactDetails
             var accountPersonalDataResponse = await DependencyService.Get<CRCCacheService>().FetchAsync<Business.Models.Compte.PersonalData.AccountPersonalDataResponse>(
                 ServiceDescriptor.GET_PRESTATION_DONNEES_CLIENT,
                 ViewModelCancellationToken,
-                payload,
-                isFullResponseCall: false,
-                replaceFakeData: false,
-                isApimSubscriptionRequired: true
+                payload
             );
 
             // A failed prefill is silent: the user just types the details by hand.
@@ -309,10 +305,7 @@ namespace Bill.ViewModels.PriseRendezVous.PriseRendezVousContactDetails
             var pneusResponse = await DependencyService.Get<CRCCacheService>().FetchAsync<PneusResponse>(
                 ServiceDescriptor.GET_PRESTATION_PNEUS,
                 ViewModelCancellationToken,
-                payload,
-                isFullResponseCall: false,
-                replaceFakeData: false,
-                isApimSubscriptionRequired: true
+                payload
             );
 
             if (!pneusResponse.IsSuccessful)
@@ -339,10 +332,7 @@ namespace Bill.ViewModels.PriseRendezVous.PriseRendezVousContactDetails
                 var rendezVousResponse = await DependencyService.Get<CRCCacheService>().FetchAsync<RendezVousResponse>(
                     ServiceDescriptor.CREATE_PRISE_RENDEZVOUS,
                     ViewModelCancellationToken,
-                    payload,
-                    isFullResponseCall: false,
-                    replaceFakeData: false,
-                    isApimSubscriptionRequired: true
+                    payload
                 );
 
                 if (!rendezVousResponse.IsSuccessful)

@@ -35,11 +35,11 @@ namespace Bill.ViewModels.SAV.DetailDossier
             get => new Command(CloseModal);
         }
 
-        public FullscreenDossierViewModel() : base(StatisticsInfo.Modules.SAV_DETAIL_PLEIN_ECRAN)
+        public FullscreenDossierViewModel() : base(StatisticsInfo.Modules.SAV)
         {
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
 

@@ -7,7 +7,7 @@ using Bill.Business.Models.Tickets;
 using Bill.Business.Resources;
 using Bill.Business.Services;
 using Bill.Business.Services.Abstract;
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
 using Bill.Business.Utils.Extensions;
 using Bill.Business.Utils.Helpers;
@@ -158,12 +158,12 @@ namespace Bill.ViewModels.Tickets.Facture
         public Action<ClientInfo> AdressUpdated { get; set; }
 
         public FactureAddressFormViewModel() :
-          base(StatisticsInfo.Modules.TICKETS_FACTURE_FORM)
+          base(StatisticsInfo.Modules.Tickets)
         {
             UpdateFactureAddressCommand = new Command(UpdateFactureAddress, CanUpdateFactureAddress);
         }
 
-        protected override void OnAppearing()
+        public override void OnAppearing()
         {
             base.OnAppearing();
             // Rechecks on appearing because the validity flag may not have been refreshed for the
@@ -174,7 +174,7 @@ namespace Bill.ViewModels.Tickets.Facture
         private void CheckPostalCode()
         {
             // A null postal code counts as invalid without calling the validator.
-            IsPostalCodeValid = PostalCode != null && PostalCodeHelper.Validate(PostalCode);
+            IsPostalCodeValid = PostalCode != null && PostalCodeHelper.Validate(PostalCode, true);
             UpdateFactureAddressCommand.ChangeCanExecute();
         }
 

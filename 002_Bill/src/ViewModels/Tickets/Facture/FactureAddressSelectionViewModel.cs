@@ -72,7 +72,7 @@ namespace Bill.ViewModels.Tickets.Facture
         }
 
         public FactureAddressSelectionViewModel(RequestFacturePayload requestFacturePayload, Action reloadDataForFacture)
-            : base(StatisticsInfo.Modules.TICKETS_FACTURE_FORM)
+            : base(StatisticsInfo.Modules.Tickets)
         {
             _reloadDataForFacture = reloadDataForFacture;
             _requestFacturePayload = requestFacturePayload;

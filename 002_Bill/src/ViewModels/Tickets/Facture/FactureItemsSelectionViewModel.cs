@@ -49,7 +49,7 @@ namespace Bill.ViewModels.Tickets.Facture
         public Command ToggleSelectionCommand => new Command(ToggleSelection);
 
         public FactureItemsSelectionViewModel(List<Business.Models.Tickets.ArticleFacture> articleFacturesList, TicketPayload ticketPayload, Action reloadDataForFacture)
-            : base(StatisticsInfo.Modules.TICKETS_FACTURE_FORM)
+            : base(StatisticsInfo.Modules.Tickets)
         {
             _reloadDataForFacture = reloadDataForFacture;
             _articleFacturesList = articleFacturesList;

@@ -14,8 +14,8 @@ namespace Bill.Views.PriseRendezVous.MesRendezVous
             // Items of any other type throw InvalidCastException here, and a null item throws on
             // the next line.
             MesRendezVousItemViewModel itemModel = (MesRendezVousItemViewModel)item;
-            // Every status other than rdvToCome gets PassedTemplate.
-            return itemModel.StatusPriseRendezVous == Bill.Enums.StatusPriseRendezVous.rdvToCome
+            // Every status other than Upcoming gets PassedTemplate.
+            return itemModel.StatusPriseRendezVous == StatusPriseRendezVous.Upcoming
                 ? UpcomingTemplate
                 : PassedTemplate;
         }

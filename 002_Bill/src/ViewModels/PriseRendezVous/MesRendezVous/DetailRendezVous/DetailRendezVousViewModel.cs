@@ -21,7 +21,7 @@ namespace Bill.ViewModels.PriseRendezVous.MesRendezVous.DetailRendezVous
 
         public Command DeleteRendezVousCommand => new Command(DeleteRendezVous);
 
-        public DetailRendezVousViewModel() : base(StatisticsInfo.Modules._PRISE_RENDEZ_VOUS)
+        public DetailRendezVousViewModel() : base(StatisticsInfo.Modules.PriseRendezVousMesRendezVous)
         {
 
         }

@@ -2,7 +2,6 @@ using System;
 using Bill.Business.Core;
 using Bill.Business.Models.PriseRendezVous.MesRendezVous;
 using Bill.Business.Resources;
-using Bill.ViewModels.PriseRendezVous.MesRendezVous.Itineraire;
 using Xamarin.Forms;
 
 namespace Bill.ViewModels.PriseRendezVous.MesRendezVous.Item
@@ -121,7 +120,7 @@ namespace Bill.ViewModels.PriseRendezVous.MesRendezVous.Item
         /// <summary>
         /// Annuler le rendez-vous
         /// </summary>
-        public Core.Commands.CommandAsync<MesRendezVousItemViewModel> CancelRendezVousCommand { get; }
+        public CommandAsync<MesRendezVousItemViewModel> CancelRendezVousCommand { get; }
 
         /// <summary>
         /// Aller au detail du rendez-vous command
@@ -140,7 +139,7 @@ namespace Bill.ViewModels.PriseRendezVous.MesRendezVous.Item
             Command<MesRendezVousItemViewModel> directionConceptCommand,
             Command<MesRendezVousItemViewModel> callConceptCommand,
             Command<MesRendezVousItemViewModel> addToCalendarCommand,
-            Core.Commands.CommandAsync<MesRendezVousItemViewModel> cancelRendezVousCommand,
+            CommandAsync<MesRendezVousItemViewModel> cancelRendezVousCommand,
             Command<MesRendezVousItemViewModel> goToRendezVousDetailCommand
         )
         {

@@ -114,7 +114,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelec
 
         public PrestationDateAndTimeSelectionViewModel() : base(
             Business.Services.Statistics.StatisticsInfo.Modules.None,
-            Business.Services.BatchProxyService.TrackView.B10_Tunnel_Prise_RDV)
+            Business.Services.BatchProxyService.TrackView.None)
         {
             ValidateCommand = new Command(Validate, CanValidate);
         }

@@ -14,7 +14,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations.PrestationInfo
         public string Price { get; set; }
 
         public PrestationInfoViewModel()
-            : base(StatisticsInfo.Modules.RDV_DemandeRDV_PrestationDescriptionPopup, TrackView.Yes)
+            : base(StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous, TrackView.None)
         {
         }
     }

@@ -4,14 +4,13 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.PriseRendezVous.Prestations.PrestationInfo
 {
-    [XamlFilePath("Views/PriseRendezVous/Prestations/PrestationInfo/PrestationInfoPageModal.xaml")]
     public partial class PrestationInfoPageModal : Controls.Navigation.ContentPageBaseModal
     {
         /// <summary>
         /// Base back button and logo are off; the XAML sets BackButtonIsClose so this modal still
         /// closes through its back button.
         /// </summary>
-        public PrestationInfoPageModal() : base(backButton: false, logo: false)
+        public PrestationInfoPageModal() : base(false, false)
         {
             // Loads the XAML, whose Title binding and panels use the PrestationInfoViewModel.
             this.InitializeComponent();

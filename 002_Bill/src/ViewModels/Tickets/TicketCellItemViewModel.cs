@@ -1,11 +1,11 @@
-using Bill.Data;
-using Bill.Models.Tickets;
+using Bill.Business.Models.Tickets;
+using Bill.Business.Resources;
+using Bill.Business.Utils.Extensions;
 using Bill.Services;
-using Bill.Utils.Extensions;
 using System;
 using Xamarin.Forms;
 
-namespace Bill.UI.Tickets
+namespace Bill.ViewModels.Tickets
 {
     /// <summary>
     /// Row view model for one receipt in the list; every display value is fixed at construction, so

@@ -1,16 +1,16 @@
-using Bill.Core;
-using Bill.Data;
-using Bill.Models.Services;
-using Bill.Models.Tickets;
+using Bill.Business.Models.Services;
+using Bill.Business.Models.Tickets;
+using Bill.Business.Resources;
+using Bill.Business.Services;
+using Bill.Business.Services.Http;
+using Bill.Business.Utils.Helpers;
 using Bill.Services;
-using Bill.Services.Http;
-using Bill.Utils.Helpers;
 using PCLStorage;
 using System;
 using System.IO;
 using Xamarin.Forms;
 
-namespace Bill.UI.Tickets
+namespace Bill.ViewModels.Tickets
 {
     /// <summary>
     /// One invoice line of a receipt's details; tapping it fetches a duplicate from the server,
