@@ -11,6 +11,11 @@ namespace Bill.Behaviors
     {
         private int _animatingHeight;
 
+        /// <summary>
+        /// False sets each new height at once instead of animating toward it.
+        /// </summary>
+        public bool IsAnimated { get; set; } = true;
+
         protected override void OnAttachedTo(WebViewExtended bindable)
         {
             base.OnAttachedTo(bindable);
@@ -80,7 +85,7 @@ namespace Bill.Behaviors
             // takes 150 ms. A change under 64 is under one 16 ms frame and is applied directly.
             var duration = Math.Abs(webView.Height - height) / 4;
 
-            if (duration < interval.TotalMilliseconds)
+            if (!IsAnimated || duration < interval.TotalMilliseconds)
             {
                 webView.HeightRequest = height;
                 return;

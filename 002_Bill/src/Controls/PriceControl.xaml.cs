@@ -38,6 +38,24 @@ namespace Bill.Controls
         }
 
 
+        private bool _showPlus;
+
+        /// <summary>
+        /// Shows a "+" before the amount (a credit, e.g. "+2,50 €").
+        /// </summary>
+        public bool ShowPlus
+        {
+            get { return _showPlus; }
+            set
+            {
+                _showPlus = value;
+                if (Price.HasValue)
+                {
+                    UpdatePriceParts();
+                }
+            }
+        }
+
         public decimal? Price
         {
             get { return (decimal?)GetValue(PriceProperty); }
@@ -95,7 +113,7 @@ namespace Bill.Controls
             string[] priceParts = Price.Value.ToString("0.00", CultureInfo.InvariantCulture).Split('.');
 
             // Display the integer part
-            IntegerPartLabel.Text = priceParts[0];
+            IntegerPartLabel.Text = (ShowPlus ? "+" : string.Empty) + priceParts[0];
             // Display the decimals
             DecimalPartLabel.Text = "," + priceParts[1];
             // Display the € symbol

@@ -12,6 +12,12 @@ namespace Bill.Controls
         /// </summary>
         public event EventHandler<int> ContentHeightChanged;
 
+        /// <summary>
+        /// Read by the iOS renderer only (no pinch zoom there); the Android head, the only one of
+        /// this app's heads, zooms as the page allows.
+        /// </summary>
+        public bool DisableZoomIos { get; set; }
+
         public WebViewExtended()
         {
             // Removing first keeps at most one subscription.

@@ -203,6 +203,32 @@ namespace Bill.Controls.Form
             DateChanged);
 
         /// <summary>
+        /// Gets or sets the date the picker opens on while no date is chosen.
+        /// </summary>
+        public DateTime DefaultDate
+        {
+            get
+            {
+                return (DateTime)GetValue(DefaultDateProperty);
+            }
+
+            set
+            {
+                SetValue(DefaultDateProperty, value);
+            }
+        }
+
+        /// <summary>
+        /// Backing the <see cref="DefaultDateProperty"/> bindable property.
+        /// </summary>
+        public static readonly BindableProperty DefaultDateProperty = BindableProperty.Create(
+            nameof(DefaultDate),
+            typeof(DateTime),
+            typeof(FormDatePicker),
+            DateTime.Today,
+            propertyChanged: DefaultDateChanged);
+
+        /// <summary>
         /// Backing the <see cref="IsInputDisabledProperty"/> bindable property.
         /// </summary>
         public static readonly BindableProperty IsInputDisabledProperty = BindableProperty.Create(
@@ -241,6 +267,16 @@ namespace Bill.Controls.Form
         private static void DateChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((FormDatePicker)bindable).DateElement.NullableDate = (DateTime?)newValue;
+        }
+
+        private static void DefaultDateChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            // A chosen date stays shown; the default only moves the picker while none is chosen.
+            var formDatePicker = (FormDatePicker)bindable;
+            if (formDatePicker.Date == null)
+            {
+                formDatePicker.DateElement.Date = (DateTime)newValue;
+            }
         }
 
         private static void IsInputDisabledChanged(BindableObject bindable, object oldValue, object newValue)

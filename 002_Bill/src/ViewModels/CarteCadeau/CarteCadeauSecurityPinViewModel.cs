@@ -3,6 +3,7 @@ using Bill.Business.Services.Statistics;
 using Bill.Core.Commands;
 using System;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace Bill.ViewModels.CarteCadeau
 {
@@ -30,6 +31,11 @@ namespace Bill.ViewModels.CarteCadeau
         public string Title => TextResources.CarteCadeau_VerificationCode_Titre;
 
         public CommandAsync ValidationCommand { get; private set; }
+
+        /// <summary>
+        /// Cancel: closes the popup without raising a PIN.
+        /// </summary>
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
 
         public string Description => string.Format(TextResources.CarteCadeau_VerificationCode_Description, _carteCadeauNumber);
 

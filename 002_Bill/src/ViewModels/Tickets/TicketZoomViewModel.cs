@@ -1,5 +1,6 @@
 using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
+using Xamarin.Forms;
 
 namespace Bill.ViewModels.Tickets
 {
@@ -20,6 +21,11 @@ namespace Bill.ViewModels.Tickets
             get => _ticketHtml;
             set => SetDataBoundProperty(ref _ticketHtml, value);
         }
+
+        /// <summary>
+        /// The close button of the zoom modal.
+        /// </summary>
+        public Command GoBackCommand => new Command(() => NavigationService.PopModal());
 
         #endregion
 
