@@ -3,6 +3,7 @@ using Bill.Business.Services.Statistics;
 using Bill.Core.Commands;
 using System;
 using System.Threading.Tasks;
+using Xamarin.Forms;
 
 namespace Bill.ViewModels.CarteCadeau
 {
@@ -31,6 +32,11 @@ namespace Bill.ViewModels.CarteCadeau
 
         public CommandAsync ValidationCommand { get; private set; }
 
+        /// <summary>
+        /// Cancel: closes the popup without raising a PIN.
+        /// </summary>
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
+
         public string Description => string.Format(TextResources.CarteCadeau_VerificationCode_Description, _carteCadeauNumber);
 
         public event EventHandler<string> SecurityPinResult;
@@ -45,7 +51,7 @@ namespace Bill.ViewModels.CarteCadeau
         }
 
         public CarteCadeauSecurityPinViewModel(string carteCadeauNumber)
-            : base(StatisticsInfo.Modules.PERSO_CARTE_CADEAU_AJOUT)
+            : base(StatisticsInfo.Modules.FirebaseCarteCadeau)
         {
             _carteCadeauNumber = carteCadeauNumber;
             ValidationCommand = new CommandAsync(ValidationAsync, CanValidateModification);

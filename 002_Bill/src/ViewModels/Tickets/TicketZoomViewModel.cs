@@ -1,5 +1,6 @@
-using Bill.Business.Services.BatchProxyService;
+using static Bill.Business.Services.BatchProxyService;
 using Bill.Business.Services.Statistics;
+using Xamarin.Forms;
 
 namespace Bill.ViewModels.Tickets
 {
@@ -21,11 +22,16 @@ namespace Bill.ViewModels.Tickets
             set => SetDataBoundProperty(ref _ticketHtml, value);
         }
 
+        /// <summary>
+        /// The close button of the zoom modal.
+        /// </summary>
+        public Command GoBackCommand => new Command(() => NavigationService.PopModal());
+
         #endregion
 
         #region Constructors
 
-        public TicketZoomViewModel() : base(StatisticsInfo.Modules.Myaccount_Tickets_History, TrackView.Page)
+        public TicketZoomViewModel() : base(StatisticsInfo.Modules.Tickets, TrackView.TicketsFactures)
         {
         }
 
