@@ -10,6 +10,7 @@ namespace Bill
         /// </summary>
         static partial void RegisterTourAndSupportViews(ViewFactory viewFactory)
         {
+            viewFactory.Register<ViewModels.NavigationTutorial.NavigationTutorialViewModel, Views.NavigationTutorial.NavigationTutorialPage>();
             viewFactory.Register<ViewModels.AlloTormelia.AlloTormeliaDataViewModel, UI.Settings.AlloTormeliaDataView>();
         }
     }

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Bill.Views.Notifications
 {
-    [XamlFilePath("Views/Notifications/NotificationCenterPage.xaml")]
     public partial class NotificationCenterView : ContentPageBase
     {
         public bool IsLowResolutionMode => App.ScreenHeight < 700;
