@@ -1,3 +1,5 @@
+using System.IO;
+using System.Linq;
 using Bill.Business.Core;
 using Bill.Tests.Harness;
 using Xunit;
@@ -44,6 +46,29 @@ namespace Bill.Tests
 
             Assert.True(session.WaitUntil(() => session.Screen().Contains("Bill Hyper Lyon Confluence")));
             Assert.Equal(ConfigurationSettings.MOCK_LOCAL_CONFIG, ConfigurationSettings.CurrentConfig);
+        }
+
+        /// <summary>
+        /// Job 3: choosing the environment initialises the consent with that environment's key and
+        /// shows the banner; refusing all is kept by the consent SDK and closes the banner.
+        /// </summary>
+        [AppFact]
+        public void ChoosingTheEnvironment_ShowsTheConsentBanner_WhoseRefusalIsKept()
+        {
+            using var server = StandInServer.Start();
+            using var session = AppSession.Start(server);
+            var settings = Path.Combine(session.DataFolder, "consent.settings.json");
+            File.WriteAllText(settings, "{\"MockLocalOneTrustApiKey\": \"test\"}");
+            System.Environment.SetEnvironmentVariable(ConfigurationSettings.SettingsFileSetting, settings);
+
+            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("(popup) BandeauConsentementPage")));
+            session.Do("tap " + session.Driver.Find("Tout refuser").Number);
+            Assert.DoesNotContain("BandeauConsentementPage", session.Screen());
+            Assert.False(cmpsdk.CMPSDK.sharedInstance.shouldShowBanner);
+            // Every category refused but the strictly necessary one, which is always active.
+            Assert.Equal(1, cmpsdk.CMPSDK.sharedInstance.getAllSavedConsentValuesFromDisk().Values.Count(value => value == 1));
         }
     }
 }
