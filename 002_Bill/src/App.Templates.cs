@@ -24,6 +24,9 @@ namespace Bill
             grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
 
             var navBar = new CustomNavView { StyleId = TabContentView.NavBarTemplateChildName };
+            // The buttons the screen puts in the navbar (CustomNavigationButtons, NavButtons) bind to
+            // the screen's view model: the navbar takes the templated control's binding context.
+            navBar.SetBinding(BindableObject.BindingContextProperty, FromTemplatedParent("BindingContext"));
             navBar.SetBinding(CustomNavView.TitleProperty, FromTemplatedParent("Title"));
             navBar.SetBinding(CustomNavView.SubTitleProperty, FromTemplatedParent("SubTitle"));
             navBar.SetBinding(CustomNavView.HasBackButtonProperty, FromTemplatedParent("HasBackButton"));

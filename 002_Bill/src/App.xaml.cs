@@ -14,6 +14,7 @@ namespace Bill {
             resourceDictionary.Add("BoolToTextConverter", new BoolToTextConverter());
             resourceDictionary.Add("BoolToReversedBoolConverter", new BoolToReversedBoolConverter());
             resourceDictionary.Add("LabelTextToVisibilityConverter", new LabelTextToVisibilityConverter());
+            resourceDictionary.Add("BoolToOpacityConverter", new BoolToOpacityConverter());
 
             // These are plain string values for the environment names. Code that compares against
             // them depends on the exact text, not on the key.
@@ -246,6 +247,20 @@ namespace Bill {
             labelSectionHeaderStyle.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 18d });
             labelSectionHeaderStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new Color(0d, 0d, 0d, 1d) });
             resourceDictionary.Add("LabelSectionHeaderStyle", labelSectionHeaderStyle);
+            // The home blocks' titles (news, market, games, shopping) are section headers.
+            resourceDictionary.Add("LabelHomeSectionHeaderStyle", new Style(typeof(Label)) { BasedOn = labelSectionHeaderStyle });
+
+            // The activated-offers count and its caption (home shopping block, offers home).
+            Style labelBonChargesTitleSectionStyle = new Style(typeof(Label));
+            labelBonChargesTitleSectionStyle.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = "RobotoBold" });
+            labelBonChargesTitleSectionStyle.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 16d });
+            labelBonChargesTitleSectionStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new Color(0d, 0d, 0d, 1d) });
+            resourceDictionary.Add("LabelBonChargesTitleSectionStyle", labelBonChargesTitleSectionStyle);
+            Style labelBonChargesDescriptionSectionStyle = new Style(typeof(Label));
+            labelBonChargesDescriptionSectionStyle.Setters.Add(new Setter { Property = Label.FontFamilyProperty, Value = "RobotoRegular" });
+            labelBonChargesDescriptionSectionStyle.Setters.Add(new Setter { Property = Label.FontSizeProperty, Value = 13d });
+            labelBonChargesDescriptionSectionStyle.Setters.Add(new Setter { Property = Label.TextColorProperty, Value = new Color(0d, 0d, 0d, 1d) });
+            resourceDictionary.Add("LabelBonChargesDescriptionSectionStyle", labelBonChargesDescriptionSectionStyle);
 
             ControlTemplate tabContentViewWithNavbar = new ControlTemplate();
             __TemplateFactory tabContentViewWithNavbarFactory = new __TemplateFactory();
