@@ -23,6 +23,7 @@ namespace Bill.ViewModels.Marche
         internal const string FromHomeKey = "FromHome";
 
         private bool _addedToMemo;
+        private bool _showMemo;
         private int _carouselPosition;
         private ObservableCollection<MarcheProductItemViewModel> _productList;
 
@@ -37,6 +38,15 @@ namespace Bill.ViewModels.Marche
         {
             get => _addedToMemo;
             set => SetDataBoundProperty(ref _addedToMemo, value);
+        }
+
+        /// <summary>
+        /// An open memo panel, which the back button closes before it leaves the page.
+        /// </summary>
+        public bool ShowMemo
+        {
+            get => _showMemo;
+            set => SetDataBoundProperty(ref _showMemo, value);
         }
 
         public int CarouselPosition

@@ -23,7 +23,7 @@ namespace Bill.Views.ListeMemo
 			MemoListeView.ItemTemplate = new DataTemplate(LoadMemoEntryTemplate);
 			// Turns off swipe paging on Android so horizontal gestures are not taken by page
 			// navigation.
-			ListeMemoViewInstance.On<Xamarin.Forms.PlatformConfiguration.Android>().SetIsSwipePagingEnabled(false);
+			Xamarin.Forms.PlatformConfiguration.AndroidSpecific.TabbedPage.SetIsSwipePagingEnabled(ListeMemoViewInstance, false);
 		}
 
 		private void MemoEntryFocused(object sender, FocusEventArgs e)
@@ -49,10 +49,9 @@ namespace Bill.Views.ListeMemo
 			base.OnBindingContextChanged();
 			if (this.BindingContext is ListeMemoViewModel _viewModel)
 			{
-				MemoListeView.On<Xamarin.Forms.PlatformConfiguration.Android>().SetIsSwipeEnabled(false);
 				// Copies the view model's refresh state once; later changes are not pushed from
 				// here.
-				MemoListeView.IsRefreshing = _viewModel.IsRefreshing;
+				if (MemoListeView.Parent is RefreshView refreshView) refreshView.IsRefreshing = _viewModel.IsRefreshing;
 
 				// Ties the view model's lifetime to this page, so it is disposed when the page is
 				// disposed rather than when the binding context changes.

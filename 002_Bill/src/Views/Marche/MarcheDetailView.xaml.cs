@@ -366,7 +366,7 @@ public partial class MarcheDetailView : ContentPageBase
         Grid.SetColumnSpan(addToMemoButton, 2);
         addToMemoButton.FontSize = (double)GetResource("FontSizeSubtitle1");
         addToMemoButton.FontFamily = (string)GetResource("SemiBoldFont");
-        addToMemoButton.SetValue(TextImageButton.ImageProperty, "bons_mesbons_listememo");
+        addToMemoButton.SetValue(TextImageButton.ImageSourceProperty, "bons_mesbons_listememo");
         // This binding and the command below go through the page's BindingContext, not the
         // product item.
         addToMemoButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.AddedToMemo", converter: (IValueConverter)GetResource("BoolToReversedBoolConverter"), source: this));

@@ -13,7 +13,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
         public List<Erratum> Errata { get; set; }
 
         public ErrataReaderPageViewModel()
-            : base(Modules.CATALOGUE_ERRATUM)
+            : base(Modules.FirebaseProspectus)
         {
         }
     }

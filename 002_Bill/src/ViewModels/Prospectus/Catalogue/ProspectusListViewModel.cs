@@ -232,7 +232,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
             CRCCacheService cache = DependencyService.Get<CRCCacheService>();
             BannerListResponse bannersResponse = await cache.FetchAsync<BannerListResponse>(ServiceDescriptor.BANNERS,
                 ViewModelCancellationToken,
-                new BannerPayload(BannerPayload.BannerPage.Prospectus));
+                new BannerPayload(BannerPayload.BannerPage.Catalogue));
 
             // A failed banner request leaves the previous banner in place instead of clearing it.
             if (!bannersResponse.IsSuccessful)
@@ -260,7 +260,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
                 // An online leaflet opens in the web view; any other leaflet opens in the reader,
                 // which receives its data as string parameters.
                 NavigationService.Push(new WebContentViewModel(prospectusItem.UrlPropectus, prospectusItem.Titre,
-                    StatisticsInfo.Modules.ProspectusOnline));
+                    StatisticsInfo.Modules.Prospectus));
             }
             else
             {

@@ -138,7 +138,7 @@ namespace Bill.ViewModels.Prospectus.Catalogue
 
         #region Constructor
 
-        public ProspectusReaderViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Prospectus, TrackView.No)
+        public ProspectusReaderViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Prospectus, BatchProxyService.TrackView.None)
         {
             _firebaseStatisticService = DependencyService.Get<FirebaseStatisticService>();
             _isInitialise = false;

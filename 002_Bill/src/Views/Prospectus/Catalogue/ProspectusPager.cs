@@ -611,7 +611,7 @@ namespace Bill.Views.Prospectus.Catalogue
 				HasScanButton = false
 			};
 			detailViewModel.AddParameter("ecranorigine",
-				Bill.Business.Models.InfoProduit.InfoProduitTagOrigin.ProduitTagPDF.ToString());
+				Bill.Business.Models.InfoProduit.InfoProduitTagOrigin.Prospectus.ToString());
 			detailViewModel.AddParameter("promotionproduitid", product.Id.ToString());
 
 			DependencyService.Get<NavigationService>().Push(detailViewModel, false);

@@ -1,7 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace Bill.UI.Marche.Styles
+namespace Bill.Views.Marche.Styles
 {
     public partial class MarcheStyles : ResourceDictionary
     {
