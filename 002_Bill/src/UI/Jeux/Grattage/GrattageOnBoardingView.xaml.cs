@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.Reactive.Linq;
-using Bill.Data;
-using Bill.ViewModels.Accueil;
 using Bill.ViewModels.Jeux.Grattage;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;

@@ -27,6 +27,8 @@ namespace Bill.Views.Jeux.Tombola.Result
         {
             // Builds the layout from the XAML; named controls stay null until this runs.
             InitializeComponent();
+            // The prize cards are built by LoadPrizeItemTemplate, one tree per prize.
+            PrizesCarousel.ItemTemplate = new DataTemplate(LoadPrizeItemTemplate);
         }
 
         // Modele d'affichage d'un lot :
