@@ -1,5 +1,6 @@
 // Stand-in for Xamarin.Essentials.Connectivity: the app's backend is reached on this machine, so the
-// network access is always Internet; the connection profiles are read off this machine's network
+// network access is Internet, unless BILL_NETWORK_ACCESS names another NetworkAccess (None, Local ...: the
+// device has lost its connection; the host's "network" command sets it); the connection profiles are read off this machine's network
 // interfaces that are up.
 using System.Collections.Generic;
 using System.Linq;
@@ -26,7 +27,10 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        public const string NetworkAccessSetting = "BILL_NETWORK_ACCESS";
+
+        public static NetworkAccess NetworkAccess =>
+            System.Enum.TryParse<NetworkAccess>(System.Environment.GetEnvironmentVariable(NetworkAccessSetting), true, out var access) ? access : NetworkAccess.Internet;
 
         public static IEnumerable<ConnectionProfile> ConnectionProfiles =>
             NetworkInterface.GetAllNetworkInterfaces()

@@ -10,7 +10,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | shortcuts | shortcut N | show | wait [MS] | help | quit";
+            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | shortcuts | shortcut N | push TITLE | BODY | LINK (a push into the inbox) | network None|Internet (the device's connection) | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -102,6 +102,19 @@ namespace Bill.Host
                 case "shortcut":
                     var all = Shortcuts();
                     message = words.Length > 1 && int.TryParse(words[1], out var n) && n >= 1 && n <= all.Length ? Open(all[n - 1].Id) : "shortcut needs a number from: shortcuts";
+                    break;
+                case "push":
+                    var parts = command.Trim().Substring(words[0].Length).Split('|').Select(p => p.Trim()).ToArray();
+                    if (parts[0].Length == 0)
+                        return "push needs a title: push TITLE | BODY | LINK";
+                    Bill.Host.Services.HostBatchService.Deliver(parts[0], parts.Length > 1 ? parts[1] : "", parts.Length > 2 && parts[2].Length > 0 ? parts[2] : null);
+                    message = "push delivered to the inbox";
+                    break;
+                case "network":
+                    if (words.Length < 2 || !Enum.TryParse<Xamarin.Essentials.NetworkAccess>(words[1], true, out var access))
+                        return "network needs one of: " + string.Join(", ", Enum.GetNames(typeof(Xamarin.Essentials.NetworkAccess)));
+                    Environment.SetEnvironmentVariable(Xamarin.Essentials.Connectivity.NetworkAccessSetting, access.ToString());
+                    message = "network: " + access;
                     break;
                 case "open":
                     message = words.Length > 1 ? Open(command.Trim().Substring(words[0].Length).Trim()) : "open needs a link";

@@ -1,6 +1,7 @@
 // Stands in for 004_BillDroid BatchImplementation (the Batch push SDK): events and attributes go to
-// the device log; the push inbox is read from inbox.json beside the program (or BILL_HOST_INBOX),
-// each entry received HoursAgo hours before the fetch.
+// the device log; the push inbox is kept in push-inbox.json in the device's data folder (or
+// BILL_HOST_INBOX), started from the sample inbox.json beside the program (each entry received
+// HoursAgo hours before that first use); the host's "push" command delivers a push into it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,9 +22,15 @@ namespace Bill.Host.Services
             public string Body { get; set; }
             public string DeepLink { get; set; }
             public double HoursAgo { get; set; }
+            /// <summary>When the push arrived (UTC); kept, so a push is the same one at each fetch.</summary>
+            public DateTime? Received { get; set; }
         }
 
-        static string InboxPath => Environment.GetEnvironmentVariable("BILL_HOST_INBOX") ?? Path.Combine(System.AppContext.BaseDirectory, "inbox.json");
+        static readonly object Gate = new object();
+
+        static string SamplePath => Path.Combine(System.AppContext.BaseDirectory, "inbox.json");
+
+        static string InboxPath => Environment.GetEnvironmentVariable("BILL_HOST_INBOX") ?? Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "push-inbox.json");
 
         public void TrackEvent(string eventOrView) => DeviceLog.Log("push SDK event " + eventOrView);
 
@@ -33,14 +40,44 @@ namespace Bill.Host.Services
 
         public void FetchInboxNotifications(Action<List<BatchInboxNotification>> onInboxNotificationsRetrievedSubsequent)
         {
-            var entries = File.Exists(InboxPath) ? JsonConvert.DeserializeObject<List<InboxEntry>>(File.ReadAllText(InboxPath)) : null;
-            onInboxNotificationsRetrievedSubsequent((entries ?? new List<InboxEntry>()).Select(e => new BatchInboxNotification
+            onInboxNotificationsRetrievedSubsequent(ReadInbox().Select(e => new BatchInboxNotification
             {
                 Title = e.Title,
                 Body = e.Body,
                 DeepLink = e.DeepLink,
-                DateTimeReceived = DateTime.UtcNow.AddHours(-e.HoursAgo)
+                DateTimeReceived = e.Received.Value
             }).ToList());
+        }
+
+        /// <summary>A push arrives on the device, as the SDK keeps it: newest first in the inbox.</summary>
+        public static void Deliver(string title, string body, string deepLink)
+        {
+            lock (Gate)
+            {
+                var entries = ReadInbox();
+                entries.Insert(0, new InboxEntry { Title = title, Body = body, DeepLink = deepLink, Received = DateTime.UtcNow });
+                File.WriteAllText(InboxPath, JsonConvert.SerializeObject(entries, Formatting.Indented));
+            }
+            DeviceLog.Show("push received: " + title + (deepLink == null ? "" : " -> " + deepLink));
+        }
+
+        static List<InboxEntry> ReadInbox()
+        {
+            lock (Gate)
+            {
+                var path = InboxPath;
+                var fromSample = !File.Exists(path);
+                var source = fromSample ? SamplePath : path;
+                var entries = (File.Exists(source) ? JsonConvert.DeserializeObject<List<InboxEntry>>(File.ReadAllText(source)) : null) ?? new List<InboxEntry>();
+                foreach (var entry in entries.Where(e => e.Received == null))
+                    entry.Received = DateTime.UtcNow.AddHours(-entry.HoursAgo);
+                if (fromSample)
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(path));
+                    File.WriteAllText(path, JsonConvert.SerializeObject(entries, Formatting.Indented));
+                }
+                return entries;
+            }
         }
     }
 }
