@@ -17,6 +17,7 @@ using Bill.UI.ModeNormal;
 using Bill.UI.OnBoarding;
 using Bill.UI.Scan;
 using Bill.UI.TabControl;
+using Bill.ViewModels.Scan;
 using Bill.ViewModels.WebContent;
 using Bill.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
@@ -1066,9 +1067,9 @@ namespace Bill.Services
 
             // Scan access is resolved before the push, so the view model knows it when the view is
             // shown.
-            if (viewModelExtended is InfoProduitScanViewModel infoProduitScanViewModel)
+            if (viewModelExtended is ViewModels.Scan.InfoProduitScanViewModel infoProduitScanViewModel)
             {
-                var isScanAccessible = await ScanView.CanAccessToScan();
+                var isScanAccessible = await ScanHelper.CanAccessToScan();
                 infoProduitScanViewModel.CanScan = isScanAccessible;
             }
 
