@@ -21,6 +21,7 @@ namespace Bill.Host.Services
             DependencyService.Register<IAppLinkService, HostAppLinkService>();
             DependencyService.Register<IUrlScheme, HostUrlScheme>();
             DependencyService.Register<INotificationConfiguration, HostNotificationConfiguration>();
+            HostNotificationConfiguration.ListenForRegistration();
             DependencyService.Register<IFirebaseAnalyticsService, HostFirebaseAnalytics>();
             DependencyService.Register<ILoggingRelease, HostLogging>();
             DependencyService.Register<ILockScreenManagement, HostLockScreen>();

@@ -1,5 +1,6 @@
 using Bill.Business.Services.Statistics;
 using System;
+using Xamarin.Forms;
 
 namespace Bill.ViewModels.Maintenance
 {
@@ -15,6 +16,8 @@ namespace Bill.ViewModels.Maintenance
         {
             _onCloseAction = onCloseAction;
         }
+
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
 
         protected override void OnDisappearing()
         {
