@@ -117,5 +117,29 @@ namespace Bill.Tests
                 Assert.Equal(Lyon, App.AppContext.CurrentMagasin.Name);
             }
         }
+
+        /// <summary>
+        /// The authentication of the chosen store refused (an error code) or the server not
+        /// reached (stopped): the choice says the stores could not be loaded and stays.
+        /// </summary>
+        [AppTheory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ChoosingAStore_WhenTheAuthenticationFails_TellsSo_AndStaysOnTheChoice(bool unreachable)
+        {
+            using var session = AppSession.Start(_server);
+            OpenStoreChoice(session);
+            session.Type("Ville, Code postal", "69002");
+            if (unreachable)
+                _server.Dispose();
+            else
+                _server.Force(90, "Authentification/Authentifier", count: 0);
+
+            session.TapAfter(Lyon);
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Contains(": " + Bill.Business.Resources.TextResources.Tuto_SelectionMagasin_Erreur)));
+            Assert.False(ShowsTheTabs(session));
+            Assert.False(App.AppContext.IsInitialized);
+        }
     }
 }
