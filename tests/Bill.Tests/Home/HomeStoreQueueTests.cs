@@ -24,6 +24,9 @@ namespace Bill.Tests.Home
         internal static AppSession StartOnTheHome(StandInServer server, string postcode = "69002", string store = Lyon, double? latitude = null, double? longitude = null)
         {
             var session = AppSession.Start(server, latitude: latitude, longitude: longitude);
+            // The guided tour the first home opens is job 13's: taken as already seen, as the tour
+            // itself records it.
+            session.OnMain(() => { Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true); return true; });
             session.Tap("Passer");
             session.Tap("Choisir mon magasin");
             Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
@@ -32,13 +35,16 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => session.Screen().Contains(store)));
             session.TapAfter(store);
             Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == store));
+            // The first home asks for notifications: declined.
+            if (session.WaitUntil(() => session.Front?.GetType().Name == "AskNotificationView", 5000))
+                session.Tap(Bill.Business.Resources.TextResources.Notification_PopUp_Refuser);
             return session;
         }
 
         private static string PageName(AppSession session) => session.OnMain(() => session.Page?.GetType().Name);
 
         /// <summary>Job 15: the home of the chosen store, with its opening state worked out from its hours.</summary>
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void Home_ShowsTheChosenStore_AndItsOpeningState()
         {
             using var session = StartOnTheHome(_server);
@@ -50,7 +56,7 @@ namespace Bill.Tests.Home
         }
 
         /// <summary>Jobs 17 and 19: the store page from the home's header, then its plan.</summary>
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void StorePage_FromTheHome_ThenItsPlan()
         {
             using var session = StartOnTheHome(_server, "69100", Villeurbanne);
@@ -66,7 +72,7 @@ namespace Bill.Tests.Home
         }
 
         /// <summary>Job 18: the store page's change of store, from the list.</summary>
-        [Fact(Skip = StartTests.StartNotBuilt)]
+        [AppFact]
         public void ChangeOfStore_FromTheList()
         {
             using var session = StartOnTheHome(_server, "69100", Villeurbanne);
