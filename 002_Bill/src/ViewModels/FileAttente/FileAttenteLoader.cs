@@ -50,7 +50,9 @@ namespace Bill.ViewModels.FileAttente
                 ? await cacheService.FetchAsync<FilesAndTicketResponse>(ServiceDescriptor.GET_FILES_AND_TICKET_ATTENTE, cancellationToken, null, false)
                 : await cacheService.Get<FilesAndTicketResponse>(ServiceDescriptor.GET_FILES_AND_TICKET_ATTENTE, cancellationToken, true);
 
-            if (ticketsInfo == null)
+            // Nothing cached yet: CRCCacheService.Get gives an empty response (neither list) rather
+            // than null.
+            if (ticketsInfo == null || (ticketsInfo.TicketsFilleAttente == null && ticketsInfo.FileAttente == null))
             {
                 return new FileAttenteData();
             }
