@@ -25,6 +25,18 @@ namespace Bill.Controls.Containers
         /// </summary>
         public event EventHandler<View> CellBroughtToFront;
 
+        /// <summary>
+        /// Raised each time the list is laid out with a size, so a page can scroll to an item
+        /// once the items are on screen.
+        /// </summary>
+        public event EventHandler Rendered;
+
+        protected override void OnSizeAllocated(double width, double height) {
+            base.OnSizeAllocated(width, height);
+            if (width > 0 && height > 0)
+                Rendered?.Invoke(this, EventArgs.Empty);
+        }
+
         public CollectionViewExtended() {
             Scrolled += ListViewExtended_Scrolled;
         }

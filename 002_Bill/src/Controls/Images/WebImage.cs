@@ -48,6 +48,28 @@ namespace Bill.Controls.Images
             }
         }
 
+        /// <summary>
+        /// When true, the height follows the width allocated to the image, at the image's own
+        /// aspect ratio (a cover as wide as its column, as tall as it needs).
+        /// </summary>
+        public bool HasOptimalHeightFromWidth { get; set; }
+
+        protected override void OnSizeAllocated(double width, double height)
+        {
+            base.OnSizeAllocated(width, height);
+
+            if (HasOptimalHeightFromWidth && width > 0)
+            {
+                var natural = base.OnMeasure(double.PositiveInfinity, double.PositiveInfinity).Request;
+                if (natural.Width > 0 && natural.Height > 0)
+                {
+                    var optimalHeight = width * natural.Height / natural.Width;
+                    if (Math.Abs(optimalHeight - HeightRequest) > 0.5)
+                        HeightRequest = optimalHeight;
+                }
+            }
+        }
+
         public WebImage()
         {                        
             // Failed downloads are not retried and go straight to the error placeholder.

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Bill.Core;
 using Bill.Core.Commands;
 using Bill.Utils;
+using Bill.Business.Utils.Extensions;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 
@@ -24,6 +25,21 @@ namespace Bill.Business.Models.MaSelection
 
         [JsonProperty("URL_PHOTO")]
         public string UrlPhoto { get; set; }
+
+        [JsonProperty("PRIX_UNITE_MESURE")]
+        public decimal? PrixUniteMesure { get; set; }
+
+        /// <summary>
+        /// The unit the unit price is given for (kg, l ...); none: no unit price is shown.
+        /// </summary>
+        [JsonProperty("LIBELLE_UNITE_MESURE")]
+        public string LabelPerUnit { get; set; }
+
+        /// <summary>
+        /// The unit price as the product sheet shows it, e.g. "2,50 € / kg".
+        /// </summary>
+        [JsonIgnore]
+        public string PriceLabelPerUnit => $"{PrixUniteMesure?.PriceInDecimal("€")} / {LabelPerUnit}";
 
         /// <summary>
         /// First sticker only; an empty string, never null, when the list is null or empty.

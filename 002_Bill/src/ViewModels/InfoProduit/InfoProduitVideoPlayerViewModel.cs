@@ -24,6 +24,11 @@ namespace Bill.ViewModels.InfoProduit
             }
         }
 
+        /// <summary>
+        /// The close button of the video popup.
+        /// </summary>
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
+
         #endregion
 
         #region ctor et dtor

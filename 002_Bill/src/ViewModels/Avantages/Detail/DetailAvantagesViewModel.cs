@@ -204,6 +204,11 @@ namespace Bill.ViewModels.Avantages.Detail
         public CommandAsync CheckEanCommand => new CommandAsync(CheckEanAsync);
 
         public CommandAsync AddToMemoCommand => new CommandAsync(AddToMemo);
+
+        /// <summary>
+        /// The close button of the detail modal.
+        /// </summary>
+        public Command GoBackCommand => new Command(() => NavigationService.PopModal());
         #endregion
 
         public DetailAvantagesViewModel() : base(StatisticsInfo.Modules.AvantageDetail)

@@ -2,8 +2,9 @@ using System;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Bill.ViewModels.Avantages.Activated.Item;
 
-namespace Bill.UI.Avantages.Activated.Item
+namespace Bill.Views.Avantages.Activated.Item
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AvantageActivatedCell : ContentView
