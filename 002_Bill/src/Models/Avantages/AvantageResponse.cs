@@ -84,8 +84,13 @@ namespace Bill.Business.Models.Avantages
             ComCaisse = 3,
             Achat = 4,
             ComCaisseSansCoupon = 5,
-            AchatEnLigne = 6, Service = 7, Reduction = 8, ThemeMois = 9, CartesCadeaux = 10, BonAchat = 11, BonAchatWeko = 12,
-            BonAchatPapier = 13, BonAchatTexte = 14, Fidelite = 15, InfopaysEan = 16, REDUCTION = 17, ARTICLE = 18, BON_ACHAT = 19
+            // The built offer screens read the server's types under these names: the personal
+            // offers (the activable list's personal group), the coupons and till offers (its
+            // general group), the purchase vouchers.
+            AchatEnLigne = Perso, Service = Perso, Reduction = FENMELIN, REDUCTION = FENMELIN, ThemeMois = ComCaisse,
+            CartesCadeaux = ComCaisseSansCoupon, BonAchat = Achat, BonAchatWeko = Achat, BonAchatPapier = Achat,
+            BonAchatTexte = Achat, BON_ACHAT = Achat,
+            Fidelite = 15, InfopaysEan = 16, ARTICLE = 18
         }
 
         public enum BonAchatType
@@ -94,7 +99,9 @@ namespace Bill.Business.Models.Avantages
             Tombola = 2,
             Grattage = 3,
             Default = 4,
-            InfopaysManuel = 5, WEKO = 6, GRATTAGE = 7, TOMBOLA = 8, UNDEFINED = 9
+            InfopaysManuel = 5,
+            // The same origins under the names the built offer items read.
+            WEKO = Weko, GRATTAGE = Grattage, TOMBOLA = Tombola, UNDEFINED = Default
         } 
     }
 }

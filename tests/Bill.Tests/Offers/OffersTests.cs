@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Bill.Business.Core;
+using Bill.Services;
+using Bill.Tests.Harness;
+using Bill.ViewModels.Avantages.Activated;
+using Bill.ViewModels.Avantages.Activation;
+using Bill.ViewModels.Avantages.Activation.Item;
+using Bill.ViewModels.Compte.Login;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Bill.Tests.Offers
+{
+    /// <summary>
+    /// Jobs 24-31 through the App on the stand-in server: the Lyon store chosen, a card linked
+    /// (2900000000024/5678: no offer activated yet, five activable), then the screens opened as
+    /// the app opens them (NavigationService) and driven through their view models.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class OffersTests : IDisposable
+    {
+        const string Lyon = "Bill Hyper Lyon Confluence";
+        const string Card = "2900000000024";
+        const string Code = "5678";
+
+        readonly StandInServer _server = StandInServer.Start();
+
+        public void Dispose() => _server.Dispose();
+
+        static NavigationService Navigation => DependencyService.Get<NavigationService>();
+
+        static void Run(AppSession session, Action action) => session.OnMain(() => { action(); return 0; });
+
+        /// <summary>From the first start (or a restart on dataFolder) to the Lyon store with the card linked.</summary>
+        internal static AppSession LoggedIn(StandInServer server, string dataFolder = null)
+        {
+            var session = AppSession.Start(server, dataFolder);
+            if (dataFolder != null)
+                return session;
+            session.Tap("Passer");
+            session.Tap("Choisir mon magasin");
+            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
+            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
+            session.Type("Ville, Code postal", "69002");
+            session.TapAfter(Lyon);
+            Assert.True(session.WaitUntil(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin != null));
+
+            // The log-in view model (job 4's), driven on its own: its screens are the account area's.
+            var login = session.OnMain(() => new LoginViewModel());
+            Run(session, () =>
+            {
+                login.FidelityCardNumber = Card;
+                login.FidelityCardPassword = Code;
+                login.RegisterFidelityCardCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == Card, 15000));
+            // The account's referential, as the app reloads it once a card is linked.
+            Run(session, () => App.AppContext.ReloadCurrentAccount());
+            Assert.True(session.WaitUntil(() => App.AppContext.CurrentAccount != null, 15000));
+            // The notification opt-in popup the home opens is put aside (job 43's).
+            Run(session, () => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
+            return session;
+        }
+
+        /// <summary>The ids the server holds as activated for the card (Avantages/Recuperer through the app's cache service).</summary>
+        static List<string> ActivatedOnTheServer(AppSession session)
+        {
+            var fetch = session.OnMain(() => DependencyService.Get<Bill.Business.Services.CRCCacheService>()
+                .FetchAsync<Bill.Models.Avantages.AvantagesInfoResponse>(Bill.Business.Models.Services.ServiceDescriptor.LISTE_AVANTAGES, System.Threading.CancellationToken.None));
+            Assert.True(fetch.Wait(10000));
+            return fetch.Result.AvantagesActivated?.Select(avantage => avantage.Id).OrderBy(id => id).ToList() ?? new List<string>();
+        }
+
+        /// <summary>Job 24: two offers activated from the activable list, one deactivated from the activated list.</summary>
+        [AppFact]
+        public void Offers_ActivateTwo_ThenDeactivateOne()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push<AvantagesActivableListViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<AvantagesActivableListViewModel>()?.AvantagesActivableCount == 5, 15000));
+            var activable = session.ViewModel<AvantagesActivableListViewModel>();
+            List<AvantageActivableItemViewModel> Activable() => session.OnMain(() => activable.AvantagesActivableGroups.SelectMany(group => group).OfType<AvantageActivableItemViewModel>().ToList());
+            Assert.True(session.WaitUntil(() => Activable().Count >= 2), session.Screen());
+            session.Screen();
+            var items = Activable().Take(2).ToList();
+            foreach (var item in items)
+            {
+                Run(session, () => item.AddToCardCommand.Execute(null));
+                Assert.True(session.WaitUntil(() => !Activable().Contains(item)));
+            }
+
+            Run(session, () => Navigation.Push<AvantagesActivatedListViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<AvantagesActivatedListViewModel>()?.AvantagesActivatedList.Count == 2, 15000));
+            var activated = session.ViewModel<AvantagesActivatedListViewModel>();
+            Assert.Equal(items.Select(item => item.Id).OrderBy(id => id), session.OnMain(() => activated.AvantagesActivatedList.Select(item => item.Id).OrderBy(id => id).ToList()));
+
+            var first = session.OnMain(() => activated.AvantagesActivatedList.First());
+            // The cell's slide-away is the view's part; the headless host does not run awaited
+            // animations to their end, so the item is deactivated without it.
+            Run(session, () => first.DeactivateAvantageAnimationAsync = () => System.Threading.Tasks.Task.CompletedTask);
+            Run(session, () => first.DeactivateBonCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => activated.AvantagesActivatedList.Count) == 1));
+            // The deactivation is posted without being awaited: the server's list follows shortly.
+            var expected = items.Select(item => item.Id).Where(id => id != first.Id).OrderBy(id => id).ToList();
+            var onTheServer = ActivatedOnTheServer(session);
+            for (var attempt = 0; attempt < 20 && !onTheServer.SequenceEqual(expected); attempt++)
+            {
+                System.Threading.Thread.Sleep(250);
+                onTheServer = ActivatedOnTheServer(session);
+            }
+            Assert.Equal(expected, onTheServer);
+        }
+    }
+}
