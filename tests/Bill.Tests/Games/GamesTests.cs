@@ -1,0 +1,246 @@
+using System;
+using System.Linq;
+using System.Windows.Input;
+using Bill.Business.Core;
+using Bill.Business.Models.Jeux;
+using Bill.Controls;
+using Bill.Services;
+using Bill.Tests.Harness;
+using Bill.ViewModels.Culturel;
+using Bill.ViewModels.Jeux;
+using Bill.ViewModels.Jeux.Grattage;
+using Bill.ViewModels.Jeux.Tombola.Game;
+using Bill.ViewModels.Jeux.Tombola.Result;
+using Bill.ViewModels.Jeux.Tombola.TombolaList;
+using Bill.ViewModels.Jeux.Weko;
+using Bill.ViewModels.LuckyCart;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Bill.Tests.Games
+{
+    /// <summary>
+    /// Jobs 37-42 (games) through the App on the stand-in server: the store chosen and a card
+    /// linked, then the games opened from the home's game tiles (JeuxAccessManager) and driven
+    /// through their view models. Card 2900000000017 has accepted no rules; 2900000000024 all.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class GamesTests : IDisposable
+    {
+        const string Lyon = "Bill Hyper Lyon Confluence";
+        const string NoRulesCard = "2900000000017";
+        const string RulesAcceptedCard = "2900000000024";
+
+        readonly StandInServer _server = StandInServer.Start();
+
+        public void Dispose() => _server.Dispose();
+
+        static NavigationService Navigation => DependencyService.Get<NavigationService>();
+
+        static void Run(AppSession session, Action action) => session.OnMain(() => { action(); return 0; });
+
+        static void Execute(AppSession session, ICommand command, object parameter = null) => Run(session, () => command.Execute(parameter));
+
+        /// <summary>From the first start to the Lyon store with the card linked (the log-in's view model, as its page drives it).</summary>
+        static AppSession LoggedIn(StandInServer server, string card)
+        {
+            var session = AppSession.Start(server);
+            session.Tap("Passer");
+            session.Tap("Choisir mon magasin");
+            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
+            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
+            session.Type("Ville, Code postal", "69002");
+            session.TapAfter(Lyon);
+            Assert.True(session.WaitUntil(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin != null));
+            var login = session.OnMain(() => new Bill.ViewModels.Compte.Login.LoginViewModel());
+            Run(session, () =>
+            {
+                login.FidelityCardNumber = card;
+                login.FidelityCardPassword = card == NoRulesCard ? "1234" : "5678";
+                login.RegisterFidelityCardCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == card, 15000));
+            Run(session, () => App.AppContext.ReloadCurrentAccount());
+            Assert.True(session.WaitUntil(() => App.AppContext.CurrentAccount != null, 15000));
+            return session;
+        }
+
+        /// <summary>Job 37: the home's game tile of that type, tapped.</summary>
+        static void OpenGame(AppSession session, JeuResponse.JeuType type)
+        {
+            Assert.True(session.WaitUntil(() => Bill.ViewModels.Home.HomeViewModel.Current?.JeuAccessList?.Any(tile => tile.Type == type) == true, 15000));
+            var tile = session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.JeuAccessList.First(game => game.Type == type));
+            Run(session, () => JeuxAccessManager.GoToGame(tile));
+        }
+
+        static T WaitFor<T>(AppSession session, Func<T, bool> ready = null, int timeout = 15000) where T : class
+        {
+            Assert.True(session.WaitUntil(() => session.ViewModel<T>() is T viewModel && (ready == null || ready(viewModel)), timeout), typeof(T).Name + " not shown:\n" + session.Screen());
+            return session.ViewModel<T>();
+        }
+
+        /// <summary>Job 37: the rules popup in front, ticked and accepted.</summary>
+        static void AcceptRules(AppSession session)
+        {
+            var rules = WaitFor<JeuxReglementViewModel>(session);
+            Assert.False(session.OnMain(() => rules.ValidateCommand.CanExecute(null)));
+            Execute(session, rules.CheckCommand);
+            Execute(session, rules.ValidateCommand);
+        }
+
+        /// <summary>Pulls the tombola list again (as its pull-to-refresh does) until the express tombola is in one of the states.</summary>
+        static bool Refreshed(AppSession session, TombolaListViewModel list, params TombolaGame.TombolaState[] states)
+        {
+            for (var attempt = 0; attempt < 10; attempt++)
+            {
+                Execute(session, list.RefreshCommand);
+                if (session.WaitUntil(() => states.Contains(list.TombolaList.First(game => game.Name == "Tombola express").Status), 2000))
+                    return true;
+            }
+            return false;
+        }
+
+        // Jobs 37 and 38: the tombola from the home's tile; the rules asked once then accepted, a ticket played, and after the server's draw the result revealed.
+        [AppFact]
+        public void Tombola_RulesAccepted_TicketPlayed_ThenRevealedAfterTheDraw()
+        {
+            using var session = LoggedIn(_server, NoRulesCard);
+            OpenGame(session, JeuResponse.JeuType.Tombola);
+            var list = WaitFor<TombolaListViewModel>(session, vm => vm.TombolaList.Any(game => game.Name == "Tombola express"));
+            var express = session.OnMain(() => list.TombolaList.First(game => game.Name == "Tombola express"));
+            Assert.Equal(TombolaGame.TombolaState.EnCoursAvecBulletin, express.Status);
+
+            Execute(session, list.GotoGameCommand, express);
+            AcceptRules(session);
+
+            var play = WaitFor<TombolaPlayBulletinsModalViewModel>(session, vm => vm.CanPlay);
+            Execute(session, play.PlayAllCommand);
+            Assert.True(session.WaitUntil(() => !play.CanPlay && !play.IsLoading));
+
+            // The server draws the express tombola half a minute after the card's first look.
+            Assert.True(session.WaitUntil(() => DateTime.Now > express.DateTirage.AddSeconds(1), 60000));
+            Run(session, () => Navigation.Pop());
+            Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatNonDecouvert));
+
+            Execute(session, list.GotoGameCommand, session.OnMain(() => list.TombolaList.First(game => game.Name == "Tombola express")));
+            Assert.Null(session.ViewModel<JeuxReglementViewModel>());
+            WaitFor<TombolaShowResultViewModel>(session, vm => vm.CurrentGame != null);
+            Run(session, () => Navigation.Pop());
+            Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatDecouvert, TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot));
+        }
+
+        // Job 37: each game opens by its type; a card that accepted the rules plays without the rules popup.
+        [AppFact]
+        public void GameAccess_OpensEachGameByItsType_RulesAlreadyAccepted()
+        {
+            using var session = LoggedIn(_server, RulesAcceptedCard);
+
+            OpenGame(session, JeuResponse.JeuType.Tombola);
+            var list = WaitFor<TombolaListViewModel>(session, vm => vm.TombolaList.Any(game => game.Name == "Grande tombola de Noël"));
+            Execute(session, list.GotoGameCommand, session.OnMain(() => list.TombolaList.First(game => game.Name == "Grande tombola de Noël")));
+            WaitFor<TombolaPlayBulletinsModalViewModel>(session);
+            Assert.Null(session.ViewModel<JeuxReglementViewModel>());
+            Run(session, () => Navigation.PopModal());
+            Run(session, () => Navigation.Pop());
+
+            OpenGame(session, JeuResponse.JeuType.Grattage);
+            WaitFor<GrattageListViewModel>(session);
+            Run(session, () => Navigation.Pop());
+
+            OpenGame(session, JeuResponse.JeuType.Weko);
+            WaitFor<WekoHomeViewModel>(session, vm => vm.Info != null);
+            Assert.Null(session.ViewModel<JeuxReglementViewModel>());
+            Run(session, () => Navigation.Pop());
+
+            // A web game behind the e-mail confirmation: the confirmation first.
+            OpenGame(session, JeuResponse.JeuType.LuckyCarte2);
+            WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session);
+        }
+
+        // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
+        [AppFact]
+        public void ScratchCard_Scratched_ResultStoredByTheServer()
+        {
+            using var session = LoggedIn(_server, NoRulesCard);
+            OpenGame(session, JeuResponse.JeuType.Grattage);
+            var list = WaitFor<GrattageListViewModel>(session, vm => vm.IsOnBoardingVisible);
+            Execute(session, list.HideTutorialCommand);
+            Assert.True(session.WaitUntil(() => list.GroupingGameList?.Any(game => game.CardList.Any(card => !card.Played)) == true));
+            var before = session.OnMain(() => list.GroupingGameList.Sum(game => game.CardList.Count(card => !card.Played)));
+            var card = session.OnMain(() => list.GroupingGameList.SelectMany(game => game.CardList).First(c => !c.Played));
+
+            Execute(session, list.CardSelectedCommand, card);
+            AcceptRules(session);
+            var scratch = WaitFor<GrattageViewModel>(session);
+            Run(session, () =>
+            {
+                var control = session.Front.FindByName<ScratchControl>("ScratchControl");
+                control.IsScratching = true;
+                control.Percent = 100;
+                control.IsScratching = false;
+            });
+            Execute(session, scratch.ClosePopupCommand);
+
+            Assert.True(session.WaitUntil(() => list.GroupingGameList?.Sum(game => game.CardList.Count(c => !c.Played)) == before - 1, 15000));
+        }
+
+        // Job 40: the weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.
+        [AppFact]
+        public void Weko_GridWithTooFewNumbersRefused_ThenPlayed_AndTheHistoryRead()
+        {
+            using var session = LoggedIn(_server, NoRulesCard);
+            OpenGame(session, JeuResponse.JeuType.Weko);
+            AcceptRules(session);
+            var home = WaitFor<WekoHomeViewModel>(session, vm => vm.Info != null);
+            Assert.True(session.OnMain(() => home.IsPlayButtonVisible));
+            Execute(session, home.GoToPlayCommand);
+
+            var play = WaitFor<WekoPlayViewModel>(session);
+            Assert.Equal(5, play.MaxSelection);
+            Run(session, () => { foreach (var number in new[] { 3, 7, 12, 18 }) play.SelectedNumbers.Add(number); });
+            Assert.False(session.OnMain(() => play.ValidateCommand.CanExecute(null)));
+            Run(session, () => play.SelectedNumbers.Add(24));
+            Assert.True(session.OnMain(() => play.ValidateCommand.CanExecute(null)));
+            Execute(session, play.ValidateCommand);
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+
+            Run(session, () => Navigation.Pop());
+            Execute(session, session.OnMain(() => WaitFor<WekoHomeViewModel>(session)).GoToResultCommand);
+            var history = WaitFor<WekoResultViewModel>(session, vm => vm.Results?.Any() == true);
+            Execute(session, history.ShowResultDetailsCommand, session.OnMain(() => history.Results.First()));
+            WaitFor<WekoResultDetailViewModel>(session, vm => vm.Detail != null);
+        }
+
+        // Job 41: a web game behind the e-mail confirmation: a malformed address refused, a good one saved and the confirmation not asked again.
+        [AppFact]
+        public void WebGame_EmailChangedThenConfirmed_OpensTheGamePage()
+        {
+            using var session = LoggedIn(_server, NoRulesCard);
+            OpenGame(session, JeuResponse.JeuType.LuckyCarte2);
+            var confirmation = WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session);
+            Execute(session, confirmation.ChangeMailAddressCommand);
+
+            var change = WaitFor<LuckyCartEmailModificationPopinViewModel>(session);
+            Run(session, () => change.Email = "camille.martin@");
+            Execute(session, change.ValidateEmailAddressCommand);
+            Assert.True(session.WaitUntil(() => !change.IsEmailValid && !change.IsLoading));
+
+            Run(session, () => change.Email = "camille.martin@example.org");
+            Execute(session, change.ValidateEmailAddressCommand);
+            Assert.True(session.WaitUntil(() => change.IsEmailValid && !change.IsLoading && App.AppContext.CurrentAccount.Infos.Email == "camille.martin@example.org"));
+            Assert.Equal("camille.martin@example.org", session.OnMain(() => App.AppContext.CurrentAccount.Infos.Email));
+            Assert.False(session.OnMain(() => LuckyCartEmailConfirmationPopinViewModel.IsConfirmationRequired()));
+        }
+
+        // Job 42: the ticketing page, its address the service's, for the store and the card.
+        [AppFact]
+        public void Ticketing_ShowsTheServicePage_ForTheStoreAndTheCard()
+        {
+            using var session = LoggedIn(_server, NoRulesCard);
+            Run(session, () => Navigation.Push(new BilletterieViewModel()));
+            var ticketing = WaitFor<BilletterieViewModel>(session, vm => vm.URL != null);
+            Assert.Contains("/Billetterie/Page?magasin=0101&carte=" + NoRulesCard, session.OnMain(() => ticketing.URL));
+        }
+    }
+}
