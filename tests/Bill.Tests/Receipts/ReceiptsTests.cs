@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Bill.Business.Core;
 using Bill.Services;
@@ -6,6 +8,8 @@ using Bill.Tests.Harness;
 using Bill.ViewModels.CarteCadeau;
 using Bill.ViewModels.Compte.Login;
 using Bill.ViewModels.Scan;
+using Bill.ViewModels.Tickets;
+using Bill.ViewModels.Tickets.Facture;
 using Xamarin.Forms;
 using Xunit;
 
@@ -125,6 +129,131 @@ namespace Bill.Tests.Receipts
             session.Tap("button: Oui");
             Assert.True(session.WaitUntil(() => list.CarteCadeauItems.Count == 1 && !list.IsLoading), session.Screen());
             Assert.Equal(0m, list.SoldeTotal);
+        }
+        // ---- Job 33: receipts and invoices ----
+
+        /// <summary>The receipts screen (as the account page opens it) and the receipt of its date tab's row.</summary>
+        static TicketDetailViewModel OpenFirstReceipt(AppSession session)
+        {
+            var tabs = Open<TicketsTabsViewModel>(session);
+            Assert.True(session.WaitUntil(() => tabs.TicketsDateViewModel.TicketList != null), session.Screen());
+            var row = tabs.TicketsDateViewModel.TicketList.First();
+            Run(session, () => row.ShowDetailTicketCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketDetailViewModel>()?.TicketHtml != null), session.Screen());
+            return session.ViewModel<TicketDetailViewModel>();
+        }
+
+        [AppFact]
+        public void Receipts_ByDate_ShowTheLatestFour_AndOpenOne()
+        {
+            using var session = LoggedIn(_server);
+            var tabs = Open<TicketsTabsViewModel>(session);
+            Assert.True(session.WaitUntil(() => tabs.TicketsDateViewModel.TicketList != null), session.Screen());
+            Assert.Equal(4, tabs.TicketsDateViewModel.TicketList.Count);
+            Assert.True(tabs.TicketsDateViewModel.HasMoreTicket);
+            Assert.False(tabs.HasNoData);
+
+            var row = tabs.TicketsDateViewModel.TicketList.First();
+            Run(session, () => row.ShowDetailTicketCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketDetailViewModel>()?.TicketHtml != null), session.Screen());
+            var detail = session.ViewModel<TicketDetailViewModel>();
+            Assert.Equal(row.Montant, detail.Total);
+            Assert.Contains(row.MagasinName, detail.TicketHtml);
+            Assert.True(detail.IsFacturable);
+
+            Run(session, () => detail.GotoTicketFullscreenCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketZoomViewModel>() != null), session.Screen());
+            Assert.Equal(detail.TicketHtml, session.ViewModel<TicketZoomViewModel>().TicketHtml);
+        }
+
+        // The history's year, then month, lists that month's receipts only (this month and the two before).
+        [AppTheory]
+        [InlineData(0)]
+        [InlineData(1)]
+        [InlineData(2)]
+        public void Receipts_OfAMonth_FromTheHistory(int monthsAgo)
+        {
+            var month = DateTime.Today.AddMonths(-monthsAgo);
+            var french = new CultureInfo("fr-FR");
+            using var session = LoggedIn(_server);
+            var years = Open<TicketsHistoriqueViewModel>(session);
+            Assert.True(session.WaitUntil(() => years.DateList != null), session.Screen());
+
+            Run(session, () => years.DateSelectedCommand.Execute(month.Year.ToString(CultureInfo.InvariantCulture)));
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketsHistoriqueViewModel>()?.SelectedYear != null), session.Screen());
+            var months = session.ViewModel<TicketsHistoriqueViewModel>();
+            Run(session, () => months.DateSelectedCommand.Execute(month.ToString("MMMM", french)));
+
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketsListViewModel>()?.TicketList != null), session.Screen());
+            var list = session.ViewModel<TicketsListViewModel>();
+            Assert.All(list.TicketList, row => Assert.EndsWith(month.ToString("/MM/yyyy", french), row.DateDisplay));
+        }
+
+        // The receipts of one store (its row in the store tab): the store's only.
+        [AppFact]
+        public void Receipts_OfAStore()
+        {
+            using var session = LoggedIn(_server);
+            var list = new TicketsListViewModel();
+            list.AddParameter(TicketsListViewModel.magasinKey, "0102");
+            list.AddParameter(TicketsListViewModel.magasinNameKey, "Bill Super Lyon");
+            Run(session, () => Navigation.Push(list));
+            Assert.True(session.WaitUntil(() => list.TicketList != null), session.Screen());
+            Assert.Equal(3, list.TicketList.Count);
+            Assert.All(list.TicketList, row => Assert.NotEqual(App.AppContext.CurrentMagasin.Name, row.MagasinName));
+            Assert.Single(list.TicketList.Select(row => row.MagasinName).Distinct());
+        }
+
+        // Invoice of two lines: sent to the account's address, listed on the receipt, its PDF written;
+        // the invoiced lines cannot be chosen again.
+        [AppFact]
+        public void Receipt_InvoiceForTwoLines_GivesThePdf()
+        {
+            using var session = LoggedIn(_server);
+            var detail = OpenFirstReceipt(session);
+            Assert.Empty(detail.FactureList);
+
+            Run(session, () => detail.RequestFactureCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureItemsSelectionViewModel>() != null), session.Screen());
+            var lines = session.ViewModel<FactureItemsSelectionViewModel>();
+            Assert.False(lines.RequestFactureCommand.CanExecute(null));
+            Run(session, () =>
+            {
+                lines.FactureItemsList[0].SelectItemCommand.Execute(null);
+                lines.FactureItemsList[1].SelectItemCommand.Execute(null);
+                lines.RequestFactureCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureAddressSelectionViewModel>() != null), session.Screen());
+            var address = session.ViewModel<FactureAddressSelectionViewModel>();
+            Assert.True(address.RequestFactureCommand.CanExecute(null));
+            Run(session, () => address.RequestFactureCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()), session.Screen());
+            session.Tap("button: Envoyer");
+
+            Assert.True(session.WaitUntil(() => session.ViewModel<TicketDetailViewModel>() == detail && detail.FactureList?.Count == 1), session.Screen());
+            Run(session, () => detail.FactureList[0].ShowFactureCommand.Execute(null));
+            var pdf = Path.Combine(session.DataFolder, "Facture_" + detail.FactureList[0].Label.Split(' ').Last() + ".pdf");
+            Assert.True(session.WaitUntil(() => File.Exists(pdf)), string.Join(", ", Directory.GetFiles(session.DataFolder, "*.pdf", SearchOption.AllDirectories)));
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+
+            Run(session, () => detail.RequestFactureCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureItemsSelectionViewModel>() != null && session.ViewModel<FactureItemsSelectionViewModel>() != lines), session.Screen());
+            var again = session.ViewModel<FactureItemsSelectionViewModel>().FactureItemsList;
+            Assert.False(again[0].IsFacturable);
+            Assert.False(again[1].IsFacturable);
+            Assert.True(again.Skip(2).All(line => line.IsFacturable));
+        }
+
+        // Share: the paper receipt written as a PDF file.
+        [AppFact]
+        public void Receipt_Share_WritesItsPdf()
+        {
+            using var session = LoggedIn(_server);
+            var detail = OpenFirstReceipt(session);
+            Run(session, () => detail.ShareTicketCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => !detail.IsLoading && Directory.GetFiles(session.DataFolder, "Ticket_*.pdf", SearchOption.AllDirectories).Any()), session.Screen());
+            var pdf = Directory.GetFiles(session.DataFolder, "Ticket_*.pdf", SearchOption.AllDirectories).Single();
+            Assert.StartsWith("%PDF", File.ReadAllText(pdf));
         }
     }
 }

@@ -66,8 +66,7 @@ namespace Bill.ViewModels.Tickets
 
         public override void OnAppearing()
         {
-            base.OnAppearing();
-
+            // The filter is read before base.OnAppearing, which starts the load (OnAppearingAsync).
             var startDateParameter = Parameters.FirstOrDefault(parameter => parameter.Key == StartDateKey);
             var endDateParameter = Parameters.FirstOrDefault(parameter => parameter.Key == EndDateKey);
 
@@ -78,6 +77,7 @@ namespace Bill.ViewModels.Tickets
                 _endDate =  Convert.ToDateTime(endDateParameter.Value);
 
                 Title = string.Format(TextResources.TicketFacture_ListeTicket_Titre, $"{_startDate.Value.ToMonthName()} {_startDate.Value.Year}");
+                base.OnAppearing();
                 return;
             }
 
@@ -91,6 +91,8 @@ namespace Bill.ViewModels.Tickets
 
                 Title = string.Format(TextResources.TicketFacture_ListeTicket_Titre, _magasinName);
             }
+
+            base.OnAppearing();
         }
 
         public override Task OnAppearingAsync()
