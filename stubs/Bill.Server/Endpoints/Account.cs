@@ -186,7 +186,8 @@ namespace Bill.Server.Endpoints
                     ["LabelSoldeCarteFideliteHl"] = "Solde au dernier passage en caisse",
                     ["AfficherCompteurDePoints"] = false,
                     ["CompteurDePoints"] = new JsonArray(),
-                    ["Generosite"] = new JsonArray()
+                    // The first entry (TypeAvantage 0) is the year's total the savings pot shows.
+                    ["Generosite"] = new JsonArray(new JsonObject { ["Valeur"] = 0, ["TypeAvantage"] = 0, ["Date"] = DateTime.Today })
                 },
                 ["Optins"] = new JsonObject
                 {

@@ -161,7 +161,7 @@ namespace Bill.ViewModels.Compte.Login
                             () =>
                             {
                                 FidelityCardViewModel.Current?.RefreshUI();
-                                this.NavigationService.PopModal();
+                                this.NavigationService.PopModal(clearPopupStack: true);
                             });
                     },
                     errorHandler: this.HandlePCEErrors);

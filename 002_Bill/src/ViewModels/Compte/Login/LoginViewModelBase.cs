@@ -103,6 +103,7 @@ namespace Bill.ViewModels.Compte.Login
                 // set, since both steps follow the newly linked card.
                 await AppContext.Context.SetFidelityCardNumberAsync(cardNumber).ConfigureAwait(true);
                 await ReferentialsUtils.GetAndUpdateReferentials().ConfigureAwait(true);
+                await AppContext.Context.ReloadCurrentAccount().ConfigureAwait(true);
 
                 ShortcutHelper.SetShortcuts();
                 _firebaseStatisticService.SendEncartementDone();

@@ -1,4 +1,5 @@
 using Bill.Business.Services.Statistics;
+using Xamarin.Forms;
 using static Bill.Business.Services.Statistics.StatisticsInfo;
 
 namespace Bill.ViewModels.Compte.Login
@@ -8,6 +9,8 @@ namespace Bill.ViewModels.Compte.Login
     /// </Summary>
     public class PrimeTelechargementViewModel : PageViewModelBase
     {
+        public Command ClosePopupCommand => new Command(() => NavigationService.PopPopupAsync());
+
         #region Constructor
         /// <summary>
         /// The popup shown after a card is linked, when the server reports the user is eligible for
