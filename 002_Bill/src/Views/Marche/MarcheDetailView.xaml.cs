@@ -1,7 +1,7 @@
 using Bill.Controls.Navigation;
 using Xamarin.Forms.Xaml;
 using Bill.Business.Resources;
-using Bill.Business.Services.Navigation.Interfaces;
+using Bill.Services;
 using Bill.Controls;
 using Bill.Controls.Buttons;
 using Bill.Controls.Images;
@@ -50,7 +50,7 @@ public partial class MarcheDetailView : ContentPageBase
         }
 
         // The returned task is not awaited, so this override returns before the pop finishes.
-        DependencyService.Resolve<INavigationService>().PopAsync();
+        DependencyService.Resolve<NavigationService>().PopAsync();
     }
 
     /// <summary>
@@ -366,7 +366,7 @@ public partial class MarcheDetailView : ContentPageBase
         Grid.SetColumnSpan(addToMemoButton, 2);
         addToMemoButton.FontSize = (double)GetResource("FontSizeSubtitle1");
         addToMemoButton.FontFamily = (string)GetResource("SemiBoldFont");
-        addToMemoButton.SetValue(TextImageButton.ImageProperty, "bons_mesbons_listememo");
+        addToMemoButton.SetValue(TextImageButton.ImageSourceProperty, "bons_mesbons_listememo");
         // This binding and the command below go through the page's BindingContext, not the
         // product item.
         addToMemoButton.SetBinding(VisualElement.IsVisibleProperty, new Binding("BindingContext.AddedToMemo", converter: (IValueConverter)GetResource("BoolToReversedBoolConverter"), source: this));

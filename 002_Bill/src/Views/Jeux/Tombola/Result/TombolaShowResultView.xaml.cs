@@ -3,12 +3,9 @@ using Xamarin.Forms.Xaml;
 using System.Reactive;
 using System.Reactive.Linq;
 using System.Reactive.Subjects;
-using Bill.Interfaces.Services;
 using Bill.ViewModels.Jeux.Tombola.Result;
-using Bill.Resources;
 using Bill.Utils.Extensions;
 using Bill.Services;
-using Bill.Business.Services.Jeux.TombolaJeu;
 using System;
 using Bill.Controls.Images;
 using FFImageLoading.Forms;
@@ -30,6 +27,8 @@ namespace Bill.Views.Jeux.Tombola.Result
         {
             // Builds the layout from the XAML; named controls stay null until this runs.
             InitializeComponent();
+            // The prize cards are built by LoadPrizeItemTemplate, one tree per prize.
+            PrizesCarousel.ItemTemplate = new DataTemplate(LoadPrizeItemTemplate);
         }
 
         // Modele d'affichage d'un lot :
