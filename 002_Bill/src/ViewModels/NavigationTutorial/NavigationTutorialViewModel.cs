@@ -58,6 +58,10 @@ namespace Bill.ViewModels.NavigationTutorial
         private int CompleteStepDurationSeconds => IsDetailedMode ? CompleteStepDurationDetailedModeSeconds : CompleteStepDurationFirstLaunchSeconds;
         public bool IsDetailedMode { get; private set; }
         public CommandAsync SkipStepCommand => new CommandAsync(SkipStepAsync);
+        /// <summary>
+        /// The last step's exit button (detailed mode, which stays on that step): closes the tour.
+        /// </summary>
+        public Xamarin.Forms.Command GoBackCommand => new Xamarin.Forms.Command(() => NavigationService.PopModal());
 
         public NavigationTutorialViewModel(bool isDetailedMode, StatisticsInfo.Modules statisticModule = StatisticsInfo.Modules.Start) : base(statisticModule)
         {
