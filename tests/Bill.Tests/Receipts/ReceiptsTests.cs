@@ -7,6 +7,16 @@ using Bill.Services;
 using Bill.Tests.Harness;
 using Bill.ViewModels.CarteCadeau;
 using Bill.ViewModels.Compte.Login;
+using Bill.ViewModels.PriseRendezVous;
+using Bill.ViewModels.PriseRendezVous.CategoriesPrestations;
+using Bill.ViewModels.PriseRendezVous.MesRendezVous;
+using Bill.ViewModels.PriseRendezVous.MesRendezVous.Item;
+using Bill.ViewModels.PriseRendezVous.Prestations;
+using Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelection;
+using Bill.ViewModels.PriseRendezVous.PriseRendezVousConfirmed;
+using Bill.ViewModels.PriseRendezVous.PriseRendezVousContactDetails;
+using Bill.ViewModels.SAV;
+using Bill.ViewModels.SAV.DetailDossier;
 using Bill.ViewModels.Scan;
 using Bill.ViewModels.Tickets;
 using Bill.ViewModels.Tickets.Facture;
@@ -254,6 +264,146 @@ namespace Bill.Tests.Receipts
             Assert.True(session.WaitUntil(() => !detail.IsLoading && Directory.GetFiles(session.DataFolder, "Ticket_*.pdf", SearchOption.AllDirectories).Any()), session.Screen());
             var pdf = Directory.GetFiles(session.DataFolder, "Ticket_*.pdf", SearchOption.AllDirectories).Single();
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));
+        }
+        // ---- Jobs 34-35: appointments ----
+
+        /// <summary>What the host prints (the device's share sheet, dialer, maps, calendar) while action runs.</summary>
+        static string Printed(AppSession session, Action action)
+        {
+            var previous = Console.Out;
+            var printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                Run(session, action);
+                session.WaitUntil(() => true);
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
+            return printed.ToString();
+        }
+
+        /// <summary>The free slots of the upkeep service "Vidange" at the Confluence car centre, as the booking's date step shows them.</summary>
+        static PrestationDateAndTimeSelectionViewModel OpenSlots(AppSession session)
+        {
+            // As the brand page's appointment button starts a booking.
+            Run(session, () =>
+            {
+                PriseRendezVousViewModelData.ResetData();
+                PriseRendezVousViewModelData.ConceptData.ConceptId = "C-0101-1";
+                PriseRendezVousViewModelData.ConceptData.ConceptName = "Centre auto Confluence";
+                Navigation.Push<PrestationsCategoriesViewModel>();
+            });
+            Assert.True(session.WaitUntil(() => session.ViewModel<PrestationsCategoriesViewModel>()?.PrestationCategoriesList.Count == 3), session.Screen());
+            var category = session.ViewModel<PrestationsCategoriesViewModel>().PrestationCategoriesList.Single(c => c.Id == "CAT-ENTRETIEN");
+            Run(session, () => category.SelectCategoryCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<PrestationsViewModel>()?.PrestationList.Any() == true), session.Screen());
+            var service = session.ViewModel<PrestationsViewModel>().PrestationList.Single(p => p.Id == "PRE-VIDANGE");
+            Run(session, () => service.GotoPrestationHoraireSelectionCommand.Execute(service));
+            Assert.True(session.WaitUntil(() => session.ViewModel<PrestationDateAndTimeSelectionViewModel>()?.IsLoaded == true
+                && session.ViewModel<PrestationDateAndTimeSelectionViewModel>().PrestationDateChoiceList != null), session.Screen());
+            return session.ViewModel<PrestationDateAndTimeSelectionViewModel>();
+        }
+
+        static DateTime[] Offered(PrestationDateAndTimeSelectionViewModel slots) =>
+            slots.PrestationDateChoiceList.SelectMany(day => day.TimeChoiceList ?? new System.Collections.Generic.List<PrestationTimeItemViewModel>()).Select(time => time.Time).ToArray();
+
+        /// <summary>Books the first free slot with the account's details and a vehicle: the confirmation.</summary>
+        static PriseRendezVousConfirmedViewModel Book(AppSession session, PrestationDateAndTimeSelectionViewModel slots, out DateTime slot)
+        {
+            var day = slots.PrestationDateChoiceList.FindIndex(d => d.HasTimeAvailable);
+            Run(session, () => slots.DateSelectorIndex = day);
+            var time = slots.PrestationDateChoiceList[day].TimeChoiceList.First();
+            slot = time.Time;
+            Assert.False(slots.ValidateCommand.CanExecute(null));
+            Run(session, () =>
+            {
+                slots.SelectTimeCommand.Execute(time);
+                slots.ValidateCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => session.ViewModel<PriseRendezVousContactDetailsViewModel>()?.IsLoaded == true), session.Screen());
+            var contact = session.ViewModel<PriseRendezVousContactDetailsViewModel>();
+            // Contact details come from the account; the vehicle is typed.
+            Assert.False(string.IsNullOrEmpty(contact.Email));
+            Run(session, () =>
+            {
+                if (string.IsNullOrEmpty(contact.MobileNumber))
+                    contact.MobileNumber = "0612345678";
+                contact.Immatriculation = "AB-123-CD";
+                contact.MarqueModel = "Renault Clio";
+            });
+            Assert.True(contact.ComfirmRendezVousCommand.CanExecute(null), contact.Email + " " + contact.MobileNumber + " " + contact.PhoneNumber + " " + contact.PostalCode + " " + contact.City);
+            Run(session, () => contact.ComfirmRendezVousCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<PriseRendezVousConfirmedViewModel>() != null), session.Screen() + string.Join(";", session.Alerts));
+            return session.ViewModel<PriseRendezVousConfirmedViewModel>();
+        }
+
+        // Job 34: a free slot booked; the confirmation adds it to the calendar; the slot is no longer offered.
+        [AppFact]
+        public void Appointment_BookASlot_ThenItIsTaken()
+        {
+            using var session = LoggedIn(_server);
+            var slots = OpenSlots(session);
+            var confirmed = Book(session, slots, out var slot);
+            Assert.Contains("Vidange", confirmed.PrestationTitle);
+            Assert.False(string.IsNullOrEmpty(confirmed.IcsString));
+
+            Assert.Contains("calendar app: new event", Printed(session, () => confirmed.AddToCalendarCommand.Execute(null)));
+
+            var again = OpenSlots(session);
+            Assert.DoesNotContain(slot, Offered(again));
+        }
+
+        // Job 35: my appointments (upcoming and past); share, call, directions; cancel frees the slot.
+        [AppFact]
+        public void MyAppointments_UpcomingAndPast_Cancel()
+        {
+            using var session = LoggedIn(_server);
+            Book(session, OpenSlots(session), out var slot);
+
+            var mine = Open<MesRendezVousViewModel>(session);
+            Assert.True(session.WaitUntil(() => !mine.IsLoading && mine.RendezVousList.Any()), session.Screen());
+            Assert.Contains(mine.RendezVousList, item => item.StatusPriseRendezVous == StatusPriseRendezVous.Passed);
+            var upcoming = mine.RendezVousList.Where(item => item.StatusPriseRendezVous == StatusPriseRendezVous.Upcoming).ToList();
+            var booked = Assert.Single(upcoming, item => item.IdPrestation == "PRE-VIDANGE");
+            Assert.True(upcoming.First().IsHeaderVisible);
+
+            Assert.Contains("[share]", Printed(session, () => booked.ShareRendezVousCommand.Execute(booked)));
+            Assert.Contains(booked.ConceptPhoneNumber.Replace(" ", ""), Printed(session, () => booked.CallConceptCommand.Execute(booked)).Replace(" ", ""));
+            Assert.NotEqual("", Printed(session, () => booked.DirectionConceptCommand.Execute(booked)).Trim());
+
+            Run(session, () => ((System.Windows.Input.ICommand)booked.CancelRendezVousCommand).Execute(booked));
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()), session.Screen());
+            session.Tap("button: Oui");
+            Assert.True(session.WaitUntil(() => !mine.IsLoading && !mine.RendezVousList.Any(item => item.IdRendezVous == booked.IdRendezVous && item.StatusPriseRendezVous == StatusPriseRendezVous.Upcoming)), session.Screen());
+
+            Assert.Contains(slot, Offered(OpenSlots(session)));
+        }
+
+        // ---- Job 36: after-sales cases ----
+
+        [AppFact]
+        public void AfterSales_ListAndCaseTimeline()
+        {
+            using var session = LoggedIn(_server);
+            var list = Open<ListDossierViewModel>(session);
+            Assert.True(session.WaitUntil(() => !list.IsLoading && list.DossierList.Any()), session.Screen());
+            Assert.Contains(list.DossierList, dossier => dossier.IsClosed);
+            var open = list.DossierList.First(dossier => !dossier.IsClosed);
+            Assert.True(open.IsHeaderVisible);
+
+            Run(session, () => open.GoToDetailDossierCommand.Execute(open));
+            Assert.True(session.WaitUntil(() => session.ViewModel<DetailDossierViewModel>()?.StepList.Any() == true), session.Screen());
+            var detail = session.ViewModel<DetailDossierViewModel>();
+            Assert.True(detail.IsDossierEnCours);
+            Assert.True(detail.StepList.First().IsFirstItem);
+            Assert.True(detail.StepList.Last().IsLastItemAndIsInProgress);
+
+            Run(session, () => detail.GoToFullscreenCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FullscreenDossierViewModel>() != null), session.Screen());
+            Assert.Equal(open.CaseNumber, session.ViewModel<FullscreenDossierViewModel>().Dossier.CaseNumber);
         }
     }
 }
