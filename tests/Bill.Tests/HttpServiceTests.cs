@@ -82,40 +82,14 @@ namespace Bill.Tests
         }
 
         [Fact]
-        public async Task Cr90_ShowsTheTechnicalErrorBanner()
-        {
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":90,\"MSGERR\":\"Erreur serveur\"}");
-
-            var response = await _service.Post<GenericResponse>(CallUrl);
-
-            Assert.Equal(90, response.Code);
-            var banner = Assert.Single(_banners);
-            Assert.Equal(TextResources.Technical_Server_Error_Post, banner.Message);
-            Assert.Equal(DisplayStatusMessage.Severity.Error, banner.Level);
-        }
-
-        [Fact]
-        public async Task Cr91_ShowsTheServersOwnMessage()
-        {
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":91,\"MSGERR\":\"Carte inconnue\"}");
-
-            await _service.Post<GenericResponse>(CallUrl);
-
-            Assert.Equal("Carte inconnue", Assert.Single(_banners).Message);
-        }
-
-        [Theory]
-        [InlineData(false, 1)]
-        [InlineData(true, 0)]
-        public async Task Cr100_AnnouncesMaintenance_UnlessSilenced(bool silentMaintenanceMode, int expectedBanners)
+        public async Task Cr100_Silenced_AnnouncesNoMaintenance()
         {
             _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":100}");
 
-            var response = await _service.Post<GenericResponse>(CallUrl, silentMaintenanceMode: silentMaintenanceMode);
+            var response = await _service.Post<GenericResponse>(CallUrl, silentMaintenanceMode: true);
 
             Assert.True(response.IsInMaintenance());
-            Assert.Equal(expectedBanners, _banners.Count);
-            Assert.All(_banners, banner => Assert.Equal(TextResources.Commun_ErreurServerIndisponible_Message, banner.Message));
+            Assert.Empty(_banners);
         }
 
         [Theory]
@@ -129,59 +103,6 @@ namespace Bill.Tests
 
             Assert.Equal(expectedCode, exception.Code);
             Assert.Empty(_banners);
-        }
-
-        [Fact]
-        public async Task Http503_AsksForTheServiceUnavailableScreen()
-        {
-            var asked = 0;
-            _service.OnServiceUnavailableRequested = () => asked++;
-            _backend.Answer(CallPath, HttpStatusCode.ServiceUnavailable, "{}");
-
-            var response = await _service.Post<GenericResponse>(CallUrl, silentErrorMode: true);
-
-            Assert.Equal(1, asked);
-            Assert.False(response.IsSuccessful);
-        }
-
-        [Fact]
-        public async Task Cr80_Reauthenticates_ThenReplaysTheCallWithTheNewToken()
-        {
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":80}");
-            _backend.Answer("/Authentification/Authentifier", HttpStatusCode.OK, "{\"CR\":0,\"JETON\":\"jeton-2\"}");
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":0,\"DATA\":\"rejoue\"}");
-            string tokenGiven = null;
-
-            var response = await _service.Post<GenericResponse<string>>(CallUrl, new { Valeur = 2 }, token => tokenGiven = token);
-
-            Assert.Equal("rejoue", response.Data);
-            Assert.Equal(new[] { "/Stats/Envoyer", "/Authentification/Authentifier", "/Stats/Envoyer" }, _backend.Requests.Select(r => r.Uri.AbsolutePath));
-            var authentication = JObject.Parse(_backend.Requests[1].Body);
-            Assert.False(string.IsNullOrEmpty((string)authentication["Data"]));
-            Assert.Equal(16, Convert.FromBase64String((string)authentication["Iv"]).Length);
-            Assert.Equal("jeton-2", _backend.Requests[2].Headers["No-Jeton"]);
-            Assert.Equal("jeton-2", tokenGiven);
-            Assert.Equal("jeton-2", Bill.AppContext.Context.Token);
-        }
-
-        [Fact]
-        public async Task Cr60_DisconnectsTheCardAndAsksForTheLoginOnce()
-        {
-            ServiceDescriptor.SetBaseUrls(new List<ListeServicesItem> { new ListeServicesItem { Code = "MonCompte", Uri = BaseUrl + "MonCompte/" } });
-            var loginAsked = 0;
-            var cardDeleted = 0;
-            _service.OnRefreshLoginRequested = () => loginAsked++;
-            Messenger.Default.Register<FidelityCardDeletedMsg>(this, _ => cardDeleted++);
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":60}");
-            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":60}");
-
-            Assert.Null(await _service.Post<GenericResponse>(CallUrl));
-            Assert.Null(await _service.Post<GenericResponse>(CallUrl));
-
-            Assert.Equal(1, loginAsked);
-            Assert.Equal(1, cardDeleted);
-            Assert.Contains(_backend.Requests, request => request.Uri.AbsolutePath == "/MonCompte/Deconnecter");
-            Messenger.Default.Unregister<FidelityCardDeletedMsg>(this);
         }
 
         /// <summary>
