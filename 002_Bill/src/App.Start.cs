@@ -77,6 +77,9 @@ namespace Bill
             // earlier install left in the secure storage. The version is then kept, so a later
             // start finds the chosen store and InitializeAsync can tell an update.
             var appContext = AppContext;
+            // The app starts in the foreground; OnSleep/OnResume and the tab page's later
+            // appearances follow it (the queue tickets' refresh runs only in the foreground).
+            appContext.IsInForeground = true;
             if (CacheService.Current.GetMobileVersion() == null)
             {
                 CacheService.Current.UpdateCurrentCacheMobileVersion();

@@ -273,12 +273,17 @@ namespace Bill.Services
         }
 
         /// <summary>
-        /// Goes one screen back: in the current tab, else out of the open modal, else off the page
-        /// stack.
+        /// Goes one screen back: off a page pushed over the tabs, else in the current tab, else out of
+        /// the open modal, else off the page stack.
         /// </summary>
         public void Pop(bool isAnimated = true)
         {
-            if (HasViewFromTabControl())
+            // A page pushed over the tabs (no modal open) is what the user sees: it goes first.
+            if (_currentModalType == null && _navigation?.NavigationStack.Count > 1)
+            {
+                ThreadHelper.InvokeOnUIThread(() => PopAsync(isAnimated).FireAndForget());
+            }
+            else if (HasViewFromTabControl())
             {
                 PopViewFromTabControl();
             }

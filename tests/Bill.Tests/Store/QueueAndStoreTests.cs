@@ -1,0 +1,131 @@
+using System;
+using System.Linq;
+using Bill.Business.Models.FileAttente;
+using Bill.Business.Resources;
+using Bill.Services;
+using Bill.Tests.Harness;
+using Bill.Tests.Home;
+using Bill.ViewModels.FileAttente;
+using Bill.ViewModels.Home;
+using Bill.ViewModels.Magasin;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Bill.Tests.Store
+{
+    /// <summary>
+    /// Jobs 16, 20, 21 and 22 through the app on the stand-in server: favourite fuels on the home,
+    /// the store's partner sites and shops, the customer chat, the queue tickets.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class QueueAndStoreTests : IDisposable
+    {
+        // In the Lyon store (45.7406, 4.8157) and in Paris, far from it.
+        private const double InStoreLatitude = 45.7410, InStoreLongitude = 4.8160;
+        private const double ParisLatitude = 48.8552, ParisLongitude = 2.3725;
+
+        private readonly StandInServer _server = StandInServer.Start();
+        public void Dispose() => _server.Dispose();
+
+        private static T TabTop<T>(AppSession session) where T : class =>
+            session.OnMain(() => DependencyService.Get<NavigationService>().GetTabControlStack().LastOrDefault()?.BindingContext as T);
+
+        private static void Run(AppSession session, Action action) => session.OnMain(() => { action(); return true; });
+
+        private static FilesAttenteViewModel OpenTheQueues(AppSession session)
+        {
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current?.HomeInformation != null));
+            Run(session, () => HomeViewModel.Current.ShowFileAttenteCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => TabTop<FilesAttenteViewModel>(session)?.FilesAttenteList != null));
+            return TabTop<FilesAttenteViewModel>(session);
+        }
+
+        /// <summary>Job 22: take a ticket in the store, see the queue move up, cancel it.</summary>
+        [AppFact]
+        public void QueueTicket_Taken_Advances_ThenCanceled()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
+            var queues = OpenTheQueues(session);
+            Assert.Equal(new[] { "Boucherie", "Fromagerie" }, queues.FilesAttenteList.Select(file => file.Name));
+            Assert.Contains("Boucherie", session.Screen());
+
+            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
+            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+            Assert.False(detail.HasTicket);
+
+            session.Tap(TextResources.File_Ecran_BoutonReservation);
+            Assert.True(session.WaitUntil(() => detail.HasTicket && detail.TicketFileAttente != null));
+            var ahead = session.OnMain(() => detail.TicketFileAttente.PeopleCount);
+            Assert.True(ahead > 0);
+
+            // The counter calls the next customer every 20 s; the screen polls every 10 s.
+            Assert.True(session.WaitUntil(() => detail.TicketFileAttente.PeopleCount < ahead, 45000));
+
+            Run(session, () => detail.CancelTicketCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()));
+            session.Tap(TextResources.Commun_PopUp_Oui);
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>() == null));
+            Assert.True(session.WaitUntil(() => TabTop<FilesAttenteViewModel>(session)?.HasTickets == false, 20000));
+        }
+
+        /// <summary>Job 22's rule: far from the store the screen asks first; quitting refuses it.</summary>
+        [AppFact]
+        public void QueueTickets_OutOfTheStore_AreRefusedWhenQuitting()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: ParisLatitude, longitude: ParisLongitude);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current?.HomeInformation != null));
+            Run(session, () => HomeViewModel.Current.ShowFileAttenteCommand.Execute(null));
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()));
+            Assert.Contains(string.Format(TextResources.GeolocationPopin_Dialog_DistanceMessage, HomeStoreQueueTests.Lyon), session.Alerts.Last());
+            session.Tap(TextResources.GeolocationPopin_Dialog_Quitter);
+
+            Assert.True(session.WaitUntil(() => TabTop<HomeViewModel>(session) != null));
+        }
+
+        /// <summary>Job 16: favourite fuels picked on the home, kept, and their prices shown.</summary>
+        [AppFact]
+        public void FavouriteFuels_PickedOnTheHome_ShowTheirPrices()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current?.StationServiceList?.Any() == true));
+
+            session.Tap(TextResources.Home_CarburantInconnu_Bouton);
+            Assert.True(session.WaitUntil(() => session.Front?.GetType().Name == "CarburantSelectPopinView"));
+            session.Tap("Gazole");
+            session.Tap("SP98");
+            session.Tap(TextResources.Home_CarburantPopin_Appliquer);
+
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current.HasFavoriteCarburant));
+            var station = session.OnMain(() => HomeViewModel.Current.StationServiceList.First());
+            Assert.Equal(new[] { "Gazole", "SP98" }, station.CarburantFavorisItemViewModels.Select(fuel => fuel.Title));
+            var screen = session.Screen();
+            Assert.Contains("1,659", screen);
+            Assert.Contains("1,819", screen);
+            Assert.Equal(new[] { "Gazole", "SP98" }, session.OnMain(() => Bill.Business.Services.CacheService.Current.GetDataIfExistAsync<System.Collections.Generic.List<string>>("CarburantFavorisKey")).GetAwaiter().GetResult());
+        }
+
+        /// <summary>Jobs 20 and 21: from the store page, the partner sites, a partner shop and the chat.</summary>
+        [AppFact]
+        public void StorePage_PartnerSites_Shop_AndChat()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current != null));
+            Run(session, () => HomeViewModel.Current.GoToMagasinCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MagasinViewModel>()?.Magasin != null));
+            var store = session.ViewModel<MagasinViewModel>();
+
+            Run(session, () => store.GoToSiteEnseigneCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Bill Voyages")));
+            session.Do("back");
+
+            Run(session, () => store.GoToConceptCommand.Execute(store.Magasin.Concepts.First()));
+            Assert.True(session.WaitUntil(() => session.ViewModel<ConceptViewModel>() != null && session.Screen().Contains("Centre auto Confluence")));
+            session.Do("back");
+
+            Run(session, () => store.GotoChatClientCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("service=ChatClient&magasin=0101")));
+        }
+    }
+}
