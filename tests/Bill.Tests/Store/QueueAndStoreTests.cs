@@ -84,6 +84,38 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => TabTop<HomeViewModel>(session) != null));
         }
 
+        /// <summary>Job 23: the self-scanning web page of the store, and a scan passed to it.</summary>
+        [AppFact]
+        public void SelfScanning_ShowsTheStoresPage_AndPassesTheScans()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current?.HomeInformation != null));
+            string script = null;
+            MessagingCenter.Subscribe<Bill.ViewModels.ScanAchat.ScanAchatViewModel, string>(this, "ExecuteJS", (sender, js) => script = js);
+            try
+            {
+                Run(session, () => HomeViewModel.Current.ShowScanAchatCommand.Execute(null));
+                Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.ScanAchat.ScanAchatViewModel>()?.UrlToNav != null));
+                var scanAchat = session.ViewModel<Bill.ViewModels.ScanAchat.ScanAchatViewModel>();
+                Assert.Contains("service=ScanAchat&magasin=0101", scanAchat.UrlToNav);
+
+                Run(session, () => scanAchat.ClickOnScanButtonCommand.Execute(null));
+                Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Scan.PageModalScanViewModel>() != null));
+                session.Tap(TextResources.Scan_ScanControle_Saisie);
+                var entry = System.Text.RegularExpressions.Regex.Match(session.Screen(), @"\[(\d+)\] entry");
+                session.Do("type " + entry.Groups[1].Value + " 3017620422003");
+                session.Tap(TextResources.Commun_PopUp_OK);
+
+                Assert.True(session.WaitUntil(() => script != null));
+                Assert.Equal("NotifierScan(\"3017620422003\");", script);
+                Assert.NotNull(session.ViewModel<Bill.ViewModels.ScanAchat.ScanAchatViewModel>());
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<Bill.ViewModels.ScanAchat.ScanAchatViewModel, string>(this, "ExecuteJS");
+            }
+        }
+
         /// <summary>Job 16: favourite fuels picked on the home, kept, and their prices shown.</summary>
         [AppFact]
         public void FavouriteFuels_PickedOnTheHome_ShowTheirPrices()
