@@ -2,6 +2,9 @@ using System;
 using System.Linq;
 using Bill.Business.Core;
 using Bill.Tests.Harness;
+using Bill.Services;
+using Bill.ViewModels.Compte.Login;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Bill.Tests.Home
@@ -53,6 +56,31 @@ namespace Bill.Tests.Home
             Assert.Contains(Lyon, session.Screen());
             var state = session.OnMain(() => App.AppContext.CurrentMagasinStateText);
             Assert.Contains(state, new[] { Bill.Business.Resources.TextResources.Home_Horaire_Ouvert, Bill.Business.Resources.TextResources.Home_Horaire_OuvreProchainement, Bill.Business.Resources.TextResources.Home_Horaire_Fermeture });
+        }
+
+        /// <summary>Job 15: once the card is linked (job 4's log-in), the home shows its last receipt.</summary>
+        [AppFact]
+        public void Home_OfALinkedCard_ShowsItsLastReceipt()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => Bill.ViewModels.Home.HomeViewModel.Current?.HomeInformation != null));
+            Assert.Null(session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.LastTicketItem));
+
+            session.OnMain(() => { DependencyService.Get<NavigationService>().PushModal<PreLoginViewModel>(); return true; });
+            Assert.True(session.WaitUntil(() => session.ViewModel<PreLoginViewModel>() != null));
+            session.OnMain(() => { session.ViewModel<PreLoginViewModel>().AddFidelityCardCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => session.ViewModel<LoginViewModel>() != null));
+            var login = session.ViewModel<LoginViewModel>();
+            session.OnMain(() =>
+            {
+                login.FidelityCardNumber = "2900000000017";
+                login.FidelityCardPassword = "1234";
+                login.RegisterFidelityCardCommand.Execute(null);
+                return true;
+            });
+
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.LastTicketItem) != null, 20000));
+            Assert.Equal("0101-20261211-0042", session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.HomeInformation.LastTicket.Id));
         }
 
         /// <summary>Jobs 17 and 19: the store page from the home's header, then its plan.</summary>
