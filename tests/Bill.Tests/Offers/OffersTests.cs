@@ -8,6 +8,7 @@ using Bill.ViewModels.Avantages.Activated;
 using Bill.ViewModels.Avantages.Activation;
 using Bill.ViewModels.Avantages.Activation.Item;
 using Bill.ViewModels.Compte.Login;
+using Bill.ViewModels.ListeMemo;
 using Xamarin.Forms;
 using Xunit;
 
@@ -113,6 +114,60 @@ namespace Bill.Tests.Offers
                 onTheServer = ActivatedOnTheServer(session);
             }
             Assert.Equal(expected, onTheServer);
+        }
+
+        /// <summary>
+        /// Job 30: two typed items added (an empty entry adds nothing), one ticked; the list is
+        /// synced to the memo site, so the same card on a new device finds it, with the tick.
+        /// </summary>
+        [AppFact]
+        public void ShoppingList_TypedItemsAndATick_AreFoundOnANewDevice()
+        {
+            using (var session = LoggedIn(_server))
+            {
+                Run(session, () => Navigation.Push<ListeMemoViewModel>());
+                Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                var list = session.ViewModel<ListeMemoViewModel>();
+
+                foreach (var text in new[] { "", "Lait demi-écrémé", "Pain de campagne" })
+                {
+                    Run(session, () => list.AddItemRequestCommand.Execute(null));
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoAddViewModel>() != null));
+                    var add = session.ViewModel<ListeMemoAddViewModel>();
+                    Run(session, () =>
+                    {
+                        add.SearchString = text;
+                        add.AddCurrentSearchCommand.Execute(null);
+                    });
+                    if (text == "")
+                    {
+                        // Nothing is added and the add screen stays open.
+                        Assert.False(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null, 1000));
+                        Run(session, () => Navigation.Pop());
+                    }
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                }
+
+                Assert.True(session.WaitUntil(() => session.OnMain(() => list.MemoList.Count) == 2));
+                var milk = session.OnMain(() => list.MemoList.Single(entry => entry.EntryName == "Lait demi-écrémé"));
+                Run(session, () =>
+                {
+                    milk.IsSelected = true;
+                    list.IsSelectedChangedCommand.Execute(milk);
+                });
+                Assert.True(session.WaitUntil(() => session.OnMain(() => list.IsAnyItemSelected)));
+                // The tick reaches the memo site before the device is left.
+                System.Threading.Thread.Sleep(2000);
+            }
+
+            using var other = LoggedIn(_server);
+            Run(other, () => Navigation.Push<ListeMemoViewModel>());
+            Assert.True(other.WaitUntil(() => other.ViewModel<ListeMemoViewModel>() != null));
+            var found = other.ViewModel<ListeMemoViewModel>();
+            Run(other, () => found.RefreshCommand.Execute(null));
+            Assert.True(other.WaitUntil(() => other.OnMain(() => found.MemoList.Count) == 2, 15000));
+            Assert.Equal(new[] { ("Lait demi-écrémé", true), ("Pain de campagne", false) },
+                other.OnMain(() => found.MemoList.Select(entry => (entry.EntryName, entry.IsSelected)).OrderBy(entry => entry.EntryName).ToArray()));
         }
     }
 }
