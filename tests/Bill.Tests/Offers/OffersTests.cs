@@ -9,6 +9,7 @@ using Bill.ViewModels.Avantages.Activation;
 using Bill.ViewModels.Avantages.Activation.Item;
 using Bill.ViewModels.Compte.Login;
 using Bill.ViewModels.ListeMemo;
+using Bill.ViewModels.Prospectus.Catalogue;
 using Xamarin.Forms;
 using Xunit;
 
@@ -168,6 +169,31 @@ namespace Bill.Tests.Offers
             Assert.True(other.WaitUntil(() => other.OnMain(() => found.MemoList.Count) == 2, 15000));
             Assert.Equal(new[] { ("Lait demi-écrémé", true), ("Pain de campagne", false) },
                 other.OnMain(() => found.MemoList.Select(entry => (entry.EntryName, entry.IsSelected)).OrderBy(entry => entry.EntryName).ToArray()));
+        }
+
+        /// <summary>Job 25: the catalogues of the store, one opened in the reader, its second page shown from the mosaic.</summary>
+        [AppFact]
+        public void Catalogue_OpenedInTheReader_TurnsToItsSecondPage()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push<ProspectusListViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<ProspectusListViewModel>()?.Prospectus.Any(item => !item.IsOnlineProspectus) == true, 15000));
+            var catalogue = session.OnMain(() => session.ViewModel<ProspectusListViewModel>().Prospectus.First(item => !item.IsOnlineProspectus));
+
+            Run(session, () => catalogue.ProspectusTappedCommand.Execute(catalogue));
+            Assert.True(session.WaitUntil(() => session.ViewModel<ProspectusReaderViewModel>()?.Prospectus?.Pages?.Length > 1, 15000));
+            var reader = session.ViewModel<ProspectusReaderViewModel>();
+            Assert.Equal(catalogue.Titre, session.OnMain(() => reader.Titre));
+
+            // The reader opens on the pager; its mosaic shows every page.
+            Assert.True(session.OnMain(() => reader.IsPager));
+            Run(session, () => reader.SwitchModeCommand.Execute(null));
+            Assert.True(session.OnMain(() => reader.IsMosaic));
+            var second = session.OnMain(() => reader.Prospectus.Pages[1]);
+            Run(session, () => reader.PageTappedCommand.Execute(second));
+            Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
+            Assert.True(session.OnMain(() => reader.IsPager));
         }
     }
 }
