@@ -9,6 +9,8 @@ using Bill.ViewModels.Avantages.Activation;
 using Bill.ViewModels.Avantages.Activation.Item;
 using Bill.ViewModels.Compte.Login;
 using Bill.ViewModels.ListeMemo;
+using Bill.ViewModels.InfoProduit;
+using Bill.ViewModels.Scan;
 using Bill.ViewModels.Prospectus.Catalogue;
 using Xamarin.Forms;
 using Xunit;
@@ -194,6 +196,39 @@ namespace Bill.Tests.Offers
             Run(session, () => reader.PageTappedCommand.Execute(second));
             Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
             Assert.True(session.OnMain(() => reader.IsPager));
+        }
+
+        /// <summary>
+        /// Jobs 26 and 27: a product's EAN scanned opens its sheet (name, price), which adds it to
+        /// the shopping list; a code the server does not know is answered with its message.
+        /// </summary>
+        [AppFact]
+        public void Scan_ProductCode_OpensItsSheet_WhichAddsItToTheList()
+        {
+            using var session = LoggedIn(_server);
+            var scan = session.OnMain(() => new InfoProduitScanViewModel());
+
+            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "3250390000013", BarcodeFormat = "EAN_13" }));
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
+            var sheet = session.ViewModel<InfoProduitViewModel>();
+            Assert.Equal("Lait demi-écrémé Bill 1 L", session.OnMain(() => sheet.InfoProduit.Libelle));
+            Assert.Contains("Lait demi-écrémé Bill 1 L", session.Screen());
+
+            Run(session, () => sheet.AddProductToMemoCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => sheet.AddedToMemo)));
+            Assert.Contains(session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()),
+                text => text.Contains("Lait demi-écrémé Bill 1 L"));
+        }
+
+        [AppFact]
+        public void Scan_UnknownCode_ShowsTheServersMessage()
+        {
+            using var session = LoggedIn(_server);
+            var scan = session.OnMain(() => new InfoProduitScanViewModel());
+
+            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "1234567890128", BarcodeFormat = "EAN_13" }));
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+            Assert.Null(session.ViewModel<InfoProduitViewModel>());
         }
     }
 }
