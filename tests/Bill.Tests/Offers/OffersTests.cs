@@ -9,6 +9,9 @@ using Bill.ViewModels.Avantages.Activation;
 using Bill.ViewModels.Avantages.Activation.Item;
 using Bill.ViewModels.Compte.Login;
 using Bill.ViewModels.ListeMemo;
+using Bill.ViewModels.MaSelection;
+using Bill.ViewModels.Marche;
+using Bill.ViewModels.Marche.LaSelection;
 using Bill.ViewModels.InfoProduit;
 using Bill.ViewModels.Scan;
 using Bill.ViewModels.Prospectus.Catalogue;
@@ -229,6 +232,54 @@ namespace Bill.Tests.Offers
             Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "1234567890128", BarcodeFormat = "EAN_13" }));
             Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
             Assert.Null(session.ViewModel<InfoProduitViewModel>());
+        }
+
+        /// <summary>Job 28: my selection lists the store's promoted articles; one is added to the list, another opens its sheet.</summary>
+        [AppFact]
+        public void MySelection_AddsAnArticleToTheList_AndOpensAnotherSheet()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push(new MaSelectionListViewModel()));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MaSelectionListViewModel>()?.HasArticles == true, 15000));
+            var selection = session.ViewModel<MaSelectionListViewModel>();
+            var articles = session.OnMain(() => selection.GroupArticles.SelectMany(group => group)
+                .SelectMany(sub => sub is Bill.Business.Models.MaSelection.SousGroupSingle single ? new[] { single.Item }
+                                 : sub is Bill.Business.Models.MaSelection.SousGroupMultiple multiple ? multiple.Items.ToArray()
+                                 : new Bill.Business.Models.MaSelection.MaSelectionArticleBase[0]).ToList());
+            Assert.True(articles.Count >= 2);
+
+            Run(session, () => selection.AddToMemoCommand.ExecuteAsync(articles[0]));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => articles[0].AddedToMemo)));
+            Assert.Contains(articles[0].Designation, session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()));
+
+            Run(session, () => selection.GoToArticleCommand.Execute(articles[1]));
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
+            Assert.Equal(articles[1].Designation, session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
+        }
+
+        /// <summary>Job 29: the market by category, a product opened in its detail, added to the list.</summary>
+        [AppFact]
+        public void Market_ProductDetail_AddsItToTheList()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push<MarcheSelectionViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<MarcheSelectionViewModel>()?.MarketDataPresent == true, 15000));
+            var market = session.ViewModel<MarcheSelectionViewModel>();
+            var rows = session.OnMain(() => market.ProductList.ToList());
+            Assert.IsType<Bill.ViewModels.Marche.Item.MarcheCategorieItemViewModel>(rows[0]);
+            var product = rows.OfType<Bill.ViewModels.Marche.Item.MarcheProductItemViewModel>().First();
+
+            Run(session, () => market.SelectedItem = product);
+            Assert.True(session.WaitUntil(() => session.ViewModel<MarcheDetailViewModel>()?.ProductList?.Any() == true, 15000));
+            var detail = session.ViewModel<MarcheDetailViewModel>();
+            var shown = session.OnMain(() => detail.ProductList[detail.CarouselPosition]);
+            Assert.Equal(product.Id, shown.Id);
+
+            Run(session, () => detail.AddProductToMemoCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => detail.AddedToMemo)));
+            Assert.Contains(product.Title, session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()));
         }
     }
 }
