@@ -8,6 +8,13 @@ using Bill.ViewModels.Avantages.Activated;
 using Bill.ViewModels.Avantages.Activation;
 using Bill.ViewModels.Avantages.Activation.Item;
 using Bill.ViewModels.Compte.Login;
+using Bill.ViewModels.ListeMemo;
+using Bill.ViewModels.MaSelection;
+using Bill.ViewModels.Marche;
+using Bill.ViewModels.Marche.LaSelection;
+using Bill.ViewModels.InfoProduit;
+using Bill.ViewModels.Scan;
+using Bill.ViewModels.Prospectus.Catalogue;
 using Xamarin.Forms;
 using Xunit;
 
@@ -113,6 +120,166 @@ namespace Bill.Tests.Offers
                 onTheServer = ActivatedOnTheServer(session);
             }
             Assert.Equal(expected, onTheServer);
+        }
+
+        /// <summary>
+        /// Job 30: two typed items added (an empty entry adds nothing), one ticked; the list is
+        /// synced to the memo site, so the same card on a new device finds it, with the tick.
+        /// </summary>
+        [AppFact]
+        public void ShoppingList_TypedItemsAndATick_AreFoundOnANewDevice()
+        {
+            using (var session = LoggedIn(_server))
+            {
+                Run(session, () => Navigation.Push<ListeMemoViewModel>());
+                Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                var list = session.ViewModel<ListeMemoViewModel>();
+
+                foreach (var text in new[] { "", "Lait demi-écrémé", "Pain de campagne" })
+                {
+                    Run(session, () => list.AddItemRequestCommand.Execute(null));
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoAddViewModel>() != null));
+                    var add = session.ViewModel<ListeMemoAddViewModel>();
+                    Run(session, () =>
+                    {
+                        add.SearchString = text;
+                        add.AddCurrentSearchCommand.Execute(null);
+                    });
+                    if (text == "")
+                    {
+                        // Nothing is added and the add screen stays open.
+                        Assert.False(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null, 1000));
+                        Run(session, () => Navigation.Pop());
+                    }
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                }
+
+                Assert.True(session.WaitUntil(() => session.OnMain(() => list.MemoList.Count) == 2));
+                var milk = session.OnMain(() => list.MemoList.Single(entry => entry.EntryName == "Lait demi-écrémé"));
+                Run(session, () =>
+                {
+                    milk.IsSelected = true;
+                    list.IsSelectedChangedCommand.Execute(milk);
+                });
+                Assert.True(session.WaitUntil(() => session.OnMain(() => list.IsAnyItemSelected)));
+                // The tick reaches the memo site before the device is left.
+                System.Threading.Thread.Sleep(2000);
+            }
+
+            using var other = LoggedIn(_server);
+            Run(other, () => Navigation.Push<ListeMemoViewModel>());
+            Assert.True(other.WaitUntil(() => other.ViewModel<ListeMemoViewModel>() != null));
+            var found = other.ViewModel<ListeMemoViewModel>();
+            Run(other, () => found.RefreshCommand.Execute(null));
+            Assert.True(other.WaitUntil(() => other.OnMain(() => found.MemoList.Count) == 2, 15000));
+            Assert.Equal(new[] { ("Lait demi-écrémé", true), ("Pain de campagne", false) },
+                other.OnMain(() => found.MemoList.Select(entry => (entry.EntryName, entry.IsSelected)).OrderBy(entry => entry.EntryName).ToArray()));
+        }
+
+        /// <summary>Job 25: the catalogues of the store, one opened in the reader, its second page shown from the mosaic.</summary>
+        [AppFact]
+        public void Catalogue_OpenedInTheReader_TurnsToItsSecondPage()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push<ProspectusListViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<ProspectusListViewModel>()?.Prospectus.Any(item => !item.IsOnlineProspectus) == true, 15000));
+            var catalogue = session.OnMain(() => session.ViewModel<ProspectusListViewModel>().Prospectus.First(item => !item.IsOnlineProspectus));
+
+            Run(session, () => catalogue.ProspectusTappedCommand.Execute(catalogue));
+            Assert.True(session.WaitUntil(() => session.ViewModel<ProspectusReaderViewModel>()?.Prospectus?.Pages?.Length > 1, 15000));
+            var reader = session.ViewModel<ProspectusReaderViewModel>();
+            Assert.Equal(catalogue.Titre, session.OnMain(() => reader.Titre));
+
+            // The reader opens on the pager; its mosaic shows every page.
+            Assert.True(session.OnMain(() => reader.IsPager));
+            Run(session, () => reader.SwitchModeCommand.Execute(null));
+            Assert.True(session.OnMain(() => reader.IsMosaic));
+            var second = session.OnMain(() => reader.Prospectus.Pages[1]);
+            Run(session, () => reader.PageTappedCommand.Execute(second));
+            Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
+            Assert.True(session.OnMain(() => reader.IsPager));
+        }
+
+        /// <summary>
+        /// Jobs 26 and 27: a product's EAN scanned opens its sheet (name, price), which adds it to
+        /// the shopping list; a code the server does not know is answered with its message.
+        /// </summary>
+        [AppFact]
+        public void Scan_ProductCode_OpensItsSheet_WhichAddsItToTheList()
+        {
+            using var session = LoggedIn(_server);
+            var scan = session.OnMain(() => new InfoProduitScanViewModel());
+
+            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "3250390000013", BarcodeFormat = "EAN_13" }));
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
+            var sheet = session.ViewModel<InfoProduitViewModel>();
+            Assert.Equal("Lait demi-écrémé Bill 1 L", session.OnMain(() => sheet.InfoProduit.Libelle));
+            Assert.Contains("Lait demi-écrémé Bill 1 L", session.Screen());
+
+            Run(session, () => sheet.AddProductToMemoCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => sheet.AddedToMemo)));
+            Assert.Contains(session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()),
+                text => text.Contains("Lait demi-écrémé Bill 1 L"));
+        }
+
+        [AppFact]
+        public void Scan_UnknownCode_ShowsTheServersMessage()
+        {
+            using var session = LoggedIn(_server);
+            var scan = session.OnMain(() => new InfoProduitScanViewModel());
+
+            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "1234567890128", BarcodeFormat = "EAN_13" }));
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+            Assert.Null(session.ViewModel<InfoProduitViewModel>());
+        }
+
+        /// <summary>Job 28: my selection lists the store's promoted articles; one is added to the list, another opens its sheet.</summary>
+        [AppFact]
+        public void MySelection_AddsAnArticleToTheList_AndOpensAnotherSheet()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push(new MaSelectionListViewModel()));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MaSelectionListViewModel>()?.HasArticles == true, 15000));
+            var selection = session.ViewModel<MaSelectionListViewModel>();
+            var articles = session.OnMain(() => selection.GroupArticles.SelectMany(group => group)
+                .SelectMany(sub => sub is Bill.Business.Models.MaSelection.SousGroupSingle single ? new[] { single.Item }
+                                 : sub is Bill.Business.Models.MaSelection.SousGroupMultiple multiple ? multiple.Items.ToArray()
+                                 : new Bill.Business.Models.MaSelection.MaSelectionArticleBase[0]).ToList());
+            Assert.True(articles.Count >= 2);
+
+            Run(session, () => selection.AddToMemoCommand.ExecuteAsync(articles[0]));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => articles[0].AddedToMemo)));
+            Assert.Contains(articles[0].Designation, session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()));
+
+            Run(session, () => selection.GoToArticleCommand.Execute(articles[1]));
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
+            Assert.Equal(articles[1].Designation, session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
+        }
+
+        /// <summary>Job 29: the market by category, a product opened in its detail, added to the list.</summary>
+        [AppFact]
+        public void Market_ProductDetail_AddsItToTheList()
+        {
+            using var session = LoggedIn(_server);
+
+            Run(session, () => Navigation.Push<MarcheSelectionViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<MarcheSelectionViewModel>()?.MarketDataPresent == true, 15000));
+            var market = session.ViewModel<MarcheSelectionViewModel>();
+            var rows = session.OnMain(() => market.ProductList.ToList());
+            Assert.IsType<Bill.ViewModels.Marche.Item.MarcheCategorieItemViewModel>(rows[0]);
+            var product = rows.OfType<Bill.ViewModels.Marche.Item.MarcheProductItemViewModel>().First();
+
+            Run(session, () => market.SelectedItem = product);
+            Assert.True(session.WaitUntil(() => session.ViewModel<MarcheDetailViewModel>()?.ProductList?.Any() == true, 15000));
+            var detail = session.ViewModel<MarcheDetailViewModel>();
+            var shown = session.OnMain(() => detail.ProductList[detail.CarouselPosition]);
+            Assert.Equal(product.Id, shown.Id);
+
+            Run(session, () => detail.AddProductToMemoCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.OnMain(() => detail.AddedToMemo)));
+            Assert.Contains(product.Title, session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()));
         }
     }
 }
