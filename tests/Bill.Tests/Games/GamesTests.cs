@@ -3,6 +3,8 @@ using System.Linq;
 using System.Windows.Input;
 using Bill.Business.Core;
 using Bill.Business.Models.Jeux;
+using Bill.Business.Models.Services;
+using Bill.Business.Services;
 using Bill.Controls;
 using Bill.Services;
 using Bill.Tests.Harness;
@@ -158,6 +160,13 @@ namespace Bill.Tests.Games
             WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session);
         }
 
+        /// <summary>The unplayed cards as the server has them (the list's service, fetched off the main thread).</summary>
+        static int UnplayedOnTheServer()
+        {
+            var cards = DependencyService.Get<CRCCacheService>().FetchAsync<ScratchingResponse>(ServiceDescriptor.GET_SCRATCHINGCARD, System.Threading.CancellationToken.None).GetAwaiter().GetResult();
+            return cards.ScratchingGameList.Sum(game => game.CardList.Count(card => !card.Played));
+        }
+
         // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
         [AppFact]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
@@ -182,7 +191,11 @@ namespace Bill.Tests.Games
             });
             Execute(session, scratch.ClosePopupCommand);
 
-            Assert.True(session.WaitUntil(() => list.GroupingGameList?.Sum(game => game.CardList.Count(c => !c.Played)) == before - 1, 15000));
+            // The cards asked again of the server (the list's service): the card stays scratched.
+            var end = DateTime.UtcNow.AddSeconds(15);
+            while (UnplayedOnTheServer() != before - 1 && DateTime.UtcNow < end)
+                System.Threading.Thread.Sleep(200);
+            Assert.Equal(before - 1, UnplayedOnTheServer());
         }
 
         // Job 40: the weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.
