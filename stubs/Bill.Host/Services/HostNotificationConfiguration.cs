@@ -25,13 +25,14 @@ namespace Bill.Host.Services
         public static void ListenForRegistration()
         {
             Messenger.Default.Unregister<RegisterNotificationMsg>(Phone);
-            Messenger.Default.Register<RegisterNotificationMsg>(Phone, msg =>
+            // The phone asks the user and the push SDK registers after the app's call has returned.
+            Messenger.Default.Register<RegisterNotificationMsg>(Phone, msg => Device.BeginInvokeOnMainThread(() =>
             {
                 var token = "push-" + DependencyService.Get<IBatchService>().GetInstalationId();
                 DeviceLog.Log("registered for notifications, push token " + token);
                 DependencyService.Get<NotificationService>().SendTokenToServer(token, "FCM").FireAndForget();
                 msg.OnNativeNotificationAnsweredAction?.Invoke();
-            });
+            }));
         }
     }
 }

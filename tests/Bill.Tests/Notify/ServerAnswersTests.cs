@@ -21,7 +21,8 @@ namespace Bill.Tests.Notify
     /// Job 48: what HttpService does with each answer the stand-in server is told to give through
     /// its /admin/mode (CR 80, 60, 61, 63, 90, 91, 100, HTTP 503), and with no connection.
     /// </summary>
-    [Collection(BillSettingsCollection.Name)]
+    /// It sets the process's environment (MOCK_LOCAL, the network access), so it runs alone, with the app's tests.
+    [Collection(AppCollection.Name)]
     public class ServerAnswersTests : IDisposable
     {
         const string StatsPath = "Stats/Envoyer";
@@ -133,10 +134,12 @@ namespace Bill.Tests.Notify
         {
             if (Bill.AppContext.ReplaceFidSemaphore.CurrentCount == 0)
                 Bill.AppContext.ReplaceFidSemaphore.Release();
-            // Without a platform a page keeps its alerts pending; the test answers them instead.
-            typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
-                ?.SetValue(Application.Current.MainPage, true);
             var alerts = new List<string>();
+            // The alert is shown at once, on a page of its own.
+            var platform = Device.PlatformServices;
+            var application = Application.Current;
+            Device.PlatformServices = new InlinePlatform(platform);
+            Application.Current = new Application { MainPage = new ContentPage() };
             MessagingCenter.Subscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
             {
                 alerts.Add(alert.Message);
@@ -149,16 +152,20 @@ namespace Bill.Tests.Notify
                 Bill.AppContext.ReplaceFidSemaphore.Release();
                 return Task.CompletedTask;
             };
+            // Without a platform a page keeps its alerts pending; the test answers them instead.
+            typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                ?.SetValue(Application.Current.MainPage, true);
             _server.Force(cr, StatsPath);
 
             Assert.Null(await SendStats());
-            Assert.Equal(0, loggedOut);
-            while (OneTrustTests.FormsTestPlatform.MainThreadQueue.TryDequeue(out var action))
-                action();
+            for (int wait = 0; wait < 100 && loggedOut == 0; wait++)
+                await Task.Delay(50);
 
             MessagingCenter.Unsubscribe<Page, Xamarin.Forms.Internals.AlertArguments>(this, Page.AlertSignalName);
             // Other tests' pages may be answering alerts at the same time: only the card's are counted.
             var cardAlerts = alerts.Where(alert => alert == TextResources.Compte_Carte_Remplacer || alert == TextResources.Compte_Carte_Dissocier);
+            Application.Current = application;
+            Device.PlatformServices = platform;
             Assert.Equal(new[] { cr == 61 ? TextResources.Compte_Carte_Remplacer : TextResources.Compte_Carte_Dissocier }, cardAlerts);
             Assert.Equal(1, loggedOut);
         }
@@ -193,6 +200,29 @@ namespace Bill.Tests.Notify
             // The forced answer is still waiting: nothing reached the server.
             Environment.SetEnvironmentVariable(Xamarin.Essentials.Connectivity.NetworkAccessSetting, null);
             Assert.Equal(90, (await SendStats()).Code);
+        }
+
+        /// <summary>Runs what is sent to the main thread at once; the rest as the platform in place does.</summary>
+        class InlinePlatform : Xamarin.Forms.Internals.IPlatformServices
+        {
+            readonly Xamarin.Forms.Internals.IPlatformServices _platform;
+            public InlinePlatform(Xamarin.Forms.Internals.IPlatformServices platform) => _platform = platform;
+            public bool IsInvokeRequired => false;
+            public OSAppTheme RequestedTheme => _platform.RequestedTheme;
+            public string RuntimePlatform => _platform.RuntimePlatform;
+            public void BeginInvokeOnMainThread(Action action) => action();
+            public Xamarin.Forms.Internals.Ticker CreateTicker() => _platform.CreateTicker();
+            public System.Reflection.Assembly[] GetAssemblies() => _platform.GetAssemblies();
+            public string GetHash(string input) => _platform.GetHash(input);
+            public string GetMD5Hash(string input) => _platform.GetMD5Hash(input);
+            public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => _platform.GetNamedSize(size, targetElementType, useOldSizes);
+            public Color GetNamedColor(string name) => _platform.GetNamedColor(name);
+            public Task<System.IO.Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => _platform.GetStreamAsync(uri, cancellationToken);
+            public Xamarin.Forms.Internals.IIsolatedStorageFile GetUserStoreForApplication() => _platform.GetUserStoreForApplication();
+            public void OpenUriAction(Uri uri) => _platform.OpenUriAction(uri);
+            public void StartTimer(TimeSpan interval, Func<bool> callback) => _platform.StartTimer(interval, callback);
+            public void QuitApplication() => _platform.QuitApplication();
+            public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => _platform.GetNativeSize(view, widthConstraint, heightConstraint);
         }
 
         class TestDeviceInfo : IDeviceInfo

@@ -1,0 +1,97 @@
+using System;
+using System.Linq;
+using Bill.Business.Models.Services;
+using Bill.Business.Resources;
+using Bill.Business.Services.Http;
+using Bill.Tests.Harness;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Bill.Tests.Notify
+{
+    /// <summary>
+    /// Job 45 (links handed to the app as Android hands them, and the home-screen shortcuts) and
+    /// job 48 through the app (the maintenance popup at an HTTP 503), on the stand-in server.
+    /// </summary>
+    [Collection(AppCollection.Name)]
+    public class LinksAndMaintenanceTests : IDisposable
+    {
+        private readonly StandInServer _server = StandInServer.Start();
+        public void Dispose() => _server.Dispose();
+
+        private static string PageName(AppSession session) => NotificationsTests.PageName(session);
+
+        [AppTheory]
+        [InlineData("tormeliaheyo://magasin")]
+        [InlineData("https://links.example/LienExterne/magasin/")]
+        public void Link_OpensItsScreen_InBothForms(string link)
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            session.Do("open " + link);
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
+        }
+
+        [AppTheory]
+        [InlineData("Ok", "PreLoginPage")]
+        [InlineData("Annuler", "MainTabControlView")]
+        public void CardOnlyLink_WithoutACard_AsksForTheCard(string answer, string landsOn)
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            session.Do("open tormeliaheyo://compte/tickets");
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.Contains("Ajoutez votre carte"))), session.Screen());
+            session.Tap(answer);
+            Assert.True(session.WaitUntil(() => PageName(session) == landsOn), session.Screen());
+        }
+
+        [AppFact]
+        public void LinkWithAnotherStore_AsksToSwitchTheStore_ThenOpens()
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            session.Do("open tormeliaheyo://magasin?magasinid=0102");
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.StartsWith(TextResources.Notification_ChangerMagasin_Titre))), session.Screen());
+            session.Tap(TextResources.Commun_PopUp_Oui);
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
+        }
+
+        [AppFact]
+        public void Shortcut_OpensTheShoppingList()
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            Assert.Contains(TextResources.TabBar_General_Memo, session.Do("shortcuts"));
+            session.Do("shortcut 1");
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "ListeMemoView"), session.Screen());
+        }
+
+        [AppFact]
+        public void Http503_ShowsTheMaintenancePopupOnce_ThenABanner()
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+            var http = DependencyService.Get<HttpService>();
+
+            _server.Force(503, "Stats/Envoyer");
+            http.Post<GenericResponse>(ServiceDescriptor.ADD_STATS, silentErrorMode: true).GetAwaiter().GetResult();
+
+            Assert.True(session.WaitUntil(() => session.Front?.GetType().Name == "GeneralMaintenancePage"), session.Screen());
+            Assert.Contains(TextResources.Maintenance_PopinMaintenanceGenerale_Titre, session.Screen());
+            session.Tap(TextResources.Commun_PopUp_OK);
+            Assert.True(session.WaitUntil(() => session.Front?.GetType().Name != "GeneralMaintenancePage"), session.Screen());
+
+            var banners = new System.Collections.Generic.List<string>();
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Bill.Business.Core.Messages.Msg.DisplayStatusMessage>(banners, message => banners.Add(message.Message));
+            _server.Force(503, "Stats/Envoyer");
+            http.Post<GenericResponse>(ServiceDescriptor.ADD_STATS, silentErrorMode: true).GetAwaiter().GetResult();
+
+            Assert.True(session.WaitUntil(() => banners.Contains(TextResources.Maintenance_ToastMaintenanceGenerale_Description)));
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister<Bill.Business.Core.Messages.Msg.DisplayStatusMessage>(banners);
+            Assert.NotEqual("GeneralMaintenancePage", session.Front?.GetType().Name);
+        }
+    }
+}
