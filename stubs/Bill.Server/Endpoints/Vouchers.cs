@@ -7,7 +7,8 @@ namespace Bill.Server.Endpoints
 {
     /// <summary>
     /// First-generation calls (POST, GenericPayload with JETON and CRC; the list answers go as GenericResponseWithCRC):
-    /// Bons/Recuperer (DATA {BONS: coupons}), Bons/AjouterBonReduction and Bons/AjouterBonFenmelin (payload {Id, JETON,
+    /// Bons/Recuperer (BONS: coupons (TYPE BR, FENMELIN_INTERNET or FENMELIN_CAISSE), TEXTE_FIN_VALIDITE,
+    /// TEXTE_FIN_DISPONIBILITE), Bons/AjouterBonReduction and Bons/AjouterBonFenmelin (payload {Id, JETON,
     /// IxneliaOffreId} -> {CR, DATA {DATE_FIN_VALIDITE}}), BonsAchat/RecupererTousLesBonsAchat (DATA {BONS_ACHAT,
     /// CONDITIONS_GENERALES}) and Partenaire/Recuperer (DATA: list of ListePartenaires). Coupons and purchase vouchers are the
     /// offers of Data/offers.json (types 1-3, 5 and type 4), so adding a coupon to the card activates the same offer the
@@ -48,7 +49,7 @@ namespace Bill.Server.Endpoints
                 {
                     ["ID_BON"] = id,
                     ["ID_OFFRE_IXNELIA"] = id,
-                    ["TYPE"] = (int?)offer["Type"] == 1 ? "FENMELIN" : "BR",
+                    ["TYPE"] = (int?)offer["Type"] switch { 1 => "FENMELIN_INTERNET", 2 => "FENMELIN_CAISSE", _ => "BR" },
                     ["TITRE"] = offer["Titre"]?.DeepClone(),
                     ["REDUCTION"] = offer["Montant"]?.DeepClone(),
                     ["DESCRIPTION"] = offer["ConditionsUtilisation"]?.DeepClone(),
@@ -67,7 +68,12 @@ namespace Bill.Server.Endpoints
                 AddPrices(call, offer, coupon);
                 list.Add(coupon);
             }
-            return Envelope.Ok(new JsonObject { ["BONS"] = list });
+            return Envelope.Ok(new JsonObject
+            {
+                ["BONS"] = list,
+                ["TEXTE_FIN_VALIDITE"] = "Valable jusqu'au {0}",
+                ["TEXTE_FIN_DISPONIBILITE"] = "À ajouter avant le {0}"
+            });
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using Bill.Models.Base;
 using Bill.Models.Coupons;
 using Newtonsoft.Json;
 using System.ComponentModel;

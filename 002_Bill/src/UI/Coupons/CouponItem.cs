@@ -1,5 +1,4 @@
 using Bill.Controls.Containers;
-using Bill.Models.Base;
 using Bill.Models.Coupons;
 using Newtonsoft.Json;
 using System;

@@ -4,10 +4,12 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Bill.Models.Coupons;
-using Bill.Models.Liste;
-using Bill.Models.Services;
+using Bill.Business.Models.Liste;
+using Bill.Business.Models.Services;
 using Bill.Services;
-using Bill.Services.Http;
+using Bill.Business.Services;
+using Bill.Business.Utils.Helpers;
+using Bill.Business.Services.Http;
 using Bill.Utils.Helpers;
 using Xamarin.Forms;
 
@@ -123,9 +125,8 @@ namespace Bill.UI.Coupons
                     ? await DependencyService.Get<CRCCacheService>().FetchAsync<CouponsInfo>(
                         ServiceDescriptor.LISTE_BONS,
                         cancellationToken,
-                        false,
-                        true,
-                        false)
+                        throwsOnServerException: true,
+                        silentMaintenanceMode: false)
                     : await DependencyService.Get<CRCCacheService>()
                         .Get<CouponsInfo>(ServiceDescriptor.LISTE_BONS, cancellationToken, true);
             }
@@ -141,7 +142,7 @@ namespace Bill.UI.Coupons
             // metadata.
             if (App.AppContext.CurrentMagasin != null)
             {
-                var metadata = new ExpMemoMetadata("Bon", Convert.ToInt64(coupon.CouponId), coupon.EanToShow, coupon.ActivationEndDate, App.AppContext.CurrentMagasin.Name);
+                var metadata = new ExpMemoMetadata("Bon", coupon.CouponId, coupon.EanToShow, coupon.ActivationEndDate, App.AppContext.CurrentMagasin.Name);
                 var result = await ListeMemoManager.Shared.AddAsync(coupon.TitleText, coupon.EanToShow, null, metadata);
 
                 if (result)

@@ -7,15 +7,19 @@ using Bill.Controls.Containers;
 using Bill.Core;
 using Bill.Core.Collections;
 using Bill.Core.Messages.Msg;
-using Bill.Data;
-using Bill.Models.Coupons;
-using Bill.Models.Services;
-using Bill.Services;
-using Bill.Services.Http;
-using Bill.Services.Statistics;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Services;
+using Bill.Business.Utils.Extensions;
+using Bill.ViewModels.Scan;
 using Bill.UI.Scan;
-using Bill.Utils.Extensions;
+using Bill.Business.Resources;
+using Bill.Models.Coupons;
+using Bill.Business.Models.Services;
+using Bill.Services;
+using Bill.Business.Services.Http;
+using Bill.Business.Services.Statistics;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Forms;
 
@@ -56,7 +60,7 @@ namespace Bill.UI.Coupons
         public Xamarin.Forms.Command HasValidatedOptinCommand => new Xamarin.Forms.Command(HasValidatedOptin);
 
         public string StatusMessage { get; protected set; }
-        public Core.Messages.Msg.DisplayStatusMessage.Severity StatusMessageSeverity { get; protected set; }
+        public Business.Core.Messages.Msg.DisplayStatusMessage.Severity StatusMessageSeverity { get; protected set; }
 
         public string Magasin
         {
@@ -80,7 +84,7 @@ namespace Bill.UI.Coupons
 
         #region Constructor
 
-        public CouponsViewModel() : base(LoadingMode.LoadFromCacheThenServer, Services.Statistics.StatisticsInfo.Modules.Coupons)
+        public CouponsViewModel() : base(LoadingMode.LoadFromCacheThenServer, StatisticsInfo.Modules.Vouchers)
         {
             // Holds the most recently constructed instance, for code reached through the static
             // Current.
@@ -175,7 +179,7 @@ namespace Bill.UI.Coupons
                     cnt = int.Parse(count);
                     if (cnt == 1)
                     {
-                        DependencyService.Get<NotificationService>().RegisterNotificationUI(NotificationRegisterOrigin.Bons, true);
+                        NotificationHelper.RegisterNotificationUI(NotificationRegisterOrigin.Bons, true);
                         cnt++;
                         CacheService.Current.AddValueString<int>("CountAccessCouponView", cnt);
                     }
@@ -191,7 +195,7 @@ namespace Bill.UI.Coupons
 
         private void HasValidatedOptin()
         {
-            App.AppContext.CurrentAccount.OptinCom = true;
+            App.AppContext.CurrentAccount.Optins.IsOptinProfilage = true;
             // The opt-in is set on the local account and a server reload is forced without
             // awaiting it.
             LoadAsync(true).FireAndForget();
@@ -208,7 +212,7 @@ namespace Bill.UI.Coupons
 
                 if(forceServerData)
                 {
-                    StatusMessageSeverity = Core.Messages.Msg.DisplayStatusMessage.Severity.Unknown;
+                    StatusMessageSeverity = Business.Core.Messages.Msg.DisplayStatusMessage.Severity.Unknown;
                     // A forced load resets the severity first so that a previous error does not
                     // persist into a successful load.
                     _couponsInfo = await CouponsManager.GetCouponData(true, ViewModelCancellationToken);
@@ -230,18 +234,18 @@ namespace Bill.UI.Coupons
                     });
                     
                 StatusMessage = string.Empty;
-                StatusMessageSeverity = Core.Messages.Msg.DisplayStatusMessage.Severity.Unknown;
+                StatusMessageSeverity = Business.Core.Messages.Msg.DisplayStatusMessage.Severity.Unknown;
                 return true;
             }
             catch(ServerException e)
             {
-                StatusMessageSeverity = Core.Messages.Msg.DisplayStatusMessage.Severity.Error;
+                StatusMessageSeverity = Business.Core.Messages.Msg.DisplayStatusMessage.Severity.Error;
                 StatusMessage = e.UIMessage;
                 return false;
             }
             catch(NoConnectionException e)
             {
-                StatusMessageSeverity = Core.Messages.Msg.DisplayStatusMessage.Severity.Warning;
+                StatusMessageSeverity = Business.Core.Messages.Msg.DisplayStatusMessage.Severity.Warning;
                 StatusMessage = e.UIMessage;
                 return false;
             }
@@ -432,7 +436,7 @@ namespace Bill.UI.Coupons
 
             // The list is rebuilt only when its content differs, which avoids resetting the bound
             // list (and its scroll state) on every cache/server reload.
-            if(!CouponsItemsToAdd.IsEqualWith(items))
+            if(!CouponsItemsToAdd.IsEqualWith<IEnumerable<ICouponItem>>(items))
             {
                 // search and change coupon's fenmelin validation expiration text according to number of days remaining 
                 foreach(var coupon in items.OfType<CouponItem>().Select(item => item.Coupon))
@@ -573,7 +577,7 @@ namespace Bill.UI.Coupons
                                 Task.Run(async () =>
                                 {
                                     await LoadDataFromCache();
-                                    DependencyService.Get<NotificationService>().RegisterNotificationUI(NotificationRegisterOrigin.Bons);
+                                    NotificationHelper.RegisterNotificationUI(NotificationRegisterOrigin.Bons);
                                 });
                             });
                         }
@@ -620,7 +624,7 @@ namespace Bill.UI.Coupons
             items.AddRange(GetCouponsPersonalizedOnCard());
             items.AddRange(GetCouponsFenmelin(true));
 
-            if(!CouponsItemsOnCard.IsEqualWith(items))
+            if(!CouponsItemsOnCard.IsEqualWith<IEnumerable<ICouponItem>>(items))
             {
                 // set header on the first header item
                 var headerItem = (items.OfType<CouponHeaderItem>().FirstOrDefault());

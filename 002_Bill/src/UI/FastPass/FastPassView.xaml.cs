@@ -1,7 +1,7 @@
 using Bill.Controls.Navigation;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.Effects;
-using Bill.Services.Statistics;
+using Bill.Business.Services.Statistics;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

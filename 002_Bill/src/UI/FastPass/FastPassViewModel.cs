@@ -1,10 +1,12 @@
 using System;
 using System.Threading.Tasks;
-using Bill.Core.Messages.Msg;
-using Bill.Models.Services;
+using Bill.Business.Core.Messages.Msg;
+using Bill.Business.Services;
+using Bill.Business.Models.Services;
 using Bill.Services;
-using Bill.Services.Statistics;
+using Bill.Business.Services.Statistics;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using GalaSoft.MvvmLight.Messaging;
 using Xamarin.Forms;
 
@@ -48,7 +50,7 @@ namespace Bill.UI.FastPass
         #endregion
 
 
-        public FastPassViewModel() : base(StatisticsInfo.Modules.None, BatchService.TrackView.None)
+        public FastPassViewModel() : base(StatisticsInfo.Modules.None, BatchProxyService.TrackView.None)
         {
 
             PageLoadedCommand = new Command(PageLoaded);

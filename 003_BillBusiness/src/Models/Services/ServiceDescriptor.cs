@@ -69,6 +69,7 @@ namespace Bill.Business.Models.Services
         public static readonly ServiceDescriptor MAJ_MAGASINS = new ServiceDescriptor("MonMagasin", "ChangerPointDeVente", HttpMethod.Post);
         public static readonly ServiceDescriptor PASSBOOK_APPLE = new ServiceDescriptor("MonCompte", "GenererPassbook", HttpMethod.Post);
         public static readonly ServiceDescriptor SCAN_ACHAT = new ServiceDescriptor("ScanAchat", "ScanAchat", HttpMethod.Post);
+        public static readonly ServiceDescriptor FASTPASS = new ServiceDescriptor("FastPass", "FastPass", HttpMethod.Post);
         public static readonly ServiceDescriptor BILLETTERIE = new ServiceDescriptor("Billetterie", "Billetterie", HttpMethod.Post);
 
         public static readonly ServiceDescriptor LISTE_PROSPECTUS = new ServiceDescriptor("Promotions", "ListerProspectus", HttpMethod.Get);

@@ -193,6 +193,27 @@ namespace Bill.Business.Services.Statistics
         }
 
         /// <summary>
+        /// A coupon added to the card (my vouchers). Without a current store nothing is logged.
+        /// </summary>
+        public void SendAddCouponEvent(Bill.Models.Coupons.Coupon coupon)
+        {
+            if (AppContext.Context.CurrentMagasin == null) return;
+
+            var store = AppContext.Context.CurrentMagasin;
+
+            _analyticsInstance.LogEvent(AddCouponEvent, new Dictionary<string, object>
+            {
+                { "voucher_amount", coupon.Discount },
+                { "voucher_id", coupon.CouponId },
+                { "voucher_name", coupon.TitleText },
+                { "shop_id", store.Id },
+                { "shop_name", store.Name },
+                { "shop_type", "Hyper" },
+                { "shop_postalcode", store.Coordonnees?.ZipCode }
+            });
+        }
+
+        /// <summary>
         /// Without a current store nothing is logged. The store's Coordonnees must be non-null.
         /// statisticKey must be a key of ModuleKeysAssociations, or the lookup throws.
         /// </summary>

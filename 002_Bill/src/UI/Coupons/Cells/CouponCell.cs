@@ -1,8 +1,4 @@
-using Bill.Controls.Buttons.Templates;
-using Bill.Controls.Cells;
 using Bill.Models.Coupons;
-using Bill.Resources;
-using Bill.Toolbox.BillComponents.Coupons;
 using Xamarin.Forms;
 
 namespace Bill.UI.Coupons.Cells

@@ -1,15 +1,15 @@
 using System.CodeDom.Compiler;
 using Bill.Controls.Containers;
 using Bill.Models.Coupons;
-using Bill.UI.Coupons.Bonfire;
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System;
 using Bill.AttachedProperties;
 using Bill.Controls;
 using Bill.Controls.Images;
-using Bill.Data;
+using Bill.Business.Resources;
 using Bill.UI.Coupons.Styles;
 
 namespace Bill.UI.Coupons.Cells

@@ -1,4 +1,3 @@
-using Bill.Toolbox.BillComponents.Coupons;
 using Xamarin.Forms;
 
 namespace Bill.UI.Coupons.Cells

@@ -29,7 +29,7 @@ public partial class CouponsTabOnCardView : global::Xamarin.Forms.Grid {
         if (e.OnCard == false)
             return;
 
-        Utils.Helpers.ThreadHelper.InvokeOnUIThread(() => ListCoupons.ScrollTo(e.CouponHeaderItem, ScrollToPosition.Start, animated: true), false);
+        Business.Utils.Helpers.ThreadHelper.InvokeOnUIThread(() => ListCoupons.ScrollTo(e.CouponHeaderItem, ScrollToPosition.Start, animated: true), false);
     }
 
     public void TranslateEmptyModeImage(double targetHeight)

@@ -1,4 +1,5 @@
 using Bill.Utils.Helpers;
+using Bill.Business.Utils.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
