@@ -116,5 +116,19 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == Paris, 20000));
             Assert.Equal("0304", session.OnMain(() => App.AppContext.IdMagasin));
         }
+
+        /// <summary>Job 31: the home's recipes open the store's recipes page in the web modal.</summary>
+        [AppFact]
+        public void Recipes_FromTheHome_OpenTheStoresRecipesPage()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.HomeInformation) != null));
+
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GotoRecettesCommand.Execute(null); return true; });
+
+            Assert.True(session.WaitUntil(() => session.Front?.GetType().Name == "WebContentPageModal"));
+            var page = session.ViewModel<Bill.ViewModels.WebContent.WebContentModalViewModel>();
+            Assert.Contains("/MesRecettes/Page?magasin=" + App.AppContext.IdMagasin, session.OnMain(() => page.Url));
+        }
     }
 }
