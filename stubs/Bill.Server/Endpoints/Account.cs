@@ -505,10 +505,12 @@ namespace Bill.Server.Endpoints
 
         private static string GenderLabel(string code)
         {
-            return code?.ToUpperInvariant() switch
+            // The app's gender codes (ModifyPersonalDataViewModel.Genders).
+            return code switch
             {
-                "M" => "Monsieur",
-                "MME" => "Madame",
+                "1" => "Madame",
+                "2" => "Mademoiselle",
+                "3" => "Monsieur",
                 _ => code
             };
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Bill.Business.Core;
+using Bill.Business.Resources;
 using Bill.Services;
 using Bill.Tests.Harness;
 using Bill.ViewModels.AlloTormelia;
@@ -10,8 +11,15 @@ using Bill.ViewModels.Compte.CheckSecret;
 using Bill.ViewModels.Compte.Login;
 using Bill.ViewModels.Compte.PersonalData;
 using Bill.ViewModels.CreationFid;
+using Bill.ViewModels.NavigationTutorial;
+using Bill.ViewModels.Preferences;
 using Xamarin.Forms;
 using Xunit;
+
+// The app tests share the process's DependencyService and AppContext (its desync semaphore) with the
+// BillSettings collection's HttpService tests, which register their own services and force CR 60; run
+// the collections one after another so neither sees the other's state.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Bill.Tests.Account
 {
@@ -47,6 +55,11 @@ namespace Bill.Tests.Account
         }
 
         static NavigationService Navigation => DependencyService.Get<NavigationService>();
+
+        /// <summary>The view model of type T among the open modals (the home may put its own popup or tour in front).</summary>
+        static T Modal<T>(AppSession session) where T : class => session.OnMain(() => Application.Current.MainPage.Navigation.ModalStack
+            .Select(page => page is NavigationPage navigationPage ? navigationPage.CurrentPage : page)
+            .Select(page => page.BindingContext).OfType<T>().LastOrDefault());
 
         static void Run(AppSession session, Action action) => session.OnMain(() => { action(); return 0; });
 
@@ -130,12 +143,15 @@ namespace Bill.Tests.Account
         [AppFact]
         public void Desync_LogsOut_AndAsksForTheCodeAgain()
         {
+            // The HttpService tests may leave a desync pending (the semaphore taken): the app then waits on it.
+            if (Bill.AppContext.DesyncSemaphore.CurrentCount == 0)
+                Bill.AppContext.DesyncSemaphore.Release();
             using var session = LoggedIn(_server);
             _server.Force(60, "MonCompte/SoldesCarte");
 
             Run(session, () => Navigation.Push(new CagnotteViewModel()));
 
-            Assert.True(session.WaitUntil(() => session.ViewModel<RefreshFidelityCardViewModel>() != null, 15000));
+            Assert.True(session.WaitUntil(() => Modal<RefreshFidelityCardViewModel>(session) != null, 15000));
             Assert.Null(App.AppContext.CurrentAccount);
         }
 
@@ -232,6 +248,132 @@ namespace Bill.Tests.Account
             Run(session, () => session.ViewModel<PreLoginViewModel>().CreateCardCommand.Execute(null));
 
             Assert.True(session.WaitUntil(() => session.ViewModel<UserInformationStepViewModel>() != null));
+        }
+
+        // Job 5: the forgotten code, once confirmed, opens the reset page.
+        [AppFact]
+        public void ForgottenCode_OpensTheResetPage()
+        {
+            using var session = StartOnTheTabs(_server);
+            var login = OpenLogin(session, Card, null);
+            Run(session, () => login.ForgetCardCommand.Execute(null));
+            session.Tap("Recevoir un code");
+
+            Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.Compte.ResetPassword.ResetPasswordFidelityCardViewModel>(session) != null));
+        }
+
+        // Job 9: a new mobile number is sent once the secret code is given; a wrong code changes nothing.
+        [AppTheory]
+        [InlineData(Code, "0611223344")]
+        [InlineData("0000", "0699001122")]
+        public void PersonalData_NewPhone_IsSavedWithTheCode(string code, string phoneAfter)
+        {
+            using var session = LoggedIn(_server);
+            var data = new ModifyPersonalDataViewModel();
+            Run(session, () => Navigation.Push(data));
+            Assert.True(session.WaitUntil(() => data.AccountPersonnalDataItems?.Any() == true, 15000));
+            AccountPersonnalDataItemViewModel Phone() => data.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_TelMobile);
+
+            Run(session, () =>
+            {
+                data.ModifyCommand.Execute(null);
+                Phone().ReadingModeValue = "0611223344";
+                data.ValidateModificationCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => session.ViewModel<VerifyPasswordModifyPersonalDataViewModel>() != null));
+            var check = session.ViewModel<VerifyPasswordModifyPersonalDataViewModel>();
+            Run(session, () =>
+            {
+                check.FidelityCardPassword = code;
+                check.ValidationCommand.Execute(null);
+            });
+
+            Assert.True(session.WaitUntil(() => !data.IsLoading, 15000));
+            Assert.Equal(code != Code, session.Alerts.Any());
+
+            var reopened = new ModifyPersonalDataViewModel();
+            Run(session, () => Navigation.Push(reopened));
+            Assert.True(session.WaitUntil(() => !reopened.IsLoading && reopened.AccountPersonnalDataItems?.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_TelMobile).ReadingModeValue == phoneAfter, 15000));
+        }
+
+        // Job 10: an opt-in changed on the preferences is saved when leaving them and read back.
+        [AppFact]
+        public void Preferences_OptIn_IsSavedOnLeaving()
+        {
+            using var session = LoggedIn(_server);
+            var preferences = new PreferencesViewModel();
+            Run(session, () => Navigation.Push(preferences));
+            Assert.True(session.WaitUntil(() => preferences.ConsentementViewModel.IsOptinSmsEnabled, 15000));
+            Assert.False(preferences.ConsentementViewModel.IsOptinSmsToggled);
+
+            Run(session, () => preferences.ConsentementViewModel.IsOptinSmsToggled = true);
+            Run(session, () => Navigation.Pop());
+            Assert.True(session.WaitUntil(() => App.AppContext.CurrentAccount.Optins.IsOptinSms));
+
+            var again = new PreferencesViewModel();
+            Run(session, () => Navigation.Push(again));
+            Assert.True(session.WaitUntil(() => again.ConsentementViewModel.IsOptinSmsEnabled && again.ConsentementViewModel.IsOptinSmsToggled, 15000));
+        }
+
+        // Job 12: the hub shows appointments and after-sales as the account's features say.
+        [AppTheory]
+        [InlineData(Card, Code, true, true)]
+        [InlineData("2900000000024", "5678", false, true)]
+        public void AccountHub_ShowsTheAccountsFeatures(string card, string code, bool appointments, bool afterSales)
+        {
+            using var session = LoggedIn(_server, card, code);
+            var hub = new MonCompteViewModel();
+            Run(session, () => Navigation.Push(hub));
+
+            Assert.True(session.WaitUntil(() => !hub.IsRendezVousLoading && hub.IsRendezVousVisible == appointments, 15000));
+            Assert.Equal(afterSales, hub.IsSAVVisible);
+        }
+
+        // Job 12: log out after the confirmation; the card can be linked again.
+        [AppFact]
+        public void AccountHub_LogOut_AfterConfirmation()
+        {
+            using var session = LoggedIn(_server);
+            var hub = new MonCompteViewModel();
+            Run(session, () => Navigation.Push(hub));
+            Run(session, () => hub.LogoutFidelityCardCommand.Execute(null));
+            session.Tap("Me déconnecter");
+
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == null && App.AppContext.CurrentAccount == null, 15000));
+        }
+
+        // Job 12: deleting the card takes two confirmations; the card is then gone from the server.
+        [AppFact]
+        public void AccountHub_DeleteCard_AfterTwoConfirmations()
+        {
+            using var session = LoggedIn(_server);
+            var hub = new MonCompteViewModel();
+            Run(session, () => Navigation.Push(hub));
+            Run(session, () => hub.DeleteAccountCommand.Execute(null));
+            session.Tap("Supprimer");
+            session.Tap("Supprimer");
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == null, 15000));
+
+            var login = OpenLogin(session, Card, Code);
+            Submit(session, login);
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+            Assert.Null(App.AppContext.FidelityCardNumber);
+        }
+
+        // Job 13: the hub opens the detailed tour (five steps, the last with its exit), whose exit closes it.
+        [AppFact]
+        public void GuidedTour_FromTheHub_OpensDetailed_AndItsExitClosesIt()
+        {
+            using var session = StartOnTheTabs(_server);
+            var hub = new MonCompteViewModel();
+            Run(session, () => Navigation.Push(hub));
+            Run(session, () => hub.GoToNavigationTutorialCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session)?.IsDetailedMode == true));
+            var tour = Modal<NavigationTutorialViewModel>(session);
+            Assert.Equal(5, tour.StepCount);
+
+            Run(session, () => tour.GoBackCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) != tour));
         }
     }
 }

@@ -150,7 +150,8 @@ namespace Bill.ViewModels.Compte.PersonalData
                 }
             }
 
-            if (accountPersonnalDataResponse == null)
+            // The cache answers a missing entry with an empty, unsuccessful response (not null).
+            if (accountPersonnalDataResponse == null || !accountPersonnalDataResponse.IsSuccessful)
             {
                 return false;
             }
