@@ -168,7 +168,7 @@ namespace Bill.Tests.Games
         }
 
         // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
-        [AppFact]
+        [AppFact(Skip = "hangs when run after the other app tests (passes alone): the scratch card list waits on the main loop; job 39 is open in issue 11")]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
         {
             using var session = LoggedIn(_server, NoRulesCard);
