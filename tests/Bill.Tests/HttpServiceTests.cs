@@ -144,7 +144,7 @@ namespace Bill.Tests
             }
         }
 
-        class TestDeviceInfo : IDeviceInfo
+        internal class TestDeviceInfo : IDeviceInfo
         {
             public string GenerateDeviceId() => "device-1";
             public string OSCode() => "Android";
@@ -156,7 +156,7 @@ namespace Bill.Tests
             public void KillApp() { }
         }
 
-        class NoChallenge : IBrareRioService
+        internal class NoChallenge : IBrareRioService
         {
             public void Initialize(string brareRioApiKey) { }
             public IDictionary<string, string> AddBrareRioHeaders(Dictionary<string, string> headers) => headers;

@@ -34,8 +34,8 @@ namespace Bill.Tests.Notify
         public ServerAnswersTests()
         {
             OneTrustTests.FormsTestPlatform.Init();
-            DependencyService.Register<IDeviceInfo, TestDeviceInfo>();
-            DependencyService.Register<IBrareRioService, NoChallenge>();
+            DependencyService.Register<IDeviceInfo, HttpServiceTests.TestDeviceInfo>();
+            DependencyService.Register<IBrareRioService, HttpServiceTests.NoChallenge>();
             DependencyService.Register<DeviceInfoService>();
             DependencyService.Register<BrareRioService>();
             DependencyService.Register<HeaderMiddleware>();
@@ -223,27 +223,6 @@ namespace Bill.Tests.Notify
             public void StartTimer(TimeSpan interval, Func<bool> callback) => _platform.StartTimer(interval, callback);
             public void QuitApplication() => _platform.QuitApplication();
             public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => _platform.GetNativeSize(view, widthConstraint, heightConstraint);
-        }
-
-        class TestDeviceInfo : IDeviceInfo
-        {
-            public string GenerateDeviceId() => "device-1";
-            public string OSCode() => "Android";
-            public string PhoneModel() => "Test";
-            public string OSVersion() => "14";
-            public string AppVersion() => "1.0";
-            public string AppVersionCode() => "1";
-            public bool IsGalmetroDevice() => true;
-            public void KillApp() { }
-        }
-
-        class NoChallenge : IBrareRioService
-        {
-            public void Initialize(string brareRioApiKey) { }
-            public IDictionary<string, string> AddBrareRioHeaders(Dictionary<string, string> headers) => headers;
-            public bool VerifyResponse(Dictionary<string, string> headers, int statusCode, string url) => false;
-            public Task HandleResponse(Dictionary<string, string> headers, int statusCode, string responseContent, string url) => Task.CompletedTask;
-            public void HandleTouchEvent(object motionEvent, object view) { }
         }
     }
 }
