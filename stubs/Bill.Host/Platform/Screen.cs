@@ -142,6 +142,10 @@ namespace Bill.Host
         {
             if (!_hooked.Add(page))
                 return;
+            // A renderer is made for every view of a page on screen, which makes the view platform
+            // enabled: only then do pages and layouts measure and lay out their children.
+            EnablePlatform(page);
+            page.DescendantAdded += (sender, e) => EnablePlatform(e.Element);
             switch (page)
             {
                 case NavigationPage navigation:
@@ -173,6 +177,14 @@ namespace Bill.Host
                     };
                     break;
             }
+        }
+
+        static void EnablePlatform(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                EnablePlatform(child);
         }
 
         /// <summary>Whether the page is on screen: it or a container above it is the top page.</summary>

@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Bill.Business.Core;
+using Bill.Business.Models.Compte.FidelityCardCreation;
 using Bill.Business.Resources;
 using Bill.Services;
 using Bill.Tests.Harness;
@@ -237,17 +239,146 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => !string.IsNullOrEmpty(support.Url), 15000));
         }
 
-        // Job 6: the creation starts with the identity step of a modal flow.
+        /// <summary>Answers the first start's notification question (later) and taps through the guided tour that follows, to the home.</summary>
+        static void PastTheTour(AppSession session)
+        {
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Plus tard"), 15000));
+            session.Tap("Plus tard");
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session)?.CurrentStep != null, 15000));
+            for (var step = 0; step < 5 && Modal<NavigationTutorialViewModel>(session) != null; step++)
+                session.Tap("tap: BoxView");
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
+        }
+
+        /// <summary>Types value into the first entry drawn after the first line that holds label (a form field under its title).</summary>
+        static void TypeAfter(AppSession session, string label, string value)
+        {
+            var lines = session.Screen().Split('\n');
+            var start = Array.FindIndex(lines, line => line.Contains(label));
+            var entry = lines.Skip(start + 1).Select(line => Regex.Match(line, @"^\s*\[(\d+)\] entry")).FirstOrDefault(match => match.Success);
+            Assert.True(start >= 0 && entry != null, "no entry under " + label + ":\n" + string.Join("\n", lines));
+            session.Do("type " + entry.Groups[1].Value + " " + value);
+        }
+
+        /// <summary>From the home's "Ajouter ma carte" through the identity step (address from the address search) to the contact step.</summary>
+        static void IdentityStep(AppSession session, string firstName, string lastName, string birthDate)
+        {
+            session.Tap("Ajouter ma carte");
+            session.Tap("Créer ma carte");
+            Assert.True(session.WaitUntil(() => session.ViewModel<UserInformationStepViewModel>() != null));
+            session.Tap("Mme");
+            TypeAfter(session, "Prénom", firstName);
+            TypeAfter(session, "Nom*", lastName);
+            session.Type("date:", birthDate);
+            session.Tap("Votre adresse nous permet");
+            Assert.True(session.WaitUntil(() => session.ViewModel<GeopostalInputViewModel>() != null));
+            session.Type("Saisissez une adresse", "12 quai des tann");
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("12 Quai des Tanneurs 69002 Lyon")));
+            session.Tap("12 Quai des Tanneurs 69002 Lyon");
+            Assert.True(session.WaitUntil(() => session.ViewModel<UserInformationStepViewModel>()?.City == "Lyon"));
+            session.Tap("Suivant");
+        }
+
+        // Job 6: a new card, created through its steps (identity with the address search, contact, consents,
+        // secret code), is then linked with its number and code.
         [AppFact]
-        public void CreateCard_StartsWithTheIdentityStep()
+        public void CreateCard_ThroughItsSteps_ThenLogsInWithIt()
         {
             using var session = StartOnTheTabs(_server);
-            Run(session, () => Navigation.PushModal<PreLoginViewModel>());
-            Assert.True(session.WaitUntil(() => session.ViewModel<PreLoginViewModel>() != null));
+            PastTheTour(session);
+            IdentityStep(session, "Claire", "Durand", "1990-05-12");
+            Assert.True(session.WaitUntil(() => session.ViewModel<ContactStepViewModel>() != null, 15000));
+            TypeAfter(session, "E-mail", "claire.durand@example.org");
+            TypeAfter(session, "Téléphone mobile", "0612345678");
+            session.Tap("checkbox");
+            session.Tap("Suivant");
+            Assert.True(session.WaitUntil(() => session.ViewModel<PCEStepViewModel>() != null, 15000));
+            session.TapAfter("Par e-mail");
+            session.TapAfter("Par SMS");
+            session.TapAfter("Offres personnalisées");
+            session.Tap("Suivant");
+            Assert.True(session.WaitUntil(() => session.ViewModel<PasswordStepViewModel>() != null));
+            TypeAfter(session, "Code secret", "2468");
+            TypeAfter(session, "Confirmer le code secret", "2468");
+            session.Tap("Créer ma carte");
+            Assert.True(session.WaitUntil(() => session.ViewModel<ConfirmationCreationViewModel>() != null, 15000));
+            var card = session.ViewModel<ConfirmationCreationViewModel>().FidelityCardNumber;
+            Assert.Equal(13, card?.Length);
 
-            Run(session, () => session.ViewModel<PreLoginViewModel>().CreateCardCommand.Execute(null));
+            session.Tap("Me connecter");
+            Assert.True(session.WaitUntil(() => session.ViewModel<LoginViewModel>()?.FidelityCardNumber == card));
+            TypeAfter(session, "Code secret", "1357");
+            session.Tap("Valider");
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.Contains("Code secret incorrect")), 15000));
+            session.Tap("OK");
+            TypeAfter(session, "Code secret", "2468");
+            session.Tap("Valider");
 
-            Assert.True(session.WaitUntil(() => session.ViewModel<UserInformationStepViewModel>() != null));
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == card && App.AppContext.CurrentAccount != null, 15000));
+        }
+
+        // Job 6: a person who already has a card (same name and birth date) is stopped at the identity step.
+        [AppFact]
+        public void CreateCard_ExistingClient_IsStoppedAtTheIdentityStep()
+        {
+            using var session = StartOnTheTabs(_server);
+            PastTheTour(session);
+            IdentityStep(session, "Camille", "Martin", "1986-04-17");
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+            Assert.Contains(TextResources.MonCompte_Doublon_Fid, session.Alerts.Single());
+            Assert.Null(session.ViewModel<ContactStepViewModel>());
+        }
+
+        static CreationCardPayload NewPerson() => new CreationCardPayload
+        {
+            CiviliteCode = "1", FirstName = "Claire", LastName = "Durand", BirthDate = new DateTime(1990, 5, 12),
+            AddressNumber = "12", AddressStreet = "Quai des Tanneurs", CodePostal = "69002", City = "Lyon", CountryCode = "FR"
+        };
+
+        // Job 6: the contact step has the server check the e-mail; one that cannot receive mail (CR 50) keeps the step.
+        [AppTheory]
+        [InlineData("claire.durand@example.org", true)]
+        [InlineData("claire.durand@example.invalid", false)]
+        public void CreateCard_ContactStep_GoesOnOnlyWithAnEmailTheServerAccepts(string email, bool accepted)
+        {
+            using var session = StartOnTheTabs(_server);
+            var contact = new ContactStepViewModel(NewPerson());
+            Run(session, () => Navigation.PushModal(contact, createNavigationPage: true));
+            Assert.True(session.WaitUntil(() => session.ViewModel<ContactStepViewModel>() == contact));
+
+            Run(session, () =>
+            {
+                contact.Email = email;
+                contact.PhoneNumber = "0612345678";
+                contact.IsCGUCheck = true;
+                contact.ValidateContactInfoCommand.Execute(null);
+            });
+
+            Assert.Equal(accepted, session.WaitUntil(() => session.ViewModel<PCEStepViewModel>() != null, accepted ? 15000 : 1500));
+            Assert.Equal(!accepted, contact.IsEmailNotExist);
+        }
+
+        // Job 6: a secret code the server finds too easy (a run, the year of birth) creates no card.
+        [AppTheory]
+        [InlineData("1234")]
+        [InlineData("1990")]
+        public void CreateCard_EasyCode_CreatesNoCard(string code)
+        {
+            using var session = StartOnTheTabs(_server);
+            var password = new PasswordStepViewModel(NewPerson());
+            Run(session, () => Navigation.PushModal(password, createNavigationPage: true));
+            Assert.True(session.WaitUntil(() => session.ViewModel<PasswordStepViewModel>() == password));
+
+            Run(session, () =>
+            {
+                password.FirstPasswordInput = code;
+                password.ConfirmPasswordInput = code;
+                password.ValidateCreationCommand.Execute(null);
+            });
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.Contains(TextResources.CreationFid_Confirmation_Securite)), 15000));
+            Assert.Null(session.ViewModel<ConfirmationCreationViewModel>());
         }
 
         // Job 5: the forgotten code, once confirmed, opens the reset page.
@@ -358,6 +489,30 @@ namespace Bill.Tests.Account
             Submit(session, login);
             Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
             Assert.Null(App.AppContext.FidelityCardNumber);
+        }
+
+        // Job 13: on the first start the guided tour moves on by itself when a step's time runs out, a tap on
+        // its veil skips to the next step, and after the fifth it closes on the home.
+        [AppFact]
+        public void GuidedTour_FirstStart_GoesThroughItsSteps()
+        {
+            using var session = StartOnTheTabs(_server);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Plus tard"), 15000));
+            session.Tap("Plus tard");
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session)?.CurrentStep?.StepIndex == 0, 15000));
+            var tour = Modal<NavigationTutorialViewModel>(session);
+            Assert.Contains(tour.CurrentStep.Title, session.Screen());
+
+            Assert.True(session.WaitUntil(() => tour.CurrentStep.StepIndex == 1, 8000));
+            for (var step = 1; step < 5; step++)
+            {
+                Assert.Equal(step, tour.CurrentStep.StepIndex);
+                Assert.Contains(tour.CurrentStep.Title, session.Screen());
+                session.Tap("tap: BoxView");
+            }
+
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
+            Assert.Contains("Ajouter ma carte", session.Screen());
         }
 
         // Job 13: the hub opens the detailed tour (five steps, the last with its exit), whose exit closes it.

@@ -49,9 +49,11 @@ namespace Bill.Tests.Notify
             Assert.True(session.WaitUntil(() => session.ViewModel<AskNotificationViewModel>() != null));
             session.Tap(answer);
             Assert.True(session.WaitUntil(() => session.ViewModel<AskNotificationViewModel>() == null));
-            // Once answered, the home shows its guided tour (job of its own); it is closed as its last step does.
-            Assert.True(session.WaitUntil(() => PageName(session) == "NavigationTutorialPage"));
-            session.OnMain(() => { DependencyService.Get<Bill.Services.NavigationService>().PopModal(); return true; });
+            // Once answered, the home shows its guided tour (job of its own); a tap on its veil skips a step, the
+            // last one closes it (its timer then stops: closed otherwise, it would close a later modal).
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.NavigationTutorial.NavigationTutorialViewModel>()?.CurrentStep != null));
+            for (var step = 0; step < 5 && PageName(session) == "NavigationTutorialPage"; step++)
+                session.Tap("tap: BoxView");
             Assert.True(session.WaitUntil(() => PageName(session) != "NavigationTutorialPage"), session.Screen());
             return session;
         }

@@ -15,7 +15,7 @@ namespace Bill.Controls.Form
         public static readonly BindableProperty MarginFrameProperty = BindableProperty.Create(nameof(MarginFrame), typeof(Thickness), typeof(FormSelectionPicker), default(Thickness));
 
         public static readonly BindableProperty ItemsProperty = BindableProperty.Create(nameof(Items), typeof(Dictionary<object, string>), typeof(FormSelectionPicker), default(Dictionary<object, string>), BindingMode.TwoWay, propertyChanged: ItemsChanged);
-        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(FormSelectionPicker), default(object));
+        public static readonly BindableProperty SelectedItemProperty = BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(FormSelectionPicker), default(object), BindingMode.TwoWay);
         public static readonly BindableProperty SelectedImageProperty = BindableProperty.Create(nameof(SelectedImage), typeof(String), typeof(FormSelectionPicker), default(String));
 
         private bool _isMandatory = false;

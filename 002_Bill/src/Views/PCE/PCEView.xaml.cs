@@ -110,28 +110,29 @@ namespace Bill.Views.PCE
 
         /// <summary>
         /// Nullable with a null default, like the SMS and marketing consents, so an unset choice
-        /// stays distinct from false.
+        /// stays distinct from false. Two-way: the choice made on its yes/no switch goes back to the
+        /// bound data.
         /// </summary>
         public static readonly BindableProperty IsOptinMailActiveProperty =
             BindableProperty.Create(nameof(IsOptinMailActive),
                 typeof(bool?),
                 typeof(OptinIncitationView),
                 null,
-                BindingMode.OneWay);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty IsOptinSmsActiveProperty =
             BindableProperty.Create(nameof(IsOptinSmsActive),
                 typeof(bool?),
                 typeof(OptinIncitationView),
                 null,
-                BindingMode.OneWay);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty IsOptinComActiveProperty =
             BindableProperty.Create(nameof(IsOptinComActive),
                 typeof(bool?),
                 typeof(OptinIncitationView),
                 null,
-                BindingMode.OneWay);
+                BindingMode.TwoWay);
 
         public static readonly BindableProperty CurrentCaseProperty =
             BindableProperty.Create(nameof(CurrentCase),

@@ -40,7 +40,7 @@ namespace Bill.Views.Compte.Incitation
 
         private void CreateFidelityCard()
         {
-            _navigationService.PushModal<ViewModels.CreationFid.UserInformationStepViewModel>(true);
+            _navigationService.PushModal<ViewModels.CreationFid.UserInformationStepViewModel>(createNavigationPage: true);
         }
 
         protected override void OnBindingContextChanged()
