@@ -411,6 +411,8 @@ namespace Bill
                     Context.DateCarburant = new DateTime();
                     await ReferentialsUtils.UpdateReferentials(response);
                     await DependencyService.Get<StatisticsService>().ResetAsync();
+                    // The context takes the stored new store, which sends CurrentMagasinUpdatedMsg.
+                    await ReloadCurrentMagasin();
                 }
                 return true;
             }

@@ -59,6 +59,23 @@ namespace Bill.Tests.Notify
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
         }
 
+        /// <summary>Job 45: the store a magasinid link switches to is the app's store at once, on its page and on the home.</summary>
+        [AppFact]
+        public void LinkWithAnotherStore_SwitchesTheAppsStore_WithoutARestart()
+        {
+            const string Villeurbanne = "Bill Super Villeurbanne Gratte-Ciel";
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            session.Do("open tormeliaheyo://magasin?magasinid=0102");
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()), session.Screen());
+            session.Tap(TextResources.Commun_PopUp_Oui);
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage" && session.Screen().Contains(Villeurbanne)), session.Screen());
+            Assert.Equal("0102", session.OnMain(() => App.AppContext.CurrentMagasin?.Id));
+            session.Do("back");
+            Assert.True(session.WaitUntil(() => PageName(session) == "MainTabControlView" && session.Screen().Contains(Villeurbanne)), session.Screen());
+        }
+
         [AppFact]
         public void Shortcut_OpensTheShoppingList()
         {

@@ -138,6 +138,30 @@ namespace Bill.Tests.Store
             Assert.Equal(new[] { "Gazole", "SP98" }, session.OnMain(() => Bill.Business.Services.CacheService.Current.GetDataIfExistAsync<System.Collections.Generic.List<string>>("CarburantFavorisKey")).GetAwaiter().GetResult());
         }
 
+        /// <summary>Job 18: the store page's change of store, from the map: a pin, its button, the new store's home.</summary>
+        [AppFact]
+        public void ChangeOfStore_FromTheMap_EndsOnTheNewStoresHome()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, "69100", HomeStoreQueueTests.Villeurbanne);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current != null));
+            Run(session, () => HomeViewModel.Current.GoToMagasinCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MagasinViewModel>()?.Magasin != null));
+            Run(session, () => session.ViewModel<MagasinViewModel>().ChangeMagasinCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MagasinListViewModel>() != null));
+            Run(session, () => session.ViewModel<MagasinListViewModel>().GoToMapCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<MagasinListMapViewModel>()?.Pins?.Any(pin => pin.Label == HomeStoreQueueTests.Paris) == true));
+
+            var map = session.ViewModel<MagasinListMapViewModel>();
+            Run(session, () => ((Xamarin.Forms.GoogleMaps.Map)session.Page.FindByName("MagasinsMap")).SendPinClicked(map.Pins.First(pin => pin.Label == HomeStoreQueueTests.Paris)));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(HomeStoreQueueTests.Paris)));
+            session.Tap(TextResources.Magasin_Changer_ChoisirMap);
+
+            Assert.True(session.WaitUntil(() => TabTop<HomeViewModel>(session) != null && session.Page?.GetType().Name == "MainTabControlView", 20000), session.Screen());
+            Assert.Equal(HomeStoreQueueTests.Paris, session.OnMain(() => App.AppContext.CurrentMagasin?.Name));
+            Assert.False(map.IsLoading);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(HomeStoreQueueTests.Paris)), session.Screen());
+        }
+
         /// <summary>Jobs 20 and 21: from the store page, the partner sites, a partner shop and the chat.</summary>
         [AppFact]
         public void StorePage_PartnerSites_Shop_AndChat()
