@@ -1,7 +1,8 @@
 // Stand-in for Lottie.Forms.AnimationView of the Lottie (Com.Airbnb.Xamarin.Forms.Lottie) package.
 // Nothing is drawn: playing runs the animation's clock. Play raises OnPlay and sets IsPlaying; when
 // the animation's duration has passed, Progress reaches 1 and OnFinish is raised (a looping animation
-// starts over instead). Pause, or setting IsPlaying to false, stops the clock where it is. AutoPlay
+// goes back to 0 and plays on, without a clock). Pause, or setting IsPlaying to false, stops the
+// clock where it is. AutoPlay
 // plays as soon as an animation is set. The duration is read from the Lottie file (frames op - ip at
 // rate fr) when it is found beside the app, else it is one second.
 using System;
@@ -97,8 +98,10 @@ namespace Lottie.Forms
 
                 if (Loop)
                 {
+                    // Nothing is drawn, so a looping animation keeps playing without its clock (a
+                    // clock that never stops would keep the main thread busy for good).
                     Progress = 0f;
-                    continue;
+                    return;
                 }
 
                 _clock = null;
