@@ -281,6 +281,16 @@ namespace Bill.Server.Endpoints
                 {
                     infos["Civilite"] = GenderLabel(call.Arg("CiviliteCode"));
                 }
+                if (call.Body.ContainsKey("Adresse"))
+                {
+                    // The app shows the number and the street as one line and sends that line back as Adresse
+                    // (ModifyAccountPersonalDataPayload has no number): a leading number is split off again.
+                    var line = call.Arg("Adresse")?.Trim() ?? "";
+                    var space = line.IndexOf(' ');
+                    var numbered = space > 0 && char.IsDigit(line[0]);
+                    infos["AdresseNumero"] = numbered ? line.Substring(0, space) : null;
+                    infos["Adresse"] = numbered ? line.Substring(space + 1) : line;
+                }
                 if (call.Body.ContainsKey("PaysCode"))
                 {
                     infos["Pays"] = CountryLabel(call.Arg("PaysCode"));

@@ -217,7 +217,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => data.AccountPersonnalDataItems?.Any(item => item.ReadingModeValue == "Lyon" || item.ReadingModeValue?.Contains("@") == true) == true, 15000));
         }
 
-        // Job 11: the legal documents' list.
+        // Job 11: the legal documents' list, and a document read from the server.
         [AppFact]
         public void LegalDocuments_AreListed()
         {
@@ -226,6 +226,10 @@ namespace Bill.Tests.Account
             Run(session, () => Navigation.Push(documents));
 
             Assert.True(session.WaitUntil(() => documents.InfomationsLegalDocumentList?.Any() == true, 15000));
+
+            var first = documents.InfomationsLegalDocumentList.First();
+            Run(session, () => first.GoToDocumentCommand.Execute(first));
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.CGU.TermsAndCondtionsServerViewModel>()?.HtmlContent?.Html?.Length > 0, 15000));
         }
 
         // Job 14: the support page's address comes from ParametreMobile/Recuperer.
@@ -425,6 +429,8 @@ namespace Bill.Tests.Account
             var reopened = new ModifyPersonalDataViewModel();
             Run(session, () => Navigation.Push(reopened));
             Assert.True(session.WaitUntil(() => !reopened.IsLoading && reopened.AccountPersonnalDataItems?.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_TelMobile).ReadingModeValue == phoneAfter, 15000));
+            // The address line (number and street shown as one) is sent back as it was and reads the same.
+            Assert.Equal("5 rue des Acacias", reopened.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_Adresse).ReadingModeValue);
         }
 
         // Job 10: an opt-in changed on the preferences is saved when leaving them and read back.

@@ -41,7 +41,8 @@ namespace Bill.ViewModels.CGU
         /// </summary>
         public override Task OnAppearingAsync()
         {
-            base.OnAppearing();
+            // The base's OnAppearing (the screen's statistics) has run already: it is what runs
+            // OnAppearingAsync, so calling it here again would loop.
             return LoadDataAsync();
         }
         private async Task<bool> LoadDataAsync()
