@@ -319,6 +319,8 @@ namespace Bill.Tests.Account
             session.Tap("Valider");
 
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == card && App.AppContext.CurrentAccount != null, 15000));
+            // The pre-login and the creation steps are closed: the user is back on the tabs.
+            Assert.True(session.WaitUntil(() => Application.Current.MainPage.Navigation.ModalStack.Count == 0));
         }
 
         // Job 6: a person who already has a card (same name and birth date) is stopped at the identity step.
