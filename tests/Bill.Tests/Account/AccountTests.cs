@@ -523,20 +523,28 @@ namespace Bill.Tests.Account
             Assert.Contains("Ajouter ma carte", session.Screen());
         }
 
-        // Job 13: the hub opens the detailed tour (five steps, the last with its exit), whose exit closes it.
+        // Job 13: the hub opens the detailed tour (five steps, the last with its exit, where it stays), whose exit closes it.
         [AppFact]
         public void GuidedTour_FromTheHub_OpensDetailed_AndItsExitClosesIt()
         {
             using var session = StartOnTheTabs(_server);
+            PastTheTour(session);
             var hub = new MonCompteViewModel();
             Run(session, () => Navigation.Push(hub));
-            Run(session, () => hub.GoToNavigationTutorialCommand.Execute(null));
-            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session)?.IsDetailedMode == true));
+            session.Tap("Visite guidée");
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session)?.CurrentStep != null));
             var tour = Modal<NavigationTutorialViewModel>(session);
+            Assert.True(tour.IsDetailedMode);
             Assert.Equal(5, tour.StepCount);
 
-            Run(session, () => tour.GoBackCommand.Execute(null));
-            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) != tour));
+            for (var step = 0; step < 4; step++)
+                session.Tap("tap: BoxView");
+            Assert.True(session.WaitUntil(() => tour.CurrentStep.StepIndex == 4 && tour.CurrentStep.IsExitButtonDisplayed));
+            session.Tap("tap: BoxView");
+            Assert.Same(tour, Modal<NavigationTutorialViewModel>(session));
+
+            session.Tap(TextResources.NavigationTutorial_Step5_BoutonSortie);
+            Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
         }
     }
 }
