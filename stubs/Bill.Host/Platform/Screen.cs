@@ -1,5 +1,6 @@
 // Stands in for the Android head's window: what Xamarin.Forms' page renderers and the platform's
-// dialogs do on a phone. Pages get OnAppearing/OnDisappearing when they come on or leave the screen,
+// dialogs do on a phone. Pages get OnAppearing/OnDisappearing when they come on or leave the screen
+// (their views platform enabled, so the pages lay them out),
 // DisplayAlert / DisplayActionSheet / DisplayPromptAsync become pending dialogs the user answers,
 // and the back key goes where Android's back key goes.
 using System;
