@@ -895,8 +895,8 @@ namespace Bill.Services
             }
 
             // The modal state is reset because replacing a tab view implies no modal is being
-            // tracked.
-            var view = viewFactory.Get<TabContentView>(viewModel);
+            // tracked. A root screen built as a page is shown through a TabContentPageView.
+            var view = TabContentPageView.For(viewFactory.Get<VisualElement>(viewModel));
             SaveLastNavigation(view);
             _currentTabControl.ReplaceView(view);
             _currentModalType = null;
