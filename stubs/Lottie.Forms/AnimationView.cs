@@ -2,7 +2,7 @@
 // Nothing is drawn: playing runs the animation's clock. Play raises OnPlay and sets IsPlaying; when
 // the animation's duration has passed, Progress reaches 1 and OnFinish is raised (a looping animation
 // starts over instead). Pause, or setting IsPlaying to false, stops the clock where it is. AutoPlay
-// plays as soon as an animation is set. The duration is read from the Lottie file (frames op - ip at
+// plays as soon as an animation is set; a view whose page has closed stops its clock. The duration is read from the Lottie file (frames op - ip at
 // rate fr) when it is found beside the app, else it is one second.
 using System;
 using System.Collections.Generic;
@@ -29,6 +29,7 @@ namespace Lottie.Forms
         const int TicksPerAnimation = 10;
 
         CancellationTokenSource _clock;
+        bool _shown;
 
         public event EventHandler OnPlay;
         public event EventHandler OnFinish;
@@ -91,6 +92,16 @@ namespace Lottie.Forms
                 if (token.IsCancellationRequested)
                     return;
 
+                // The native view goes with its page: once on the screen and then off it (its page closed), the clock stops.
+                var onScreen = IsOnScreen();
+                if (_shown && !onScreen)
+                {
+                    _clock = null;
+                    IsPlaying = false;
+                    return;
+                }
+                _shown |= onScreen;
+
                 Progress = Math.Min(1f, Progress + 1f / TicksPerAnimation);
                 if (Progress < 1f)
                     continue;
@@ -106,6 +117,15 @@ namespace Lottie.Forms
                 OnFinish?.Invoke(this, EventArgs.Empty);
                 return;
             }
+        }
+
+        /// <summary>In the running app's pages: its parents lead up to it (a closed page has none).</summary>
+        bool IsOnScreen()
+        {
+            Element element = this;
+            while (element.Parent != null)
+                element = element.Parent;
+            return element == Application.Current;
         }
 
         void StopClock()

@@ -16,6 +16,7 @@ using Bill.ViewModels.Jeux.Tombola.Result;
 using Bill.ViewModels.Jeux.Tombola.TombolaList;
 using Bill.ViewModels.Jeux.Weko;
 using Bill.ViewModels.LuckyCart;
+using Bill.ViewModels.WebContent;
 using Xamarin.Forms;
 using Xunit;
 
@@ -155,9 +156,10 @@ namespace Bill.Tests.Games
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             Run(session, () => Navigation.Pop());
 
-            // A web game behind the e-mail confirmation: the confirmation first.
+            // A web game behind the e-mail confirmation: the confirmation first, confirmed, then the game's page pushed.
             OpenGame(session, JeuResponse.JeuType.LuckyCarte2);
-            WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session);
+            Execute(session, WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session).GoToLuckyCartCommand);
+            WaitFor<WebContentViewModel>(session, vm => vm.Url?.EndsWith("/Jeux/Web?jeu=LuckyCart") == true);
         }
 
         /// <summary>The unplayed cards as the server has them (the list's service, fetched off the main thread).</summary>
@@ -168,7 +170,7 @@ namespace Bill.Tests.Games
         }
 
         // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
-        [AppFact(Skip = "hangs when run after the other app tests (passes alone): the scratch card list waits on the main loop; job 39 is open in issue 11")]
+        [AppFact]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
         {
             using var session = LoggedIn(_server, NoRulesCard);
@@ -190,6 +192,9 @@ namespace Bill.Tests.Games
                 control.IsScratching = false;
             });
             Execute(session, scratch.ClosePopupCommand);
+            // Closed, the list asks once for the notifications of new cards: answered.
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Notifications.AskNotificationViewModel>() != null));
+            session.Tap("Refuser");
 
             // The cards asked again of the server (the list's service): the card stays scratched.
             var end = DateTime.UtcNow.AddSeconds(15);
@@ -244,6 +249,7 @@ namespace Bill.Tests.Games
             Assert.True(session.WaitUntil(() => change.IsEmailValid && !change.IsLoading && App.AppContext.CurrentAccount.Infos.Email == "camille.martin@example.org"));
             Assert.Equal("camille.martin@example.org", session.OnMain(() => App.AppContext.CurrentAccount.Infos.Email));
             Assert.False(session.OnMain(() => LuckyCartEmailConfirmationPopinViewModel.IsConfirmationRequired()));
+            WaitFor<WebContentViewModel>(session, vm => vm.Url?.EndsWith("/Jeux/Web?jeu=LuckyCart") == true);
         }
 
         // Job 42: the ticketing page, its address the service's, for the store and the card.
