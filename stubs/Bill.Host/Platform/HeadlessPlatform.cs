@@ -111,13 +111,18 @@ namespace Bill.Host
                 new SizeRequest(new Size(Math.Max(0, view.WidthRequest), Math.Max(0, view.HeightRequest)));
         }
 
-        /// <summary>No frames are drawn, so an animation runs to its end on the next turn of the loop.</summary>
+        /// <summary>
+        /// No frames are drawn, so an animation runs to its end on the next turn of the loop; one started while
+        /// others finish (the ticker stays enabled) is finished on the turn after.
+        /// </summary>
         sealed class FinishingTicker : Ticker
         {
             readonly MainLoop _loop;
+            bool _on;
             public FinishingTicker(MainLoop loop) => _loop = loop;
-            protected override void EnableTimer() => _loop.Post(SendFinish);
-            protected override void DisableTimer() { }
+            protected override void EnableTimer() { _on = true; _loop.Post(Finish); }
+            protected override void DisableTimer() => _on = false;
+            void Finish() { SendFinish(); if (_on) _loop.Post(Finish); }
         }
 
         /// <summary>The screen of Xamarin.Essentials' main display (BILL_DISPLAY_WIDTH, BILL_DISPLAY_DENSITY), 16:9 upright.</summary>

@@ -176,6 +176,10 @@ namespace Bill.Host
                     Add(depth, "web: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? "html, " + (html.Html?.Length ?? 0) + " chars" : ""),
                         web, null, link => Navigate(web, link, true));
                     return;
+                case Bill.Controls.ScratchControl scratch:
+                    // The Android head's scratch renderer: a finger across the card until it is all scratched.
+                    Action(depth, "scratch card", scratch, () => { scratch.IsScratching = true; scratch.Percent = 100; scratch.IsScratching = false; });
+                    return;
                 case GestureOverlay overlay:
                     if (overlay.Listener != null)
                         Action(depth, "tap: " + Summary(overlay.Parent), overlay, () =>

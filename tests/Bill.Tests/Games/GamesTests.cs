@@ -48,6 +48,13 @@ namespace Bill.Tests.Games
         static AppSession LoggedIn(StandInServer server, string card)
         {
             var session = AppSession.Start(server);
+            // The first home's guided tour and notification prompt (jobs of their own) taken as already answered, as they record it.
+            session.OnMain(() =>
+            {
+                Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true);
+                Bill.Business.Services.CacheService.Current.AddValueString("AcceptNotificationHomePage", false);
+                return 0;
+            });
             session.Tap("Passer");
             session.Tap("Choisir mon magasin");
             Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
@@ -117,18 +124,19 @@ namespace Bill.Tests.Games
             Execute(session, list.GotoGameCommand, express);
             AcceptRules(session);
 
+            // The page's play button: the tickets fly to the machine, the server takes them, the page closes.
             var play = WaitFor<TombolaPlayBulletinsModalViewModel>(session, vm => vm.CanPlay);
-            Execute(session, play.PlayAllCommand);
-            Assert.True(session.WaitUntil(() => !play.CanPlay && !play.IsLoading));
+            Run(session, () => ((Bill.Views.Jeux.Tombola.Game.TombolaPlayBulletinsPageModal)session.Page).PlayAllTapped(null, EventArgs.Empty));
+            Assert.True(session.WaitUntil(() => !play.CanPlay && !play.IsLoading && session.ViewModel<TombolaPlayBulletinsModalViewModel>() == null), session.Screen());
 
             // The server draws the express tombola half a minute after the card's first look.
             Assert.True(session.WaitUntil(() => DateTime.Now > express.DateTirage.AddSeconds(1), 60000));
-            Run(session, () => Navigation.Pop());
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatNonDecouvert));
 
             Execute(session, list.GotoGameCommand, session.OnMain(() => list.TombolaList.First(game => game.Name == "Tombola express")));
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             WaitFor<TombolaShowResultViewModel>(session, vm => vm.CurrentGame != null);
+            Assert.Contains("1 bulletin joué", session.Screen());
             Run(session, () => Navigation.Pop());
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatDecouvert, TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot));
         }

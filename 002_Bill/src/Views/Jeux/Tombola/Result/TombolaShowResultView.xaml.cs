@@ -85,7 +85,7 @@ namespace Bill.Views.Jeux.Tombola.Result
             var labelBannerText = new Label()
             {
                 HorizontalOptions = LayoutOptions.Center,
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody2"],
+                FontSize = (Double)Application.Current.Resources["FontSizeBody2"],
                 TextColor = Color.White,
             };
             // The banner text comes from the prize item, but whether the banner shows depends on
@@ -107,8 +107,8 @@ namespace Bill.Views.Jeux.Tombola.Result
                         new Label()
                         {
                             HorizontalOptions = LayoutOptions.Center,
-                            FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
-                            FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody1"],
+                            FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                            FontSize = (Double)Application.Current.Resources["FontSizeBody1"],
                             TextColor = Color.White,
                             Text = Bill.Business.Resources.TextResources.Tombola_Historique_Felicitations,
                         },
@@ -155,8 +155,8 @@ namespace Bill.Views.Jeux.Tombola.Result
                 Content = new Label()
                 {
                     VerticalOptions = LayoutOptions.Center,
-                    FontFamily =(string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"], 
-                    FontSize =(Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody1"], 
+                    FontFamily =(string)Application.Current.Resources["SemiBoldFont"], 
+                    FontSize =(Double)Application.Current.Resources["FontSizeBody1"], 
                     TextColor =Color.White ,
                     Text =Bill.Business.Resources.TextResources.Tombola_Historique_Perdu
                 }
@@ -236,8 +236,8 @@ namespace Bill.Views.Jeux.Tombola.Result
                         Content = new Label()
                         {
                             VerticalOptions = LayoutOptions.Center,
-                            FontFamily =(string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"], 
-                            FontSize =(Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody1"], 
+                            FontFamily =(string)Application.Current.Resources["SemiBoldFont"], 
+                            FontSize =(Double)Application.Current.Resources["FontSizeBody1"], 
                             TextColor =Color.White ,
                             Text =Bill.Business.Resources.TextResources.Tombola_Historique_PasJoue
                         }
@@ -259,7 +259,7 @@ namespace Bill.Views.Jeux.Tombola.Result
                 Margin = new Thickness(20, 0, 20, 4),
                 VerticalOptions = LayoutOptions.End,
                 HorizontalTextAlignment = TextAlignment.Center,
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody2"],
+                FontSize = (Double)Application.Current.Resources["FontSizeBody2"],
                 Text =Bill.Business.Resources.TextResources.Tombola_Historique_PasJoueProchainTirage,
             };
             // Also in row 0 and aligned to the bottom, so it sits under the "not played" banner
@@ -318,8 +318,8 @@ namespace Bill.Views.Jeux.Tombola.Result
             var labelNomLot = new Label()
             {
                 HorizontalOptions = LayoutOptions.Center,
-                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeSubtitle1"],
+                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
+                FontSize = (Double)Application.Current.Resources["FontSizeSubtitle1"],
             };
             Grid.SetRow(labelNomLot, 1);
             labelNomLot.SetBinding(Label.TextProperty, nameof(PrizeItemViewModel.NameAndQuantityWin));
@@ -331,7 +331,7 @@ namespace Bill.Views.Jeux.Tombola.Result
                 Margin = new Thickness(20, 8),
                 HeightRequest = 100,
                 HorizontalTextAlignment = TextAlignment.Center,
-                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
                 TextColor = (Color)Application.Current.Resources["TormeliaPrimaryColor"],
                 TextDecorations = TextDecorations.Underline,
             };
@@ -428,7 +428,7 @@ namespace Bill.Views.Jeux.Tombola.Result
             // N Gagnant
             var labelNumeroGagnant = new Label()
             {
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody2"],
+                FontSize = (Double)Application.Current.Resources["FontSizeBody2"],
             };
             Grid.SetRow(labelNumeroGagnant, 3);
             Grid.SetColumn(labelNumeroGagnant, 1);
@@ -483,7 +483,7 @@ namespace Bill.Views.Jeux.Tombola.Result
                 Margin = new Thickness(0,5,0,0),
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
-                FontFamily = (string)(OnPlatform<string>)Application.Current.Resources["SemiBoldFont"],
+                FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
                 FontSize = 13,
                 TextColor = (Color)Xamarin.Forms.Application.Current.Resources["TombolaColor"],
             };
@@ -499,7 +499,7 @@ namespace Bill.Views.Jeux.Tombola.Result
             // Information pour les challenges
             var labelInformationChallenges = new Label()
             {
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody2"] ,
+                FontSize = (Double)Application.Current.Resources["FontSizeBody2"] ,
             };
             // The explanation text goes in column 1 beside the star.
             Grid.SetRow(labelInformationChallenges, 4);
@@ -532,7 +532,7 @@ namespace Bill.Views.Jeux.Tombola.Result
             // Nombre de billets dans l'urne
             var labelBillets = new Label()
             {
-                FontSize = (Double)(OnPlatform<Double>)Application.Current.Resources["FontSizeBody2"],
+                FontSize = (Double)Application.Current.Resources["FontSizeBody2"],
             };
             Grid.SetRow(labelBillets, 5);
             Grid.SetColumn(labelBillets, 1);
