@@ -1,8 +1,9 @@
 // Stand-in for Lottie.Forms.AnimationView of the Lottie (Com.Airbnb.Xamarin.Forms.Lottie) package.
 // Nothing is drawn: playing runs the animation's clock. Play raises OnPlay and sets IsPlaying; when
 // the animation's duration has passed, Progress reaches 1 and OnFinish is raised (a looping animation
-// starts over instead). Pause, or setting IsPlaying to false, stops the clock where it is. AutoPlay
-// plays as soon as an animation is set; a view whose page has closed stops its clock. The duration is read from the Lottie file (frames op - ip at
+// goes back to 0 and plays on, without a clock). Pause, or setting IsPlaying to false, stops the
+// clock where it is. AutoPlay
+// plays as soon as an animation is set. The duration is read from the Lottie file (frames op - ip at
 // rate fr) when it is found beside the app, else it is one second.
 using System;
 using System.Collections.Generic;
@@ -29,7 +30,6 @@ namespace Lottie.Forms
         const int TicksPerAnimation = 10;
 
         CancellationTokenSource _clock;
-        bool _shown;
 
         public event EventHandler OnPlay;
         public event EventHandler OnFinish;
@@ -92,24 +92,16 @@ namespace Lottie.Forms
                 if (token.IsCancellationRequested)
                     return;
 
-                // The native view goes with its page: once on the screen and then off it (its page closed), the clock stops.
-                var onScreen = IsOnScreen();
-                if (_shown && !onScreen)
-                {
-                    _clock = null;
-                    IsPlaying = false;
-                    return;
-                }
-                _shown |= onScreen;
-
                 Progress = Math.Min(1f, Progress + 1f / TicksPerAnimation);
                 if (Progress < 1f)
                     continue;
 
                 if (Loop)
                 {
+                    // Nothing is drawn, so a looping animation keeps playing without its clock (a
+                    // clock that never stops would keep the main thread busy for good).
                     Progress = 0f;
-                    continue;
+                    return;
                 }
 
                 _clock = null;
@@ -117,15 +109,6 @@ namespace Lottie.Forms
                 OnFinish?.Invoke(this, EventArgs.Empty);
                 return;
             }
-        }
-
-        /// <summary>In the running app's pages: its parents lead up to it (a closed page has none).</summary>
-        bool IsOnScreen()
-        {
-            Element element = this;
-            while (element.Parent != null)
-                element = element.Parent;
-            return element == Application.Current;
         }
 
         void StopClock()
