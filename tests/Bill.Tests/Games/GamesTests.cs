@@ -5,7 +5,6 @@ using Bill.Business.Core;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Controls;
 using Bill.Services;
 using Bill.Tests.Harness;
 using Bill.ViewModels.Culturel;
@@ -177,7 +176,7 @@ namespace Bill.Tests.Games
             return cards.ScratchingGameList.Sum(game => game.CardList.Count(card => !card.Played));
         }
 
-        // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
+        // Job 39: a scratch card, its rules accepted, scratched on the card (the host's finger across it), the result stored by the server.
         [AppFact]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
         {
@@ -192,13 +191,7 @@ namespace Bill.Tests.Games
             Execute(session, list.CardSelectedCommand, card);
             AcceptRules(session);
             var scratch = WaitFor<GrattageViewModel>(session);
-            Run(session, () =>
-            {
-                var control = session.Front.FindByName<ScratchControl>("ScratchControl");
-                control.IsScratching = true;
-                control.Percent = 100;
-                control.IsScratching = false;
-            });
+            session.Tap("scratch card");
             Execute(session, scratch.ClosePopupCommand);
             // Closed, the list asks once for the notifications of new cards: answered.
             Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Notifications.AskNotificationViewModel>() != null));
