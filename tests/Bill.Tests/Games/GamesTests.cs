@@ -5,7 +5,6 @@ using Bill.Business.Core;
 using Bill.Business.Models.Jeux;
 using Bill.Business.Models.Services;
 using Bill.Business.Services;
-using Bill.Controls;
 using Bill.Services;
 using Bill.Tests.Harness;
 using Bill.ViewModels.Culturel;
@@ -16,6 +15,7 @@ using Bill.ViewModels.Jeux.Tombola.Result;
 using Bill.ViewModels.Jeux.Tombola.TombolaList;
 using Bill.ViewModels.Jeux.Weko;
 using Bill.ViewModels.LuckyCart;
+using Bill.ViewModels.WebContent;
 using Xamarin.Forms;
 using Xunit;
 
@@ -47,6 +47,13 @@ namespace Bill.Tests.Games
         static AppSession LoggedIn(StandInServer server, string card)
         {
             var session = AppSession.Start(server);
+            // The first home's guided tour and notification prompt (jobs of their own) taken as already answered, as they record it.
+            session.OnMain(() =>
+            {
+                Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true);
+                Bill.Business.Services.CacheService.Current.AddValueString("AcceptNotificationHomePage", false);
+                return 0;
+            });
             session.Tap("Passer");
             session.Tap("Choisir mon magasin");
             Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
@@ -116,18 +123,19 @@ namespace Bill.Tests.Games
             Execute(session, list.GotoGameCommand, express);
             AcceptRules(session);
 
+            // The page's play button: the tickets fly to the machine, the server takes them, the page closes.
             var play = WaitFor<TombolaPlayBulletinsModalViewModel>(session, vm => vm.CanPlay);
-            Execute(session, play.PlayAllCommand);
-            Assert.True(session.WaitUntil(() => !play.CanPlay && !play.IsLoading));
+            Run(session, () => ((Bill.Views.Jeux.Tombola.Game.TombolaPlayBulletinsPageModal)session.Page).PlayAllTapped(null, EventArgs.Empty));
+            Assert.True(session.WaitUntil(() => !play.CanPlay && !play.IsLoading && session.ViewModel<TombolaPlayBulletinsModalViewModel>() == null), session.Screen());
 
             // The server draws the express tombola half a minute after the card's first look.
             Assert.True(session.WaitUntil(() => DateTime.Now > express.DateTirage.AddSeconds(1), 60000));
-            Run(session, () => Navigation.Pop());
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatNonDecouvert));
 
             Execute(session, list.GotoGameCommand, session.OnMain(() => list.TombolaList.First(game => game.Name == "Tombola express")));
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             WaitFor<TombolaShowResultViewModel>(session, vm => vm.CurrentGame != null);
+            Assert.Contains("1 bulletin joué", session.Screen());
             Run(session, () => Navigation.Pop());
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatDecouvert, TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot));
         }
@@ -155,9 +163,10 @@ namespace Bill.Tests.Games
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             Run(session, () => Navigation.Pop());
 
-            // A web game behind the e-mail confirmation: the confirmation first.
+            // A web game behind the e-mail confirmation: the confirmation first, confirmed, then the game's page pushed.
             OpenGame(session, JeuResponse.JeuType.LuckyCarte2);
-            WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session);
+            Execute(session, WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session).GoToLuckyCartCommand);
+            WaitFor<WebContentViewModel>(session, vm => vm.Url?.EndsWith("/Jeux/Web?jeu=LuckyCart") == true);
         }
 
         /// <summary>The unplayed cards as the server has them (the list's service, fetched off the main thread).</summary>
@@ -167,8 +176,8 @@ namespace Bill.Tests.Games
             return cards.ScratchingGameList.Sum(game => game.CardList.Count(card => !card.Played));
         }
 
-        // Job 39: a scratch card, its rules accepted, scratched on the card (the control's finger), the result stored by the server.
-        [AppFact(Skip = "hangs when run after the other app tests (passes alone): the scratch card list waits on the main loop; job 39 is open in issue 11")]
+        // Job 39: a scratch card, its rules accepted, scratched on the card (the host's finger across it), the result stored by the server.
+        [AppFact]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
         {
             using var session = LoggedIn(_server, NoRulesCard);
@@ -182,14 +191,11 @@ namespace Bill.Tests.Games
             Execute(session, list.CardSelectedCommand, card);
             AcceptRules(session);
             var scratch = WaitFor<GrattageViewModel>(session);
-            Run(session, () =>
-            {
-                var control = session.Front.FindByName<ScratchControl>("ScratchControl");
-                control.IsScratching = true;
-                control.Percent = 100;
-                control.IsScratching = false;
-            });
+            session.Tap("scratch card");
             Execute(session, scratch.ClosePopupCommand);
+            // Closed, the list asks once for the notifications of new cards: answered.
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Notifications.AskNotificationViewModel>() != null));
+            session.Tap("Refuser");
 
             // The cards asked again of the server (the list's service): the card stays scratched.
             var end = DateTime.UtcNow.AddSeconds(15);
@@ -244,6 +250,7 @@ namespace Bill.Tests.Games
             Assert.True(session.WaitUntil(() => change.IsEmailValid && !change.IsLoading && App.AppContext.CurrentAccount.Infos.Email == "camille.martin@example.org"));
             Assert.Equal("camille.martin@example.org", session.OnMain(() => App.AppContext.CurrentAccount.Infos.Email));
             Assert.False(session.OnMain(() => LuckyCartEmailConfirmationPopinViewModel.IsConfirmationRequired()));
+            WaitFor<WebContentViewModel>(session, vm => vm.Url?.EndsWith("/Jeux/Web?jeu=LuckyCart") == true);
         }
 
         // Job 42: the ticketing page, its address the service's, for the store and the card.
