@@ -108,7 +108,11 @@ namespace Bill.Host
         void Walk(Element element, int depth, bool textShown)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                // A hidden web view loads its page all the same (as on Android): a page shown once loaded comes up.
+                if (element is WebView hidden) Load(hidden);
                 return;
+            }
             var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
             var touches = (element as View)?.Effects.OfType<TouchEffect>().ToList();
             if ((taps?.Count > 0 || touches?.Count > 0) && !(element is Button) && !(element is ImageButton))

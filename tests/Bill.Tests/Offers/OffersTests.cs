@@ -209,9 +209,14 @@ namespace Bill.Tests.Offers
         public void Scan_ProductCode_OpensItsSheet_WhichAddsItToTheList()
         {
             using var session = LoggedIn(_server);
-            var scan = session.OnMain(() => new InfoProduitScanViewModel());
 
-            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "3250390000013", BarcodeFormat = "EAN_13" }));
+            // The code typed in the scanner's manual entry, as the page hands it to its view model.
+            Run(session, () => Navigation.Push<InfoProduitScanViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitScanViewModel>() != null));
+            session.Tap(Bill.Business.Resources.TextResources.Scan_ScanControle_Saisie);
+            var entry = System.Text.RegularExpressions.Regex.Match(session.Screen(), @"\[(\d+)\] entry");
+            session.Do("type " + entry.Groups[1].Value + " 3250390000013");
+            session.Tap(Bill.Business.Resources.TextResources.Commun_PopUp_OK);
             Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
             var sheet = session.ViewModel<InfoProduitViewModel>();
             Assert.Equal("Lait demi-écrémé Bill 1 L", session.OnMain(() => sheet.InfoProduit.Libelle));

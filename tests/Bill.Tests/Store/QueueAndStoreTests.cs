@@ -98,6 +98,8 @@ namespace Bill.Tests.Store
                 Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.ScanAchat.ScanAchatViewModel>()?.UrlToNav != null));
                 var scanAchat = session.ViewModel<Bill.ViewModels.ScanAchat.ScanAchatViewModel>();
                 Assert.Contains("service=ScanAchat&magasin=0101", scanAchat.UrlToNav);
+                // The web view, hidden until its page has loaded, comes up with the scan bar.
+                Assert.True(session.WaitUntil(() => session.Screen().Contains("web: " + scanAchat.UrlToNav)), session.Screen());
 
                 Run(session, () => scanAchat.ClickOnScanButtonCommand.Execute(null));
                 Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Scan.PageModalScanViewModel>() != null));

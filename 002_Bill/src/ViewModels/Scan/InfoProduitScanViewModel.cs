@@ -34,6 +34,12 @@ namespace Bill.ViewModels.Scan
         public bool CanScan { get; set; }
         public IScanListener ScanListener { get; set; }
 
+        public InfoProduitScanViewModel()
+        {
+            // The page's scanner gives its codes to this view model, as the scan modal's does to its own.
+            ScanListener = this;
+        }
+
         public bool GotInfoProduit
         {
             get { return ServiceDescriptor.INFOS_PRODUITS.IsActivated(); }
