@@ -140,7 +140,7 @@ namespace Bill.Server.Endpoints
 
             var now = Now();
             var working = list == null
-                ? new JsonObject { ["Id"] = "MEMO-" + Guid.NewGuid().ToString("N")[..12], ["DateModif"] = now, ["Nom"] = "MonMémo", ["ProchainId"] = 1, ["Expressions"] = new JsonArray() }
+                ? new JsonObject { ["Id"] = "MEMO-" + Guid.NewGuid().ToString("N")[..12], ["DateModif"] = now, ["Nom"] = "MonMémo", ["ProchainId"] = 1L, ["Expressions"] = new JsonArray() }
                 : (JsonObject)list.DeepClone();
             var name = (string)call.Body["objMemo"]?["sNom"];
             if (!string.IsNullOrEmpty(name))
@@ -161,7 +161,8 @@ namespace Bill.Server.Endpoints
                 var id = expression["iIdExp"] == null ? -1 : Number(expression["iIdExp"]);
                 var clientTime = Number(expression["ndModifCli"]);
                 var deleted = (bool?)expression["fSupprime"] ?? false;
-                if (id < 0)
+                // A list the server does not hold (a new one, or one sent again after the server lost it) takes every entry as new.
+                if (id < 0 || list == null)
                 {
                     if (deleted)
                     {

@@ -176,6 +176,53 @@ namespace Bill.Tests.Offers
                 other.OnMain(() => found.MemoList.Select(entry => (entry.EntryName, entry.IsSelected)).OrderBy(entry => entry.EntryName).ToArray()));
         }
 
+        /// <summary>
+        /// Job 30 through its screens and across a restart: an empty entry adds nothing, two typed items are added and
+        /// one ticked. The backend then loses its lists (as ./run.sh starts it afresh) and the app starts again on the
+        /// same data folder: the list is sent again, kept by the backend, and shown as it was.
+        /// </summary>
+        [AppFact]
+        public void ShoppingList_ThroughItsScreens_IsSyncedAgainAfterARestart()
+        {
+            string folder, firstId;
+            using (var session = LoggedIn(_server))
+            {
+                folder = session.DataFolder;
+                Run(session, () => Navigation.Push<ListeMemoViewModel>());
+                Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                foreach (var text in new[] { "", "Pain de campagne", "Beurre doux" })
+                {
+                    session.Tap(Bill.Business.Resources.TextResources.ListeMemo_General_AjoutProduit);
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoAddViewModel>() != null));
+                    var entry = System.Text.RegularExpressions.Regex.Match(session.Screen(), @"\[(\d+)\] entry").Groups[1].Value;
+                    session.Do("type " + entry + " " + text);
+                    session.Do("tap " + entry);
+                    if (text == "")
+                    {
+                        Assert.NotNull(session.ViewModel<ListeMemoAddViewModel>());
+                        session.Do("back");
+                    }
+                    Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                }
+                Assert.True(session.WaitUntil(() => session.Screen().Contains("checkbox: [ ] Beurre doux")));
+                session.Do("tap " + System.Text.RegularExpressions.Regex.Match(session.Screen(), @"\[(\d+)\] checkbox: \[ \] Pain de campagne").Groups[1].Value);
+                var manager = Bill.Business.Models.Liste.ListeMemoManager.Shared;
+                Assert.True(session.WaitUntil(() => session.OnMain(() => manager.GetExpressions().Count(expression => expression.ServerId >= 0)) == 2));
+                firstId = session.OnMain(() => manager.ListMemo.Id?.IdExt);
+                System.Threading.Thread.Sleep(1000);
+            }
+
+            using (var admin = new System.Net.Http.HttpClient())
+                admin.PostAsync(_server.Url + "/admin/reset", null).Result.EnsureSuccessStatusCode();
+
+            using var again = LoggedIn(_server, folder);
+            Run(again, () => Navigation.Push<ListeMemoViewModel>());
+            Assert.True(again.WaitUntil(() => again.ViewModel<ListeMemoViewModel>() != null));
+            // The answer of the backend's new list replaces the app's copy: what it shows is what the backend kept.
+            Assert.True(again.WaitUntil(() => again.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.ListMemo.Id?.IdExt) is string id && id != firstId, 15000));
+            Assert.True(again.WaitUntil(() => again.Screen().Contains("checkbox: [x] Pain de campagne") && again.Screen().Contains("checkbox: [ ] Beurre doux"), 15000), again.Screen());
+        }
+
         /// <summary>Job 25: the catalogues of the store, one opened in the reader, its second page shown from the mosaic.</summary>
         [AppFact]
         public void Catalogue_OpenedInTheReader_TurnsToItsSecondPage()
