@@ -99,6 +99,7 @@ namespace Bill.Tests.Harness
             Reset(typeof(CacheService), "_current");
             Reset(typeof(Xamarin.Essentials.Geolocation), "_lastKnown");
             HttpService.HttpClient = null;
+            ForgetConsentClient();
             HeadlessPlatform.Loop.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
 
             var driver = HostDriver.Start(Bill.Host.Program.CreateApp);
@@ -122,6 +123,16 @@ namespace Bill.Tests.Harness
                 foreach (var type in implementations.Keys.Cast<Type>().Where(type => type.Assembly == assembly).ToList())
                     implementations.Remove(type);
             }
+        }
+
+        /// <summary>
+        /// OneTrustBuilder's one instance keeps the first caller's client and callbacks (a later Init
+        /// does nothing): dropping the client lets the next App, or a consent test, set up its own.
+        /// </summary>
+        internal static void ForgetConsentClient()
+        {
+            typeof(OneTrust.OneTrustBuilder).GetProperty("OneTrustClient", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(OneTrust.OneTrustBuilder.Instance, null);
         }
 
         private static void Reset(Type type, string field)

@@ -32,6 +32,7 @@ namespace Bill.Tests.OneTrustTests
         public ConsentTests()
         {
             FormsTestPlatform.Init();
+            Bill.Tests.Harness.AppSession.ForgetConsentClient();
             OneTrustBuilder.Instance.Init(() => Task.CompletedTask, () => Interlocked.Increment(ref _consentChanges),
                 new List<OneTrustBuilder.UrlLinkOnTextPart>(), "domain-key").GetAwaiter().GetResult();
             OneTrustBuilder.Instance.RemoveCache();
