@@ -60,9 +60,11 @@ namespace Bill.Tests
             session.TapAfter(NotificationsTests.Lyon);
             Expect(session, () => session.ViewModel<AskNotificationViewModel>() != null, "the notification question");
             session.Tap("Accepter");
-            // Once answered, the home shows its guided tour; it is closed as its last step does.
-            Expect(session, () => PageName(session) == "NavigationTutorialPage", "the guided tour");
-            Run(session, () => Navigation.PopModal());
+            // Once answered, the home shows its guided tour; a tap on its veil skips a step, the last one closes it
+            // (its timer then stops: closed otherwise, it would close a later modal).
+            Expect(session, () => session.ViewModel<Bill.ViewModels.NavigationTutorial.NavigationTutorialViewModel>()?.CurrentStep != null, "the guided tour");
+            for (var step = 0; step < 5 && PageName(session) == "NavigationTutorialPage"; step++)
+                session.Tap("tap: BoxView");
             Expect(session, () => PageName(session) == "MainTabControlView", "the tabs");
             if (!withCard)
                 return session;
