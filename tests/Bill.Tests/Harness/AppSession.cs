@@ -98,6 +98,8 @@ namespace Bill.Tests.Harness
             Reset(typeof(Bill.AppContext), "_context");
             Reset(typeof(CacheService), "_current");
             Reset(typeof(Xamarin.Essentials.Geolocation), "_lastKnown");
+            Reset(typeof(Bill.Business.Models.Liste.ListeMemoManager), "_shared");
+            GalaSoft.MvvmLight.Messaging.Messenger.Reset();
             HttpService.HttpClient = null;
             ForgetConsentClient();
             HeadlessPlatform.Loop.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
