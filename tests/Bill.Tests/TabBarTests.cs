@@ -128,9 +128,13 @@ namespace Bill.Tests
 
         // The home's blocks open the tabs that are not on the bar: the catalogues, and the account under the savings pot.
         [AppFact]
-        public void HomeBlocks_OpenTheCataloguesAndAccountTabs()
+        public void HomeCardButtonAndBlocks_OpenTheCardCataloguesAndAccountTabs()
         {
             using var session = OnTheTabs(_server, withCard: true);
+            // The card button of the home's navigation bar.
+            session.Tap("home_navigationbar_carte");
+            Expect(session, () => TabRootViewModel(session) is FidelityCardViewModel, "the card tab");
+            session.Tap("Accueil");
             var home = (HomeViewModel)TabRootViewModel(session);
 
             Run(session, () => home.ShowAllProspectusCommand.Execute(null));
