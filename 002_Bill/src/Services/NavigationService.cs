@@ -355,7 +355,8 @@ namespace Bill.Services
         }
 
         /// <summary>
-        /// Shows the tab at its root screen, dropping the screens pushed in it.
+        /// Drops the screens pushed in the tab: the current tab shows its root screen, another tab
+        /// shows it when next selected.
         /// </summary>
         public void PopToRootTab(TabInfo tab)
         {
@@ -368,10 +369,6 @@ namespace Bill.Services
             if (_currentTabControl.CurrentTabInfo == tab)
             {
                 ThreadHelper.InvokeOnUIThread(PopToRootInTabControl);
-            }
-            else
-            {
-                SelectTab(tab);
             }
         }
 

@@ -479,6 +479,8 @@ namespace Bill.Tests.Account
             session.Tap("Me déconnecter");
 
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == null && App.AppContext.CurrentAccount == null, 15000));
+            // The user is sent to the home tab.
+            Assert.True(session.WaitUntil(() => Navigation.GetCurrentTabControl().CurrentTabInfo == Bill.UI.TabControl.Tabs.Accueil));
         }
 
         // Job 12: deleting the card takes two confirmations; the card is then gone from the server.
