@@ -66,6 +66,15 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => Bill.ViewModels.Home.HomeViewModel.Current?.HomeInformation != null));
             Assert.Null(session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.LastTicketItem));
 
+            LinkTheCard(session);
+
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.LastTicketItem) != null, 20000));
+            Assert.Equal("0101-20261211-0042", session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.HomeInformation.LastTicket.Id));
+        }
+
+        /// <summary>Job 4's log-in of the first test card, from the pre-login modal.</summary>
+        private static void LinkTheCard(AppSession session)
+        {
             session.OnMain(() => { DependencyService.Get<NavigationService>().PushModal<PreLoginViewModel>(); return true; });
             Assert.True(session.WaitUntil(() => session.ViewModel<PreLoginViewModel>() != null));
             session.OnMain(() => { session.ViewModel<PreLoginViewModel>().AddFidelityCardCommand.Execute(null); return true; });
@@ -78,9 +87,31 @@ namespace Bill.Tests.Home
                 login.RegisterFidelityCardCommand.Execute(null);
                 return true;
             });
+        }
 
+        /// <summary>
+        /// Job 15: the last receipt opens from the home (a link, shown as a modal page); closed with
+        /// the back key, it leaves the navigation as it was: the store page's screens still close.
+        /// </summary>
+        [AppFact]
+        public void LastReceipt_ClosedWithBack_LeavesTheStorePagesClosable()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => Bill.ViewModels.Home.HomeViewModel.Current?.HomeInformation != null));
+            LinkTheCard(session);
             Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.LastTicketItem) != null, 20000));
-            Assert.Equal("0101-20261211-0042", session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.HomeInformation.LastTicket.Id));
+
+            session.Tap(Bill.Business.Resources.TextResources.Home_Tuile_Ticket);
+            Assert.True(session.WaitUntil(() => PageName(session) == "TicketDetailPage"), session.Screen());
+            session.Do("back");
+            Assert.True(session.WaitUntil(() => PageName(session) == "MainTabControlView"), session.Screen());
+
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
+            session.Do("back");
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
         }
 
         /// <summary>Jobs 17 and 19: the store page from the home's header, then its plan.</summary>

@@ -81,6 +81,20 @@ namespace Bill.Tests.Notify
             session.Do("tap " + number.Groups[1].Value);
         }
 
+        /// <summary>Job 44: a push with a link to the offers, opened from the inbox the home's bell shows.</summary>
+        [AppFact]
+        public void Inbox_OpensAPushAboutAnOffer_OnTheOffers()
+        {
+            using var session = StartAndAnswer(_server, "Accepter");
+            session.Do("push Offre du jour | -20 % sur le rayon vrac | tormeliaheyo://avantages");
+
+            session.Tap("nome_navigationbar_centrenotif");
+            Assert.True(session.WaitUntil(() => PageName(session) == "NotificationCenterView" && session.Screen().Contains("Offre du jour")), session.Screen());
+            TapBefore(session, "Offre du jour");
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "AvantagesHomePage"), session.Screen());
+        }
+
         [AppFact]
         public void Inbox_ShowsADeliveredPush_OpensItsLink_AndDeletesIt()
         {

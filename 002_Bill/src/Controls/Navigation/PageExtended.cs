@@ -180,7 +180,7 @@ namespace Bill.Controls.Navigation
                 return true;
             }
 
-            return base.OnBackButtonPressed();
+            return false;
         }
 
         public void UpdateStatusBarColor()
