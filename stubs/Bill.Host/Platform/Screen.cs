@@ -1,5 +1,6 @@
 // Stands in for the Android head's window: what Xamarin.Forms' page renderers and the platform's
-// dialogs do on a phone. Pages get OnAppearing/OnDisappearing when they come on or leave the screen,
+// dialogs do on a phone. Pages get OnAppearing/OnDisappearing when they come on or leave the screen
+// (their views platform enabled, so the pages lay them out),
 // DisplayAlert / DisplayActionSheet / DisplayPromptAsync become pending dialogs the user answers,
 // and the back key goes where Android's back key goes.
 using System;
@@ -142,6 +143,10 @@ namespace Bill.Host
         {
             if (!_hooked.Add(page))
                 return;
+            // A renderer is made for every view of a page on screen, which makes the view platform
+            // enabled: only then do pages and layouts measure and lay out their children.
+            EnablePlatform(page);
+            page.DescendantAdded += (sender, e) => EnablePlatform(e.Element);
             switch (page)
             {
                 case NavigationPage navigation:
@@ -173,6 +178,14 @@ namespace Bill.Host
                     };
                     break;
             }
+        }
+
+        static void EnablePlatform(Element element)
+        {
+            if (element is VisualElement visual)
+                visual.IsPlatformEnabled = true;
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                EnablePlatform(child);
         }
 
         /// <summary>Whether the page is on screen: it or a container above it is the top page.</summary>

@@ -108,7 +108,11 @@ namespace Bill.Host
         void Walk(Element element, int depth, bool textShown)
         {
             if (element is VisualElement visual && !visual.IsVisible)
+            {
+                // A hidden web view loads its page all the same (as on Android): a page shown once loaded comes up.
+                if (element is WebView hidden) Load(hidden);
                 return;
+            }
             var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
             var touches = (element as View)?.Effects.OfType<TouchEffect>().ToList();
             if ((taps?.Count > 0 || touches?.Count > 0) && !(element is Button) && !(element is ImageButton))
@@ -175,6 +179,10 @@ namespace Bill.Host
                     Load(web);
                     Add(depth, "web: " + (web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? "html, " + (html.Html?.Length ?? 0) + " chars" : ""),
                         web, null, link => Navigate(web, link, true));
+                    return;
+                case Bill.Controls.ScratchControl scratch:
+                    // The Android head's scratch renderer: a finger across the card until it is all scratched.
+                    Action(depth, "scratch card", scratch, () => { scratch.IsScratching = true; scratch.Percent = 100; scratch.IsScratching = false; });
                     return;
                 case GestureOverlay overlay:
                     if (overlay.Listener != null)
