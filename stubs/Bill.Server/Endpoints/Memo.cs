@@ -161,8 +161,8 @@ namespace Bill.Server.Endpoints
                 var id = expression["iIdExp"] == null ? -1 : Number(expression["iIdExp"]);
                 var clientTime = Number(expression["ndModifCli"]);
                 var deleted = (bool?)expression["fSupprime"] ?? false;
-                // A list the server does not hold (a new one, or one sent again after the server lost it) takes every entry as new.
-                if (id < 0 || list == null)
+                // A list sent without its id (a new one, or one sent again after the server lost it) brings every entry as new.
+                if (id < 0 || sentId == null)
                 {
                     if (deleted)
                     {
