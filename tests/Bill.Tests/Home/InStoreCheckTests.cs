@@ -31,6 +31,9 @@ namespace Bill.Tests.Home
                 ?.SetValue(Application.Current.MainPage, true);
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
             {
+                // Only the check's own questions (an earlier test's consent pages may still alert).
+                if (alert.Title != TextResources.FileAttente_Dialog_Titre)
+                    return;
                 _alerts.Add(alert);
                 alert.SetResult(_answer);
             });
