@@ -51,13 +51,7 @@ namespace Bill.Tests
         static AppSession OnTheTabs(StandInServer server, bool withCard)
         {
             var session = AppSession.Start(server);
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Expect(session, () => PageName(session) == "OnBoardingSelectMagasinView", "the store choice");
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            Expect(session, () => session.Screen().Contains(NotificationsTests.Lyon), "the store list");
-            session.Type("Ville, Code postal", "69002");
-            session.TapAfter(NotificationsTests.Lyon);
+            session.ChooseStore();
             Expect(session, () => session.ViewModel<AskNotificationViewModel>() != null, "the notification question");
             session.Tap("Accepter");
             // Once answered, the home shows its guided tour; a tap on its veil skips a step, the last one closes it

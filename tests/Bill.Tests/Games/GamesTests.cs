@@ -54,14 +54,7 @@ namespace Bill.Tests.Games
                 Bill.Business.Services.CacheService.Current.AddValueString("AcceptNotificationHomePage", false);
                 return 0;
             });
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
-            session.Type("Ville, Code postal", "69002");
-            session.TapAfter(Lyon);
-            Assert.True(session.WaitUntil(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin != null));
+            session.ChooseStore();
             var login = session.OnMain(() => new Bill.ViewModels.Compte.Login.LoginViewModel());
             Run(session, () =>
             {

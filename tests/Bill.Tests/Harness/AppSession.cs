@@ -194,6 +194,29 @@ namespace Bill.Tests.Harness
             return Do("tap " + number.Groups[1].Value);
         }
 
+        /// <summary>
+        /// From the first start to the tabs of a store: the onboarding skipped, the stand-in server's
+        /// environment (MOCK_LOCAL) picked, the store searched by its postcode and chosen; returns once
+        /// the app has authenticated and its context holds the store.
+        /// </summary>
+        public void ChooseStore(string store = "Bill Hyper Lyon Confluence", string postcode = "69002")
+        {
+            Tap("Passer");
+            Tap("Choisir mon magasin");
+            Expect(() => Page?.GetType().Name == "OnBoardingSelectMagasinView", "the store choice");
+            Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
+            Type("Ville, Code postal", postcode);
+            Expect(() => Screen().Contains(store), store + " in the list");
+            TapAfter(store);
+            Expect(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin?.Name == store, "the tabs of " + store);
+        }
+
+        private void Expect(Func<bool> condition, string what)
+        {
+            if (!WaitUntil(condition))
+                throw new InvalidOperationException("no " + what + " on the screen:\n" + Screen());
+        }
+
         public T OnMain<T>(Func<T> func) => Loop.Invoke(func);
 
         /// <summary>The page the user sees under the popups (the top modal, else the main page), inside its navigation page.</summary>

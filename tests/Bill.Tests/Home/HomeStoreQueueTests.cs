@@ -30,14 +30,7 @@ namespace Bill.Tests.Home
             // The guided tour the first home opens is job 13's: taken as already seen, as the tour
             // itself records it.
             session.OnMain(() => { Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true); return true; });
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            session.Type("Ville, Code postal", postcode);
-            Assert.True(session.WaitUntil(() => session.Screen().Contains(store)));
-            session.TapAfter(store);
-            Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == store));
+            session.ChooseStore(store, postcode);
             // The first home asks for notifications: declined.
             if (session.WaitUntil(() => session.Front?.GetType().Name == "AskNotificationView", 5000))
                 session.Tap(Bill.Business.Resources.TextResources.Notification_PopUp_Refuser);

@@ -31,14 +31,7 @@ namespace Bill.Tests.Notify
         internal static AppSession StartOnTheHome(StandInServer server)
         {
             var session = AppSession.Start(server);
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Assert.True(session.WaitUntil(() => PageName(session) == "OnBoardingSelectMagasinView"));
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            session.Type("Ville, Code postal", "69002");
-            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
-            session.TapAfter(Lyon);
-            Assert.True(session.WaitUntil(() => session.OnMain(() => App.AppContext.CurrentMagasin?.Name) == Lyon));
+            session.ChooseStore();
             return session;
         }
 

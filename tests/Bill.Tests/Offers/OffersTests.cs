@@ -46,14 +46,7 @@ namespace Bill.Tests.Offers
             var session = AppSession.Start(server, dataFolder);
             if (dataFolder != null)
                 return session;
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
-            session.Type("Ville, Code postal", "69002");
-            session.TapAfter(Lyon);
-            Assert.True(session.WaitUntil(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin != null));
+            session.ChooseStore();
 
             // The log-in view model (job 4's), driven on its own: its screens are the account area's.
             var login = session.OnMain(() => new LoginViewModel());

@@ -30,14 +30,7 @@ namespace Bill.Tests.Vouchers
         internal static AppSession StartOnTheTabs(StandInServer server, string card = Card, string code = Code)
         {
             var session = AppSession.Start(server);
-            session.Tap("Passer");
-            session.Tap("Choisir mon magasin");
-            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingSelectMagasinView"));
-            session.Type("Environnement", ConfigurationSettings.MOCK_LOCAL_CONFIG);
-            Assert.True(session.WaitUntil(() => session.Screen().Contains(Lyon)));
-            session.Type("Ville, Code postal", "69002");
-            session.TapAfter(Lyon);
-            Assert.True(session.WaitUntil(() => App.AppContext.IsInitialized && App.AppContext.CurrentMagasin != null));
+            session.ChooseStore();
             if (card == null)
                 return session;
 
