@@ -31,10 +31,10 @@ namespace Bill.Tests.Home
                 ?.SetValue(Application.Current.MainPage, true);
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, alert) =>
             {
-                // Only the check's own questions (an earlier test's consent pages may still alert).
-                if (alert.Title != TextResources.FileAttente_Dialog_Titre)
-                    return;
-                _alerts.Add(alert);
+                // Every alert is answered (an unanswered one would keep the test waiting), but only the
+                // check's own questions are counted: an earlier test's consent pages may still alert.
+                if (alert.Title == TextResources.FileAttente_Dialog_Titre)
+                    _alerts.Add(alert);
                 alert.SetResult(_answer);
             });
             AppContext.Context.CurrentMagasin = new ReferentialMagasin
