@@ -20,7 +20,7 @@ namespace Bill.Server
             }
 
             var app = Build(settings, args);
-            Console.WriteLine($"[bill-server] listening on {settings.BaseUrl} (data: {settings.DataFolder}; payload key: "
+            Console.WriteLine($"[bill-server] listening on {settings.BaseUrl} (data: {settings.DataFolder}; state: {settings.StateFile ?? "in memory"}; payload key: "
                 + (settings.PayloadKey == Settings.DefaultPayloadKey ? "the MOCK_LOCAL default" : "from the settings") + ")");
             await app.RunAsync();
             return 0;

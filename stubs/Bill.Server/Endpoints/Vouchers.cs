@@ -118,11 +118,8 @@ namespace Bill.Server.Endpoints
             {
                 actives.Add(id);
             }
-            return new JsonObject
-            {
-                ["CR"] = 0,
-                ["DATA"] = new JsonObject { ["DATE_FIN_VALIDITE"] = offer["DateFinDisponibilite"]?.DeepClone() }
-            };
+            // The call carries CRC, so the answer's fields go under DATA (Envelope.WithCrc).
+            return Envelope.Ok(new JsonObject { ["DATE_FIN_VALIDITE"] = offer["DateFinDisponibilite"]?.DeepClone() });
         }
 
         /// <summary>The account's purchase vouchers (offers of type 4) with their origin (1 Weko, 2 Tombola, 3 scratch card, 4 other).</summary>

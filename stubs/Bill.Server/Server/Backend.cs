@@ -1,4 +1,5 @@
-// Stands in for the chain's backend: its state, kept in memory and seeded from the data files.
+// Stands in for the chain's backend: its state, kept in memory and seeded from the data files (and kept in a
+// state file across restarts when the settings name one, as the chain's database keeps it).
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -14,12 +15,13 @@ namespace Bill.Server.Server
         public string Token { get; set; }
         public string StoreId { get; set; }
         public string CardNumber { get; set; }
-        public JsonObject Values { get; } = new JsonObject();
+        public JsonObject Values { get; init; } = new JsonObject();
     }
 
     /// <summary>
     /// All state of the stand-in backend. Handlers run one at a time under Lock, so they may read and
-    /// change the JSON trees freely.
+    /// change the JSON trees freely. With Settings.StateFile, the sessions and the loaded data trees (with
+    /// the changes the calls made to them) are read from that file at start and written to it by Save.
     /// </summary>
     public class Backend
     {
@@ -36,6 +38,7 @@ namespace Bill.Server.Server
         public Backend(Settings settings)
         {
             Settings = settings;
+            Load();
         }
 
         public Settings Settings { get; }
@@ -63,6 +66,85 @@ namespace Bill.Server.Server
             _data.Clear();
             _sessionsByDevice.Clear();
             _sessionsByToken.Clear();
+            Save();
+        }
+
+        private string _saved;
+
+        /// <summary>Writes the sessions and the loaded data trees to the state file, when one is set and they changed.</summary>
+        public void Save()
+        {
+            if (Settings.StateFile == null)
+            {
+                return;
+            }
+            var sessions = new JsonArray();
+            foreach (var session in _sessionsByDevice.Values)
+            {
+                sessions.Add(new JsonObject
+                {
+                    ["MobileId"] = session.MobileId,
+                    ["Token"] = session.Token,
+                    ["Tokens"] = new JsonArray(_sessionsByToken.Where(t => t.Value == session).Select(t => (JsonNode)t.Key).ToArray()),
+                    ["StoreId"] = session.StoreId,
+                    ["CardNumber"] = session.CardNumber,
+                    ["Values"] = session.Values.DeepClone()
+                });
+            }
+            var data = new JsonObject();
+            foreach (var tree in _data)
+            {
+                data[tree.Key] = tree.Value?.DeepClone();
+            }
+            var text = new JsonObject { ["Sessions"] = sessions, ["Data"] = data }.ToJsonString();
+            if (text == _saved)
+            {
+                return;
+            }
+            var folder = Path.GetDirectoryName(Path.GetFullPath(Settings.StateFile));
+            Directory.CreateDirectory(folder);
+            var temporary = Settings.StateFile + ".tmp";
+            File.WriteAllText(temporary, text);
+            File.Move(temporary, Settings.StateFile, overwrite: true);
+            _saved = text;
+        }
+
+        private void Load()
+        {
+            if (Settings.StateFile == null || !File.Exists(Settings.StateFile))
+            {
+                return;
+            }
+            JsonObject state;
+            try
+            {
+                state = JsonNode.Parse(File.ReadAllText(Settings.StateFile)) as JsonObject;
+            }
+            catch (JsonException e)
+            {
+                Console.Error.WriteLine($"[bill-server] state file {Settings.StateFile} unreadable, starting from the data files: {e.Message}");
+                return;
+            }
+            foreach (var tree in (state?["Data"] as JsonObject)?.ToList() ?? new List<KeyValuePair<string, JsonNode>>())
+            {
+                _data[tree.Key] = tree.Value?.DeepClone();
+            }
+            foreach (var saved in (state?["Sessions"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            {
+                var session = new Session
+                {
+                    MobileId = (string)saved["MobileId"] ?? string.Empty,
+                    Token = (string)saved["Token"],
+                    StoreId = (string)saved["StoreId"],
+                    CardNumber = (string)saved["CardNumber"],
+                    Values = saved["Values"]?.DeepClone() as JsonObject ?? new JsonObject()
+                };
+                _sessionsByDevice[session.MobileId] = session;
+                foreach (var token in (saved["Tokens"] as JsonArray)?.Select(t => (string)t).Where(t => t != null) ?? Enumerable.Empty<string>())
+                {
+                    _sessionsByToken[token] = session;
+                }
+            }
         }
 
         public Session SessionOfToken(string token)

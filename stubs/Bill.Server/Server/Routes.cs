@@ -175,6 +175,7 @@ namespace Bill.Server.Server
             lock (_backend.Lock)
             {
                 result = Run(route, call);
+                _backend.Save();
             }
 
             switch (result)

@@ -10,6 +10,8 @@ namespace Bill.Server.Server
     /// BILL_MOCK_LOCAL_PAYLOAD_KEY or MockLocalPayloadKey of the settings file (the app's MOCK_LOCAL key).
     /// The settings file is the one the app reads: BILL_SETTINGS_FILE, default bill.settings.json in the
     /// working directory. BILL_SERVER_DATA: folder of the seed data files (default: Data beside the server).
+    /// BILL_SERVER_STATE: a file the server keeps its state in across restarts (sessions and accounts; default
+    /// none: the state is in memory only and every start begins from the data files).
     /// </summary>
     public class Settings
     {
@@ -27,6 +29,7 @@ namespace Bill.Server.Server
         public string Url { get; init; }
         public string PayloadKey { get; init; }
         public string DataFolder { get; init; }
+        public string StateFile { get; init; }
 
         /// <summary>The URL without its trailing slash, used to build the services' base URLs.</summary>
         public string BaseUrl => Url.TrimEnd('/');
@@ -38,7 +41,8 @@ namespace Bill.Server.Server
             {
                 Url = Read("BILL_SERVER_URL") ?? Read("BILL_MOCK_LOCAL_URL") ?? (string)file?["MockLocalUrl"] ?? DefaultUrl,
                 PayloadKey = Read("BILL_PAYLOAD_KEY") ?? Read("BILL_MOCK_LOCAL_PAYLOAD_KEY") ?? (string)file?["MockLocalPayloadKey"] ?? DefaultPayloadKey,
-                DataFolder = Read("BILL_SERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "Data")
+                DataFolder = Read("BILL_SERVER_DATA") ?? Path.Combine(AppContext.BaseDirectory, "Data"),
+                StateFile = Read("BILL_SERVER_STATE")
             };
         }
 

@@ -28,13 +28,13 @@ namespace Bill.Tests.Harness
             PayloadKey = settings.PayloadKey;
         }
 
-        public static StandInServer Start()
+        public static StandInServer Start(string stateFile = null)
         {
             var settings = new Settings
             {
                 Url = "http://127.0.0.1:" + FreePort(),
                 PayloadKey = Settings.DefaultPayloadKey,
-                DataFolder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data")
+                DataFolder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Data"), StateFile = stateFile
             };
             var app = Bill.Server.Program.Build(settings);
             app.StartAsync().GetAwaiter().GetResult();

@@ -54,9 +54,9 @@ namespace Bill.Tests.Vouchers
         {
             session.Do("open tormeliaheyo://bons");
             Assert.True(session.WaitUntil(() => CouponsViewModel.Current != null));
-            // The notification opt-in the card's link asks for, answered later.
+            // The notification opt-in the card's link asks for, answered later (closed when asked again, without "Plus tard").
             if (session.WaitUntil(() => session.Screen().Contains("AskNotificationView"), 2000))
-                session.Tap("Plus tard");
+                session.Tap(session.Screen().Contains("Plus tard") ? "Plus tard" : "commun_navigationBar_close");
             var coupons = CouponsViewModel.Current;
             if (session.OnMain(() => coupons.IsOnBoardingVisible))
                 Run(session, () => coupons.HideTutorialCommand.Execute(null));
