@@ -1065,6 +1065,11 @@ namespace Bill.Services
                 Messenger.Default.Send<CurrentTabPageChangedMsg>(new CurrentTabPageChangedMsg
                 { Tab = concernedTab });
                 ReplaceViewFromTabControl(concernedTab);
+                // A link to the tab's own root screen: the tab switch shows it.
+                if (viewFactory.GetLinkTemplate(viewModelExtended.GetType()) == concernedTab.RootLink)
+                {
+                    return;
+                }
             }
 
             // Scan access is resolved before the push, so the view model knows it when the view is

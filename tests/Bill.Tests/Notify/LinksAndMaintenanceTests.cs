@@ -3,6 +3,7 @@ using System.Linq;
 using Bill.Business.Models.Services;
 using Bill.Business.Resources;
 using Bill.Business.Services.Http;
+using Bill.Services;
 using Bill.Tests.Harness;
 using Xamarin.Forms;
 using Xunit;
@@ -74,6 +75,55 @@ namespace Bill.Tests.Notify
             Assert.Equal("0102", session.OnMain(() => App.AppContext.CurrentMagasin?.Id));
             session.Do("back");
             Assert.True(session.WaitUntil(() => PageName(session) == "MainTabControlView" && session.Screen().Contains(Villeurbanne)), session.Screen());
+        }
+
+        static NavigationService Navigation => DependencyService.Get<NavigationService>();
+
+        /// <summary>The tab control's views, root first; the root's view model; the modals open.</summary>
+        static string[] TabStack(AppSession session) => session.OnMain(() => Navigation.GetTabControlStack().Select(view => view.ToString()).ToArray());
+        static object TabRoot(AppSession session) => session.OnMain(() => Navigation.GetTabControlStack().FirstOrDefault()?.BindingContext);
+        static int Modals(AppSession session) => session.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count);
+
+        /// <summary>Job 45: a link to a tab's own root screen switches to the tab and shows its root once (no modal over it, one view in
+        /// the tab); back then leaves the tab for the home, as from the tab's root.</summary>
+        [AppTheory]
+        [InlineData("macarte", typeof(Bill.ViewModels.MaCarte.FidelityCardViewModel), "Bill.Views.MaCarte.FidelityCardPage")]
+        [InlineData("compte", typeof(Bill.ViewModels.Compte.MonCompteViewModel), "Bill.Views.Compte.MonComptePage")]
+        [InlineData("bons", typeof(Bill.UI.Coupons.CouponsViewModel), "Bill.UI.Coupons.CouponsView")]
+        [InlineData("acceuil", typeof(Bill.ViewModels.Home.HomeViewModel), "Bill.UI.Home.HomeView")]
+        public void LinkToATabsRoot_ShowsTheRootOnce_AndBackGoesHome(string link, Type viewModel, string screen)
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+
+            session.Do("open tormeliaheyo://" + link);
+
+            Assert.True(session.WaitUntil(() => viewModel.IsInstanceOfType(TabRoot(session))), session.Screen());
+            Assert.Equal(new[] { screen }, TabStack(session));
+            Assert.Equal(0, Modals(session));
+            Assert.Equal("MainTabControlView", PageName(session));
+
+            session.Do("back");
+            Assert.True(session.WaitUntil(() => TabRoot(session) is Bill.ViewModels.Home.HomeViewModel), session.Screen());
+            Assert.Equal(new[] { "Bill.UI.Home.HomeView" }, TabStack(session));
+            Assert.Equal(0, Modals(session));
+        }
+
+        /// <summary>Job 45: a page the account opens after the compte link (its legal information) goes back to the account tab.</summary>
+        [AppFact]
+        public void AccountLink_APageOpenedFromTheAccount_GoesBackToTheAccountTab()
+        {
+            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+            session.Do("open tormeliaheyo://compte");
+            Assert.True(session.WaitUntil(() => TabRoot(session) is Bill.ViewModels.Compte.MonCompteViewModel), session.Screen());
+
+            session.Tap("Informations légales");
+            Assert.True(session.WaitUntil(() => PageName(session) == "InformationsLegalesPage"), session.Screen());
+            session.Do("back");
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "MainTabControlView"), session.Screen());
+            Assert.IsType<Bill.ViewModels.Compte.MonCompteViewModel>(TabRoot(session));
+            Assert.False(session.OnMain(() => Navigation.IsCurrentModal));
+            Assert.Equal(0, Modals(session));
         }
 
         [AppFact]
