@@ -45,6 +45,8 @@ namespace Bill.Tests
             DependencyService.Register<HeaderMiddleware>();
             DependencyService.Register<CRCCacheService>();
             DependencyService.Register<HttpService>();
+            // A device with no id stored yet (an earlier app test's device may have stored one).
+            CacheService.Current.DeleteValueString("DEVICE_ID");
 
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalUrlSetting, BaseUrl);
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalPayloadKeySetting, Convert.ToBase64String(Enumerable.Range(1, 32).Select(i => (byte)i).ToArray()));

@@ -49,7 +49,8 @@ namespace Bill
 
         #region Properties
 
-        public NavigationService NavigationService => DependencyService.Get<NavigationService>();
+        /// <summary>The navigation of the app that made this view model (its one instance, registered by the App).</summary>
+        public NavigationService NavigationService { get; } = DependencyService.Get<NavigationService>();
 
         /// <summary>
         /// Parameters given by a link or by the opening screen, in the order they were added.
