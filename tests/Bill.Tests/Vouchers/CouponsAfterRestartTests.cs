@@ -57,6 +57,8 @@ namespace Bill.Tests.Vouchers
             var fenmelin = app.OnMain(() => restartedCoupons.CouponsItemsToAdd.OfType<CouponItem>().First(i => i.Coupon.Type != Coupon.CouponType.BR));
             Assert.True(Add(app, restartedCoupons, fenmelin));
             Assert.True(fenmelin.Coupon.ActivationEndDate >= DateTime.Today);
+            // Added on a screen loaded twice (cache, then server), it stays on the card when the screen reloads from the cache.
+            Assert.True(app.WaitUntil(() => app.OnMain(() => restartedCoupons.CouponsItemsOnCard.OfType<CouponItem>().Any(i => i.Coupon.CouponId == fenmelin.Coupon.CouponId)), 15000));
 
             // The restarted server holds both on the card of the device's session.
             var token = app.OnMain(() => App.AppContext.Token);

@@ -98,8 +98,12 @@ namespace Bill.UI.Coupons
                 coupon.ActivationEndDate = response.Data.ValidationEndDate;
             }
 
-            // Writes the whole couponsInfo back, so the changes made to coupon reach the cache
-            // only if coupon is one of its items.
+            // Writes the whole couponsInfo back. The coupon shown may be an equal copy from an
+            // earlier load (the screen keeps its list when a reload brings the same content), so it
+            // takes the place of couponsInfo's coupon of the same id and the cache holds it added.
+            var index = couponsInfo?.CouponData?.FindIndex(c => c.CouponId == coupon.CouponId) ?? -1;
+            if (index >= 0)
+                couponsInfo.CouponData[index] = coupon;
             await _couponsCacheSemaphore.WaitAsync().ConfigureAwait(false);
 
             try
