@@ -98,11 +98,13 @@ namespace Bill.Tests.Offers
             var activated = session.ViewModel<AvantagesActivatedListViewModel>();
             Assert.Equal(items.Select(item => item.Id).OrderBy(id => id), session.OnMain(() => activated.AvantagesActivatedList.Select(item => item.Id).OrderBy(id => id).ToList()));
 
+            // Deactivated from its screen: the first card's hide button, whose slide-away (the cell's
+            // TranslateTo) runs to its end before the item leaves the list.
+            session.Screen();
+            var hide = session.Driver.Find("avantage_commun_masquer");
             var first = session.OnMain(() => activated.AvantagesActivatedList.First());
-            // The cell's slide-away is the view's part; the headless host does not run awaited
-            // animations to their end, so the item is deactivated without it.
-            Run(session, () => first.DeactivateAvantageAnimationAsync = () => System.Threading.Tasks.Task.CompletedTask);
-            Run(session, () => first.DeactivateBonCommand.Execute(null));
+            Assert.Same(first, session.OnMain(() => ((BindableObject)hide.Target).BindingContext));
+            session.Do("tap " + hide.Number);
             Assert.True(session.WaitUntil(() => session.OnMain(() => activated.AvantagesActivatedList.Count) == 1));
             // The deactivation is posted without being awaited: the server's list follows shortly.
             var expected = items.Select(item => item.Id).Where(id => id != first.Id).OrderBy(id => id).ToList();
