@@ -31,8 +31,9 @@ namespace Bill.Host
         /// <summary>At most this many rows of a list are drawn (BILL_HOST_LIST_MAX, default 40).</summary>
         public static int ListMax { get; set; } = int.TryParse(Environment.GetEnvironmentVariable("BILL_HOST_LIST_MAX"), out var max) ? max : 40;
 
-        // Views made from item templates, kept per list and item so that repeated drawings act on the same views.
-        static readonly ConditionalWeakTable<Element, Dictionary<object, View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
+        // Views made from item templates, kept per list, item and template (a group's header and footer are made
+        // for the same group) so that repeated drawings act on the same views.
+        static readonly ConditionalWeakTable<Element, Dictionary<(object, DataTemplate), View>> ItemViews = new ConditionalWeakTable<Element, Dictionary<(object, DataTemplate), View>>();
 
         static readonly ConditionalWeakTable<WebView, WebViewSource> LoadedSources = new ConditionalWeakTable<WebView, WebViewSource>();
 
@@ -218,7 +219,33 @@ namespace Bill.Host
                     break;
             }
             foreach (var child in element.LogicalChildren)
-                Walk(child, depth, textShown);
+                if (!Covered(child))
+                    Walk(child, depth, textShown);
+        }
+
+        /// <summary>
+        /// Whether a tab's screen (TabContentView) laid later in the same layout, so drawn over it, covers all
+        /// of child's area on screen: the tab control keeps the screens under the top one in its grid (moved
+        /// aside by the push), and a phone shows only the top one.
+        /// </summary>
+        static bool Covered(Element child)
+        {
+            if (!(child is View view) || !(child.Parent is Layout<View> layout))
+                return false;
+            var index = layout.Children.IndexOf(view);
+            var area = OnScreen(view, layout);
+            return index >= 0 && layout.Children.Skip(index + 1).OfType<Bill.Controls.Navigation.TabContentView>()
+                .Where(over => over.IsVisible && over.Opacity > 0)
+                .Select(over => OnScreen(over, layout))
+                .Any(over => over.Width > 0 && over.Height > 0 && over.Left <= area.Left && over.Top <= area.Top && over.Right >= area.Right && over.Bottom >= area.Bottom);
+        }
+
+        /// <summary>The part of view's place (moved by its translation) inside its layout's bounds.</summary>
+        static Rectangle OnScreen(VisualElement view, VisualElement layout)
+        {
+            double left = Math.Max(0, view.X + view.TranslationX), top = Math.Max(0, view.Y + view.TranslationY);
+            double right = Math.Min(layout.Width, view.X + view.TranslationX + view.Width), bottom = Math.Min(layout.Height, view.Y + view.TranslationY + view.Height);
+            return new Rectangle(left, top, Math.Max(0, right - left), Math.Max(0, bottom - top));
         }
 
         /// <summary>A web view loads its source once it is on screen, telling the app as Android's WebViewClient does.</summary>
@@ -359,7 +386,13 @@ namespace Bill.Host
         void RenderTemplated(object value, DataTemplate template, Element container, int depth)
         {
             if (value is View view)
+            {
+                // Android's items view adapter makes a view given as header, footer or empty view a logical
+                // child of the items view, so it takes the items view's binding context.
+                if (container is ItemsView items && view.Parent != items)
+                    items.AddLogicalChild(view);
                 Walk(view, depth, false);
+            }
             else if (template != null)
             {
                 var made = ItemView(container, value ?? container.BindingContext, template);
@@ -375,7 +408,8 @@ namespace Bill.Host
             if (template == null || item == null)
                 return null;
             var views = ItemViews.GetOrCreateValue(container);
-            if (views.TryGetValue(item, out var view))
+            var key = (item, template);
+            if (views.TryGetValue(key, out var view))
                 return view;
             if (template is DataTemplateSelector selector)
                 template = selector.SelectTemplate(item, container);
@@ -384,7 +418,7 @@ namespace Bill.Host
                 return null;
             view.BindingContext = item;
             view.Parent = container;
-            views[item] = view;
+            views[key] = view;
             return view;
         }
 
@@ -394,7 +428,7 @@ namespace Bill.Host
             if (!ItemViews.TryGetValue(container, out var views))
                 return;
             var keep = new HashSet<object>(source.Concat(source.OfType<IEnumerable>().Where(g => !(g is string)).SelectMany(g => g.Cast<object>())));
-            foreach (var gone in views.Keys.Where(k => !keep.Contains(k)).ToList())
+            foreach (var gone in views.Keys.Where(k => !keep.Contains(k.Item1)).ToList())
                 views.Remove(gone);
         }
 
@@ -408,7 +442,7 @@ namespace Bill.Host
                 if (e is Label label) texts.Add(LabelText(label));
                 else if (e is Button button) texts.Add(button.Text);
                 else if (e is ItemsView || e is ListView) return;
-                foreach (var child in e.LogicalChildren) Collect(child);
+                foreach (var child in e.LogicalChildren) if (!Covered(child)) Collect(child);
             }
             Collect(element);
             var summary = string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Replace('\n', ' ').Trim()));

@@ -173,6 +173,11 @@ namespace Bill.Tests.Account
         public void CheckSecret_RevealsTheNumber_OnlyWithTheCode(string code, bool shown)
         {
             using var session = LoggedIn(_server);
+            // The card tab's link, shown while the number is hidden, reads as the check it opens (the check's title).
+            if (session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Notifications.AskNotificationViewModel>() != null, 5000))
+                session.Tap(TextResources.Notification_PopUp_Refuser);
+            Run(session, () => Navigation.SelectTab(Bill.UI.TabControl.Tabs.MaCarte));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("tap: " + TextResources.MasquerNumCarteFid_Modal_Titre)), session.Screen());
             var revealed = false;
             var check = new CheckSecretFidelityCardViewModel(() => revealed = true);
             Run(session, () => Navigation.PushModal(check));

@@ -85,7 +85,9 @@ namespace Bill.Tests.Offers
             var activable = session.ViewModel<AvantagesActivableListViewModel>();
             List<AvantageActivableItemViewModel> Activable() => session.OnMain(() => activable.AvantagesActivableGroups.SelectMany(group => group).OfType<AvantageActivableItemViewModel>().ToList());
             Assert.True(session.WaitUntil(() => Activable().Count >= 2), session.Screen());
-            session.Screen();
+            // The list's header is bound to the page's view model: its count shows, the no-card tile does not.
+            var screen = session.Screen();
+            Assert.True(screen.Contains(session.OnMain(() => activable.AvantagesActivableLabel)) && !screen.Contains(Bill.Business.Resources.TextResources.Home_Tuile_SansCarteTitre), screen);
             var items = Activable().Take(2).ToList();
             foreach (var item in items)
             {

@@ -47,7 +47,9 @@ namespace Bill.Tests.Store
             using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
             var queues = OpenTheQueues(session);
             Assert.Equal(new[] { "Boucherie", "Fromagerie" }, queues.FilesAttenteList.Select(file => file.Name));
-            Assert.Contains("Boucherie", session.Screen());
+            // Pushed in the home's tab, the queues' screen covers the home (whose market also lists a Boucherie).
+            var screen = session.Screen();
+            Assert.True(screen.Contains("Boucherie") && !screen.Contains(TextResources.Home_Tuile_AccessProspectus), screen);
 
             Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
             Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
