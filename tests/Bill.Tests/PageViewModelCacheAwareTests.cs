@@ -7,6 +7,9 @@ namespace Bill.Tests
 {
     public class PageViewModelCacheAwareTests
     {
+        // A view model takes the app's navigation when it is made: Forms is set up first, as in the app.
+        public PageViewModelCacheAwareTests() => OneTrustTests.FormsTestPlatform.Init();
+
         private class RecordingViewModel : PageViewModelCacheAware
         {
             private readonly bool _cacheHasData;

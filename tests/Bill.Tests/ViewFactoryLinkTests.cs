@@ -10,6 +10,9 @@ namespace Bill.Tests
 {
     public class ViewFactoryLinkTests
     {
+        // A view model takes the app's navigation when it is made: Forms is set up first, as in the app.
+        public ViewFactoryLinkTests() => OneTrustTests.FormsTestPlatform.Init();
+
         public class LinkedViewModel : PageViewModelBase
         {
             public LinkedViewModel() : base(StatisticsInfo.Modules.None)
