@@ -118,6 +118,8 @@ namespace Bill.Tests
             Expect(session, () => viewModel.IsInstanceOfType(TabRootViewModel(session)), title);
             Assert.Equal(new[] { screen }, TabStack(session));
             Assert.Equal("MainTabControlView", PageName(session));
+            // A tab's root has nothing to go back to: its navbar shows no back arrow.
+            Assert.DoesNotContain("image button: BackButtonModal", session.Screen());
         }
 
         // The home's blocks open the tabs that are not on the bar: the catalogues, and the account under the savings pot.

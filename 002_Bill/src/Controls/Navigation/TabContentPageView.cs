@@ -5,8 +5,9 @@ namespace Bill.Controls.Navigation
     /// <summary>
     /// A tab's root screen built as a page (the Views/ screens: ContentPageBase) shown in the tab
     /// control, which holds only tab views: the page's content, with its navbar (title, subtitle,
-    /// back button, colour, buttons) followed from the page, and the page's view model. The page
-    /// itself stays the one the app registers, so a push of its view model still opens the page.
+    /// colour, buttons) followed from the page but without a pushed page's back arrow, and the
+    /// page's view model. The page itself stays the one the app registers, so a push of its view
+    /// model still opens the page.
     /// </summary>
     public class TabContentPageView : TabContentView
     {
@@ -25,7 +26,7 @@ namespace Bill.Controls.Navigation
             NavBarVisible = !page.IsNavBarHidden && page.NavBarVisible;
             SetBinding(TitleProperty, new Binding(nameof(Page.Title), source: page));
             SetBinding(SubTitleProperty, new Binding(nameof(PageExtended.SubTitle), source: page));
-            SetBinding(HasBackButtonProperty, new Binding(nameof(PageExtended.HasBackButton), source: page));
+            // A tab's root has nothing to go back to: no back arrow (HasBackButton stays false), as on the tab views.
             SetBinding(NavBarBackgroundColorProperty, new Binding(nameof(PageExtended.NavBarBackgroundColor), source: page));
             SetBinding(IsNavBarShadowEnabledProperty, new Binding(nameof(PageExtended.IsNavBarShadowEnabled), source: page));
             SetBinding(TapOnNavbarCommandProperty, new Binding(nameof(PageExtended.TapOnNavbarCommand), source: page));
