@@ -224,9 +224,10 @@ namespace Bill.Host
         }
 
         /// <summary>
-        /// Whether a tab's screen (TabContentView) laid later in the same layout, so drawn over it, covers all
-        /// of child's area on screen: the tab control keeps the screens under the top one in its grid (moved
-        /// aside by the push), and a phone shows only the top one.
+        /// Whether a tab's screen (TabContentView) or a scratch card's layer (ScratchControl) laid later in the
+        /// same layout, so drawn over it, covers all of child's area on screen: the tab control keeps the screens
+        /// under the top one in its grid (moved aside by the push), and a phone shows only the top one; a scratch
+        /// card's result shows once its layer has faded out (the scratch page fades it when scratched).
         /// </summary>
         static bool Covered(Element child)
         {
@@ -234,7 +235,7 @@ namespace Bill.Host
                 return false;
             var index = layout.Children.IndexOf(view);
             var area = OnScreen(view, layout);
-            return index >= 0 && layout.Children.Skip(index + 1).OfType<Bill.Controls.Navigation.TabContentView>()
+            return index >= 0 && layout.Children.Skip(index + 1).Where(over => over is Bill.Controls.Navigation.TabContentView || over is Bill.Controls.ScratchControl)
                 .Where(over => over.IsVisible && over.Opacity > 0)
                 .Select(over => OnScreen(over, layout))
                 .Any(over => over.Width > 0 && over.Height > 0 && over.Left <= area.Left && over.Top <= area.Top && over.Right >= area.Right && over.Bottom >= area.Bottom);

@@ -179,11 +179,13 @@ namespace Bill.Tests.Games
             Execute(session, list.HideTutorialCommand);
             Assert.True(session.WaitUntil(() => list.GroupingGameList?.Any(game => game.CardList.Any(card => !card.Played)) == true));
             var before = session.OnMain(() => list.GroupingGameList.Sum(game => game.CardList.Count(card => !card.Played)));
-            var card = session.OnMain(() => list.GroupingGameList.SelectMany(game => game.CardList).First(c => !c.Played));
+            var card = session.OnMain(() => list.GroupingGameList.SelectMany(game => game.CardList).OrderBy(c => c.IsLoose).First(c => !c.Played)); // a winning one first: its gain is written on it
 
             Execute(session, list.CardSelectedCommand, card);
             AcceptRules(session);
             var scratch = WaitFor<GrattageViewModel>(session);
+            // Under the scratch layer, the card's gain is not on the screen before it is scratched.
+            Assert.DoesNotContain(card.Gain, session.Screen());
             session.Tap("scratch card");
             Execute(session, scratch.ClosePopupCommand);
             // Closed, the list asks once for the notifications of new cards: answered.
