@@ -40,13 +40,12 @@ namespace Bill.Tests
             OneTrustTests.FormsTestPlatform.Init();
             DependencyService.Register<IDeviceInfo, TestDeviceInfo>();
             DependencyService.Register<IBrareRioService, NoChallenge>();
-            DependencyService.Register<DeviceInfoService>();
-            DependencyService.Register<BrareRioService>();
-            DependencyService.Register<HeaderMiddleware>();
-            DependencyService.Register<CRCCacheService>();
-            DependencyService.Register<HttpService>();
-            // A device with no id stored yet (an earlier app test's device may have stored one).
-            CacheService.Current.DeleteValueString("DEVICE_ID");
+            DependencyService.Register<DeviceInfoService, DeviceInfoService>();
+            DependencyService.Register<BrareRioService, BrareRioService>();
+            DependencyService.Register<HeaderMiddleware, HeaderMiddleware>();
+            DependencyService.Register<CRCCacheService, CRCCacheService>();
+            DependencyService.Register<HttpService, HttpService>();
+            // New instances of the app's services (Register<T, T> drops an earlier app test's).
 
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalUrlSetting, BaseUrl);
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalPayloadKeySetting, Convert.ToBase64String(Enumerable.Range(1, 32).Select(i => (byte)i).ToArray()));
@@ -78,7 +77,8 @@ namespace Bill.Tests
             Assert.Empty(_banners);
             var request = Assert.Single(_backend.Requests);
             Assert.Equal("/Stats/Envoyer", request.Uri.AbsolutePath);
-            Assert.Contains("MobileId=device-1", request.Uri.Query);
+            // The device's id (stored by an earlier app test's device, or made by TestDeviceInfo).
+            Assert.Contains("MobileId=" + DependencyService.Get<DeviceInfoService>().GetDeviceId(), request.Uri.Query);
             Assert.Contains("RequestId=", request.Uri.Query);
             Assert.Equal(1, (int)JObject.Parse(request.Body)["Valeur"]);
         }

@@ -36,11 +36,11 @@ namespace Bill.Tests.Notify
             OneTrustTests.FormsTestPlatform.Init();
             DependencyService.Register<IDeviceInfo, HttpServiceTests.TestDeviceInfo>();
             DependencyService.Register<IBrareRioService, HttpServiceTests.NoChallenge>();
-            DependencyService.Register<DeviceInfoService>();
-            DependencyService.Register<BrareRioService>();
-            DependencyService.Register<HeaderMiddleware>();
-            DependencyService.Register<CRCCacheService>();
-            DependencyService.Register<HttpService>();
+            DependencyService.Register<DeviceInfoService, DeviceInfoService>();
+            DependencyService.Register<BrareRioService, BrareRioService>();
+            DependencyService.Register<HeaderMiddleware, HeaderMiddleware>();
+            DependencyService.Register<CRCCacheService, CRCCacheService>();
+            DependencyService.Register<HttpService, HttpService>();
 
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalUrlSetting, _server.Url);
             Environment.SetEnvironmentVariable(ConfigurationSettings.MockLocalPayloadKeySetting, _server.PayloadKey);
