@@ -281,14 +281,12 @@ namespace Bill.Tests.Receipts
         /// <summary>The free slots of the upkeep service "Vidange" at the Confluence car centre, as the booking's date step shows them.</summary>
         static PrestationDateAndTimeSelectionViewModel OpenSlots(AppSession session)
         {
-            // As the brand page's appointment button starts a booking.
-            Run(session, () =>
-            {
-                PriseRendezVousViewModelData.ResetData();
-                PriseRendezVousViewModelData.ConceptData.ConceptId = "C-0101-1";
-                PriseRendezVousViewModelData.ConceptData.ConceptName = "Centre auto Confluence";
-                Navigation.Push<PrestationsCategoriesViewModel>();
-            });
+            // The car centre's brand page (as the store page opens it), then its "Prendre rendez-vous" button (after "Appeler").
+            var store = DependencyService.Get<Bill.Business.Services.CRCCacheService>(DependencyFetchTarget.GlobalInstance)
+                .GetOrFetchAsync<Bill.Business.Models.Referentials.ReferentialMagasin>(Bill.Business.Models.Services.ServiceDescriptor.MON_MAGASIN, default).Result;
+            Run(session, () => Navigation.Push(new Bill.ViewModels.Magasin.ConceptViewModel { Concept = new Bill.ViewModels.Magasin.ConceptItemViewModel(store.Concepts.Single(concept => concept.ConceptId == "C-0101-1")) }, false));
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Magasin.ConceptViewModel>()?.Concept != null), session.Screen());
+            session.TapAfter("Appeler");
             Assert.True(session.WaitUntil(() => session.ViewModel<PrestationsCategoriesViewModel>()?.PrestationCategoriesList.Count == 3), session.Screen());
             var category = session.ViewModel<PrestationsCategoriesViewModel>().PrestationCategoriesList.Single(c => c.Id == "CAT-ENTRETIEN");
             Run(session, () => category.SelectCategoryCommand.Execute(null));

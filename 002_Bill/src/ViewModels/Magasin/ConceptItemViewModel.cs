@@ -15,6 +15,9 @@ namespace Bill.ViewModels.Magasin
 
         public bool IsPriseRendezVousAvailable { get; }
 
+        // The concept's own id (IdConcept), which the appointment booking sends.
+        public string ConceptId { get; }
+
         /// <summary>
         /// The customized name wins when it is not blank. Otherwise Name is used, and a null or
         /// blank Name becomes an empty string, so bindings never receive null.
@@ -53,6 +56,7 @@ namespace Bill.ViewModels.Magasin
             UrlLogo = conceptMagasinResponse.UrlPhoto;
             CustomizedName = conceptMagasinResponse.CustomizedName;
             IsPriseRendezVousAvailable = conceptMagasinResponse.IsPriseRendezVousAvailable;
+            ConceptId = conceptMagasinResponse.ConceptId;
         }
 
         #endregion

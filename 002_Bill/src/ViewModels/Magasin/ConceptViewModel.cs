@@ -9,6 +9,9 @@ using Bill.Business.Models.Services;
 using Bill.Business.Services;
 using Bill.Business.Models.Magasin;
 using Xamarin.Essentials;
+using Bill.Core.Commands;
+using Bill.ViewModels.PriseRendezVous;
+using Bill.ViewModels.PriseRendezVous.CategoriesPrestations;
 
 namespace Bill.ViewModels.Magasin
 {
@@ -122,6 +125,20 @@ namespace Bill.ViewModels.Magasin
 
 
             NavigationService.PushModal(mapViewModel, true);
+        }
+
+        // The brand page's "Prendre rendez-vous" button (ConceptPage.xaml) starts a booking for this concept.
+        public CommandWithLogging GoToPriseRendezVousCommand => new CommandWithLogging(GoToPriseRendezVous, Business.Services.Statistics.StatisticsInfo.Modules.PriseRendezVousPrendreRendezVous);
+
+        private void GoToPriseRendezVous()
+        {
+            // Shared booking data is reset first so fields from an earlier booking do not carry over.
+            PriseRendezVousViewModelData.ResetData();
+            PriseRendezVousViewModelData.ConceptData.ConceptId = Concept.ConceptId;
+            PriseRendezVousViewModelData.ConceptData.ConceptName = Concept.Name;
+            PriseRendezVousViewModelData.ConceptData.ConceptAddress = Concept.Address;
+
+            NavigationService.Push<PrestationsCategoriesViewModel>(true, false);
         }
 
         #endregion
