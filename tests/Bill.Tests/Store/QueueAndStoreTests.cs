@@ -50,6 +50,8 @@ namespace Bill.Tests.Store
             // Pushed in the home's tab, the queues' screen covers the home (whose market also lists a Boucherie).
             var screen = session.Screen();
             Assert.True(screen.Contains("Boucherie") && !screen.Contains(TextResources.Home_Tuile_AccessProspectus), screen);
+            // The other departments' rows (built in code with the app's font resources) are drawn too.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Boulangerie")), session.Screen());
 
             Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
             Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));

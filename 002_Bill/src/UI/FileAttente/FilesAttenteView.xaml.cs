@@ -67,8 +67,8 @@ namespace Bill.UI.FileAttente
                 Label rayonName = new Label
                 {
                     VerticalTextAlignment = TextAlignment.Center,
-                    FontSize = (double)Resources["FontSizeSubtitle1"],
-                    FontFamily = (string)Resources["SemiBoldFont"],
+                    FontSize = (double)Application.Current.Resources["FontSizeSubtitle1"],
+                    FontFamily = (string)Application.Current.Resources["SemiBoldFont"],
                     LineBreakMode = LineBreakMode.TailTruncation
                 };
                 Grid.SetColumn(rayonName, 1);
@@ -77,9 +77,9 @@ namespace Bill.UI.FileAttente
 
                 Label peopleCount = new Label
                 {
-                    LineHeight = (double)Resources["LineHeightLarge"],
+                    LineHeight = (double)Application.Current.Resources["LineHeightLarge"],
                     VerticalOptions = LayoutOptions.Center,
-                    FontSize = (double)Resources["FontSizeCaption"],
+                    FontSize = (double)Application.Current.Resources["FontSizeCaption"],
                 };
                 // Column 2 is left empty between the name and the status text.
                 Grid.SetColumn(peopleCount, 3);
