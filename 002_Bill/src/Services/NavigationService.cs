@@ -1088,6 +1088,11 @@ namespace Bill.Services
             {
                 NavigateToModal(pageModal, false, true);
             }
+            // A ContentPageBase goes on the page stack, as Push puts it, so the pages it pushes show over it.
+            else if (view is ContentPageBase contentPage)
+            {
+                ThreadHelper.InvokeOnUIThread(() => NavigateToPageAsync(contentPage, NavigationOptions.Default).FireAndForget());
+            }
             else if (view is PageExtended pageExtended)
             {
                 NavigateToModal(pageExtended, false, true);

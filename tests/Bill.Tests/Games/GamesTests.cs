@@ -156,6 +156,14 @@ namespace Bill.Tests.Games
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             Run(session, () => Navigation.Pop());
 
+            // Job 45: opened by its link, the game is a page as from its tile: its play button shows the grid over it.
+            session.Do("open tormeliaheyo://jeux/weko");
+            WaitFor<WekoHomeViewModel>(session, vm => vm.Info != null);
+            session.Tap("Jouer");
+            WaitFor<WekoPlayViewModel>(session);
+            Run(session, () => Navigation.Pop());
+            Run(session, () => Navigation.Pop());
+
             // A web game behind the e-mail confirmation: the confirmation first, confirmed, then the game's page pushed.
             OpenGame(session, JeuResponse.JeuType.LuckyCarte2);
             Execute(session, WaitFor<LuckyCartEmailConfirmationPopinViewModel>(session).GoToLuckyCartCommand);
