@@ -546,5 +546,122 @@ namespace Bill.Tests.Account
             session.Tap(TextResources.NavigationTutorial_Step5_BoutonSortie);
             Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
         }
+
+        // Job 4: the card's number scanned (the scanner's manual entry, as its page hands it on) fills the log-in, which then links it.
+        [AppFact]
+        public void LogIn_ScannedCard_FillsTheNumber_ThenLinksIt()
+        {
+            using var session = StartOnTheTabs(_server);
+            DeclineNotifications(session);
+            var login = OpenLogin(session, null, null);
+            session.Tap("Scanner ma carte");
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Scan.PageModalScanViewModel>() != null));
+            session.Tap(TextResources.Scan_ScanControle_Saisie);
+            var entry = Regex.Match(session.Screen(), @"\[(\d+)\] entry");
+            session.Do("type " + entry.Groups[1].Value + " " + Card);
+            session.Tap(TextResources.Commun_PopUp_OK);
+            Assert.True(session.WaitUntil(() => login.FidelityCardNumber == Card && session.ViewModel<LoginViewModel>() == login));
+
+            Run(session, () => login.FidelityCardPassword = Code);
+            Submit(session, login);
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == Card, 15000));
+        }
+
+        // Job 7: the card tab's card opens the full screen card, which its close button shuts.
+        [AppFact]
+        public void MyCard_FullScreen_OpensAndCloses()
+        {
+            using var session = LoggedIn(_server);
+            DeclineNotifications(session);
+            Run(session, () => Navigation.SelectTab(Bill.UI.TabControl.Tabs.MaCarte));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("tap: " + TextResources.MasquerNumCarteFid_Modal_Titre)));
+            var card = session.OnMain(() => Navigation.GetTabControlStack().FirstOrDefault()?.BindingContext as Bill.ViewModels.MaCarte.FidelityCardViewModel);
+            Assert.NotNull(card);
+
+            Run(session, () => card.GoToFullscreenCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session) != null));
+            var fullscreen = Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session);
+            Assert.False(fullscreen.IsShowingFidelityCardNumber);
+
+            Run(session, () => fullscreen.CloseModalCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session) == null));
+        }
+
+        // Job 8: the savings pot's history (MonCompte/RecupererInformationsDecagnottage), its periods oldest first.
+        [AppFact]
+        public void SavingsPot_History_ListsThePeriodsOldestFirst()
+        {
+            using var session = LoggedIn(_server);
+            var pot = new CagnotteViewModel();
+            Run(session, () => Navigation.Push(pot));
+            Assert.True(session.WaitUntil(() => session.ViewModel<CagnotteViewModel>() == pot, 15000));
+
+            Run(session, () => pot.GoToCagnotteHistoryCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<DecagnottageHistoryViewModel>()?.DecagnottageHistoryGroupList?.Count == 2, 15000));
+            var groups = session.ViewModel<DecagnottageHistoryViewModel>().DecagnottageHistoryGroupList;
+            Assert.Equal(new[] { 10, 11 }, groups.Select(group => group.StartDate.Month));
+            Assert.Equal(new[] { 1, 2 }, groups.Select(group => group.Count));
+        }
+
+        /// <summary>Declines the notification question the first home puts in front, if it does.</summary>
+        static void DeclineNotifications(AppSession session)
+        {
+            if (session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Notifications.AskNotificationViewModel>() != null, 5000))
+                session.Tap(TextResources.Notification_PopUp_Refuser);
+        }
+
+        /// <summary>The account hub's preferences, on their settings tab.</summary>
+        static void OpenSettings(AppSession session)
+        {
+            var hub = new MonCompteViewModel();
+            Run(session, () => Navigation.Push(hub));
+            Run(session, () => hub.GoToPreferencesCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<PreferencesViewModel>() != null, 15000));
+            session.Tap(TextResources.Preferences_Reglages_Titre);
+        }
+
+        // Jobs 3 and 10: the settings open the consent preference centre as the app set up the consent
+        // (MOCK_LOCAL's key); a category turned off there is saved.
+        [AppFact]
+        public void Settings_OpenThePreferenceCentre_WhoseChoiceIsSaved()
+        {
+            using var session = AppSession.Start(_server);
+            var settings = System.IO.Path.Combine(session.DataFolder, "consent.settings.json");
+            System.IO.File.WriteAllText(settings, "{\"MockLocalOneTrustApiKey\": \"test\"}");
+            Environment.SetEnvironmentVariable(ConfigurationSettings.SettingsFileSetting, settings);
+            session.ChooseStore();
+            // The banner the environment's choice showed was accepted in full (AppSession does so).
+            Assert.True(OneTrust.OneTrustBuilder.Instance.GetConsentValueForCategory(OneTrust.OneTrustBuilder.TargetedAdvertisingCategory));
+            PastTheTour(session);
+            OpenSettings(session);
+
+            session.Tap(TextResources.OneTrust_Traceur_access);
+            Assert.True(session.WaitUntil(() => session.ViewModel<OneTrust.ViewModels.MesConsentementsViewModel>() != null));
+            var centre = session.ViewModel<OneTrust.ViewModels.MesConsentementsViewModel>();
+            Run(session, () =>
+            {
+                centre.Categories[3].IsEnabled = false;
+                centre.ValidateChoicesCommand.Execute(null);
+            });
+
+            Assert.True(session.WaitUntil(() => OneTrust.OneTrustBuilder.Instance.GetConsentValueForCategory(OneTrust.OneTrustBuilder.TargetedAdvertisingCategory) == false));
+            Assert.True(OneTrust.OneTrustBuilder.Instance.GetConsentValueForCategory(OneTrust.OneTrustBuilder.PerformanceAndAudienceMeasurementCategory));
+        }
+
+        // Job 10: the staff device's "clear cache" forgets the card and, once confirmed, goes back to the onboarding.
+        [AppFact]
+        public void Settings_ClearCache_ForgetsTheCard_AndGoesBackToTheOnboarding()
+        {
+            using var session = LoggedIn(_server);
+            PastTheTour(session);
+            OpenSettings(session);
+
+            session.Tap(TextResources.Preferences_Reglages_DevViderCache);
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.Contains("Le cache a été vidé.")), 15000));
+            Assert.Null(App.AppContext.FidelityCardNumber);
+            session.Tap("Oui");
+
+            Assert.True(session.WaitUntil(() => session.Page?.GetType().Name == "OnBoardingPresentationView", 15000));
+        }
     }
 }

@@ -123,6 +123,47 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
         }
 
+        /// <summary>What the device prints (its dialer, its maps) while action runs.</summary>
+        private static string Printed(Action action)
+        {
+            var previous = Console.Out;
+            var printed = new System.IO.StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(previous);
+            }
+            return printed.ToString();
+        }
+
+        /// <summary>Taps the store page's action button drawn over label (its number is on the line before).</summary>
+        private static void TapButtonOver(AppSession session, string label)
+        {
+            var lines = session.Screen().Split('\n');
+            var at = Array.FindIndex(lines, line => line.Trim() == label);
+            var button = System.Text.RegularExpressions.Regex.Match(at > 0 ? lines[at - 1] : "", @"^\s*\[(\d+)\] button");
+            Assert.True(button.Success, "no button over " + label + ":\n" + string.Join("\n", lines));
+            session.Do("tap " + button.Groups[1].Value);
+        }
+
+        /// <summary>Job 17: the store page's buttons call the store and open the way there on the device's maps.</summary>
+        [AppFact]
+        public void StorePage_CallsTheStore_AndOpensTheWayThere()
+        {
+            using var session = StartOnTheHome(_server, "69100", Villeurbanne);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage" && session.Screen().Contains("40 avenue des Tilleuls")));
+
+            Assert.Contains("[phone] 0199001120", Printed(() => TapButtonOver(session, Bill.Business.Resources.TextResources.Magasin_MonMagasin_Appeler)));
+            Assert.Contains("[map] 45.769,4.88 " + Villeurbanne, Printed(() => TapButtonOver(session, Bill.Business.Resources.TextResources.Magasin_MonMagasin_Itineraire)));
+            Assert.Empty(session.Alerts);
+        }
+
         /// <summary>Job 18: the store page's change of store, from the list.</summary>
         [AppFact]
         public void ChangeOfStore_FromTheList()
