@@ -119,6 +119,34 @@ namespace Bill.Tests.Offers
             Assert.Equal(expected, onTheServer);
         }
 
+        /// <summary>Job 24: an offer hidden from its card leaves the activable list for the hidden one, whose detail shows it as hidden.</summary>
+        [AppFact]
+        public void Offers_HideOne_ThenItsDetailFromTheHiddenList()
+        {
+            using var session = LoggedIn(_server);
+            Run(session, () => Navigation.Push<AvantagesActivableListViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<AvantagesActivableListViewModel>()?.AvantagesActivableCount == 5, 15000));
+            var activable = session.ViewModel<AvantagesActivableListViewModel>();
+            List<AvantageActivableItemViewModel> Activable() => session.OnMain(() => activable.AvantagesActivableGroups.SelectMany(group => group).OfType<AvantageActivableItemViewModel>().ToList());
+            Assert.True(session.WaitUntil(() => Activable().Any()), session.Screen());
+
+            // The first card's hide button, whose slide-away runs to its end before the item leaves the list.
+            session.Screen();
+            var hide = session.Driver.Find("avantage_commun_masquer");
+            var hidden = session.OnMain(() => (AvantageActivableItemViewModel)((BindableObject)hide.Target).BindingContext);
+            session.Do("tap " + hide.Number);
+            Assert.True(session.WaitUntil(() => !Activable().Any(item => item.Id == hidden.Id), 15000));
+
+            Run(session, () => activable.ShowHiddenCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Avantages.Hidden.AvantagesHiddenListViewModel>()?.AvantagesHiddenList.Any() == true, 15000));
+            var item = Assert.Single(session.ViewModel<Bill.ViewModels.Avantages.Hidden.AvantagesHiddenListViewModel>().AvantagesHiddenList);
+            Assert.Equal(hidden.Id, item.Id);
+
+            Run(session, () => item.ShowDetailCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Avantages.Detail.DetailAvantagesViewModel>()?.AvantageLabel == item.AvantageLabel, 15000));
+            Assert.False(session.ViewModel<Bill.ViewModels.Avantages.Detail.DetailAvantagesViewModel>().HideBonCommand.CanExecute(null));
+        }
+
         /// <summary>
         /// Job 30: two typed items added (an empty entry adds nothing), one ticked; the list is
         /// synced to the memo site, so the same card on a new device finds it, with the tick.
