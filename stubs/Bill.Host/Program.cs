@@ -48,12 +48,14 @@ namespace Bill.Host
             }
         }
 
-        /// <summary>What MainActivity does: screen size and device services in, then LoadApplication(new App()).</summary>
+        /// <summary>What MainActivity does: screen size, the device's locale and device services in, then LoadApplication(new App()).</summary>
         public static Application CreateApp()
         {
             App.ScreenWidth = Device.Info.ScaledScreenSize.Width;
             App.ScreenHeight = Device.Info.ScaledScreenSize.Height;
             App.Density = Device.Info.ScalingFactor;
+            // The phone is a French one: dates and numbers the app formats without naming a culture follow its fr-FR locale.
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.DefaultThreadCurrentUICulture = new System.Globalization.CultureInfo("fr-FR");
             DeviceServices.Register();
             return new App();
         }

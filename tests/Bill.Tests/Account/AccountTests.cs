@@ -213,6 +213,8 @@ namespace Bill.Tests.Account
             Run(session, () => Navigation.Push(data));
 
             Assert.True(session.WaitUntil(() => data.AccountPersonnalDataItems?.Any(item => item.ReadingModeValue == "Lyon" || item.ReadingModeValue?.Contains("@") == true) == true, 15000));
+            // The birth date (1986-04-17 on the server) reads as on a French phone.
+            Assert.Equal("17/04/1986", data.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_DateNaissance).ReadingModeValue);
         }
 
         // Job 11: the legal documents' list, and a document read from the server.
