@@ -27,8 +27,10 @@ namespace Bill
             // The buttons the screen puts in the navbar (CustomNavigationButtons, NavButtons) bind to
             // the screen's view model: the navbar takes the templated control's binding context.
             navBar.SetBinding(BindableObject.BindingContextProperty, FromTemplatedParent("BindingContext"));
-            navBar.SetBinding(CustomNavView.TitleProperty, FromTemplatedParent("Title"));
-            navBar.SetBinding(CustomNavView.SubTitleProperty, FromTemplatedParent("SubTitle"));
+            // One way: the navbar's title properties are two-way, and a value written back to the screen would drop the screen's own
+            // binding (the home's store name, set from its view model).
+            navBar.SetBinding(CustomNavView.TitleProperty, new Binding("Title", BindingMode.OneWay, source: RelativeBindingSource.TemplatedParent));
+            navBar.SetBinding(CustomNavView.SubTitleProperty, new Binding("SubTitle", BindingMode.OneWay, source: RelativeBindingSource.TemplatedParent));
             navBar.SetBinding(CustomNavView.HasBackButtonProperty, FromTemplatedParent("HasBackButton"));
             navBar.SetBinding(CustomNavView.TapOnNavbarCommandProperty, FromTemplatedParent("TapOnNavbarCommand"));
             navBar.SetBinding(CustomNavView.BackCommandOverrideProperty, FromTemplatedParent("BackCommandOverride"));

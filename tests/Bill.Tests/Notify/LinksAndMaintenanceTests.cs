@@ -75,6 +75,8 @@ namespace Bill.Tests.Notify
             Assert.Equal("0102", session.OnMain(() => App.AppContext.CurrentMagasin?.Id));
             session.Do("back");
             Assert.True(session.WaitUntil(() => PageName(session) == "MainTabControlView" && session.Screen().Contains(Villeurbanne)), session.Screen());
+            // The home's title bar (its first line) names the new store too.
+            Assert.True(session.WaitUntil(() => session.Screen().Split('\n')[1].Trim() == Villeurbanne), session.Screen());
         }
 
         static NavigationService Navigation => DependencyService.Get<NavigationService>();
