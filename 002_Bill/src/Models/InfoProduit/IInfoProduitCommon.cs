@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Bill.Business.Models.InfoProduit;
 
 namespace Bill.Models.InfoProduit
 {

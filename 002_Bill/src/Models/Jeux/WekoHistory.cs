@@ -1,4 +1,5 @@
 using System;
+using Bill.Business.Models.Jeux;
 using Bill.Business.Resources;
 using Bill.Business.Services.Http;
 using Bill.Utils.Extensions;

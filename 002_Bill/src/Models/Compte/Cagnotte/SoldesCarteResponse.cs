@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Bill.Business.Models.Compte.Cagnotte;
 using Bill.Business.Services.Http;
 using Newtonsoft.Json;
 
