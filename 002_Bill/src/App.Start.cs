@@ -229,7 +229,7 @@ namespace Bill
         /// <summary>Notifications: App.Views.Notifications.cs.</summary>
         static partial void RegisterNotificationsViews(ViewFactory viewFactory);
 
-        /// <summary>Coupons, purchase vouchers, fast pass, budget, links, advantages history, More: App.Views.Vouchers.cs.</summary>
+        /// <summary>Coupons and the fast pass: App.Views.Vouchers.cs.</summary>
         static partial void RegisterVouchersViews(ViewFactory viewFactory);
 
         /// <summary>Maintenance: App.Views.Maintenance.cs.</summary>

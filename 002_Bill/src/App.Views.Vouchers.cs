@@ -6,8 +6,7 @@ namespace Bill
     public partial class App
     {
         /// <summary>
-        /// Coupons ("my vouchers", the tab link "bons" of Tabs.MesBons), purchase vouchers, fast pass, budget, links,
-        /// advantages history, More.
+        /// Coupons ("my vouchers", the tab link "bons" of Tabs.MesBons) and the fast pass (which nothing opens).
         /// </summary>
         static partial void RegisterVouchersViews(ViewFactory viewFactory)
         {

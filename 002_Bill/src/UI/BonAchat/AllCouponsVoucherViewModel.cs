@@ -104,7 +104,7 @@ namespace Bill.UI.BonAchat
         /// </summary>
         public override bool CanAccessToService()
         {
-            return !Bill.Models.Services.ServiceDescriptor.LISTE_VOUCHER.IsInMaintenance();
+            return !Bill.Business.Models.Services.ServiceDescriptor.LISTE_VOUCHER.IsInMaintenance();
         }
         #endregion
     }

@@ -4,7 +4,7 @@ namespace Bill.UI.BonAchat
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using Bill.Data;
+    using Bill.Business.Resources;
     using Bill.Services;
     using Bill.Utils.Helpers;
     using Xamarin.Forms;
@@ -60,18 +60,18 @@ namespace Bill.UI.BonAchat
             base.OnAppearing();
             // Full brightness is set on appearing and restored on disappearing, so the two calls
             // stay paired.
-            DependencyService.Get<Services.Abstract.IBrightnessManagement>().ForceBrightnessFull();
+            DependencyService.Get<Business.Services.Abstract.IBrightnessManagement>().ForceBrightnessFull();
         }
 
         public override void OnDisappearing(bool mustPersist = false)
         {
             base.OnDisappearing(mustPersist);
-            DependencyService.Get<Services.Abstract.IBrightnessManagement>().ForceBrightnessNormal();
+            DependencyService.Get<Business.Services.Abstract.IBrightnessManagement>().ForceBrightnessNormal();
         }
 
         public override bool CanAccessToService()
         {
-            return !Bill.Models.Services.ServiceDescriptor.LISTE_VOUCHER.IsInMaintenance();
+            return !Bill.Business.Models.Services.ServiceDescriptor.LISTE_VOUCHER.IsInMaintenance();
         }
     }
 }

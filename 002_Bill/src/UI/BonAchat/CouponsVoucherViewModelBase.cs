@@ -5,14 +5,16 @@ namespace Bill.UI.BonAchat
     using System.Collections.ObjectModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using Bill.Data;
+    using Bill.Business.Resources;
     using Bill.Models.BonAchat;
-    using Bill.Models.Services;
+    using Bill.Business.Models.Services;
     using Bill.Services;
-    using Bill.Services.Statistics;
+    using Bill.Business.Services;
+    using Bill.Business.Services.Statistics;
     using Bill.UI;
     using Bill.Utils.Extensions;
     using Bill.Utils.Helpers;
+    using Bill.Business.Utils.Helpers;
     using Xamarin.Forms;
 
     public class CouponsVoucherViewModelBase : PageViewModelCacheAware
@@ -100,7 +102,7 @@ namespace Bill.UI.BonAchat
         protected virtual async Task<bool> LoadAsync(bool forceServerData)
         {
             // The cache service returns the cached list unless forceServerData is true.
-            this.VoucherInfo = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<VoucherInfo>(ServiceDescriptor.LISTE_VOUCHER, this.ViewModelCancellationToken, forceServerData, false, false);
+            this.VoucherInfo = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<VoucherInfo>(ServiceDescriptor.LISTE_VOUCHER, this.ViewModelCancellationToken, forceUpdate: forceServerData, throwsServerOnException: false);
 
             // A null result reports failure and leaves the previous list and labels untouched.
             if (VoucherInfo == null) return false;

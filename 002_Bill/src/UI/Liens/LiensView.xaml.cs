@@ -1,6 +1,6 @@
 using Bill.Controls.Navigation;
-using Bill.Data;
-using Bill.Models.Partenaire;
+using Bill.Business.Resources;
+using Bill.Business.Models.Partenaire;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,10 +2,12 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Bill.Core;
-using Bill.Models.Partenaire;
-using Bill.Models.Services;
+using Bill.Business.Models.Partenaire;
+using Bill.Business.Models.Services;
 using Bill.Services;
-using Bill.Services.Statistics;
+using Bill.Business.Services;
+using Bill.Business.Services.Http;
+using Bill.Business.Services.Statistics;
 
 using Xamarin.Forms;
 
@@ -67,11 +69,11 @@ namespace Bill.UI.Liens
 
 			// Application links
 			var applicationList = forceServerData
-									  ? await cacheService.FetchAsync<List<ListePartenaires>>(ServiceDescriptor.LISTE_PARTENAIRES, ViewModelCancellationToken, false, false, false)
-									  : await cacheService.Get<List<ListePartenaires>>(ServiceDescriptor.LISTE_PARTENAIRES, ViewModelCancellationToken, true);
+									  ? await cacheService.FetchAsync<GenericResponseWithCRC<List<ListePartenaires>>>(ServiceDescriptor.LISTE_PARTENAIRES, ViewModelCancellationToken, throwsOnServerException: false, silentMaintenanceMode: false)
+									  : await cacheService.Get<GenericResponseWithCRC<List<ListePartenaires>>>(ServiceDescriptor.LISTE_PARTENAIRES, ViewModelCancellationToken, true);
 
 			// On a null result the current Sites list stays as it was and false is returned.
-			if(applicationList == null)
+			if(applicationList?.Data == null)
 			{
 				return false;
 			}
@@ -79,7 +81,7 @@ namespace Bill.UI.Liens
 			var sites = new List<Partenaire>();
 			// Only partners whose Type is exactly "SITE" are kept, flattened across every partner
 			// list in their original order.
-			sites.AddRange(applicationList.SelectMany(appList => appList.Partenaires.Where(p => p.Type == "SITE")));
+			sites.AddRange(applicationList.Data.SelectMany(appList => appList.Partenaires.Where(p => p.Type == "SITE")));
 			// Replaced as a whole list so the bound property raises its change notice.
 			Sites = sites;
 
