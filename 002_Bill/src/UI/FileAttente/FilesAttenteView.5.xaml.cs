@@ -27,5 +27,53 @@ namespace Bill.UI.FileAttente
                 _selectedPeopleQueue.SelectedActivityProfile = profile;
             }
         }
+
+        DataTemplate CreateTicketTemplate()
+        {
+            // The factory runs once for each displayed ticket, so every view here is new per item
+            // and binds to that item's context.
+            return new DataTemplate(() =>
+            {
+                var timingStatus = new BoxView();
+                timingStatus.SetBinding(BoxView.ColorProperty, nameof(TicketFileAttente.TimingStatusColor));
+
+                var rayonIllustration = new Image();
+                // Nested paths are plain strings, unlike the nameof bindings, so renaming a
+                // property on the department model will not be flagged at compile time.
+                rayonIllustration.SetBinding(Image.SourceProperty, "FileAttente.RayonIllustration");
+
+                var rayonName = new Label();
+                rayonName.SetBinding(Label.TextProperty, "FileAttente.Name");
+
+                var number = new Label();
+                number.SetBinding(Label.TextProperty, nameof(TicketFileAttente.Number));
+
+                var peopleIcon = new Image();
+                // Shares its visibility source with the count label, so the icon and number always
+                // show or hide together.
+                peopleIcon.SetBinding(VisualElement.IsVisibleProperty, nameof(TicketFileAttente.IsPeopleCountDisplayed));
+
+                var peopleCount = new Label();
+                peopleCount.SetBinding(VisualElement.IsVisibleProperty, nameof(TicketFileAttente.IsPeopleCountDisplayed));
+                peopleCount.SetBinding(Label.TextProperty, nameof(TicketFileAttente.PeopleCount));
+
+                var status = new Label();
+                status.SetBinding(Label.TextProperty, nameof(TicketFileAttente.StatusText));
+
+                return new StackLayout
+                {
+                    Children =
+                    {
+                        timingStatus,
+                        rayonIllustration,
+                        rayonName,
+                        number,
+                        peopleIcon,
+                        peopleCount,
+                        status
+                    }
+                };
+            });
+        }
     }
 }
