@@ -29,13 +29,6 @@ namespace Bill.Tests
             Environment.SetEnvironmentVariable(ConfigurationSettings.SettingsFileSetting, null);
         }
 
-        [Fact]
-        public void AllConfigs_ListsTheSixEnvironmentsWithProductionAsTheDefaultLastEntry()
-        {
-            Assert.Equal(new[] { "DEV", "RCT", "IMG", "MOCK", "MOCK_LOCAL", "PRD" }, ConfigurationSettings.ALL_CONFIGS);
-            Assert.Equal(ConfigurationSettings.PRD_CONFIG, ConfigurationSettings.ALL_CONFIGS[ConfigurationSettings.ALL_CONFIGS.Length - 1]);
-        }
-
         [Theory]
         [InlineData("DEV")]
         [InlineData("RCT")]

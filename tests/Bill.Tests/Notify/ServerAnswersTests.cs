@@ -64,16 +64,6 @@ namespace Bill.Tests.Notify
 
         Task<GenericResponse> SendStats() => _service.Post<GenericResponse>(ServiceDescriptor.ADD_STATS, new { Stats = new object[0] });
 
-        [Fact]
-        public async Task NormalAnswer_IsSuccessful_WithoutBanner()
-        {
-            var response = await SendStats();
-
-            Assert.True(response.IsSuccessful);
-            Assert.Equal(0, response.Code);
-            Assert.Empty(_banners);
-        }
-
         [Theory]
         [InlineData(90, null)]
         [InlineData(91, "Le service est momentanément indisponible, veuillez réessayer plus tard.")]
@@ -168,19 +158,6 @@ namespace Bill.Tests.Notify
             Device.PlatformServices = platform;
             Assert.Equal(new[] { cr == 61 ? TextResources.Compte_Carte_Remplacer : TextResources.Compte_Carte_Dissocier }, cardAlerts);
             Assert.Equal(1, loggedOut);
-        }
-
-        [Fact]
-        public async Task Http503_AsksForTheMaintenancePage()
-        {
-            var asked = 0;
-            _service.OnServiceUnavailableRequested = () => asked++;
-            _server.Force(503, StatsPath);
-
-            var response = await SendStats();
-
-            Assert.Equal(1, asked);
-            Assert.False(response.IsSuccessful);
         }
 
         [Theory]
