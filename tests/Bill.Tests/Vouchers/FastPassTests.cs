@@ -9,8 +9,8 @@ namespace Bill.Tests.Vouchers
     /// <summary>
     /// Job 47, the part of it the build holds: the fast pass, a web page of the chain whose address comes from the
     /// referential's "FastPass" service (ServiceDescriptor.FASTPASS), opened for the chosen store and the linked card.
-    /// Purchase vouchers, budget, partner links, advantages history and the More tab are reached only from second
-    /// copies of screens and stay out (see LeftOut.props).
+    /// Purchase vouchers and partner links are built but opened by nothing built; budget, advantages history and the
+    /// More tab stay out (see LeftOut.props).
     /// </summary>
     [Collection(AppCollection.Name)]
     public class FastPassTests : IDisposable
@@ -31,6 +31,21 @@ namespace Bill.Tests.Vouchers
             var url = session.OnMain(() => fastPass.URL);
             Assert.StartsWith(_server.Url, url);
             Assert.Contains("service=FastPass&magasin=0101&carte=2900000000017", url);
+        }
+
+        [AppFact]
+        public void PurchaseVouchers_ListTheCardsVoucher_WithItsLabels()
+        {
+            using var session = CouponsTests.StartOnTheTabs(_server);
+
+            var vouchers = session.OnMain(() => new Bill.UI.BonAchat.AllCouponsVoucherViewModel());
+            session.OnMain(() => vouchers.LoadDataFromServer());
+
+            Assert.True(session.WaitUntil(() => session.OnMain(() => vouchers.AllCouponsVoucher) != null, 15000));
+            var voucher = Assert.Single(session.OnMain(() => vouchers.AllCouponsVoucher));
+            Assert.Equal("BA-2001", voucher.CouponId);
+            Assert.True(voucher.VoucherIsAccessible);
+            Assert.Equal("Bon d'achat offert par Tombola 5,00 € de réduction", voucher.VoucherDescriptionAndDiscountLabel);
         }
     }
 }
