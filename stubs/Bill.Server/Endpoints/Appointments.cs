@@ -73,7 +73,7 @@ namespace Bill.Server.Endpoints
             return Envelope.Ok(new JsonObject { ["ListePrestation"] = list });
         }
 
-        private static int Minutes(JsonObject service) => int.TryParse((string)service["Duree"], out var minutes) ? minutes : 30;
+        private static int Minutes(JsonObject service) => int.TryParse(((string)service["Duree"])?.Split(' ')[0], out var minutes) ? minutes : 30;
 
         /// <summary>Every booked appointment of the concept, whoever booked it: (start, end).</summary>
         private static List<(DateTime Start, DateTime End)> Booked(Call call, JsonObject concept, string conceptId)

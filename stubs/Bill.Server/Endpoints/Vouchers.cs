@@ -77,7 +77,7 @@ namespace Bill.Server.Endpoints
         }
 
         /// <summary>
-        /// PRIX_ORIGINE and PRIX_APRES_REDUCTION ("1,49 €") when the coupon covers a product of the file and its amount is a
+        /// PRIX_ORIGINE ("1,49 €") and PRIX_APRES_REDUCTION (1.04) when the coupon covers a product of the file and its amount is a
         /// percentage ("30 %") or euros ("2,00 €").
         /// </summary>
         private static void AddPrices(Call call, JsonObject offer, JsonObject coupon)
@@ -92,7 +92,7 @@ namespace Bill.Server.Endpoints
             }
             var after = ((string)offer["Montant"]).Contains('%') ? price.Value * (1 - value / 100m) : price.Value - value;
             coupon["PRIX_ORIGINE"] = AccountState.Euros(price.Value);
-            coupon["PRIX_APRES_REDUCTION"] = AccountState.Euros(Math.Max(0m, Math.Round(after, 2)));
+            coupon["PRIX_APRES_REDUCTION"] = Math.Max(0m, Math.Round(after, 2));
         }
 
         /// <summary>Payload {Id, JETON, IxneliaOffreId}: activates the offer; answers GenericResponse&lt;CouponAddResponse&gt;.</summary>

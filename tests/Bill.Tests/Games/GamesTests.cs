@@ -205,6 +205,8 @@ namespace Bill.Tests.Games
             while (UnplayedOnTheServer() != before - 1 && DateTime.UtcNow < end)
                 System.Threading.Thread.Sleep(200);
             Assert.Equal(before - 1, UnplayedOnTheServer());
+            // The list reloads from the server: the card is shown scratched.
+            Assert.True(session.WaitUntil(() => list.GroupingGameList?.Sum(game => game.CardList.Count(c => !c.Played)) == before - 1), session.Screen());
         }
 
         // Job 40: the weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.

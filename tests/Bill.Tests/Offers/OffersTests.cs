@@ -330,9 +330,12 @@ namespace Bill.Tests.Offers
             Assert.True(session.WaitUntil(() => session.OnMain(() => articles[0].AddedToMemo)));
             Assert.Contains(articles[0].Designation, session.OnMain(() => Bill.Business.Models.Liste.ListeMemoManager.Shared.GetExpressions().Select(entry => entry.ExpressionOrigine).ToList()));
 
-            Run(session, () => selection.GoToArticleCommand.Execute(articles[1]));
+            // The headline product's cell shows its name; its "Voir le produit" opens it.
+            var phare = articles.OfType<Bill.Business.Models.MaSelection.ArticlePhare>().First();
+            Assert.Contains(phare.Designation, session.Screen());
+            session.TapAfter(phare.Designation);
             Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000));
-            Assert.Equal(articles[1].Designation, session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
+            Assert.Equal(phare.Designation, session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
         }
 
         /// <summary>Job 29: the market by category, a product opened in its detail, added to the list.</summary>

@@ -155,6 +155,8 @@ namespace Bill.Tests.Receipts
             Assert.Equal(4, tabs.TicketsDateViewModel.TicketList.Count);
             Assert.True(tabs.TicketsDateViewModel.HasMoreTicket);
             Assert.False(tabs.HasNoData);
+            // The store and warranty tabs load with the page.
+            Assert.True(session.WaitUntil(() => tabs.TicketsMagasinViewModel.TicketsMagasinList?.Any() == true && tabs.TicketsGarantieViewModel.TicketGarantieList.Any()), session.Screen());
 
             var row = tabs.TicketsDateViewModel.TicketList.First();
             Run(session, () => row.ShowDetailTicketCommand.Execute(null));
@@ -220,6 +222,7 @@ namespace Bill.Tests.Receipts
             Assert.True(session.WaitUntil(() => session.ViewModel<FactureItemsSelectionViewModel>() != null), session.Screen());
             var lines = session.ViewModel<FactureItemsSelectionViewModel>();
             Assert.False(lines.RequestFactureCommand.CanExecute(null));
+            Assert.Contains(lines.FactureItemsList, line => line.Label.StartsWith("3X "));
             Run(session, () =>
             {
                 lines.FactureItemsList[0].SelectItemCommand.Execute(null);

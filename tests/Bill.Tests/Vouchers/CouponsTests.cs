@@ -30,6 +30,13 @@ namespace Bill.Tests.Vouchers
         internal static AppSession StartOnTheTabs(StandInServer server, string card = Card, string code = Code)
         {
             var session = AppSession.Start(server);
+            // The first home's guided tour and notification prompt (jobs of their own) taken as already answered, as they record it.
+            session.OnMain(() =>
+            {
+                Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true);
+                Bill.Business.Services.CacheService.Current.AddValueString("AcceptNotificationHomePage", false);
+                return 0;
+            });
             session.ChooseStore();
             if (card == null)
                 return session;
@@ -77,6 +84,12 @@ namespace Bill.Tests.Vouchers
             var toAdd = session.OnMain(() => Ids(coupons.CouponsItemsToAdd));
             var onCard = session.OnMain(() => Ids(coupons.CouponsItemsOnCard));
             Assert.NotEmpty(toAdd);
+            // The card's tab: its rows show their price (0,60 € after reduction), text and validity.
+            if (session.WaitUntil(() => session.Screen().Contains("AskNotificationView"), 2000))
+                session.Tap("Plus tard");
+            session.Tap("Sur ma carte");
+            var shown = session.OnMain(() => coupons.CouponsItemsOnCard.OfType<CouponItem>().First().Coupon);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains($"{shown.OriginPrice} | 0 | € | ,60 | {shown.TitleText} | {shown.ValidationText}")), session.Screen());
             var coupon = session.OnMain(() => coupons.CouponsItemsToAdd.OfType<CouponItem>().First().Coupon);
 
             Run(session, () => coupons.AddCouponCommand.Execute(coupon));

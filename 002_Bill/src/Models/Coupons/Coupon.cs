@@ -55,7 +55,7 @@ namespace Bill.Models.Coupons
         public string OriginPrice { get; set; }
 
         [JsonProperty("PRIX_APRES_REDUCTION")]
-        public string AfterReductionPrice { get; set; }
+        public decimal? AfterReductionPrice { get; set; }
 
         /// <summary>Coupon for a whole range (no single price to show).</summary>
         [JsonProperty("EST_TEL")]

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 namespace Bill.Business.Models.MaSelection
 {
     /// <summary>
-    /// Same behaviour as SousGroupMultiple; only the type differs.
+    /// Same behaviour as SousGroupSingle; only the type differs.
     /// </summary>
-    public class SousGroupPhare : SousGroupMultiple
+    public class SousGroupPhare : SousGroupSingle
     {
-        public SousGroupPhare(string key, List<MaSelectionArticleBase> sousGroupArticles) : base(key, sousGroupArticles)
+        public SousGroupPhare(MaSelectionArticleBase article) : base(article)
         {
         }
     }

@@ -50,9 +50,9 @@ namespace Bill.UI.Coupons
         public CouponItem(Coupon coupon, bool onCard)
         {
             Coupon = coupon;
-            // _state starts at NotAdded (0), so a coupon not on the card raises no State change
-            // here.
-            OnCard = onCard;
+            // _state stays at NotAdded (0), on the card or not, so the row is built shown; Added
+            // (the cell hidden) comes only from setting OnCard later.
+            _onCard = onCard;
         }
 
 		#region INotifyPropertyChanged

@@ -187,7 +187,7 @@ namespace Bill.ViewModels.MaSelection
 
             if (sousGroupPhare is null)
             {
-                sousGroupPhare = new SousGroupPhare(sousGroupKey, new List<MaSelectionArticleBase> { articlePhare });
+                sousGroupPhare = new SousGroupPhare(articlePhare);
                 group.Add(sousGroupPhare);
                 sousGroupsPhareSet.Add(sousGroupKey, sousGroupPhare);
             }

@@ -57,8 +57,7 @@ namespace Bill.ViewModels.Tickets
         #region Constructors
 
         /// <summary>
-        /// The store and warranty tabs are created here but load themselves when they appear; this
-        /// page never refreshes them.
+        /// The store and warranty tabs are created here and loaded when this page appears.
         /// </summary>
         TicketsMagasinListViewModel _ticketsMagasinViewModel = new TicketsMagasinListViewModel();
         TicketsGarantieListViewModel _ticketsGarantieViewModel = new TicketsGarantieListViewModel();
@@ -79,6 +78,8 @@ namespace Bill.ViewModels.Tickets
 
         public override Task OnAppearingAsync()
         {
+            TicketsMagasinViewModel.OnAppearing();
+            TicketsGarantieViewModel.OnAppearing();
             return LoadDataAsync();
         }
 

@@ -284,7 +284,8 @@ namespace Bill.ViewModels.Jeux.Grattage
 					return;
 				}
 
-				var response = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<ScratchingResponse>(ServiceDescriptor.GET_SCRATCHINGCARD, ViewModelCancellationToken);
+				// forceUpdate asks the server each time, so a card just scratched leaves the list.
+				var response = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<ScratchingResponse>(ServiceDescriptor.GET_SCRATCHINGCARD, ViewModelCancellationToken, forceUpdate: true);
 
 				if (!response.ScratchingGameList.Any())
 				{

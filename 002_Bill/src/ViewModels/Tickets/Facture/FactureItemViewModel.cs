@@ -33,9 +33,9 @@ namespace Bill.ViewModels.Tickets.Facture
         {
             _toggleTextSelection = toggleTextSelection;
 
-            // The quantity is appended after the text only when above one, e.g. a quantity of 3
-            // gives the text followed by "3X ".
-            Label = articleFacture.ItemText + (articleFacture.ItemQuantity > 1 ? articleFacture.ItemQuantity + "X " : string.Empty);
+            // The quantity is put before the text only when above one, e.g. a quantity of 3
+            // gives "3X " followed by the text.
+            Label = (articleFacture.ItemQuantity > 1 ? articleFacture.ItemQuantity + "X " : string.Empty) + articleFacture.ItemText;
             Price = articleFacture.TotalPrice;
             IsFacturable = articleFacture.IsFacturable;
         }
