@@ -1,8 +1,11 @@
 // Stand-in for Xamarin.Essentials.AppActions and AppAction (the home-screen shortcuts): the actions
-// set are kept, and given back by GetAsync for the host that shows them.
+// set are kept in appactions.json in FileSystem.AppDataDirectory (a phone keeps them across restarts),
+// and given back by GetAsync for the host that shows them.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace Xamarin.Essentials
@@ -28,13 +31,14 @@ namespace Xamarin.Essentials
 
     public static class AppActions
     {
-        static IReadOnlyList<AppAction> _actions = new List<AppAction>();
+        static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "appactions.json");
 
-        public static Task<IEnumerable<AppAction>> GetAsync() => Task.FromResult<IEnumerable<AppAction>>(_actions);
+        public static Task<IEnumerable<AppAction>> GetAsync() => Task.FromResult<IEnumerable<AppAction>>(
+            File.Exists(FilePath) ? JsonSerializer.Deserialize<List<AppAction>>(File.ReadAllText(FilePath)) : new List<AppAction>());
 
         public static Task SetAsync(IEnumerable<AppAction> actions)
         {
-            _actions = (actions ?? throw new ArgumentNullException(nameof(actions))).ToList();
+            File.WriteAllText(FilePath, JsonSerializer.Serialize((actions ?? throw new ArgumentNullException(nameof(actions))).ToList()));
             return Task.CompletedTask;
         }
     }

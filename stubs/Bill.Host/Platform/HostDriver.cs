@@ -1,6 +1,7 @@
 // Stands in for the phone's touch screen, keyboard and back key, and for the links Android hands
 // to the app: runs one text command against the app on its main thread and returns the new screen.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
@@ -10,7 +11,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | type N TEXT (into a web view: a link it follows) | back | open LINK | shortcuts | shortcut N | push TITLE | BODY | LINK (a push into the inbox) | network None|Internet (the device's connection) | show | wait [MS] | help | quit";
+            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | tap N X,Y (a point of it, fractions of its width and height: a catalogue page's product) | type N TEXT (into a web view: a link it follows) | move N K (a list's row to place K) | scan CODE [FORMAT] (the camera shows the scanner a barcode, EAN_13 unless FORMAT) | back | open LINK | shortcuts | shortcut N | push TITLE | BODY | LINK (a push into the inbox) | network None|Internet (the device's connection) | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -90,7 +91,16 @@ namespace Bill.Host
                     break;
                 case "tap":
                 case "type":
+                case "move":
                     message = Act(words);
+                    break;
+                case "scan":
+                    var scanner = _renderer.Scanner;
+                    if (words.Length < 2 || scanner == null)
+                        return scanner == null ? "no scanner on the screen" : "scan needs a code";
+                    if (!Enum.TryParse<ZXing.BarcodeFormat>(words.Length > 2 ? words[2] : "EAN_13", true, out var format))
+                        return "scan needs a format from: " + string.Join(", ", Enum.GetNames(typeof(ZXing.BarcodeFormat)));
+                    Loop.Invoke(() => scanner.ReportScan(format, words[1]));
                     break;
                 case "back":
                     var back = Loop.Invoke(() => Screen.BackAsync());
@@ -139,14 +149,27 @@ namespace Bill.Host
             else if (words[0] == "tap")
                 item = Find(string.Join(" ", words.Skip(1)));
             else
-                return "type needs a number from the screen";
+                return words[0] + " needs a number from the screen";
             if (item == null)
                 return "no [" + words[1] + "] on the screen";
             number = item.Number;
-            if (words[0] == "tap")
+            if (words[0] == "move")
+            {
+                if (item.Move == null || words.Length < 3 || !int.TryParse(words[2], out var place))
+                    return item.Move == null ? "[" + number + "] is not a row that moves" : "move needs the row's new place: move N K";
+                Loop.Invoke(() => item.Move(place));
+            }
+            else if (words[0] == "tap" && item.TapAt != null && words.Length > 2)
+            {
+                var xy = words[2].Split(',');
+                if (xy.Length != 2 || !double.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var x) || !double.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var y))
+                    return "a point is X,Y: fractions of the element's width and height (0.5,0.5 is its middle)";
+                Loop.Invoke(() => item.TapAt(new Point(x, y)));
+            }
+            else if (words[0] == "tap")
             {
                 if (item.Tap == null)
-                    return "[" + number + "] cannot be tapped; type into it";
+                    return "[" + number + "] cannot be tapped; " + (item.Move != null ? "move it" : "type into it");
                 Loop.Invoke(item.Tap);
             }
             else

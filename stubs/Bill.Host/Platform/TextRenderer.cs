@@ -8,6 +8,8 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Bill.Controls.Containers;
@@ -26,6 +28,8 @@ namespace Bill.Host
             public object Target { get; internal set; }
             public Action Tap { get; internal set; }
             public Action<string> Type { get; internal set; }
+            public Action<Point> TapAt { get; internal set; }
+            public Action<int> Move { get; internal set; }
         }
 
         /// <summary>At most this many rows of a list are drawn (BILL_HOST_LIST_MAX, default 40).</summary>
@@ -40,6 +44,9 @@ namespace Bill.Host
         /// <summary>Whether the last drawing loaded a web page (the app may have changed the screen since).</summary>
         public bool Loaded { get; private set; }
 
+        /// <summary>The barcode scanner of the last drawing, whose camera `scan` stands in for.</summary>
+        public Bill.UI.Scan.ScanView Scanner { get; private set; }
+
         readonly List<Item> _items = new List<Item>();
         readonly ConditionalWeakTable<PromptArguments, string> _promptTexts = new ConditionalWeakTable<PromptArguments, string>();
         StringBuilder _out;
@@ -52,6 +59,7 @@ namespace Bill.Host
             _items.Clear();
             _out = new StringBuilder();
             Loaded = false;
+            Scanner = null;
             if (screen.Dialogs.Count > 0)
                 RenderDialog(screen, screen.Dialogs[screen.Dialogs.Count - 1]);
             else
@@ -186,13 +194,34 @@ namespace Bill.Host
                     Action(depth, "scratch card", scratch, () => { scratch.IsScratching = true; scratch.Percent = 100; scratch.IsScratching = false; });
                     return;
                 case GestureOverlay overlay:
+                    // A finger at a point of the overlay (fractions of its size; its middle when none is given).
+                    Action<Point> tapAt = point =>
+                    {
+                        var at = new GestureOverlayTapEvent { X = point.X * overlay.Width, Y = point.Y * overlay.Height };
+                        overlay.Listener.OnTouchDown(at);
+                        overlay.Listener.OnTouchRelease();
+                        overlay.Listener.OnTapEvent(at);
+                    };
                     if (overlay.Listener != null)
-                        Action(depth, "tap: " + Summary(overlay.Parent), overlay, () =>
-                        {
-                            overlay.Listener.OnTouchDown(new GestureOverlayTapEvent());
-                            overlay.Listener.OnTouchRelease();
-                            overlay.Listener.OnTapEvent(new GestureOverlayTapEvent());
-                        });
+                        Add(depth, "tap: " + Summary(overlay.Parent) + " (tap N X,Y)", overlay, () => tapAt(new Point(0.5, 0.5)), null, tapAt);
+                    return;
+                case Bill.UI.Scan.ScanView scanner:
+                    Line(depth, "camera: (scan CODE)");
+                    Scanner = scanner;
+                    break;
+                case Xamarin.Forms.GoogleMaps.Map map:
+                    // The Android head's map: a finger on a pin.
+                    foreach (var pin in map.Pins.ToList())
+                        Action(depth, "pin: " + pin.Label + ", " + pin.Address, pin, () => map.SendPinClicked(pin));
+                    return;
+                case Bill.Controls.ListViewWithDragAndDrop dragList:
+                    // The Android head's drag-and-drop list: a row per memo entry (its text), dragged to another place (move N K).
+                    var rows = dragList.ItemsSource?.Cast<object>().ToList() ?? new List<object>();
+                    for (int i = 0; i < rows.Count; i++)
+                    {
+                        int from = i;
+                        Add(depth, "row: " + ((rows[i] as Bill.ViewModels.ListeMemo.MemoEntryViewModel)?.RawText ?? rows[i]?.ToString()), rows[i], null, null, null, to => dragList.MoveItem(from, to - 1));
+                    }
                     return;
                 case ActivityIndicator indicator:
                     if (indicator.IsRunning) Line(depth, "(loading)");
@@ -255,6 +284,13 @@ namespace Bill.Host
             var address = web.Source is UrlWebViewSource url ? url.Url : web.Source is HtmlWebViewSource html ? html.BaseUrl ?? "about:blank" : null;
             if (address == null || LoadedSources.TryGetValue(web, out var loaded) && loaded == web.Source)
                 return;
+            if (loaded == null)
+            {
+                // As Android's renderer: the script the app runs in the page (printed), and the content height it asks for (a line per block of the HTML).
+                ((IWebViewController)web).EvalRequested += (sender, e) => Bill.Host.Services.DeviceLog.Show("web page runs " + e.Script);
+                ((IWebViewController)web).EvaluateJavaScriptRequested += script => Task.FromResult(!script.Contains("offsetHeight") ? "null"
+                    : (16 + 20 * Regex.Matches((web.Source as HtmlWebViewSource)?.Html ?? "", "<(br|p|tr|li|div|h[1-6])\\b", RegexOptions.IgnoreCase).Count).ToString(CultureInfo.InvariantCulture));
+            }
             LoadedSources.AddOrUpdate(web, web.Source);
             Navigate(web, address, false);
             Loaded = true;
@@ -467,9 +503,9 @@ namespace Bill.Host
 
         void Action(int depth, string text, object target, Action tap) => Add(depth, text, target, tap, null);
 
-        void Add(int depth, string text, object target, Action tap, Action<string> type)
+        void Add(int depth, string text, object target, Action tap, Action<string> type, Action<Point> tapAt = null, Action<int> move = null)
         {
-            var item = new Item { Number = _items.Count + 1, Text = text, Target = target, Tap = tap, Type = type };
+            var item = new Item { Number = _items.Count + 1, Text = text, Target = target, Tap = tap, Type = type, TapAt = tapAt, Move = move };
             _items.Add(item);
             _out.Append(' ', depth * 2).Append('[').Append(item.Number).Append("] ").AppendLine(text);
         }
