@@ -219,7 +219,7 @@ namespace Bill.Server.Endpoints
 
             var ordered = stored.OfType<JsonObject>().OrderBy(e => order.TryGetValue(e, out var o) ? o : double.MaxValue).ThenBy(e => Number(e["iIdExp"])).ToList();
             stored.Clear();
-            var position = 0;
+            var position = 0L;
             foreach (var entry in ordered)
             {
                 entry["iOrdre"] = position++;

@@ -549,7 +549,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
         }
 
-        // Job 4: the card's number scanned (the scanner's manual entry, as its page hands it on) fills the log-in, which then links it.
+        // Job 4: the card's number scanned (shown to the scanner's camera) fills the log-in, which then links it.
         [AppFact]
         public void LogIn_ScannedCard_FillsTheNumber_ThenLinksIt()
         {
@@ -557,11 +557,8 @@ namespace Bill.Tests.Account
             DeclineNotifications(session);
             var login = OpenLogin(session, null, null);
             session.Tap("Scanner ma carte");
-            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Scan.PageModalScanViewModel>() != null));
-            session.Tap(TextResources.Scan_ScanControle_Saisie);
-            var entry = Regex.Match(session.Screen(), @"\[(\d+)\] entry");
-            session.Do("type " + entry.Groups[1].Value + " " + Card);
-            session.Tap(TextResources.Commun_PopUp_OK);
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("camera:")));
+            session.Do("scan " + Card);
             Assert.True(session.WaitUntil(() => login.FidelityCardNumber == Card && session.ViewModel<LoginViewModel>() == login));
 
             Run(session, () => login.FidelityCardPassword = Code);

@@ -131,7 +131,10 @@ namespace Bill.Tests.Notify
         [AppFact]
         public void Shortcut_OpensTheShoppingList()
         {
-            using var session = NotificationsTests.StartAndAnswer(_server, "Accepter");
+            var first = NotificationsTests.StartAndAnswer(_server, "Accepter");
+            // The phone keeps the app's shortcuts: they are there after a restart.
+            first.Dispose();
+            using var session = AppSession.Start(_server, first.DataFolder);
 
             Assert.Contains(TextResources.TabBar_General_Memo, session.Do("shortcuts"));
             session.Do("shortcut 1");

@@ -148,12 +148,13 @@ namespace Bill.Tests.Offers
         }
 
         /// <summary>
-        /// Job 30: two typed items added (an empty entry adds nothing), one ticked; the list is
-        /// synced to the memo site, so the same card on a new device finds it, with the tick.
+        /// Job 30: two typed items added (an empty entry adds nothing), one ticked, the two reordered; the list is
+        /// synced to the memo site, so the same card on a new device finds it, with the tick, in that order.
         /// </summary>
         [AppFact]
         public void ShoppingList_TypedItemsAndATick_AreFoundOnANewDevice()
         {
+            string[] order;
             using (var session = LoggedIn(_server))
             {
                 Run(session, () => Navigation.Push<ListeMemoViewModel>());
@@ -187,7 +188,15 @@ namespace Bill.Tests.Offers
                     list.IsSelectedChangedCommand.Execute(milk);
                 });
                 Assert.True(session.WaitUntil(() => session.OnMain(() => list.IsAnyItemSelected)));
-                // The tick reaches the memo site before the device is left.
+                // The list reordered: its last row dragged to the top, then "Valider".
+                Run(session, () => list.ReOrderCommand.Execute(null));
+                Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoReorderViewModel>() != null));
+                session.Screen();
+                session.Do("move 2 1");
+                order = session.OnMain(() => session.ViewModel<ListeMemoReorderViewModel>().List.Select(entry => entry.EntryName).ToArray());
+                session.Tap(Bill.Business.Resources.TextResources.ListeMemo_Reorganiser_Valider);
+                Assert.True(session.WaitUntil(() => session.ViewModel<ListeMemoViewModel>() != null));
+                // The tick and the order reach the memo site before the device is left.
                 System.Threading.Thread.Sleep(2000);
             }
 
@@ -199,6 +208,7 @@ namespace Bill.Tests.Offers
             Assert.True(other.WaitUntil(() => other.OnMain(() => found.MemoList.Count) == 2, 15000));
             Assert.Equal(new[] { ("Lait demi-écrémé", true), ("Pain de campagne", false) },
                 other.OnMain(() => found.MemoList.Select(entry => (entry.EntryName, entry.IsSelected)).OrderBy(entry => entry.EntryName).ToArray()));
+            Assert.Equal(order, other.OnMain(() => found.MemoList.Select(entry => entry.EntryName).ToArray()));
         }
 
         /// <summary>
@@ -271,6 +281,12 @@ namespace Bill.Tests.Offers
             Run(session, () => reader.PageTappedCommand.Execute(second));
             Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
             Assert.True(session.OnMain(() => reader.IsPager));
+
+            // Job 27: a product of the page tapped (its place on the page) opens its sheet.
+            session.Screen();
+            session.Do("tap " + session.Driver.Find("tap: ProspectusPager").Number + " 0.5,0.6");
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000), session.Screen());
+            Assert.Equal("Chocolat noir 70 % 100 g", session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
         }
 
         /// <summary>
@@ -304,9 +320,11 @@ namespace Bill.Tests.Offers
         public void Scan_UnknownCode_ShowsTheServersMessage()
         {
             using var session = LoggedIn(_server);
-            var scan = session.OnMain(() => new InfoProduitScanViewModel());
+            // The scanner as the home's button opens it, the camera allowed.
+            Run(session, () => Bill.ViewModels.Home.HomeViewModel.Current.GoToInfoProduitCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("camera:")));
 
-            Run(session, () => scan.GotScanResult(new ScanResult { BarcodeValue = "1234567890128", BarcodeFormat = "EAN_13" }));
+            session.Do("scan 1234567890128");
             Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
             Assert.Null(session.ViewModel<InfoProduitViewModel>());
         }

@@ -79,8 +79,8 @@ namespace Bill.Tests.Receipts
         {
             Run(session, () => list.AddCarteCadeauCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.ViewModel<PageModalScanViewModel>() != null), session.Screen());
-            // The number as the scan modal hands it over (scanned or typed).
-            Run(session, () => session.ViewModel<PageModalScanViewModel>().GotScanResult(new ScanResult { BarcodeValue = barcode, BarcodeFormat = ScanResult.ManualInputType }));
+            // The card's barcode shown to the scanner's camera.
+            session.Do("scan " + barcode + " CODE_128");
             Assert.True(session.WaitUntil(() => session.ViewModel<CarteCadeauSecurityPinViewModel>() != null), session.Screen());
             return session.ViewModel<CarteCadeauSecurityPinViewModel>();
         }
@@ -163,6 +163,8 @@ namespace Bill.Tests.Receipts
             Assert.Equal(row.Montant, detail.Total);
             Assert.Contains(row.MagasinName, detail.TicketHtml);
             Assert.True(detail.IsFacturable);
+            // The receipt's web view is sized to its content, so the page ends its loading.
+            Assert.True(session.WaitUntil(() => !detail.IsLoading), session.Screen());
 
             Run(session, () => detail.GotoTicketFullscreenCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.ViewModel<TicketZoomViewModel>() != null), session.Screen());

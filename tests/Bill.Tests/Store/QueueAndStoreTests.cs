@@ -158,7 +158,7 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => session.ViewModel<MagasinListMapViewModel>()?.Pins?.Any(pin => pin.Label == HomeStoreQueueTests.Paris) == true));
 
             var map = session.ViewModel<MagasinListMapViewModel>();
-            Run(session, () => ((Xamarin.Forms.GoogleMaps.Map)session.Page.FindByName("MagasinsMap")).SendPinClicked(map.Pins.First(pin => pin.Label == HomeStoreQueueTests.Paris)));
+            session.Tap("pin: " + HomeStoreQueueTests.Paris);
             Assert.True(session.WaitUntil(() => session.Screen().Contains(HomeStoreQueueTests.Paris)));
             session.Tap(TextResources.Magasin_Changer_ChoisirMap);
 
