@@ -11,7 +11,7 @@ namespace Bill.Host
     public sealed class HostDriver
     {
         public const string Help =
-            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | tap N X,Y (a point of it, fractions of its width and height: a catalogue page's product) | type N TEXT (into a web view: a link it follows) | move N K (a list's row to place K) | scan CODE [FORMAT] (the camera shows the scanner a barcode, EAN_13 unless FORMAT) | back | open LINK | shortcuts | shortcut N | push TITLE | BODY | LINK (a push into the inbox) | network None|Internet (the device's connection) | show | wait [MS] | help | quit";
+            "commands: tap N | tap TEXT (the first numbered element showing TEXT) | tap N X,Y (a point of it, fractions of its width and height: a catalogue page's product) | type N TEXT (into a web view: a link it follows) | move N K (a list's row to place K) | scan CODE [FORMAT] (a barcode shown to the scanner's camera; FORMAT: the one the scanner reads, else EAN_13) | back | open LINK | shortcuts | shortcut N | push TITLE | BODY | LINK (a push into the inbox) | network None|Internet (the device's connection) | show | wait [MS] | help | quit";
 
         readonly TextRenderer _renderer = new TextRenderer();
         string _lastScreen;
@@ -98,7 +98,7 @@ namespace Bill.Host
                     var scanner = _renderer.Scanner;
                     if (words.Length < 2 || scanner == null)
                         return scanner == null ? "no scanner on the screen" : "scan needs a code";
-                    if (!Enum.TryParse<ZXing.BarcodeFormat>(words.Length > 2 ? words[2] : "EAN_13", true, out var format))
+                    if (!Enum.TryParse<ZXing.BarcodeFormat>(words.Length > 2 ? words[2] : scanner.Formats?.Count == 1 ? scanner.Formats[0].ToString() : "EAN_13", true, out var format))
                         return "scan needs a format from: " + string.Join(", ", Enum.GetNames(typeof(ZXing.BarcodeFormat)));
                     Loop.Invoke(() => scanner.ReportScan(format, words[1]));
                     break;

@@ -80,7 +80,7 @@ namespace Bill.Tests.Receipts
             Run(session, () => list.AddCarteCadeauCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.ViewModel<PageModalScanViewModel>() != null), session.Screen());
             // The card's barcode shown to the scanner's camera.
-            session.Do("scan " + barcode + " CODE_128");
+            session.Do("scan " + barcode);
             Assert.True(session.WaitUntil(() => session.ViewModel<CarteCadeauSecurityPinViewModel>() != null), session.Screen());
             return session.ViewModel<CarteCadeauSecurityPinViewModel>();
         }
