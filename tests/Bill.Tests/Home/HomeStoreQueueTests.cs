@@ -49,6 +49,8 @@ namespace Bill.Tests.Home
             Assert.Contains(Lyon, session.Screen());
             var state = session.OnMain(() => App.AppContext.CurrentMagasinStateText);
             Assert.Contains(state, new[] { Bill.Business.Resources.TextResources.Home_Horaire_Ouvert, Bill.Business.Resources.TextResources.Home_Horaire_OuvreProchainement, Bill.Business.Resources.TextResources.Home_Horaire_Fermeture });
+            // The exceptional-hours banner has its title.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Home_HoraireExceptionnel_Fermeture + " | Jeudi 25 décembre")), session.Screen());
         }
 
         /// <summary>Job 15: once the card is linked (job 4's log-in), the home shows its last receipt.</summary>
@@ -63,6 +65,8 @@ namespace Bill.Tests.Home
 
             Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.LastTicketItem) != null, 20000));
             Assert.Equal("0101-20261211-0042", session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.HomeInformation.LastTicket.Id));
+            // The quick access follows the card: its self-scanning tile shows.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Accueil_ScanAchat_Tuile)), session.Screen());
         }
 
         /// <summary>Job 4's log-in of the first test card, from the pre-login modal.</summary>

@@ -9,6 +9,7 @@ using Bill.Business.Core.Messages.Msg;
 using Bill.Business.Utils.Helpers;
 using Bill.ViewModels.Home;
 using Bill.Views.Home;
+using Bill.Views.Home.QuickAccess;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.Generic;
@@ -88,7 +89,10 @@ namespace Bill.UI.Home
                             addedViews.Add(view);
                     }
                     else
+                    {
                         unusedViews.Remove(view);
+                        (view as QuickAccessView)?.UpdateLayout();
+                    }
                     if (view != null)
                     {
                         // The index must stay below the 20 declared rows; rows 18 and 19 hold the
