@@ -1,3 +1,4 @@
+using System.Linq;
 using Bill.Services;
 using Xamarin.Forms;
 
@@ -14,12 +15,36 @@ namespace Bill.Controls.Navigation
         /// A view shown under the title in place of the text SubTitle (e.g. the store's opening
         /// state).
         /// </summary>
-        public static readonly BindableProperty SubTitleCustomViewProperty = BindableProperty.Create(nameof(SubTitleCustomView), typeof(View), typeof(ContentPageBase));
+        public static readonly BindableProperty SubTitleCustomViewProperty = BindableProperty.Create(nameof(SubTitleCustomView), typeof(View), typeof(ContentPageBase), propertyChanged: OnSubTitleCustomViewChanged);
 
         public View SubTitleCustomView
         {
             get => (View)GetValue(SubTitleCustomViewProperty);
             set => SetValue(SubTitleCustomViewProperty, value);
+        }
+
+        protected override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            AddSubTitleCustomView();
+        }
+
+        private static void OnSubTitleCustomViewChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            ((ContentPageBase)bindable).AddSubTitleCustomView();
+        }
+
+        /// <summary>
+        /// The view goes under the title label of the navbar's template, bound to the page's view
+        /// model (the template itself binds to the navbar).
+        /// </summary>
+        private void AddSubTitleCustomView()
+        {
+            var titles = ((GetTemplateChild(NavBarTemplateChildName) as CustomNavView)?.Children.FirstOrDefault() as Element)?.FindByName<Label>("LabelSubTitle")?.Parent as StackLayout;
+            if (titles == null || SubTitleCustomView == null || titles.Children.Contains(SubTitleCustomView))
+                return;
+            SubTitleCustomView.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
+            titles.Children.Add(SubTitleCustomView);
         }
 
         protected override bool OnBackButtonPressed()
