@@ -122,6 +122,9 @@ namespace Bill.Tests.Home
 
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
             Assert.True(session.WaitUntil(() => session.Screen().Contains("40 avenue des Tilleuls")));
+            // The opening state is under the title.
+            var state = session.OnMain(() => ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).CurrentMagasinStateText);
+            Assert.Contains(Villeurbanne + "\n  " + state + "\n", session.Screen());
 
             session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));

@@ -177,6 +177,8 @@ namespace Bill.Tests.Store
             Run(session, () => HomeViewModel.Current.GoToMagasinCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.ViewModel<MagasinViewModel>()?.Magasin != null));
             var store = session.ViewModel<MagasinViewModel>();
+            // The store's Facebook link is listed.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(string.Format(TextResources.Magasin_ReseauxSociaux_Visiter, "Facebook"))), session.Screen());
 
             Run(session, () => store.GoToSiteEnseigneCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.Screen().Contains("Bill Voyages")));

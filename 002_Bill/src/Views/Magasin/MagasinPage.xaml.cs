@@ -599,7 +599,7 @@ namespace Bill.Views.Magasin
                     var boxView = new BoxView()
                     {
                         Margin = new Thickness(-20, 0),
-                        Style = (Style)Application.Current.Resources["HorizontalBoxViewSeparatorStyle"],
+                        Style = (Style)GetStaticResource("HorizontalBoxViewSeparatorStyle"),
                         VerticalOptions = LayoutOptions.End
                     };
                     // Spanning both columns keeps the separator under the icon as well as the
