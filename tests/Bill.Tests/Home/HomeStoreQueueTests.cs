@@ -130,6 +130,23 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
         }
 
+        /// <summary>Job 19: a department picked in the plan's lists shows its marker on the plan.</summary>
+        [AppFact]
+        public void StorePlan_ShowsTheDepartmentsMarker()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Alimentaire")));
+            session.Tap("Alimentaire");
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Boucherie")));
+            session.Tap("Boucherie");
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
+        }
+
         /// <summary>What the device prints (its dialer, its maps) while action runs.</summary>
         private static string Printed(Action action)
         {

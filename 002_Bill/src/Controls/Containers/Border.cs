@@ -12,6 +12,7 @@ namespace Bill.Controls.Containers
 
         private readonly Grid _strokeLayer = new Grid();
         private readonly ContentView _inner = new ContentView();
+        private View _content;
 
         public Border()
         {
@@ -36,13 +37,16 @@ namespace Bill.Controls.Containers
         {
             base.OnPropertyChanged(propertyName);
 
-            // The given content goes inside the layer that draws the line.
+            // The given content goes inside the layer that draws the line. Xamarin.Forms sets
+            // Content to the layer only once this set has ended, after ContentView has made the
+            // given content its own child: the content moves into the layer then.
             if (propertyName == ContentProperty.PropertyName && Content != _strokeLayer)
             {
-                var content = Content;
+                _content = Content;
                 Content = _strokeLayer;
-                _inner.Content = content;
             }
+            else if (propertyName == ContentProperty.PropertyName)
+                _inner.Content = _content;
         }
 
         private static void OnStrokeChanged(BindableObject bindable, object oldValue, object newValue)
