@@ -225,7 +225,8 @@ namespace Bill.Server.Endpoints
                 ["Id"] = (string)ticket["Id"],
                 ["Numero"] = (string)ticket["Numero"],
                 ["IdFile"] = (string)file["Id"],
-                ["NbPersonnesDevant"] = Math.Max(0, (int)ticket["Rang"] - (int)file["Appele"] - 1),
+                // The number called is at the counter, ahead of the later ones: none is ahead once called.
+                ["NbPersonnesDevant"] = Math.Max(0, (int)ticket["Rang"] - (int)file["Appele"]),
                 ["DateCreation"] = (string)ticket["DateCreation"],
                 ["DatePassage"] = (string)ticket["DatePassage"],
                 ["EstAnnule"] = false

@@ -73,6 +73,22 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => TabTop<FilesAttenteViewModel>(session)?.HasTickets == false, 20000));
         }
 
+        /// <summary>Job 22: once nobody is ahead the ticket is called; "Valider" takes it off the list (about 90 s).</summary>
+        [AppFact]
+        public void QueueTicket_WithNobodyAhead_IsValidated()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
+            var queues = OpenTheQueues(session);
+            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Fromagerie")));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
+            session.Tap(TextResources.File_Ecran_BoutonReservation);
+
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(TextResources.File_Ecran_BoutonValidation), 150000), session.Screen());
+            session.Tap(TextResources.File_Ecran_BoutonValidation);
+            Assert.True(session.WaitUntil(() => TabTop<FilesAttenteViewModel>(session)?.HasTickets == false, 20000));
+            Assert.Empty(session.Alerts);
+        }
+
         /// <summary>Job 22's rule: far from the store the screen asks first; quitting refuses it.</summary>
         [AppFact]
         public void QueueTickets_OutOfTheStore_AreRefusedWhenQuitting()
