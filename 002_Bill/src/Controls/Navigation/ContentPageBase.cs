@@ -40,7 +40,7 @@ namespace Bill.Controls.Navigation
         /// </summary>
         private void AddSubTitleCustomView()
         {
-            var titles = ((GetTemplateChild(NavBarTemplateChildName) as CustomNavView)?.Children.FirstOrDefault() as Element)?.FindByName<Label>("LabelSubTitle")?.Parent as StackLayout;
+            var titles = (GetTemplateChild(NavBarTemplateChildName) as CustomNavView)?.Children.FirstOrDefault()?.FindByName<Label>("LabelSubTitle")?.Parent as StackLayout;
             if (titles == null || SubTitleCustomView == null || titles.Children.Contains(SubTitleCustomView))
                 return;
             SubTitleCustomView.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));
