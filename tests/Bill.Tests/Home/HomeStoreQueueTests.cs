@@ -49,6 +49,8 @@ namespace Bill.Tests.Home
             Assert.Contains(Lyon, session.Screen());
             var state = session.OnMain(() => App.AppContext.CurrentMagasinStateText);
             Assert.Contains(state, new[] { Bill.Business.Resources.TextResources.Home_Horaire_Ouvert, Bill.Business.Resources.TextResources.Home_Horaire_OuvreProchainement, Bill.Business.Resources.TextResources.Home_Horaire_Fermeture });
+            // The exceptional-hours banner has its title.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Home_HoraireExceptionnel_Fermeture + " | Jeudi 25 décembre")), session.Screen());
         }
 
         /// <summary>Job 15: once the card is linked (job 4's log-in), the home shows its last receipt.</summary>
@@ -63,6 +65,8 @@ namespace Bill.Tests.Home
 
             Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current?.LastTicketItem) != null, 20000));
             Assert.Equal("0101-20261211-0042", session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current.HomeInformation.LastTicket.Id));
+            // The quick access follows the card: its self-scanning tile shows.
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Accueil_ScanAchat_Tuile)), session.Screen());
         }
 
         /// <summary>Job 4's log-in of the first test card, from the pre-login modal.</summary>
@@ -118,9 +122,29 @@ namespace Bill.Tests.Home
 
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
             Assert.True(session.WaitUntil(() => session.Screen().Contains("40 avenue des Tilleuls")));
+            // The opening state is under the title.
+            var state = session.OnMain(() => ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).CurrentMagasinStateText);
+            Assert.Contains(Villeurbanne + "\n  " + state + "\n", session.Screen());
 
             session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
+        }
+
+        /// <summary>Job 19: a department picked in the plan's lists shows its marker on the plan.</summary>
+        [AppFact]
+        public void StorePlan_ShowsTheDepartmentsMarker()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Alimentaire")));
+            session.Tap("Alimentaire");
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Boucherie")));
+            session.Tap("Boucherie");
+
+            Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
         }
 
         /// <summary>What the device prints (its dialer, its maps) while action runs.</summary>
