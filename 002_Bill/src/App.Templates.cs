@@ -177,6 +177,8 @@ namespace Bill
         private static void AddFrontContent(Grid grid)
         {
             var front = new ContentView();
+            // The full-screen content binds to the page's view model, as the navbar does.
+            front.SetBinding(BindableObject.BindingContextProperty, FromTemplatedParent("BindingContext"));
             front.SetBinding(ContentView.ContentProperty, FromTemplatedParent("FrontContent"));
             grid.Children.Add(front, 0, 0);
             Grid.SetRowSpan(front, 2);

@@ -21,7 +21,7 @@ namespace Bill.Services
             httpService.OnLogoutRequestedAsync = OnLogoutRequestedAsync;
         }
 
-        private void OnRefreshLoginRequested()
+        private void OnRefreshLoginRequested(string fidelityCardNumber, string firstName)
         {
             ThreadHelper.InvokeOnUIThread(() =>
             {
@@ -29,8 +29,8 @@ namespace Bill.Services
                 // the refresh continue.
                 DependencyService.Get<NavigationService>()?.PushModal(new RefreshFidelityCardViewModel(() => AppContext.DesyncSemaphore.Release())
                 {
-                    FidelityCardNumber = AppContext.Context.FidelityCardNumber,
-                    FirstName = AppContext.Context.CurrentAccount?.Infos?.FirstName
+                    FidelityCardNumber = fidelityCardNumber,
+                    FirstName = firstName
                 });
             });
         }

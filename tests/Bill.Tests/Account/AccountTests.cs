@@ -134,7 +134,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == "2900000000031", 15000));
         }
 
-        // Jobs 5 and 48: the server has lost the link (CR 60): the app logs out and asks for the code again.
+        // Jobs 5 and 48: the server has lost the link (CR 60): the app logs out and asks for the code again, which links the card again.
         [AppFact]
         public void Desync_LogsOut_AndAsksForTheCodeAgain()
         {
@@ -148,6 +148,11 @@ namespace Bill.Tests.Account
 
             Assert.True(session.WaitUntil(() => Modal<RefreshFidelityCardViewModel>(session) != null, 15000));
             Assert.Null(App.AppContext.CurrentAccount);
+
+            // The card's code given again links the same card.
+            var refresh = Modal<RefreshFidelityCardViewModel>(session);
+            Run(session, () => { refresh.FidelityCardPassword = Code; refresh.RegisterFidelityCardCommand.Execute(null); });
+            Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == Card && Modal<RefreshFidelityCardViewModel>(session) == null, 15000));
         }
 
         // Job 48: a replaced (CR 61) or deactivated (CR 63) card: the app says so and logs out.
@@ -164,6 +169,18 @@ namespace Bill.Tests.Account
             session.Tap("OK");
 
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == null, 15000));
+        }
+
+        // Job 48: after a log-in, a maintenance answer (CR 100) shows its banner on the page on screen.
+        [AppFact]
+        public void LoggedIn_MaintenanceAnswer_ShowsItsBanner()
+        {
+            using var session = LoggedIn(_server);
+            PastTheTour(session);
+            _server.Force(100, "Stats/Envoyer");
+
+            DependencyService.Get<Bill.Business.Services.Http.HttpService>().Post<Bill.Business.Services.Http.GenericResponse>(Bill.Business.Models.Services.ServiceDescriptor.ADD_STATS).GetAwaiter().GetResult();
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(TextResources.Commun_ErreurServerIndisponible_Message)), session.Screen());
         }
 
         // Job 7: the card's number is shown once the secret code is checked by the server.
@@ -440,13 +457,15 @@ namespace Bill.Tests.Account
         public void Preferences_OptIn_IsSavedOnLeaving()
         {
             using var session = LoggedIn(_server);
+            PastTheTour(session);
             var preferences = new PreferencesViewModel();
             Run(session, () => Navigation.Push(preferences));
             Assert.True(session.WaitUntil(() => preferences.ConsentementViewModel.IsOptinSmsEnabled, 15000));
             Assert.False(preferences.ConsentementViewModel.IsOptinSmsToggled);
 
             Run(session, () => preferences.ConsentementViewModel.IsOptinSmsToggled = true);
-            Run(session, () => Navigation.Pop());
+            // Left by the navbar's back arrow.
+            session.Tap("BackButtonModal");
             Assert.True(session.WaitUntil(() => App.AppContext.CurrentAccount.Optins.IsOptinSms));
 
             var again = new PreferencesViewModel();
@@ -584,8 +603,10 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session) != null));
             var fullscreen = Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session);
             Assert.False(fullscreen.IsShowingFidelityCardNumber);
+            // The full-screen card shows the card's (masked) number, and its close tap shuts it.
+            Assert.Contains("* * * * * 7", session.Screen());
 
-            Run(session, () => fullscreen.CloseModalCommand.Execute(null));
+            session.Tap("compte_monCompte_carteWindowed");
             Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session) == null));
         }
 

@@ -113,7 +113,7 @@ namespace Bill.Tests.Notify
                 Bill.AppContext.DesyncSemaphore.Release();
             var refreshAsked = 0;
             var cardDeleted = 0;
-            _service.OnRefreshLoginRequested = () => refreshAsked++;
+            _service.OnRefreshLoginRequested = (card, firstName) => refreshAsked++;
             Messenger.Default.Register<FidelityCardDeletedMsg>(this, _ => cardDeleted++);
             _server.Force(60, StatsPath, count: 2);
 

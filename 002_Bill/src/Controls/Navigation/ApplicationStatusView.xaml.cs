@@ -81,21 +81,19 @@ namespace Bill.Controls.Navigation
         }
 
         /// <summary>
-        /// Only the Disappearing handler is detached. Appearing stays attached, so the view
-        /// registers again when its page comes back.
+        /// Both handlers stay attached, so the view registers again each time its page comes back
+        /// and unregisters each time it goes.
         /// </summary>
         private void OnPageDisAppearing(object sender, EventArgs e)
         {
             if (sender is TabContentView tabContent)
             {
-                tabContent.Disappearing -= OnPageDisAppearing;
                 UnregisterInstance();
                 return;
             }
 
             if (sender is PageExtended page)
             {
-                page.Disappearing -= OnPageDisAppearing;
                 UnregisterInstance();
             }
         }

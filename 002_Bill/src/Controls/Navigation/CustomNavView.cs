@@ -233,13 +233,12 @@ namespace Bill.Controls.Navigation
             }
             else
             {
-                // On a pushed, non-modal page, back only pops if the tab control has a view to
-                // pop. Otherwise it does nothing.
+                // On a pushed, non-modal page, back goes as the phone's back button does: off the
+                // page stack first, else back in the tab control.
                 if (!IsModal)
                 {
                     // Case Navigation Push
-                    if (navigationService.HasViewFromTabControl())
-                        navigationService.PopViewFromTabControl();
+                    navigationService.Pop();
                 }
                 else
                 {

@@ -75,7 +75,7 @@ namespace Bill.Business.Services.Http
         private readonly HeaderMiddleware _headerMiddleware;
 
         public Action OnServiceUnavailableRequested { get; set; }
-        public Action OnRefreshLoginRequested { get; set; }
+        public Action<string, string> OnRefreshLoginRequested { get; set; }
         public Func<Task> OnLogoutRequestedAsync { get; set; }
 
         public HttpService()
@@ -1058,6 +1058,10 @@ namespace Bill.Business.Services.Http
 
             Logger.WriteLog("<!> ** Desync Account !, Show UI : " + url + " ** ");
 
+            // The card's number and first name are read before the logout clears them.
+            var cardNumber = AppContext.Context.FidelityCardNumber;
+            var firstName = AppContext.Context.CurrentAccount?.Infos?.FirstName;
+
             // The card-disconnect call is not awaited, so local logout and the login refresh go
             // ahead without waiting for it.
             DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.MON_COMPTE_DECONNECTER_CARTE_FID).FireAndForget();
@@ -1066,7 +1070,7 @@ namespace Bill.Business.Services.Http
 
             // Invoked without a null check. With no handler attached this throws, and the calling
             // Post or Get treats it as a technical error.
-            OnRefreshLoginRequested.Invoke();
+            OnRefreshLoginRequested.Invoke(cardNumber, firstName);
 
             return default(ResponseType);
         }
