@@ -113,7 +113,8 @@ namespace Bill
                 layout.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
                 var title = new Label { Style = (Style)Current.Resources["LabelSectionHeaderStyle"] };
-                title.SetBinding(Label.TextProperty, FromTemplatedParent("Title"));
+                // Popup pages set no Title of their own: their view models hold it.
+                title.SetBinding(Label.TextProperty, FromTemplatedParent("BindingContext.Title"));
                 layout.Children.Add(title, 0, 0);
 
                 var close = new ImageButton

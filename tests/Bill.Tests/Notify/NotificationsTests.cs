@@ -67,6 +67,20 @@ namespace Bill.Tests.Notify
             Assert.Equal(accepted, onServer.HasOptinGames);
         }
 
+        /// <summary>Job 43: the first home's question put off, the queues ask theirs, under its title.</summary>
+        [AppFact]
+        public void Queues_AskForTheirNotifications_UnderTheirTitle()
+        {
+            using var session = StartAndAnswer(_server, "Plus tard");
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.ShowFileAttenteCommand.Execute(null); return true; });
+            // Away from the store (no position): the queues are opened all the same.
+            Assert.True(session.WaitUntil(() => session.Alerts.Any()));
+            session.Tap("Continuer");
+
+            Assert.True(session.WaitUntil(() => session.ViewModel<AskNotificationViewModel>()?.Origin == NotificationRegisterOrigin.FileAttente), session.Screen());
+            Assert.Contains(Bill.Business.Resources.TextResources.File_Notification_Titre, session.Screen());
+        }
+
         /// <summary>Taps the last numbered element drawn before the first line that contains text (a list item's button).</summary>
         private static void TapBefore(AppSession session, string text)
         {
