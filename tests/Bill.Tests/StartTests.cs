@@ -29,6 +29,18 @@ namespace Bill.Tests
             Assert.Contains("Choisir mon magasin", session.Screen());
         }
 
+        // Without a connection, "Choisir mon magasin" says one is needed (a banner).
+        [AppFact]
+        public void Offline_ChoosingTheStore_SaysAConnectionIsNeeded()
+        {
+            using var session = AppSession.Start(null);
+            session.Tap("Passer");
+            session.Do("network None");
+            session.Tap("Choisir mon magasin");
+
+            Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Tuto_Presentation_PasInternet)), session.Screen());
+        }
+
         [AppFact]
         public void StaffDevice_ChoosesMockLocal_AndTheStoresComeFromTheStandInServer()
         {

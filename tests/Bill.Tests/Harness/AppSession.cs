@@ -26,7 +26,8 @@ namespace Bill.Tests.Harness
         private static readonly string[] Settings =
         {
             "BILL_DATA_DIR", ConfigurationSettings.MockLocalUrlSetting, ConfigurationSettings.MockLocalPayloadKeySetting,
-            ConfigurationSettings.SettingsFileSetting, "BILL_HOST_INSTALLED_APPS", "BILL_LATITUDE", "BILL_LONGITUDE"
+            ConfigurationSettings.SettingsFileSetting, "BILL_HOST_INSTALLED_APPS", "BILL_LATITUDE", "BILL_LONGITUDE",
+            Xamarin.Essentials.Connectivity.NetworkAccessSetting
         };
 
         private static IPlatformServices _headlessServices;

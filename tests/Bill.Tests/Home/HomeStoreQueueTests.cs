@@ -182,6 +182,19 @@ namespace Bill.Tests.Home
             Assert.Equal("0304", session.OnMain(() => App.AppContext.IdMagasin));
         }
 
+        /// <summary>Job 18: offline, the store page's change of store says a connection is needed (a popup).</summary>
+        [AppFact]
+        public void ChangeOfStore_Offline_SaysAConnectionIsNeeded()
+        {
+            using var session = StartOnTheHome(_server);
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            session.Do("network None");
+            session.Tap("Changer de magasin");
+
+            Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.EndsWith(Bill.Business.Resources.TextResources.Magasin_PopUp_PasInternet))), session.Screen());
+        }
+
         /// <summary>Job 31: the home's recipes open the store's recipes page in the web modal.</summary>
         [AppFact]
         public void Recipes_FromTheHome_OpenTheStoresRecipesPage()

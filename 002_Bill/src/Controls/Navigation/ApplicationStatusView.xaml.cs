@@ -107,6 +107,7 @@ namespace Bill.Controls.Navigation
 
             ApplicationStatusViewDictionnary.Add(_containingPage, this);
             Messenger.Default.Register<DisplayStatusMessage>(this, DisplayMessage);
+            Messenger.Default.Register<DisplayMsg>(this, DisplayMessage);
         }
 
         private void UnregisterInstance()
@@ -116,6 +117,23 @@ namespace Bill.Controls.Navigation
 
             ApplicationStatusViewDictionnary.Remove(_containingPage);
             Messenger.Default.Unregister<DisplayStatusMessage>(this);
+            Messenger.Default.Unregister<DisplayMsg>(this);
+        }
+
+        /// <summary>
+        /// A DisplayMsg is shown as an alert when IsPopup, else as this banner (its title, if any,
+        /// above its message). As with the banners, only the most recently registered view shows it.
+        /// </summary>
+        private void DisplayMessage(DisplayMsg displayMsg)
+        {
+            if (!displayMsg.IsPopup)
+            {
+                DisplayMessage(new DisplayStatusMessage(string.IsNullOrEmpty(displayMsg.Title) ? displayMsg.Message : displayMsg.Title + "\n" + displayMsg.Message, DisplayStatusMessage.Severity.Warning));
+                return;
+            }
+
+            if (ApplicationStatusViewDictionnary.Count > 0 && ApplicationStatusViewDictionnary[ApplicationStatusViewDictionnary.Count - 1] == (object)this)
+                MessageHelper.DisplayInformation(displayMsg.Title, displayMsg.Message);
         }
 
         private void DisplayMessage(DisplayStatusMessage statusMessage)
