@@ -113,7 +113,8 @@ namespace Bill
                 layout.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
 
                 var title = new Label { Style = (Style)Current.Resources["LabelSectionHeaderStyle"] };
-                title.SetBinding(Label.TextProperty, FromTemplatedParent("Title"));
+                // Popup pages set no Title of their own: their view models hold it.
+                title.SetBinding(Label.TextProperty, FromTemplatedParent("BindingContext.Title"));
                 layout.Children.Add(title, 0, 0);
 
                 var close = new ImageButton
@@ -177,6 +178,8 @@ namespace Bill
         private static void AddFrontContent(Grid grid)
         {
             var front = new ContentView();
+            // The full-screen content binds to the page's view model, as the navbar does.
+            front.SetBinding(BindableObject.BindingContextProperty, FromTemplatedParent("BindingContext"));
             front.SetBinding(ContentView.ContentProperty, FromTemplatedParent("FrontContent"));
             grid.Children.Add(front, 0, 0);
             Grid.SetRowSpan(front, 2);

@@ -81,21 +81,19 @@ namespace Bill.Controls.Navigation
         }
 
         /// <summary>
-        /// Only the Disappearing handler is detached. Appearing stays attached, so the view
-        /// registers again when its page comes back.
+        /// Both handlers stay attached, so the view registers again each time its page comes back
+        /// and unregisters each time it goes.
         /// </summary>
         private void OnPageDisAppearing(object sender, EventArgs e)
         {
             if (sender is TabContentView tabContent)
             {
-                tabContent.Disappearing -= OnPageDisAppearing;
                 UnregisterInstance();
                 return;
             }
 
             if (sender is PageExtended page)
             {
-                page.Disappearing -= OnPageDisAppearing;
                 UnregisterInstance();
             }
         }
@@ -109,6 +107,7 @@ namespace Bill.Controls.Navigation
 
             ApplicationStatusViewDictionnary.Add(_containingPage, this);
             Messenger.Default.Register<DisplayStatusMessage>(this, DisplayMessage);
+            Messenger.Default.Register<DisplayMsg>(this, DisplayMessage);
         }
 
         private void UnregisterInstance()
@@ -118,6 +117,23 @@ namespace Bill.Controls.Navigation
 
             ApplicationStatusViewDictionnary.Remove(_containingPage);
             Messenger.Default.Unregister<DisplayStatusMessage>(this);
+            Messenger.Default.Unregister<DisplayMsg>(this);
+        }
+
+        /// <summary>
+        /// A DisplayMsg is shown as an alert when IsPopup, else as this banner (its title, if any,
+        /// above its message). As with the banners, only the most recently registered view shows it.
+        /// </summary>
+        private void DisplayMessage(DisplayMsg displayMsg)
+        {
+            if (!displayMsg.IsPopup)
+            {
+                DisplayMessage(new DisplayStatusMessage(string.IsNullOrEmpty(displayMsg.Title) ? displayMsg.Message : displayMsg.Title + "\n" + displayMsg.Message, DisplayStatusMessage.Severity.Warning));
+                return;
+            }
+
+            if (ApplicationStatusViewDictionnary.Count > 0 && ApplicationStatusViewDictionnary[ApplicationStatusViewDictionnary.Count - 1] == (object)this)
+                MessageHelper.DisplayInformation(displayMsg.Title, displayMsg.Message);
         }
 
         private void DisplayMessage(DisplayStatusMessage statusMessage)
