@@ -120,6 +120,9 @@ namespace Bill.Tests
             Assert.Equal("MainTabControlView", PageName(session));
             // A tab's root has nothing to go back to: its navbar shows no back arrow.
             Assert.DoesNotContain("image button: BackButtonModal", session.Screen());
+            // The store's opening state shows under its title.
+            if (TabRootViewModel(session) is MagasinViewModel store)
+                Expect(session, () => session.Screen().Contains(session.OnMain(() => store.CurrentMagasinStateText) + "\n"), "the opening state");
         }
 
         // The home's blocks open the tabs that are not on the bar: the catalogues, and the account under the savings pot.

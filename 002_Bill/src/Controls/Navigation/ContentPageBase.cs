@@ -35,12 +35,12 @@ namespace Bill.Controls.Navigation
         }
 
         /// <summary>
-        /// The view goes under the title label of the navbar's template, bound to the page's view
-        /// model (the template itself binds to the navbar).
+        /// The view goes under the title label of the navbar's template (or of the tab's navbar that
+        /// shows the page), bound to the page's view model (the template itself binds to the navbar).
         /// </summary>
-        private void AddSubTitleCustomView()
+        internal void AddSubTitleCustomView(CustomNavView navView = null)
         {
-            var titles = (GetTemplateChild(NavBarTemplateChildName) as CustomNavView)?.Children.FirstOrDefault()?.FindByName<Label>("LabelSubTitle")?.Parent as StackLayout;
+            var titles = (navView ?? GetTemplateChild(NavBarTemplateChildName) as CustomNavView)?.Children.FirstOrDefault()?.FindByName<Label>("LabelSubTitle")?.Parent as StackLayout;
             if (titles == null || SubTitleCustomView == null || titles.Children.Contains(SubTitleCustomView))
                 return;
             SubTitleCustomView.SetBinding(BindingContextProperty, new Binding(nameof(BindingContext), source: this));

@@ -35,6 +35,7 @@ namespace Bill.Controls.Navigation
             NavButtons = navButtons;
             BindingContext = page.BindingContext;
             Content = content;
+            (page as ContentPageBase)?.AddSubTitleCustomView(NavView);
         }
 
         /// <summary>
