@@ -294,12 +294,7 @@ namespace Bill.Views.Prospectus.Catalogue
 
 			//Initialize image listener
 			if (propertyName == nameof(Prospectus))
-			{
 				Prospectus.SetPageListener(this);
-				// A catalogue that comes after the pager got its size is fitted to that size.
-				if (Width > 0)
-					OnSizeAllocated(Width, Height);
-			}
 
 			//Display current page
 			if (propertyName == nameof(CurrentPageIndex))
