@@ -100,6 +100,8 @@ namespace Bill.Tests.Harness
             Reset(typeof(CacheService), "_current");
             Reset(typeof(Xamarin.Essentials.Geolocation), "_lastKnown");
             Reset(typeof(Bill.Business.Models.Liste.ListeMemoManager), "_shared");
+            // Xamarin.Forms posts one layout pass at a time: one an earlier session posted and never ran would stop the next.
+            Reset(typeof(Layout), "s_relayoutInProgress");
             GalaSoft.MvvmLight.Messaging.Messenger.Reset();
             HttpService.HttpClient = null;
             ForgetConsentClient();

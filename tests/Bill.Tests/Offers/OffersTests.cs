@@ -281,6 +281,12 @@ namespace Bill.Tests.Offers
             Run(session, () => reader.PageTappedCommand.Execute(second));
             Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
             Assert.True(session.OnMain(() => reader.IsPager));
+
+            // Job 27: a product of the page tapped (its place on the page) opens its sheet.
+            session.Screen();
+            session.Do("tap " + session.Driver.Find("tap: ProspectusPager").Number + " 0.5,0.6");
+            Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000), session.Screen());
+            Assert.Equal("Chocolat noir 70 % 100 g", session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
         }
 
         /// <summary>

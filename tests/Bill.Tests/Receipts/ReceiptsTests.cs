@@ -165,6 +165,8 @@ namespace Bill.Tests.Receipts
             Assert.Equal(row.Montant, detail.Total);
             Assert.Contains(row.MagasinName, detail.TicketHtml);
             Assert.True(detail.IsFacturable);
+            // The receipt's web view, once drawn, is sized to its content, so the page ends its loading.
+            Assert.True(session.WaitUntil(() => session.Screen() != null && !detail.IsLoading), session.Screen());
 
             Run(session, () => detail.GotoTicketFullscreenCommand.Execute(null));
             Assert.True(session.WaitUntil(() => session.ViewModel<TicketZoomViewModel>() != null), session.Screen());
