@@ -26,6 +26,8 @@ namespace Bill.Tests.Home
         public InStoreCheckTests()
         {
             OneTrustTests.FormsTestPlatform.Init();
+            // A closed app session's status views would take this check's messages.
+            GalaSoft.MvvmLight.Messaging.Messenger.Reset();
             // Without a platform a page keeps its alerts pending; the test answers them instead.
             typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
                 ?.SetValue(Application.Current.MainPage, true);
