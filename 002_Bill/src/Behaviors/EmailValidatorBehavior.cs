@@ -67,11 +67,11 @@ namespace Bill.Behaviors
 
             // A failing blank field gets the mandatory message. Any other failure gets the e-mail
             // message.
-            if (!IsValid && string.IsNullOrWhiteSpace(entryValue))
+            if (LabelErrorMessage != null && !IsValid && string.IsNullOrWhiteSpace(entryValue))
             {
                 LabelErrorMessage.Text = MandatoryErrorMessage;
             }
-            else if (!IsValid)
+            else if (LabelErrorMessage != null && !IsValid)
             {
                 LabelErrorMessage.Text = EmailErrorMessage;
             }
