@@ -62,7 +62,7 @@ namespace Bill.Behaviors
                 isValidByLength = isValidByLength && currentValue.Length < MaxLength + 1;
             }
 
-            if (!isValidByLength)
+            if (!isValidByLength && LabelErrorMessage != null)
             {
                 // An empty mandatory field and a wrong length both show FieldLengthErrorMessage.
                 LabelErrorMessage.Text = FieldLengthErrorMessage;
