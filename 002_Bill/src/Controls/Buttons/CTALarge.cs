@@ -279,7 +279,7 @@ namespace Bill.Controls.Buttons
         private static void ImageChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var button = bindable as CTALarge;
-            var theImageName = newValue.ToString();
+            var theImageName = newValue?.ToString();
             // An empty name hides the icon but leaves the previous Source assigned.
             button._image.IsVisible = !string.IsNullOrEmpty(theImageName);
             if (!string.IsNullOrEmpty(theImageName))
@@ -299,7 +299,7 @@ namespace Bill.Controls.Buttons
         private static void TextChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var button = bindable as CTALarge;
-            var theText = newValue.ToString();
+            var theText = newValue?.ToString();
 
             // Empty text leaves the label showing its previous value.
             if (!string.IsNullOrEmpty(theText))
