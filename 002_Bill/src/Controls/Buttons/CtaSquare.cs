@@ -148,7 +148,7 @@ namespace Bill.Controls.Buttons
         private static void ImageChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var sender = bindable as CTASquare;
-            var path = newValue.ToString();
+            var path = newValue?.ToString();
 
             if (!string.IsNullOrEmpty(path))
             {
@@ -160,7 +160,7 @@ namespace Bill.Controls.Buttons
         private static void TextChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var sender  = bindable as CTASquare;
-            var text    = newValue.ToString();
+            var text    = newValue?.ToString();
 
             if (!string.IsNullOrEmpty(text))
             {
