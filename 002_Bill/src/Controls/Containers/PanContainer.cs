@@ -28,6 +28,7 @@ namespace Bill.Controls.Containers
         private double _oldY;
 
         private DateTime _start;
+        private double _startTranslationY;
 
         public PanContainer()
         {
@@ -74,6 +75,7 @@ namespace Bill.Controls.Containers
             if (e.StatusType == GestureStatus.Started)
             {
                 _start = DateTime.Now;
+                _startTranslationY = TranslationY;
                 
                 // Raises this view within its parent, and the parent within its own container, so
                 // the dragged view draws above its siblings.
@@ -116,8 +118,10 @@ namespace Bill.Controls.Containers
                     // Average vertical speed in units per millisecond; 600 units in 150 ms gives
                     // 4, above 3, so it counts as a swipe. A swipe returns without raising
                     // PannedCompleted.
-                    if (Math.Abs(TranslationY) / diff.TotalMilliseconds > YSwipeThreshold)
+                    if (Math.Abs(TranslationY - _startTranslationY) / diff.TotalMilliseconds > YSwipeThreshold)
                     {
+                        _oldX = 0;
+                        _oldY = 0;
                         VerticalSwipeDone?.Invoke(this, EventArgs.Empty);
                         return;
                     }
