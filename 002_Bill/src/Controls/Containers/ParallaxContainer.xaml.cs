@@ -115,7 +115,7 @@ namespace Bill.Controls.Containers
             if (header.Height <= 0)
             {
                 ContentBody.TranslationY = 0;
-                HeaderVisibilityChanged.Invoke(this, header.Height);
+                HeaderVisibilityChanged?.Invoke(this, header.Height);
                 return;
             }
 
@@ -125,7 +125,7 @@ namespace Bill.Controls.Containers
             // The body starts at the header's bottom edge. A 120-high header puts the body at y =
             // 120.
             ContentBody.TranslationY = header.Height;
-            HeaderVisibilityChanged.Invoke(this, header.Height);
+            HeaderVisibilityChanged?.Invoke(this, header.Height);
             AttachScrollListener();
         }
 
@@ -168,14 +168,14 @@ namespace Bill.Controls.Containers
             // The flag is set before the animation starts, so later scroll events cannot trigger
             // the collapse again.
             _headerCollapsed = true;
-            HeaderVisibilityChanged.Invoke(this, 0);
+            HeaderVisibilityChanged?.Invoke(this, 0);
             AnimateHeader(-CollapsableHeader.Height);
         }
 
         private void ExpandHeader()
         {
             _headerCollapsed = false;
-            HeaderVisibilityChanged.Invoke(this, CollapsableHeader.Height);
+            HeaderVisibilityChanged?.Invoke(this, CollapsableHeader.Height);
             AnimateHeader(0);
         }
 
