@@ -138,8 +138,8 @@ namespace Bill.Controls.Containers
                     // limit does not shift the content.
                     if (Math.Abs(ZoomLevel - oldValue) > 0)
                     {
-                        ContentTranslationX = (e.Scale - MinimumZoom) * _startTX + _dX * e.Scale;
-                        ContentTranslationY = (e.Scale - MinimumZoom) * _startTY + _dY * e.Scale;
+                        ContentTranslationX = (e.Scale - 1) * _startTX + _dX * e.Scale;
+                        ContentTranslationY = (e.Scale - 1) * _startTY + _dY * e.Scale;
                     }
                     break;
                 // Keeps the finished zoom, clamped to 0.7 to 6, as the base for the next pinch.
