@@ -11,7 +11,7 @@ namespace Bill.Controls.Navigation
     {
         #region Bindable props
         public static readonly BindableProperty HasBackButtonProperty = BindableProperty.Create("HasBackButton", typeof(bool), typeof(CustomNavView), false, BindingMode.TwoWay);
-        public static readonly BindableProperty BackButtonIsCloseProperty = BindableProperty.Create("BackButtonIsClose", typeof(bool), typeof(CustomNavView), false, BindingMode.TwoWay);
+        public static readonly BindableProperty BackButtonIsCloseProperty = BindableProperty.Create("BackButtonIsClose", typeof(bool), typeof(CustomNavView), false, BindingMode.TwoWay, propertyChanged: BackButtonIsCloseChanged);
         public static readonly BindableProperty BackCommandOverrideProperty = BindableProperty.Create("BackCommandOverride", typeof(Command), typeof(CustomNavView), null, BindingMode.OneWay);
         public static readonly BindableProperty TapOnNavbarCommandProperty = BindableProperty.Create("TapOnNavbarCommand", typeof(Command), typeof(CustomNavView), null, BindingMode.OneWay);
         public static readonly BindableProperty TitleProperty = BindableProperty.Create("Title", typeof(string), typeof(CustomNavView), "", BindingMode.TwoWay, propertyChanged: TitleChanged);
@@ -193,6 +193,11 @@ namespace Bill.Controls.Navigation
         private static void TitleChanged(BindableObject bindable, object oldValue, object newValue)
         {
             ((CustomNavView)bindable)._labelTitle.Text = (string)newValue;
+        }
+
+        private static void BackButtonIsCloseChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            ((CustomNavView)bindable).HasBackButton = !(bool)newValue;
         }
 
         private static void SubTitleChanged(BindableObject bindable, object oldValue, object newValue)
