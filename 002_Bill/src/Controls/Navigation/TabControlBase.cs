@@ -43,7 +43,7 @@ namespace Bill.Controls.Navigation
                 {
                     foreach (var tabContentView in _internalNavigation)
                     {
-                        tabContentView.OnDisappearing(false);
+                        tabContentView?.OnDisappearing(false);
                         tabContentView?.Dispose();
                     }
 
@@ -89,6 +89,7 @@ namespace Bill.Controls.Navigation
             // ReplaceView.
             if (previousTabContentView == null)
             {
+                _isNavigating = false;
                 return;
             }
 
