@@ -30,8 +30,12 @@ namespace Bill.Controls.ScrollableSelector
         {
             var control = (ScrollableSelectorControl)bindable;
             var newValueInt = (int)newValue;
-            // The index is not range-checked. An index outside the built children throws,
-            // including when SelectedIndex is set before ItemsSource.
+            // An index outside the built children is ignored, including when SelectedIndex is set
+            // before ItemsSource; the rebuild applies it later.
+            if (newValueInt < 0 || newValueInt >= control._stackContainer.Children.Count)
+            {
+                return;
+            }
             var itemTapped = (Step)control._stackContainer.Children[newValueInt].BindingContext;
             control.ChangeSelectedAndScroll(itemTapped, newValueInt);
         }
@@ -59,8 +63,7 @@ namespace Bill.Controls.ScrollableSelector
 
         private void BuildCarouselStep()
         {
-            // Rebuilt from scratch for each new source. An empty source keeps the previous
-            // Content, and that content still points at the replaced list.
+            // Rebuilt from scratch for each new source. An empty source shows an empty container.
             _bindingList = new List<Step>();
             _stackContainer = new StackLayout
             {
@@ -70,6 +73,7 @@ namespace Bill.Controls.ScrollableSelector
                 Spacing = 10
             };
             
+            Content = _stackContainer;
 
             if (ItemsSource == null || !ItemsSource.Any())
             {
@@ -90,12 +94,14 @@ namespace Bill.Controls.ScrollableSelector
                 _stackContainer.Children.Add(stepView);
             }
 
-            Content = _stackContainer;
-            
-            // Deferred so the new layout exists before the scroll. SelectedIndex must stay within
-            // the new item count.
+            // Deferred so the new layout exists before the scroll. A SelectedIndex outside the new
+            // item count leaves the first item selected.
             ThreadHelper.InvokeOnUIThread(() =>
             {
+                if (SelectedIndex < 0 || SelectedIndex >= _stackContainer.Children.Count)
+                {
+                    return;
+                }
                 var selectedStepView = (Step)_stackContainer.Children[SelectedIndex].BindingContext;
                 ChangeSelectedAndScroll(selectedStepView, SelectedIndex);
             });
