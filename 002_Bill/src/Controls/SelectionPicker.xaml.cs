@@ -64,12 +64,12 @@ namespace Bill.Controls
         {
             Children.Clear();
 
-            foreach (var tuple in ItemsSource)
+            foreach (var tuple in ItemsSource ?? new Dictionary<object, string>())
             {
                 var control = new Button
                 {
                     Text = tuple.Value,
-                    Style = (Style)Resources[DefaultStyleKey],
+                    Style = (Style)Resources[tuple.Key.Equals(SelectedItem) ? "SelectedButtonStyle" : DefaultStyleKey],
                     BindingContext = tuple.Key
                 };
                 
