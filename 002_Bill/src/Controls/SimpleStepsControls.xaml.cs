@@ -14,7 +14,7 @@ namespace Bill.Controls
 
         public static readonly BindableProperty StepsCountProperty =
             BindableProperty.Create(propertyName: nameof(StepsCount), returnType: typeof(int),
-                declaringType: typeof(SimpleStepsControls), defaultValue: 5, defaultBindingMode: BindingMode.OneWay);
+                declaringType: typeof(SimpleStepsControls), defaultValue: 5, defaultBindingMode: BindingMode.OneWay, propertyChanged: StepPropertyChanged);
 
         public static readonly BindableProperty StepIndexProperty =
             BindableProperty.Create(propertyName: nameof(StepIndex), returnType: typeof(int),
@@ -77,8 +77,9 @@ namespace Bill.Controls
 
             if (StepIndex >= StepsCount)
             {
-                throw new InvalidOperationException(
-                    $"Error SimpleStepsControls: inconsistency between StepIndex:{StepIndex} and StepsCount:{StepsCount}");
+                // StepsCount may not be applied yet; the stepper is drawn again when it changes.
+                Children.Clear();
+                return;
             }
 
             Children.Clear();
