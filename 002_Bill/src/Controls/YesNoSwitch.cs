@@ -39,7 +39,7 @@ namespace Bill.Controls
         private static void IsToggledChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var yn = (YesNoSwitch) bindable;
-            if ((bool) newValue)
+            if (newValue is true)
             {
                 yn._yesLabel.TextColor = Color.White;
                 yn._yesLabel.BackgroundColor = (Color) Application.Current.Resources["TormeliaPrimaryColor"];
@@ -58,11 +58,11 @@ namespace Bill.Controls
                 yn._yesLabel.TextColor = (Color) Application.Current.Resources["TormeliaPrimaryColor"];
                 yn._yesLabel.BackgroundColor = (Color) Application.Current.Resources["TormeliaBackgroundColor"];
                 yn._yesFrame.BackgroundColor = (Color) Application.Current.Resources["TormeliaBackgroundColor"];
-                yn._noLabel.TextColor = Color.White;
-                yn._noLabel.BackgroundColor = (Color) Application.Current.Resources["TormeliaPrimaryColor"];
-                yn._noFrame.BackgroundColor = (Color) Application.Current.Resources["TormeliaPrimaryColor"];
+                yn._noLabel.TextColor = newValue is false ? Color.White : (Color) Application.Current.Resources["TormeliaPrimaryColor"];
+                yn._noLabel.BackgroundColor = (Color) Application.Current.Resources[newValue is false ? "TormeliaPrimaryColor" : "TormeliaBackgroundColor"];
+                yn._noFrame.BackgroundColor = (Color) Application.Current.Resources[newValue is false ? "TormeliaPrimaryColor" : "TormeliaBackgroundColor"];
                 yn.YesBoxView.BackgroundColor = (Color) Application.Current.Resources["TormeliaBackgroundColor"];
-                yn.NoBoxView.BackgroundColor = (Color) Application.Current.Resources["TormeliaPrimaryColor"];
+                yn.NoBoxView.BackgroundColor = (Color) Application.Current.Resources[newValue is false ? "TormeliaPrimaryColor" : "TormeliaBackgroundColor"];
             }
         }
 
