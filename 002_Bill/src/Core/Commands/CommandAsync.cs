@@ -34,6 +34,10 @@ namespace Bill
         /// The Func for check if the command can be executed.
         /// </summary>
         private readonly Func<object, bool> _canExecuteFunc;
+        /// <summary>
+        /// The Action invoked when the executed task faults.
+        /// </summary>
+        private readonly Action<Exception> _onExceptionAction;
 
         /// <summary>
         /// Default constructor.
@@ -48,6 +52,7 @@ namespace Bill
             _executeFunc = executeFunc ?? throw new ArgumentNullException(nameof(executeFunc));
             // A null predicate means the command can always execute.
             _canExecuteFunc = canExecuteFunc;
+            _onExceptionAction = onExceptionAction;
         }
 
         /// <summary>
@@ -89,7 +94,12 @@ namespace Bill
         {
             // The cast throws when the parameter is of another type. A null parameter becomes
             // default(T) for value types only when T is nullable.
-            ExecuteAsync((T)parameter);
+            var task = ExecuteAsync((T)parameter);
+            if (_onExceptionAction != null && task != null)
+            {
+                task.ContinueWith(t => _onExceptionAction(t.Exception.InnerException ?? t.Exception),
+                                  TaskContinuationOptions.OnlyOnFaulted);
+            }
         }
     }
 }
