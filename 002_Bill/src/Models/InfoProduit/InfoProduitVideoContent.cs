@@ -14,7 +14,7 @@ namespace Bill.Models.InfoProduit
         /// URL of the first part whose quality factor is exactly "720". It is null when no part has
         /// it.
         /// </summary>
-        public string Url => Parts.FirstOrDefault(p => p.QualityFactor == "720")?.Url ?? null;
+        public string Url => Parts?.FirstOrDefault(p => p.QualityFactor == "720")?.Url ?? null;
 
         [JsonProperty("PARTIES")]
         public IList<VideoContent> Parts { get; set; }
