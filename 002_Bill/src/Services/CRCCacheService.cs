@@ -110,7 +110,7 @@ namespace Bill.Services
                             return null;
                         }
 
-                        return await FetchAsync<T>(descriptor, cancellationToken, true, throwsServerOnException);
+                        return await FetchAsync<T>(descriptor, cancellationToken, true, throwsServerOnException, silentMaintenanceMode);
                     }
                 }
             }
@@ -122,7 +122,7 @@ namespace Bill.Services
                 return null;
             }
 
-            return await FetchAsync<T>(descriptor, cancellationToken, forceUpdate, throwsServerOnException);
+            return await FetchAsync<T>(descriptor, cancellationToken, forceUpdate, throwsServerOnException, silentMaintenanceMode);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace Bill.Services
                 return null;
             }
 
-            if (throwsOnServerException && !response.IsSuccessfull())
+            if (throwsOnServerException && (response == null || !response.IsSuccessfull()))
             {
                 throw new ServerException(response?.Code ?? -1, string.Empty, response);
             }
