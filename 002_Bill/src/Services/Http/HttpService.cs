@@ -215,7 +215,7 @@ namespace Bill.Services.Http
                         // The replay passes the caller's original url, not urlBuilt, so the
                         // generic ids are added again with a new request id instead of being
                         // duplicated.
-                        return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken);
+                        return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken, payload);
                     }
 
                     var responseString = await response.Content.ReadAsStringAsync();
@@ -243,7 +243,7 @@ namespace Bill.Services.Http
                             // HandleGenericResponse below; a null result from a cancelled wait is
                             // reported there as a technical error.
                             httpResponse = await HandleInvalidTokenResponseAsync<ResponseType>(request.Method, url,
-                                null, null,
+                                payload, null,
                                 throwsOnServerException, silentErrorMode, cancellationToken);
                             break;
                         case DESYNC_ACCOUNT_CODE:
@@ -289,12 +289,18 @@ namespace Bill.Services.Http
 
             var httpValueCollection = HttpUtility.ParseQueryString(ub.Query);
 
-            // Every public property becomes a query key and overwrites any existing key with the
-            // same name; values come from ToString.
+            // Every public property with a non-null value becomes a query key and overwrites any
+            // existing key with the same name; values come from ToString.
             foreach (var property in customPayload.GetType().GetProperties())
             {
+                var value = property.GetValue(customPayload, null);
+                if (value == null)
+                {
+                    continue;
+                }
+
                 httpValueCollection[property.Name] =
-                    property.GetValue(customPayload, null).ToString();
+                    value.ToString();
             }
 
             ub.Query = httpValueCollection.ToString();
@@ -806,10 +812,10 @@ namespace Bill.Services.Http
                 actionOnNewTokenGeneration(App.AppContext.Token);
             }
 
-            // Methods are compared by name. A Get replay loses the extra query payload, and a Post
-            // replay loses the cancellation token and silentMaintenanceMode.
+            // Methods are compared by name. A Post replay loses the cancellation token and
+            // silentMaintenanceMode.
             return httpMethod.Method == HttpMethod.Get.Method
-                ? await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken)
+                ? await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken, payload)
                 : await Post<ResponseType>(url, payload, actionOnNewTokenGeneration, throwsOnServerException,
                     silentErrorMode);
         }
