@@ -495,7 +495,7 @@ namespace Bill.Services
             // A PageModal goes inside the topmost modal NavigationPage instead of onto the root
             // stack. The page currently shown there is told it is disappearing before the new one
             // is pushed.
-            if (page is PageModal pageModal && _navigation.ModalStack.Last() is NavigationPage)
+            if (page is PageModal pageModal && _navigation.ModalStack.LastOrDefault() is NavigationPage)
             {
                 var navigationModalPage = (NavigationPage)_navigation.ModalStack.Last();
                 pageModal.Appearing += Page_AppearingAsync;
@@ -600,7 +600,7 @@ namespace Bill.Services
                     if (clearPopupStack) {
                         // Intermediate modals are popped without animation, so only the final pop
                         // is animated.
-                        for (int i = 0; i < _navigation.ModalStack.Count - 1; i++) {
+                        for (int i = _navigation.ModalStack.Count - 1; i > 0; i--) {
                             if (_navigation.ModalStack.Last() is NavigationPage) {
                                 CallOnDisappearingForNavigationPageModal();
                             }
