@@ -27,7 +27,6 @@ namespace Bill.Services.StoreReview
 
         public async Task<bool> RequestForReviewAsync(bool bypassQuota = false)
         {
-            bypassQuota = true;
             // Called off the main thread, this method returns false without prompting.
             if (!MainThread.IsMainThread)
             {
