@@ -36,9 +36,10 @@ namespace Bill.Services
 
                 if (payload != null && payload.Contains("JETON"))
                 {
-                    // Removes 47 characters starting one before the first "JETON"; this assumes at
-                    // least one character precedes it and 47 remain from there.
-                    payload = payload.Remove(payload.IndexOf("JETON") - 1, 47);
+                    // Removes up to 47 characters starting one before the first "JETON", or at it
+                    // when it starts the payload.
+                    var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
+                    payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
                 }
 
                 var toValue = new UriBuilder(url);
