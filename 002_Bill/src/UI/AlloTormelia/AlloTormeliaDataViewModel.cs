@@ -69,11 +69,14 @@ namespace Bill.UI.AlloTormelia
             var configuration = await DependencyService.Get<CRCCacheService>().FetchAsync<PreferenceKeyValueListResponse>(ServiceDescriptor.GET_PREFERENCES_KEYVALUE,
                                                                                                                                     ViewModelCancellationToken);
 
-            // Url keeps its previous value when the fetch fails or returns no address.
-            if (configuration.IsSuccessful && configuration.AlloTormeliaURL != null)
+            // Url keeps its previous value when the fetch fails or returns no address; without
+            // any Url the no-data state is shown.
+            if (configuration.IsSuccessful && configuration.AlloTormeliaURL != null && configuration.AlloTormeliaURL != Url)
                 Url = configuration.AlloTormeliaURL;
+            else
+                IsLoading = false;
 
-            NoConnectionNoData = false;
+            NoConnectionNoData = Url == null;
         }
 
         /// <summary>
