@@ -81,7 +81,7 @@ namespace Bill.UI.Avantages.Activation
         {
             // Reads the page-level SectionHeaderHeight (66), not the 60 the group headers use
             // inside the list grid. For example, with ScrollY 0 this gives 62 + 66 = 128.
-            return LabelAvantagesCountHeader.HeightRequest + (double)Resources["SectionHeaderHeight"] + AvantagesActivableListView.ScrollY;
+            return LabelAvantagesCountHeader.HeightRequest + (double)Resources["SectionHeaderHeight"] - AvantagesActivableListView.ScrollY;
         }
         #endregion
         #region Private methods
