@@ -190,11 +190,10 @@ namespace Bill.UI.Avantages.Activation
             }
 
             // Avantage Perso
+            // Stored even when the list is empty, so the next load compares against it.
+            _oldAvantagesPersoList = avantagesPersoList;
             if (avantagesPersoList.Any())
             {
-                // Stored only when the list is non-empty, so an emptied list is still compared
-                // against the last non-empty one.
-                _oldAvantagesPersoList = avantagesPersoList;
                 AvantagesGroupViewModel avantagesPersoGroup = new AvantagesGroupViewModel
                 {
                     Label = TextResources.Avantage_Activable_TitrePerso
@@ -283,10 +282,10 @@ namespace Bill.UI.Avantages.Activation
         protected List<AvantageActivableItemViewModel> FilterAvantageNonPersoList(List<AvantageActivableItemViewModel> avantagesNonPersoList)
         {
             // The literal 4 matches AvantageNonPersoToDisplayCount. Once ShowMore has run,
-            // everything stays visible on later rebuilds, and the queue is then left untouched.
+            // everything stays visible on later rebuilds, and the queue then stays empty.
+            _avantagesNonPersoReserve = new Queue<AvantageActivableItemViewModel>();
             if (!_allMyAvantageIsVisible && avantagesNonPersoList.Count > 4)
             {
-                _avantagesNonPersoReserve = new Queue<AvantageActivableItemViewModel>();
                 avantagesNonPersoList.Skip(AvantageNonPersoToDisplayCount).ForEach(avantageItemViewModel => _avantagesNonPersoReserve.Enqueue(avantageItemViewModel));
                 avantagesNonPersoList = avantagesNonPersoList.Take(AvantageNonPersoToDisplayCount).ToList();
             }
@@ -392,7 +391,7 @@ namespace Bill.UI.Avantages.Activation
                     // An undo can leave the general section with five items after a reserve item
                     // has filled the gap. The last one goes back into the queue, behind the items
                     // already waiting, so four stay visible.
-                    if (group.Count > AvantageNonPersoToDisplayCount)
+                    if (!_allMyAvantageIsVisible && group.Count > AvantageNonPersoToDisplayCount)
                     {
                         var lastItem = group.Last();
                         group.Remove(lastItem);
