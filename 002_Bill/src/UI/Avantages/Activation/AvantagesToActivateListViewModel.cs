@@ -234,9 +234,9 @@ namespace Bill.UI.Avantages.Activation
 
         protected List<AvantageToActivateItemViewModel> FilterAvantageNonPersoList(List<AvantageToActivateItemViewModel> avantagesNonPersoList)
         {
+            _avantagesNonPersoReserve = new Queue<AvantageToActivateItemViewModel>();
             if (!_allMyAvantageIsVisible && avantagesNonPersoList.Count > AvantageNonPersoToDisplayCount)
             {
-                _avantagesNonPersoReserve = new Queue<AvantageToActivateItemViewModel>();
                 avantagesNonPersoList.Skip(AvantageNonPersoToDisplayCount).ForEach(avantageItemViewModel => _avantagesNonPersoReserve.Enqueue(avantageItemViewModel));
                 avantagesNonPersoList = avantagesNonPersoList.Take(AvantageNonPersoToDisplayCount).ToList();
             }
@@ -358,7 +358,7 @@ namespace Bill.UI.Avantages.Activation
                     // A restored general offer can push the group to five items. The last one goes
                     // back to the end of the reserve so that only four stay visible. The reserve
                     // queue is used here without a null check.
-                    if (avantagesGroupViewModel.Count > AvantageNonPersoToDisplayCount)
+                    if (!_allMyAvantageIsVisible && avantagesGroupViewModel.Count > AvantageNonPersoToDisplayCount)
                     {
                         var lastAvantageInList = avantagesGroupViewModel.Last();
                         avantagesGroupViewModel.Remove(lastAvantageInList);
