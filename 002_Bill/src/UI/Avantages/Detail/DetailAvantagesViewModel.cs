@@ -362,11 +362,17 @@ namespace Bill.UI.Avantages.Detail
                     {
                         IsLoading = true;
 
-                        // The server is called only for offers flagged CanBeAdded. Either way the
-                        // offer is then unhidden locally and the cached list is dropped.
+                        // The server is called only for offers flagged CanBeAdded, and a rejected
+                        // call stops here. Otherwise the offer is then unhidden locally and the
+                        // cached list is dropped.
                         if (_canBeAdd)
                         {
-                            await AvantagesManager.Current.AddAvantagePostAsync(_id, true);
+                            GenericResponse response = await AvantagesManager.Current.AddAvantagePostAsync(_id, true);
+                            if (response == null || !response.IsSuccessful)
+                            {
+                                IsLoading = false;
+                                return;
+                            }
                         }
 
                         IsLoading = false;
@@ -530,7 +536,7 @@ namespace Bill.UI.Avantages.Detail
             {
                 string scannedEntry = result.BarcodeValue;
                 // With no eligible EANs, the scan shows neither a success nor an error message.
-                if (_eanList.Any())
+                if (_eanList != null && _eanList.Any())
                 {
                     while (scannedEntry.Length < _eanLenth)
                     {
