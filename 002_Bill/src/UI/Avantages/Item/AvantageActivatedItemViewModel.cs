@@ -124,11 +124,6 @@ namespace Bill.UI.Avantages.Item
                 _removeItemAction.Invoke(this);
 
                 if (_canBeDeactivated) {
-                    if (Connectivity.NetworkAccess != NetworkAccess.Internet)
-                    {
-                        await AvantagesManager.HideAvantagesAsync(Id);
-                    }
-
                     await Task.Delay(displayFooterDelay);
                     _changeSeeMoreVisibilityAction.Invoke(true);
                     // The server call is not awaited, so a slow or failed request never delays the
