@@ -77,7 +77,7 @@ namespace Bill.UI.Avantages.Item
             }
             else if (!IsExpireSoon)
             {
-                ValidityLabel = string.Format(TextResources.Avantage_Activable_DisponibiliterFutur, avantageResponse.EndDate.ToFormattedShortDate(true, true));
+                ValidityLabel = string.Format(TextResources.Avantage_Activable_DisponibiliterFutur, avantageResponse.StartDate.ToFormattedShortDate(true, true));
                 ValidityTextColor = (Color)Application.Current.Resources["TormeliaPrimaryColor"];
                 ValidityFontFamily = (string)Application.Current.Resources["ItalicFont"];
             }
