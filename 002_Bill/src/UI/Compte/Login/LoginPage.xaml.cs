@@ -64,12 +64,12 @@ namespace Bill.UI.Compte.Login
                 // credentials to the left together over 250 ms so the panel replaces them.
                 LoginPCEValidationEmailView.TranslationX = Width;
                 LoginPCEValidationEmailView.IsVisible = true;
-                // The credentials are hidden only after both animations end. ContinueWith has no
-                // scheduler, so this may run off the UI thread.
+                // The credentials are hidden only after both animations end, and the change is
+                // posted to the UI thread.
                 Task.WhenAll(
                     CredentialsPart.TranslateTo(-Width, 0, 250),
                     LoginPCEValidationEmailView.TranslateTo(0, 0, 250))
-                .ContinueWith(task => CredentialsPart.IsVisible = false);
+                .ContinueWith(task => Device.BeginInvokeOnMainThread(() => CredentialsPart.IsVisible = false));
             }
         }
     }
