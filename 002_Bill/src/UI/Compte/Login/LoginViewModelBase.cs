@@ -51,7 +51,10 @@ namespace Bill.UI.Compte.Login
         internal async Task ProcessFidelityCardRegistration(string cardNumber, string password, Action<bool> actionOnResult, Action<int> customActionOnEmailRequired = null)
         {
             if (!IsValidButtonEnable)
+            {
                 actionOnResult(false);
+                return;
+            }
             
             IsLoaded = false;
             IsLoading = true;
@@ -214,7 +217,10 @@ namespace Bill.UI.Compte.Login
             Action<bool> actionOnResult, PCEInformations informations = null, Action<int> customActionOnEmailRequired = null)
         {
             if (!IsValidButtonEnable)
+            {
                 actionOnResult(false);
+                return;
+            }
             
             IsLoaded = false;
             IsLoading = true;
