@@ -132,9 +132,9 @@ namespace Bill.UI.Compte.PersonalData
             {
                 new AccountPersonnalDataItemViewModel(accountPersonalDataResponse.GenderCode)
                 {
-                    // GenderCode must be one of the Genders keys. The indexer throws for an
-                    // unknown or null code, and the same holds for CountryCode against Countries.
-                    Title = TextResources.Compte_ModificationInfosPersonnelles_Civilite, ReadingModeValue = Genders[accountPersonalDataResponse.GenderCode], IsMandatory = true, IsEditable = true, IsTextField = false, SelectorItems = Genders, SelectorCode = accountPersonalDataResponse.GenderCode
+                    // A GenderCode that is not one of the Genders keys, or is null, shows no
+                    // value, and the same holds for CountryCode against Countries.
+                    Title = TextResources.Compte_ModificationInfosPersonnelles_Civilite, ReadingModeValue = GetSelectorLabel(Genders, accountPersonalDataResponse.GenderCode), IsMandatory = true, IsEditable = true, IsTextField = false, SelectorItems = Genders, SelectorCode = accountPersonalDataResponse.GenderCode
                 },
                 new AccountPersonnalDataItemViewModel(accountPersonalDataResponse.FirstName)
                 {
@@ -168,7 +168,7 @@ namespace Bill.UI.Compte.PersonalData
                 },
                 new AccountPersonnalDataItemViewModel(accountPersonalDataResponse.CountryCode)
                 {
-                    Title = TextResources.Compte_ModificationInfosPersonnelles_AdressePays, ReadingModeValue = Countries[accountPersonalDataResponse.CountryCode], IsMandatory = true, IsEditable = true, SelectorItems = Countries, SelectorCode = accountPersonalDataResponse.CountryCode
+                    Title = TextResources.Compte_ModificationInfosPersonnelles_AdressePays, ReadingModeValue = GetSelectorLabel(Countries, accountPersonalDataResponse.CountryCode), IsMandatory = true, IsEditable = true, SelectorItems = Countries, SelectorCode = accountPersonalDataResponse.CountryCode
                 },
 
                 // Email format validation
@@ -185,6 +185,11 @@ namespace Bill.UI.Compte.PersonalData
                     Title = TextResources.Compte_ModificationInfosPersonnelles_TelFixe, ReadingModeValue = accountPersonalDataResponse.PhoneNumber?.Replace(" ", string.Empty), IsEditable = true, IsTextField = true, Keyboard = Keyboard.Telephone, FieldLengthErrorMessage = TextResources.Compte_ModificationInfosPersonnelles_ErreurMobile
                 }
             };
+        }
+
+        private static string GetSelectorLabel(Dictionary<object, string> items, object code)
+        {
+            return code != null && items.TryGetValue(code, out var label) ? label : null;
         }
 
         /// <summary>
