@@ -77,7 +77,7 @@ namespace Bill.UI.Coupons.Cells
         private void ScreenViewModelPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             if (e.PropertyName == nameof(CouponsViewModel.Current.ActionsButtonAvailable))
-                CanAdd = CouponsViewModel.Current.ActionsButtonAvailable;
+                CanAdd = _currentCouponItem?.Coupon?.IsCouponOnCard != true && CouponsViewModel.Current.ActionsButtonAvailable;
         }
 
         private void RestoreCell()
