@@ -74,7 +74,7 @@ namespace Bill.UI.Home
                 return true;
             }
 
-            return false;
+            return viewModel.AutoSwipping;
         }
     }
 }
