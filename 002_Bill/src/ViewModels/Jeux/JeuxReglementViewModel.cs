@@ -134,11 +134,17 @@ namespace Bill.ViewModels.Jeux
             {
                 IsLoading = true;
                 // The PDF is downloaded to a local file and opened by path. IsLoading is reset
-                // only when the download and open both succeed.
-                var localpath = await UrlHelper.DownloadFileAsync(Url, TextResources.Jeux_Reglement_TitreFichier, true);
-                var openFileHelper = new OpenFileHelper();
-                openFileHelper.OpenFileFromPath(localpath, "application/pdf");
-                IsLoading = false;
+                // once the download and open finish, whether or not they succeed.
+                try
+                {
+                    var localpath = await UrlHelper.DownloadFileAsync(Url, TextResources.Jeux_Reglement_TitreFichier, true);
+                    var openFileHelper = new OpenFileHelper();
+                    openFileHelper.OpenFileFromPath(localpath, "application/pdf");
+                }
+                finally
+                {
+                    IsLoading = false;
+                }
             }
             else
                 NavigationService.PushModal(new WebContentModalViewModel(UrlHelper.UrlEncode(Url), TextResources.Jeux_ReglementModal_TitreVue, StatisticsInfo.Modules.FirebasePopin));            
