@@ -168,11 +168,11 @@ namespace Bill.UI.Jeux.Tombola.Result
             // unparsable value leaves reveal false, so reopening a result without it sends
             // nothing.
             var result = bool.TryParse(Parameters.FirstOrDefault(parameter => parameter.Key == TombolaGameRevealKey)?.Value, out var reveal);
-            if (reveal)
+            if (reveal && currentGame != null)
             {
                 TombolaRevealSignalPayload payload = new TombolaRevealSignalPayload
                 {
-                    IdGame = CurrentGame.Id.ToString()
+                    IdGame = currentGame.Id.ToString()
                 };
                 var response = await DependencyService.Get<HttpService>().Post<GenericResponse<string>>(ServiceDescriptor.TOMBOLA_GAME_REVEAL, payload);
                 // The raffle list is reloaded after the reveal call so it reflects the revealed
