@@ -77,9 +77,11 @@ namespace Bill.UI.Jeux.Weko.Parts
 				{
 					BatchBegin();
 					Children.Clear();
+					ColumnDefinitions.Clear();
+					RowDefinitions.Clear();
 
-					// Column and row definitions are added without clearing, so each GridSize
-					// change appends more of them.
+					// Column and row definitions are cleared first, so each GridSize
+					// change rebuilds them.
 					for (var i = 0; i < ColumnCount; i++)
 					{
 						ColumnDefinitions.Add(new ColumnDefinition
