@@ -107,6 +107,12 @@ namespace Bill.UI.Jeux.Weko
 
         public WekoHomeViewModel() : base(StatisticsInfo.Modules.Weko, BatchProxyService.TrackView.WekoHome)
         {
+            RegisterAccountUpdates();
+        }
+
+        private void RegisterAccountUpdates()
+        {
+            Messenger.Default.Unregister<CurrentAccountUpdatedMsg>(this);
             // A change of account invalidates the loaded data, so loading restarts in the
             // background and the account-dependent bindings are refreshed.
             Messenger.Default.Register<CurrentAccountUpdatedMsg>(this, action =>
@@ -133,7 +139,15 @@ namespace Bill.UI.Jeux.Weko
 
         #region Public Methods
 
-        public override Task OnAppearingAsync() => LoadAsync();
+        public override Task OnAppearingAsync()
+        {
+            RegisterAccountUpdates();
+            OnPropertyChanged(nameof(IsRegistrationNeeded));
+            OnPropertyChanged(nameof(IsRegistrationDone));
+            OnPropertyChanged(nameof(HasWeko));
+            OnPropertyChanged(nameof(IsLogoVisible));
+            return LoadAsync();
+        }
 
         #endregion
 
