@@ -18,13 +18,12 @@ namespace Bill.UI.Magasin
                 if (App.AppContext.CurrentMagasin.Horaires != null)
                 {
 
-                    // Matches only on DayOfYear, ignoring the year, so an exceptional schedule
-                    // dated on the same day of an earlier year also counts as today.
-                    if (App.AppContext.CurrentMagasin.HorairesExceptionnels?.Any(horaire => horaire.DateHoraireExceptionnel?.DayOfYear == DateTime.Now.DayOfYear) == true)
+                    // Matches on the full date, so only an exceptional schedule dated today counts.
+                    if (App.AppContext.CurrentMagasin.HorairesExceptionnels?.Any(horaire => horaire.DateHoraireExceptionnel?.Date == DateTime.Today) == true)
                     {
-                        // Single throws if two exceptional schedules share today's day of year;
+                        // Single throws if two exceptional schedules share today's date;
                         // the catch below then swallows it and the state is left unchanged.
-                        UpdateHoraire(new Models.Magasin.Horaire(App.AppContext.CurrentMagasin.HorairesExceptionnels.Single(horaire => horaire.DateHoraireExceptionnel.HasValue && horaire.DateHoraireExceptionnel.Value.DayOfYear == DateTime.Now.DayOfYear)));
+                        UpdateHoraire(new Models.Magasin.Horaire(App.AppContext.CurrentMagasin.HorairesExceptionnels.Single(horaire => horaire.DateHoraireExceptionnel.HasValue && horaire.DateHoraireExceptionnel.Value.Date == DateTime.Today)));
                     }
                     else
                     {
@@ -98,8 +97,8 @@ namespace Bill.UI.Magasin
                 currentMagasinStateText = TextResources.Home_Horaire_Ouvert;
                 currentMagasinHoraire = string.Format(TextResources.Home_Horaire_OuvertJusqua, horaire.HoraireFinAprem.Value.Hours.ToString("00"), horaire.HoraireFinAprem.Value.Minutes.ToString("00"));
             }
-            else if (!horaire.HoraireFinMatin.HasValue && !horaire.HoraireDebutMatin.HasValue && horaire.HoraireDebutAprem.HasValue &&
-              horaire.HoraireDebutAprem.Value.TotalMinutes < DateTime.Now.TimeOfDay.TotalMinutes)
+            else if (!horaire.HoraireFinMatin.HasValue && !horaire.HoraireDebutMatin.HasValue && horaire.HoraireDebutAprem.HasValue && horaire.HoraireFinAprem.HasValue &&
+              horaire.HoraireDebutAprem.Value.TotalMinutes < DateTime.Now.TimeOfDay.TotalMinutes && horaire.HoraireFinAprem.Value.TotalMinutes > DateTime.Now.TimeOfDay.TotalMinutes)
             {
                 currentMagasinIsOpenOrWillOpenToday = true;
                 currentMagasinStateText = TextResources.Home_Horaire_Ouvert;
