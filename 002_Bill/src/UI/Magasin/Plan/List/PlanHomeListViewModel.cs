@@ -81,6 +81,7 @@ namespace Bill.UI.Magasin.Plan.List
                     return;
                 }
 
+                NoConnectionNoData = false;
                 StoreCategories = floor.Categories;
             }
             finally
