@@ -60,20 +60,20 @@ namespace Bill.UI.Magasin.Plan
 			{
 				if (_currentImage != ImageStep1)
 				{
-					// The current image is recorded only after both fades finish.
-					TransitionBetweenImagesAsync(_currentImage, ImageStep1).ContinueWith(task => _currentImage = ImageStep1);
+					// The current image is recorded as soon as the fades start.
+					TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep1);
 				}
 			}
 			else if (zoomLevel < 3)
 			{
 				if (_currentImage != ImageStep2)
 				{
-					TransitionBetweenImagesAsync(_currentImage, ImageStep2).ContinueWith(task => _currentImage = ImageStep2);
+					TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep2);
 				}
 			}
 			else if (_currentImage != ImageStep3)
 			{
-				TransitionBetweenImagesAsync(_currentImage, ImageStep3).ContinueWith(task => _currentImage = ImageStep3);
+				TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep3);
 			}
 		}
 
