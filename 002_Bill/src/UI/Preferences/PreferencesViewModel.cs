@@ -52,7 +52,11 @@ namespace Bill.UI.Preferences
                                                                                        ViewModelCancellationToken);
              // When the server call fails, the values from the cache stay on screen and the stored
              // baseline stays unchanged.
-             if (!serverResult.IsSuccessful) return false;
+             if (!serverResult.IsSuccessful)
+             {
+                 SettingsViewModel.OnAutoStandbyUpdatedAction = () => UpdateAutoStandBy();
+                 return false;
+             }
     
             // No update action while the data is being bound
             SettingsViewModel.OnAutoStandbyUpdatedAction = null;
