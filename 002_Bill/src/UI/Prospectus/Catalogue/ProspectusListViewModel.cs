@@ -111,6 +111,7 @@ namespace Bill.UI.Prospectus.Catalogue
                 IsRefreshing = false;
                 IsLoading = false;
                 IsLoaded = true;
+                OnPropertyChanged(nameof(NoProspectus));
             });
         }
 
