@@ -104,9 +104,10 @@ namespace Bill.UI.Settings
             //test si count de titreby view est sup à l'index courant trigger sinon erreur depuis scroll par code 
             if (_titleByView.ContainsKey(carouselEvent.CurrentPosition))
                 Title = _titleByView[carouselEvent.CurrentPosition];
-            // This indexer is not guarded like the title lookup above it, so a position outside
-            // the items throws.
-            if (_carouselItems[carouselEvent.CurrentPosition].GetType() == typeof(CouponsOnBoarding))
+            // This indexer is guarded like the title lookup above it, so a position outside
+            // the items is ignored.
+            if (carouselEvent.CurrentPosition >= 0 && carouselEvent.CurrentPosition < _carouselItems.Count
+                && _carouselItems[carouselEvent.CurrentPosition].GetType() == typeof(CouponsOnBoarding))
                 ((CouponsOnBoarding)_carouselItems[carouselEvent.CurrentPosition]).AnimateTutoForCaroussel();
 
         }
