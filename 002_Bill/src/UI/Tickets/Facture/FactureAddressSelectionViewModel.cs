@@ -88,13 +88,12 @@ namespace Bill.UI.Tickets.Facture
         {
             NavigationService.PushModal(new FactureAddressFormViewModel()
             {
-                ClientInfo = FactureAddress.Infos,
+                // The form edits a copy of the infos in place; the result goes into a new address
+                // object so the logged-in account's infos stay as they are.
+                ClientInfo = FactureAddress.Infos.Clone(),
                 AdressUpdated = (ClientInfo clientInfo) =>
                 {
-                    // The form result replaces the Infos object in place, so the FactureAddress
-                    // reference is unchanged and its setter would not raise a change; notify and
-                    // re-evaluate the command by hand.
-                    FactureAddress.Infos = clientInfo;
+                    FactureAddress = new ReferentialClient { Infos = clientInfo };
                     OnPropertyChanged(nameof(FactureAddress));
                     RequestFactureCommand.ChangeCanExecute();
                 }
