@@ -269,6 +269,8 @@ namespace Bill.UI.Tickets
                     dic.Add(i, concepts[i]);
 
                 FiltersByConcept = dic;
+                if (!dic.ContainsKey(SelectedFilterByConcept))
+                    SelectedFilterByConcept = 0;
                 SelectedImage = GetSelectedConcept().TicketUrlConcept;
                 SelectedFilterConceptChanged();
             }
