@@ -45,11 +45,9 @@ namespace Bill.UI.Tickets
                     Filter = TicketSearchPayload.FilterType.Top5
                 };
                 var response = await DependencyService.Get<CRCCacheService>().FetchAsync<ListTicketResponse>(ServiceDescriptor.GET_TICKETS, ViewModelCancellationToken, ticketRequest);
-                // The empty view applies only once a list has been set and is empty. While
-                // TicketList is still null, this check is skipped.
-                if (TicketList != null && !TicketList.Any ())
+                // The empty view is shown whenever the response fails or holds no tickets.
                 {
-                    if (!response.IsSuccessful || !response.ListTicket.Any())
+                    if (!response.IsSuccessful || response.ListTicket?.Any() != true)
                     {
                         // ShowEmptyMode must be assigned before loading, because invoking a null
                         // delegate throws.
