@@ -120,7 +120,7 @@ namespace Bill.UI.Tickets
             var response = await cacheService.FetchAsync<ListTicketResponse>(ServiceDescriptor.GET_TICKETS, ViewModelCancellationToken, payload, ignoreSSL: false);
 
             // On failure or an empty result, TicketList stays null and no cells are shown.
-            if (!response.IsSuccessful || !response.ListTicket.Any())
+            if (!response.IsSuccessful || response.ListTicket == null || !response.ListTicket.Any())
             {
                 IsLoading = false;
                 return;
