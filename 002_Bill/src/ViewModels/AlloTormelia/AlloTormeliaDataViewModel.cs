@@ -37,7 +37,7 @@ namespace Bill.ViewModels.AlloTormelia
 
         #region Public Method
         /// <summary>
-        /// Offline, the page stops loading at once; otherwise the loader stays on until the web
+        /// Offline or without a URL, the page stops loading at once; otherwise the loader stays on until the web
         /// view calls PageLoadedCommand.
         /// </summary>
         public async override Task OnAppearingAsync()
@@ -53,13 +53,15 @@ namespace Bill.ViewModels.AlloTormelia
             }
             var cacheService = DependencyService.Get<CRCCacheService>();
             var keyvalue = await cacheService.FetchAsync<PreferenceKeyValueListResponse>(ServiceDescriptor.GET_PREFERENCES_KEYVALUE, ViewModelCancellationToken);
-            // Without a returned URL the previous Url is kept, yet the no-data state is still
-            // cleared.
+            // Without a returned URL the previous Url is kept; the no-data state is cleared
+            // only when a Url is available.
             if (keyvalue.IsSuccessful && keyvalue.AlloTormeliaURL != null)
             {
                 Url = keyvalue.AlloTormeliaURL;
             }
-            NoConnectionNoData = false;
+            NoConnectionNoData = Url == null;
+            if (Url == null)
+                IsLoading = false;
         }
         /// <summary>
         /// Bound to the web view's load-finished event; it is what ends the loading state.
