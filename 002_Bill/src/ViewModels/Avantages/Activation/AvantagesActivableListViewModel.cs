@@ -263,6 +263,7 @@ namespace Bill.ViewModels.Avantages.Activation
         
         protected List<AvantageActivableItemViewModel> FilterAvantageNonPersoList(List<AvantageActivableItemViewModel> avantagesNonPersoList)
         {
+            _avantagesNonPersoReserve?.Clear();
             if (!_allMyAvantageIsVisible && avantagesNonPersoList.Count > AvantageNonPersoToDisplayCount)
             {
                 _avantagesNonPersoReserve = new Queue<AvantageActivableItemViewModel>();
@@ -380,7 +381,7 @@ namespace Bill.ViewModels.Avantages.Activation
                     // Restoring an item into the general group can push it past the four visible
                     // slots; the last item then goes back into the reserve so the visible count
                     // stays at four. Dequeue and Enqueue do not preserve the original order.
-                    if (avantageGroup.Count > AvantageNonPersoToDisplayCount)
+                    if (!_allMyAvantageIsVisible && avantageGroup.Count > AvantageNonPersoToDisplayCount)
                     {
                         var item2 = avantageGroup.Last();
                         avantageGroup.Remove(item2);
