@@ -110,6 +110,15 @@ namespace Bill.ViewModels.CarteCadeau
                 return false;
             }
             CarteCadeauListResponse carteCadeauListResponse = await DependencyService.Get<CRCCacheService>().FetchAsync<CarteCadeauListResponse>(ServiceDescriptor.GET_CARTE_CADEAU, ViewModelCancellationToken);
+            if (carteCadeauListResponse == null || !carteCadeauListResponse.IsSuccessful)
+            {
+                base.IsLoading = false;
+                base.IsLoaded = true;
+                // A fetch cancelled because the screen was left shows no error.
+                if (!ViewModelCancellationToken.IsCancellationRequested)
+                    Messenger.Default.Send(new DisplayStatusMessage(DisplayStatusMessage.GeneralMessage.ERROR, DisplayStatusMessage.Severity.WARNING));
+                return false;
+            }
             // A null card list is treated as empty, so the empty-state flag below stays correct.
             List<CarteCadeauItemViewModel> listToDisplay = carteCadeauListResponse.CarteCadeauList?.Select((CarteCadeauItemResponse carteCadeauItemResponse) => new CarteCadeauItemViewModel(carteCadeauItemResponse, DeleteCarteCadeauCommand, ShowCarteCadeauFullscreenCommand)).ToList() ?? new List<CarteCadeauItemViewModel>();
             CarteCadeauItems.ReplaceRange(listToDisplay);
