@@ -87,13 +87,15 @@ namespace Bill.ViewModels.Compte.PersonalData
 
         public void RollbackValue()
         {
-            // The selector path is taken only when the current code exists in SelectorItems, and
-            // the restored code must also be a key there, or the lookup throws. A null
-            // SelectorItems with a non-null code also throws.
+            // The selector path is taken only when the current code exists in SelectorItems; a
+            // restored code that is null or not a key there is shown as its raw value. A null
+            // SelectorItems with a non-null code throws.
             if (SelectorCode != null && SelectorItems.ContainsKey(SelectorCode))
             {
                 SelectorCode = _rollbackValue;
-                ReadingModeValue = SelectorItems[SelectorCode];
+                ReadingModeValue = SelectorCode != null && SelectorItems.TryGetValue(SelectorCode, out var selectorText)
+                    ? selectorText
+                    : _rollbackValue;
             }
             else
             {
