@@ -64,8 +64,8 @@ namespace Bill.ViewModels.Compte.PersonalData
         };
 
         /// <summary>
-        /// The indexer in GenerateAccountPersonnalDataItemViewModels throws KeyNotFoundException
-        /// for a gender code not listed here, or for a null code.
+        /// GenerateAccountPersonnalDataItemViewModels shows no value for a gender code not listed
+        /// here, or for a null code.
         /// </summary>
         public static Dictionary<object, string> Genders { get; set; } = new Dictionary<object, string>()
         {
@@ -192,7 +192,7 @@ namespace Bill.ViewModels.Compte.PersonalData
                            // GenerateModifyAccountPersonalDataPayload; renaming a resource changes
                            // which item is matched.
                            Title = TextResources.Compte_ModificationInfosPersonnelles_Civilite,
-                           ReadingModeValue = Genders[accountPersonalDataResponse.GenderCode],
+                           ReadingModeValue = Genders.GetValueOrDefault(accountPersonalDataResponse.GenderCode ?? string.Empty),
                            IsMandatory = true,
                            IsEditable = true,
                            IsTextField = false,
