@@ -81,8 +81,8 @@ namespace Bill.ViewModels.CreationFid
 
         public GeopostalInputViewModel() : base(StatisticsInfo.Modules.CreationFid)
         {
-            // Throttle emits on a timer thread, so UpdateList and the property updates it triggers
-            // do not run on the UI thread.
+            // Throttle emits on a timer thread, so UpdateList does not run on the UI thread; the
+            // property updates it triggers are marshalled there.
             _subscription = _searchSubject.Throttle(TimeSpan.FromMilliseconds(250))
                 .Subscribe(UpdateList);
         }
@@ -95,13 +95,14 @@ namespace Bill.ViewModels.CreationFid
                 InputToGeoPointListAsync(input).FireAndForget();
             }else
             {
-                GeoPostalPoints = new List<GeoPostalPoint>()
+                var noResultPoints = new List<GeoPostalPoint>()
                 {
                     new GeoPostalPoint
                     {
                         Label = TextResources.CreationFid_GeoPostal_PasDeResultat
                     }
-                };   
+                };
+                ThreadHelper.InvokeOnUIThread(() => { GeoPostalPoints = noResultPoints; });
             }
         }
 
@@ -121,17 +122,19 @@ namespace Bill.ViewModels.CreationFid
                 
                 if (!response.Features.Any())
                 {
-                    GeoPostalPoints = new List<GeoPostalPoint>
+                    var noResultPoints = new List<GeoPostalPoint>
                     {
                         new GeoPostalPoint
                         {
                             Label = TextResources.CreationFid_GeoPostal_PasDeResultat
                         }
                     };
+                    ThreadHelper.InvokeOnUIThread(() => { GeoPostalPoints = noResultPoints; });
                     return;
                 }   
 
-                GeoPostalPoints = response.Features.Select(point => point.Properties).ToList();
+                var points = response.Features.Select(point => point.Properties).ToList();
+                ThreadHelper.InvokeOnUIThread(() => { GeoPostalPoints = points; });
             }
             finally
             {
