@@ -67,7 +67,7 @@ namespace Bill.ViewModels.FileAttente
             // at 10:00:00 with 30 seconds gives 10:00:30; tickets without a done date keep a null
             // limit.
             currentData.TicketsFilesAttente
-                .ForEach(ticket => ticket.TempoDate = ticket.DoneDate?.AddSeconds(Convert.ToDouble(ticketsInfo.TempoTicketAppeleSeconds)));
+                ?.ForEach(ticket => ticket.TempoDate = ticket.DoneDate?.AddSeconds(Convert.ToDouble(ticketsInfo.TempoTicketAppeleSeconds)));
 
             if (currentData.RefreshTimingSeconds != null)
             {
@@ -158,6 +158,11 @@ namespace Bill.ViewModels.FileAttente
         
         private void RefreshDataFromBackBackground( object sender, EventArgs e)
         {
+            if (!_isTimerActive)
+            {
+                StartRefreshingTimer();
+            }
+
             // Callbacks are started without waiting, so they may run at the same time.
             _listeners.ForEach(listener =>
             {
