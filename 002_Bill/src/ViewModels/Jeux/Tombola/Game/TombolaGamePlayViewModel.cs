@@ -253,10 +253,10 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
         {
             IsGameEnded = gameEnded;
 
-            // An empty prize list yields null and the next statement throws.
+            // An empty prize list yields null, which leaves no first prize and no picture.
             var firstPrize = TombolaGame.Prizes.FirstOrDefault();
 
-            FirstPrize = new PrizeItemViewModel(
+            FirstPrize = firstPrize == null ? null : new PrizeItemViewModel(
                     firstPrize.Name,
                     firstPrize.Quantity,
                     firstPrize.PriceValue,
@@ -271,7 +271,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Game
                     firstPrize.TypeRetrait,
                     firstPrize.WinningNumbers);
 
-            PictureUrl = firstPrize.PictureUrl;
+            PictureUrl = firstPrize?.PictureUrl;
 
             if (gameEnded)
             {
