@@ -109,8 +109,8 @@ namespace Bill.ViewModels.Jeux.Tombola.Result
                 }
 
                 // For any other withdrawal type the multiple and single texts are chosen the
-                // opposite way from type 1.
-                if (!PrizesToDisplay[PrizeIndex].IsMultipleWin)
+                // same way as type 1.
+                if (PrizesToDisplay[PrizeIndex].IsMultipleWin)
                 {
                     return string.Format(
                             TextResources.Tombola_Reveal_MultipleGagne,
@@ -197,9 +197,14 @@ namespace Bill.ViewModels.Jeux.Tombola.Result
             // The id is compared as a string against each game's Id.ToString().
             var tombolaId = Parameters?.FirstOrDefault(parameter => parameter.Key == TombolaGameIdKey)?.Value;
 
-            // FromTombolaGame receives null when no game matches the id.
-            var currentGame = TombolaGameItemViewModel.FromTombolaGame(
-                getResult.Jeux.FirstOrDefault(tombolaGame => tombolaGame.Id.ToString() == tombolaId));
+            // The page stays empty when no game matches the id.
+            var matchingGame = getResult.Jeux.FirstOrDefault(tombolaGame => tombolaGame.Id.ToString() == tombolaId);
+            if (matchingGame == null)
+            {
+                return;
+            }
+
+            var currentGame = TombolaGameItemViewModel.FromTombolaGame(matchingGame);
 
             ThreadHelper.InvokeOnUIThread(() =>
                 {
