@@ -80,10 +80,13 @@ namespace Bill.ViewModels.Magasin.Concept
                         return;
                     }
 
-                    // When no shop matches the id, FirstOrDefault gives null and the constructor
-                    // receives it.
-                    Concept = new ConceptItemViewModel(
-                        monMagasinResponse.Concepts.FirstOrDefault(concept => concept.Id == idParameter.Value));
+                    // When no shop matches the id, FirstOrDefault gives null and nothing is
+                    // loaded.
+                    var matchingConcept = monMagasinResponse.Concepts.FirstOrDefault(concept => concept.Id == idParameter.Value);
+                    if (matchingConcept != null)
+                    {
+                        Concept = new ConceptItemViewModel(matchingConcept);
+                    }
                 }
 
                 IsLoaded = true;
