@@ -98,7 +98,11 @@ namespace Bill.ViewModels.Magasin
                         return;
                     }
 
-                    Concept = new ConceptItemViewModel(referentialMagasin.Concepts.FirstOrDefault(concept => concept.Id == idParameter.Value));
+                    var foundConcept = referentialMagasin.Concepts.FirstOrDefault(concept => concept.Id == idParameter.Value);
+                    if (foundConcept != null)
+                    {
+                        Concept = new ConceptItemViewModel(foundConcept);
+                    }
                 }
 
                 IsLoaded = true;
