@@ -164,7 +164,7 @@ namespace Bill.ViewModels.Magasin
             {
                 // Choosing the store that is already current only returns to the root page, with
                 // no update request.
-                if (AppContext.Context.CurrentMagasin.Id == SelectedPinMagasin.Id)
+                if (AppContext.Context.CurrentMagasin?.Id == SelectedPinMagasin.Id)
                 {
                     NavigationService.PopToRoot();
                     return;
