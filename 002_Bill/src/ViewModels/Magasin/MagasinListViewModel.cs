@@ -67,7 +67,7 @@ namespace Bill.ViewModels.Magasin
                 var magasins = response.MagasinList.Select(magasinItem => new MagasinSearchItemViewModel(magasinItem)).ToList();
 
                 // The current store is left out of every list, including the nearby group.
-                if (!string.IsNullOrEmpty(AppContext.Context.CurrentMagasin.Id))
+                if (!string.IsNullOrEmpty(AppContext.Context.CurrentMagasin?.Id))
                     magasins = magasins.Where(s => s.Id != AppContext.Context.CurrentMagasin.Id).ToList();
 
                 var groupedMagasins = new List<IGrouping<string, MagasinSearchItemViewModel>>();
