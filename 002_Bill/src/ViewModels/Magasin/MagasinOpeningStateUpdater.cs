@@ -90,7 +90,8 @@ namespace Bill.ViewModels.Magasin
                 status = TextResources.Home_Horaire_Ouvert;
                 horaireMessage = string.Format(TextResources.Home_Horaire_OuvertJusqua, horaire.HoraireFinAprem.Value.Hours.ToString("00"), horaire.HoraireFinAprem.Value.Minutes.ToString("00"));
             }
-            else if (!horaire.HoraireFinMatin.HasValue && !horaire.HoraireDebutMatin.HasValue && horaire.HoraireDebutAprem.HasValue && horaire.HoraireDebutAprem.Value.TotalMinutes < DateTime.Now.TimeOfDay.TotalMinutes)
+            else if (!horaire.HoraireFinMatin.HasValue && !horaire.HoraireDebutMatin.HasValue && horaire.HoraireDebutAprem.HasValue && horaire.HoraireDebutAprem.Value.TotalMinutes < DateTime.Now.TimeOfDay.TotalMinutes
+                && horaire.HoraireFinAprem.HasValue && horaire.HoraireFinAprem.Value.TotalMinutes > DateTime.Now.TimeOfDay.TotalMinutes)
             {
                 open = true;
                 status = TextResources.Home_Horaire_Ouvert;
