@@ -160,14 +160,19 @@ namespace Bill.ViewModels.Magasin
 
             // forceUpdate true makes the cache service fetch again instead of returning cached
             // data.
-            await LoadAsync(true);
-
-            UpdateHeader();
-
-            ThreadHelper.InvokeOnUIThread(() =>
+            try
             {
-                IsRefreshing = false;
-            });
+                await LoadAsync(true);
+            }
+            finally
+            {
+                UpdateHeader();
+
+                ThreadHelper.InvokeOnUIThread(() =>
+                {
+                    IsRefreshing = false;
+                });
+            }
         }
 
         public override void OnAppearing()
