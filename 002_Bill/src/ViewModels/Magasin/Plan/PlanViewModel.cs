@@ -111,6 +111,9 @@ namespace Bill.ViewModels.Magasin.Plan
                     .Get<PlanResponse>(ServiceDescriptor.PLAN_MAGASIN, ViewModelCancellationToken, true);
             }
 
+            if (planData == null)
+                return false;
+
             // Stops only when the fetch failed and matches the last response. A failed response
             // that differs still goes on and replaces the stored one.
             if (!planData.IsSuccessful && planData.IsEqualWith(_oldPlanData))
