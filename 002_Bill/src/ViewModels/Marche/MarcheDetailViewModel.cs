@@ -127,7 +127,7 @@ namespace Bill.ViewModels.Marche
                 // product order within each offer.
                 var productResponseList = new ObservableCollection<MarcheProductItemViewModel>();
 
-                foreach (var offer in response.OfferList)
+                foreach (var offer in response.OfferList.Where(offer => offer.ProductList != null))
                 {
                     foreach (var produit in offer.ProductList)
                     {
