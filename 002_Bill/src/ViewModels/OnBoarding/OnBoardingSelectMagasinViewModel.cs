@@ -192,7 +192,7 @@ namespace Bill.ViewModels.OnBoarding
                             // The five nearest stores are copied into new items with
                             // DisplayDistance set, so the distance shows only in this group and
                             // not on the same stores in their department groups.
-                            foreach (var magasin in _magasinsList.OrderBy(l => l.DistanceFromPosition(_userPosition.Latitude, _userPosition.Longitude)).Take(5).ToList())
+                            foreach (var magasin in filterProduct.OrderBy(l => l.DistanceFromPosition(_userPosition.Latitude, _userPosition.Longitude)).Take(5).ToList())
                             {
                                 aroundList.Add(new MagasinSearchItemViewModel
                                 {
