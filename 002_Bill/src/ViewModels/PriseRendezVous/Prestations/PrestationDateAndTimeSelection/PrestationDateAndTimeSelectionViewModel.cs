@@ -39,9 +39,9 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelec
             private set
             {
                 SetDataBoundProperty(ref _prestationDateSelectorList, value);
-                // Reads the list at the current index without changing it; the list must hold at
-                // least that many entries or this throws.
-                SelectedDateChoice = PrestationDateChoiceList[_dateSelectorIndex];
+                // Reads the list at the current index without changing it; an index past the end
+                // of the list gives no selected date.
+                SelectedDateChoice = PrestationDateChoiceList.ElementAtOrDefault(_dateSelectorIndex);
             }
         }
 
@@ -56,7 +56,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelec
                 if (SetDataBoundProperty(ref _dateSelectorIndex, value))
                 {
                     UnselectAllTimeChoices();
-                    SelectedDateChoice = PrestationDateChoiceList[_dateSelectorIndex];
+                    SelectedDateChoice = PrestationDateChoiceList.ElementAtOrDefault(_dateSelectorIndex);
                 }
             }
         }
