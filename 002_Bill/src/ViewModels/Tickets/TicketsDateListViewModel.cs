@@ -93,7 +93,7 @@ namespace Bill.ViewModels.Tickets
 
                 _oldTicketList = response.ListTicket;
 
-                if (!_oldTicketList.Any())
+                if (_oldTicketList == null || !_oldTicketList.Any())
                 {
                     ShowEmptyMode();
                     return false;
