@@ -67,9 +67,8 @@ namespace Bill.ViewModels.Tickets
             };
             var response = await DependencyService.Get<CRCCacheService>().FetchAsync<ListTicketResponse>(ServiceDescriptor.GET_TICKETS, ViewModelCancellationToken, ticketSearch, true);
 
-            // A null ListTicket makes this comparison null, not false, so it skips the empty
-            // branch and reaches the equality check.
-            if (response.ListTicket?.Any() == false)
+            // A null ListTicket is treated the same as an empty one and takes the empty branch.
+            if (response.ListTicket?.Any() != true)
             {
                 TicketGarantieList.Clear();
                 // Clearing the snapshot ensures the next non-empty response is never treated as
@@ -96,6 +95,7 @@ namespace Bill.ViewModels.Tickets
             // ReplaceRange swaps the whole content in one change instead of adding items one at a
             // time.
             TicketGarantieList.ReplaceRange(ticketGarantieList);
+            HasNoData = false;
             IsLoaded = true;
             IsLoading = false;
             return true;
