@@ -77,7 +77,7 @@ namespace Bill.Views.Compte.Login
                 {
                     // Hide the form only after both slides finish, so it leaves the layout once it
                     // is already off screen.
-                    CredentialsPart.IsVisible = false;
+                    Device.BeginInvokeOnMainThread(() => CredentialsPart.IsVisible = false);
                 });
             }
         }
