@@ -133,7 +133,8 @@ namespace Bill.Views.InfoProduit
                                     // loading succeeded. An empty or null URL hides the
                                     // prospectus.
                                     return t.Result == true;
-                                }
+                                },
+                                TaskScheduler.FromCurrentSynchronizationContext()
                             )
                            .ContinueWith(
                                 t => ProductProspectusView.IsVisible = t.Result == true,
