@@ -14,8 +14,8 @@ namespace Bill.Views.Magasin.Plan
         #region PrivateFields
 
         /// <summary>
-        /// Starts as null until the first step change, so the first transition passes null as the
-        /// image to fade out.
+        /// Starts as ImageStep1, the only image not at opacity 0, so the first transition fades it
+        /// out.
         /// </summary>
         private View _currentImage;
         private ViewModels.Magasin.Plan.PlanViewModel _viewModel;
@@ -27,6 +27,18 @@ namespace Bill.Views.Magasin.Plan
         public PlanView() : base(false, false)
         {
             InitializeComponent();
+            _currentImage = ImageStep1;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            if (_viewModel != null)
+            {
+                _viewModel.PropertyChanged -= ViewModelPropertyChanged;
+                _viewModel.PropertyChanged += ViewModelPropertyChanged;
+            }
         }
 
         protected override void OnDisappearing()
