@@ -76,6 +76,7 @@ namespace Bill.Views.NavigationTutorial
 
         protected override void OnPropertyChanged([CallerMemberName] string propertyName = null)
         {
+            base.OnPropertyChanged(propertyName);
             if (propertyName == nameof(Height) && Height > 0)
             {
                 // Runs on every change of Height to a positive value, so a relayout restarts the
