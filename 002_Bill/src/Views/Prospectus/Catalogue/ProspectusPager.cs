@@ -324,19 +324,26 @@ namespace Bill.Views.Prospectus.Catalogue
 		#region Load images
 		private void LoadCurrentProspectusPages()
 		{
-			_pagesViews.ToList().ForEach(image => image.Opacity = 1);
+			var views = _pagesViews.ToList();
+			ThreadHelper.InvokeOnUIThread(() => views.ForEach(image => image.Opacity = 1), false);
 
 			Task.Run(() => LoadProspectusPageAsync(_order[1], CurrentPageIndex, isCurrentPage: true));
 
 			if (CurrentPageIndex > 0)
 				Task.Run(() => LoadProspectusPageAsync(_order[0], CurrentPageIndex - 1, isCurrentPage: false));
 			else
-				_pagesViews[_order[0]].Opacity = 0;
+			{
+				var previousView = _pagesViews[_order[0]];
+				ThreadHelper.InvokeOnUIThread(() => previousView.Opacity = 0, false);
+			}
 
 			if (CurrentPageIndex < Prospectus.Pages.Length - 1)
 				Task.Run(() => LoadProspectusPageAsync(_order[2], CurrentPageIndex + 1, isCurrentPage: false));
 			else
-				_pagesViews[_order[2]].Opacity = 0;
+			{
+				var nextView = _pagesViews[_order[2]];
+				ThreadHelper.InvokeOnUIThread(() => nextView.Opacity = 0, false);
+			}
 
 			// Pages ten ahead are queued at low priority. The check uses <= Length, so at
 			// CurrentPageIndex 5 with 15 pages, index 15 is requested, which is one past the last
