@@ -36,6 +36,19 @@ namespace Bill.Views.Scan
 
             // The scanner is released whenever the page stops showing.
             ScanView.Dispose();
+            _initialized = false;
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            if (!(Height > 0) || _initialized)
+                return;
+
+            ScanView.InitializeScanView();
+
+            _initialized = true;
         }
     }
 }
