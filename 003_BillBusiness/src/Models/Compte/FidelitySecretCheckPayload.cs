@@ -21,7 +21,7 @@ namespace Bill.Business.Models.Compte
         {
             _fidelityCardPassword = fidelityCardPassword;
             FidelityCardNumber = fidelityCardNumber;
-            _dateGenerated = DateTime.Now;
+            _dateGenerated = DateTime.UtcNow;
             // Date and the hashed timestamp come from one instant, so they agree to the
             // millisecond.
             DateFormated = _dateGenerated.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
