@@ -75,7 +75,7 @@ namespace Bill.Business.Models.Jeux
         {
             get
             {
-                if(CardList.Any())
+                if(CardList != null && CardList.Any())
                     return CardList.First().ProviderImageUrl;
 
                 return string.Empty;
