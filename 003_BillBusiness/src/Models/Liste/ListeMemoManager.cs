@@ -189,8 +189,8 @@ namespace Bill.Business.Models.Liste
         // récupère les infos nécessaires à la communication avec l'API (baseUrl + token)
         private async Task ResetTokenAsync(bool continueWithSync = true)
         {
-            // Stops overlapping fetches. A call made while a fetch is running does nothing, not
-            // even a sync.
+            // Stops overlapping fetches. A call made while a fetch or the sync it starts is
+            // running does nothing, not even a sync, so that sync is tried only once.
             if (_resetTokenInProgress == false)
             {
                 _resetTokenInProgress = true;
@@ -208,7 +208,15 @@ namespace Bill.Business.Models.Liste
                     if (continueWithSync)
                         if (_tokenInfo?.BaseUrl != null && _tokenInfo.Token != null)
                         {
-                            await ProcessSynchronizationAsync();
+                            _resetTokenInProgress = true;
+                            try
+                            {
+                                await ProcessSynchronizationAsync();
+                            }
+                            finally
+                            {
+                                _resetTokenInProgress = false;
+                            }
                         }
                 }
             }
@@ -631,7 +639,7 @@ namespace Bill.Business.Models.Liste
                     await ResetTokenAsync();
                 }
                 
-                if (status == SynchronizationStatus.ID_OBJ_MEMO_INVALID)
+                if (status == SynchronizationStatus.ID_OBJ_MEMO_INVALID && !needToRenewIdObjMemo)
                 {
                     // The service rejected the memo id. The sync is retried once with the id,
                     // external id and date cleared, so a new memo is created.
