@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace Bill.Business.Models.PriseRendezVous.PrestationDateAndTime
@@ -29,9 +30,9 @@ namespace Bill.Business.Models.PriseRendezVous.PrestationDateAndTime
 	    {
 	        IdConcept = idConcept;
 	        IdPrestation = idPrestation;
-	        // With the current culture, the "/" is culture-sensitive, so the separator can differ
-	        // from "/" on some locales.
-	        StartDate = startDate.ToString("yyyy/MM/dd");
+	        // The "/" is culture-sensitive, so the invariant culture keeps the separator as "/"
+	        // on all locales.
+	        StartDate = startDate.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture);
 	        IsStrictFirstDateRequired = isStrictFirstDateRequired;
         }
     }
