@@ -156,8 +156,8 @@ namespace Bill.Business.Services
             // once; the fetched list comes later through the callback.
             var notificationsFromCache = await CacheService.Current.GetDataIfExistAsync<List<BatchInboxNotification>>("InboxNotificationsKey");
 
-            // Stored before a fetch is started so OnInboxNotificationsFetched finds the callback
-            // to invoke.
+            // Stored for the handlers that read the field; the fetches started below carry this
+            // callback themselves.
             _onInboxNotificationsRetrievedSubsequently = onInboxNotificationsRetrievedSubsequently;
 
             if (ConfigurationSettings.CurrentConfig == "MOCK")
@@ -170,16 +170,16 @@ namespace Bill.Business.Services
                 }
                 else
                 {
-                    BatchInboxNotificationsMock.FetchInboxNotifications(OnInboxNotificationsFetchedWithConsumption);
+                    BatchInboxNotificationsMock.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, true, onInboxNotificationsRetrievedSubsequently));
                 }
             }
             else if (consumeNotifications)
             {
-                _batchService.FetchInboxNotifications(OnInboxNotificationsFetchedWithConsumption);
+                _batchService.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, true, onInboxNotificationsRetrievedSubsequently));
             }
             else
             {
-                _batchService.FetchInboxNotifications(OnInboxNotificationsFetchedWithoutConsumption);
+                _batchService.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, false, onInboxNotificationsRetrievedSubsequently));
             }
 
             // With no cache entry yet, an empty list is returned and the notifications arrive only
@@ -276,11 +276,12 @@ namespace Bill.Business.Services
             => OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications: false);
 
         void OnInboxNotificationsFetched(List<BatchInboxNotification> fetchedNotifications, bool consumeNotifications)
+            => OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications, _onInboxNotificationsRetrievedSubsequently);
+
+        void OnInboxNotificationsFetched(List<BatchInboxNotification> fetchedNotifications, bool consumeNotifications, Action<List<BatchInboxNotification>> onInboxNotificationsRetrieved)
         {
             // Runs off the calling thread because cache access is awaited here; the result is
-            // handed back to the UI thread through the callback stored by the latest
-            // GetInboxNotificationsAsync call, so a later call replaces the target of an earlier
-            // fetch still in flight.
+            // handed back to the UI thread through the callback given for this fetch.
             Task.Run(async () =>
             {
                 var notificationsFromCache = await CacheService.Current.GetDataIfExistAsync<List<BatchInboxNotification>>("InboxNotificationsKey");
@@ -308,7 +309,7 @@ namespace Bill.Business.Services
                 fetchedNotifications = FilterNotificationForUICase(fetchedNotifications);
 
                 ThreadHelper.InvokeOnUIThread(() =>
-                    _onInboxNotificationsRetrievedSubsequently(fetchedNotifications)
+                    onInboxNotificationsRetrieved(fetchedNotifications)
                 );
             });
         }
