@@ -199,6 +199,7 @@ namespace Bill.Business.Services
         /// </param>
         public async Task ClearCacheAsync(List<(string, Type)> listExceptions = null, bool clearAll = true, bool clearCurrentMagasin = false)
         {
+            var semaphoreAcquired = false;
             try
             {
                 // Order matters: Preferences.Clear erases every key, so kept values must be read
@@ -242,6 +243,7 @@ namespace Bill.Business.Services
 
                 // Delete files
                 await _writeAccessSemaphore.WaitAsync();
+                semaphoreAcquired = true;
 
                 // Only top-level files are scanned, and files with an extension are never deleted
                 // here. A file named like a kept key survives whatever Type is listed for it.
@@ -300,7 +302,8 @@ namespace Bill.Business.Services
             }
             finally
             {
-                _writeAccessSemaphore.Release();
+                if (semaphoreAcquired)
+                    _writeAccessSemaphore.Release();
             }
         }
 
