@@ -257,9 +257,9 @@ namespace Bill.Business.Services.Http
 
                     if (!await BrareRioVerifyResponseAsync(response))
                     {
-                        // The retry passes no payload, so custom query parameters from the first
-                        // call are dropped on the replay.
-                        return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken);
+                        // The retry passes the same payload, so custom query parameters from the
+                        // first call are kept on the replay.
+                        return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken, payload);
                     }
 
                     content = await response.Content.ReadAsStringAsync();
@@ -348,9 +348,12 @@ namespace Bill.Business.Services.Http
             foreach (PropertyInfo prop in customPayload.GetType().GetProperties())
             {
                 string propName = prop.GetCustomAttribute<JsonPropertyAttribute>()?.PropertyName ?? prop.Name;
-                // A property whose value is null makes ToString throw a NullReferenceException.
-                // The outer catch turns that into a technical error.
-                queryParams[propName] = prop.GetValue(customPayload, null).ToString();
+                // A property whose value is null is left out of the query string.
+                object propValue = prop.GetValue(customPayload, null);
+                if (propValue != null)
+                {
+                    queryParams[propName] = propValue.ToString();
+                }
             }
 
             uur.Query = queryParams.ToString();
