@@ -73,15 +73,17 @@ namespace Bill.Business.Services.Statistics
             {
                 var statesFromCache = await CacheService.Current.GetDataIfExistAsync<List<StatisticStateInfo>>(StatisticsStateKey);
 
-                _statisticsStates = new BlockingCollection<StatisticStateInfo>();
+                var loadedStates = new BlockingCollection<StatisticStateInfo>();
 
                 if (statesFromCache != null)
                 {
                     foreach (var stateItem in statesFromCache)
                     {
-                        _statisticsStates.Add(stateItem);
+                        loadedStates.Add(stateItem);
                     }
                 }
+
+                Interlocked.CompareExchange(ref _statisticsStates, loadedStates, null);
             }
 
             _initialized = true;
@@ -187,11 +189,10 @@ namespace Bill.Business.Services.Statistics
 
                     var result = await Xamarin.Forms.DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.ADD_STATS, payload, null, false, true, _cancellationTokenSource.Token, false);
 
-                    // On success every state is marked sent, including records added after this
-                    // batch was taken.
+                    // On success only the states in this batch are marked sent.
                     if (result is { IsSuccessful: true })
                     {
-                        foreach (var statisticsState in _statisticsStates)
+                        foreach (var statisticsState in statisticsToSend)
                         {
                             statisticsState.Sent = true;
                         }
