@@ -20,8 +20,8 @@ namespace Bill.Droid.Renderer.ListViewWithDragAndDrop
     public class ListViewWithDragAndDropRenderer : ViewRenderer<Xamarin.Forms.ListView, DraggableListView>
     {
         /// <summary>
-        /// Static, so only the most recently created list gets swap notifications; a second live
-        /// instance takes over from the first.
+        /// Static, so it holds only the most recently created list; each adapter keeps its own
+        /// list for swap notifications.
         /// </summary>
         static Bill.Controls.ListViewWithDragAndDrop _current;
         public ListViewWithDragAndDropRenderer(Context context) : base(context)
@@ -41,6 +41,7 @@ namespace Bill.Droid.Renderer.ListViewWithDragAndDrop
             // changes to ItemsSource are not seen by this adapter.
             var items = Element.ItemsSource.Cast<MemoEntryViewModel>().ToList();
             var adapter = new DraggableListAdapter(Xamarin.Essentials.Platform.CurrentActivity, items);
+            adapter.Owner = e.NewElement as Bill.Controls.ListViewWithDragAndDrop;
 
             listView.Adapter = adapter;
             SetNativeControl(listView);
@@ -51,6 +52,8 @@ namespace Bill.Droid.Renderer.ListViewWithDragAndDrop
             private readonly Android.App.Activity _context;
 
             public List<MemoEntryViewModel> Items { get; set; }
+
+            public Bill.Controls.ListViewWithDragAndDrop Owner { get; set; }
 
             /// <summary>
             /// The index of the row being dragged; int.MinValue means no row is being dragged.
@@ -112,7 +115,7 @@ namespace Bill.Droid.Renderer.ListViewWithDragAndDrop
                 Items[indexTwo] = tmp;
                 mMobileCellPosition = indexTwo;
                 NotifyDataSetChanged();
-                _current.InvokeListChanged(Items);
+                Owner?.InvokeListChanged(Items);
             }
 
             /// <summary>
