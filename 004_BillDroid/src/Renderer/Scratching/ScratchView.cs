@@ -102,7 +102,7 @@ namespace Bill.Droid.Renderer.Scratching
                 middleXPosition = _drawCanvas.Width / 2;
                 var middleYPosition = _drawCanvas.Height / 2 + 35.DpToPixels();
 
-                // Both image downloads run synchronously while the view is being laid out. An
+                // Both images are downloaded in the background and drawn when they arrive. An
                 // empty URL skips that image.
                 if(!string.IsNullOrEmpty(_scratchControl.ProductImageUrl))
                     GenerateImageFromUrl(_scratchControl.ProductImageUrl, middleXPosition, middleYPosition - 12.DpToPixels(), 70.DpToPixels());
@@ -127,13 +127,9 @@ namespace Bill.Droid.Renderer.Scratching
         /// given point. For example, a 200x100 source at height 70 has ratio 0.5, so the width is
         /// 140.
         /// </summary>
-        private void GenerateImageFromUrl(string imageUrl, int middleXPosition, int middleYPosition, int height)
+        private async void GenerateImageFromUrl(string imageUrl, int middleXPosition, int middleYPosition, int height)
         {
-            var bitmap = AsyncHelper.RunSync(async () =>
-            {
-                var bitmapResult = await GetBitmapFromURL(imageUrl);
-                return bitmapResult;
-            });
+            var bitmap = await GetBitmapFromURL(imageUrl);
 
             // A failed download yields null, and the image is simply left out.
             if (bitmap == null)
@@ -151,6 +147,7 @@ namespace Bill.Droid.Renderer.Scratching
                     var xpos = middleXPosition - bitmapResized.Width / 2;
                     var ypos = middleYPosition - bitmapResized.Height / 2;
                     _drawCanvas.DrawBitmap(bitmapResized, xpos, ypos, _canvasPaint);
+                    Invalidate();
                 }
 
                 bitmapResized.Dispose();
