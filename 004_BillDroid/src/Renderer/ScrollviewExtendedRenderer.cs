@@ -58,7 +58,7 @@ namespace Bill.Droid.Renderer
                 case MotionEventActions.Down:
                     _initialX = ev.GetX();
                     _initialY = ev.GetY();
-                    return false;
+                    return base.OnInterceptTouchEvent(ev);
                 case MotionEventActions.Move:
                     var touchSlop = _vc.ScaledTouchSlop;
                     var xDiff = ev.GetX();
@@ -79,10 +79,10 @@ namespace Bill.Droid.Renderer
 
                         return true;
                     }
-                    return false;
+                    return base.OnInterceptTouchEvent(ev);
 
                 default:
-                    return false;
+                    return base.OnInterceptTouchEvent(ev);
             }
         }
     }
