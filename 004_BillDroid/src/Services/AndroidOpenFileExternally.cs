@@ -56,6 +56,7 @@ namespace Bill.Droid.Services
                         byte[] buffer = System.IO.File.ReadAllBytes(filePath);
 
                         var filePathD=((Android.App.Activity)Xamarin.Essentials.Platform.CurrentActivity).GetExternalFilesDir(null).Path + Java.IO.File.Separator + Android.OS.Environment.DirectoryDownloads + "/reglement.pdf";
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(filePathD));
                         System.IO.File.WriteAllBytes(filePathD, buffer);
 
                         Java.IO.File file = new Java.IO.File(filePathD);
