@@ -40,9 +40,12 @@ public class AppLinkServiceImplementation : IAppLinkService
                     return;
                 }
 
-                // Building the intent cannot throw ActivityNotFoundException, so the catch below
-                // only runs for exceptions from the lines above it.
+                // Starting the market intent throws ActivityNotFoundException when no market app
+                // is installed; the catch below then falls back to the store URL.
                 intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("market://details?id=" + packageName));
+                intent.AddFlags(ActivityFlags.NewTask);
+                Xamarin.Essentials.Platform.CurrentActivity.StartActivity(intent);
+                return;
             }
             catch (ActivityNotFoundException)
             {
