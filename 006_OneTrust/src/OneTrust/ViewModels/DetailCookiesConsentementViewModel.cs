@@ -30,7 +30,7 @@ namespace OneTrust.ViewModels
 
             // Entries that are not JSON objects are skipped. A cookie with no Name or Description
             // keeps null for that field.
-            foreach (JToken firstPartyCookieToken in firstPartyCookies)
+            foreach (JToken firstPartyCookieToken in firstPartyCookies ?? new JArray())
             {
                 if (firstPartyCookieToken is JObject firstPartyCookieJson)
                 {
