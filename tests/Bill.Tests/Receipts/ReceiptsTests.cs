@@ -306,10 +306,10 @@ namespace Bill.Tests.Receipts
         static DateTime[] Offered(PrestationDateAndTimeSelectionViewModel slots) =>
             slots.PrestationDateChoiceList.SelectMany(day => day.TimeChoiceList ?? new System.Collections.Generic.List<PrestationTimeItemViewModel>()).Select(time => time.Time).ToArray();
 
-        /// <summary>Books the first free slot with the account's details and a vehicle: the confirmation.</summary>
+        /// <summary>Books the first slot of the last day with free slots (the stand-in refuses to cancel one less than 2 h ahead) with the account's details and a vehicle: the confirmation.</summary>
         static PriseRendezVousConfirmedViewModel Book(AppSession session, PrestationDateAndTimeSelectionViewModel slots, out DateTime slot)
         {
-            var day = slots.PrestationDateChoiceList.FindIndex(d => d.HasTimeAvailable);
+            var day = slots.PrestationDateChoiceList.FindLastIndex(d => d.HasTimeAvailable);
             Run(session, () => slots.DateSelectorIndex = day);
             var time = slots.PrestationDateChoiceList[day].TimeChoiceList.First();
             slot = time.Time;
