@@ -317,6 +317,10 @@ namespace Bill.Tests.Account
             session.TapAfter("Par e-mail");
             session.TapAfter("Par SMS");
             session.TapAfter("Offres personnalisées");
+            // A consent the data clears again shows an empty choice, given again.
+            var consents = session.ViewModel<PCEStepViewModel>();
+            Run(session, () => consents.IsOptinMailActive = null);
+            session.TapAfter("Par e-mail");
             session.Tap("Suivant");
             Assert.True(session.WaitUntil(() => session.ViewModel<PasswordStepViewModel>() != null));
             TypeAfter(session, "Code secret", "2468");

@@ -342,6 +342,8 @@ namespace Bill.Tests.Receipts
         {
             using var session = LoggedIn(_server);
             var slots = OpenSlots(session);
+            // A day selector given its index before its days (as a binding may) takes them.
+            Run(session, () => new Bill.Controls.ScrollableSelector.ScrollableSelectorControl { SelectedIndex = 1, ItemsSource = slots.PrestationDateSelectorList });
             var confirmed = Book(session, slots, out var slot);
             Assert.Contains("Vidange", confirmed.PrestationTitle);
             Assert.False(string.IsNullOrEmpty(confirmed.IcsString));
