@@ -65,11 +65,12 @@ namespace Bill.Business.Services
                 }
             }
 
-            // Removes 47 characters starting one before "JETON", so the token field is not sent in
-            // the report.
+            // Removes up to 47 characters starting one before "JETON", or at it when it starts the
+            // payload, so the token field is not sent in the report.
             if (payload is object && payload.Contains("JETON"))
             {
-                payload = payload.Remove(payload.IndexOf("JETON") - 1, 47);
+                var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
+                payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
             }
 
             var uriBuilder = new UriBuilder(url);
