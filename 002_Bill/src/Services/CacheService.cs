@@ -132,6 +132,7 @@ namespace Bill.Services
         /// </summary>
         public async Task ClearCacheAsync(List<(string key, Type exceptionType)> listExceptions = null, bool clearImageCache = true)
         {
+            var semaphoreAcquired = false;
             try
             {
                 var exceptionKeyValueString = new Dictionary<string, string>();
@@ -179,6 +180,7 @@ namespace Bill.Services
                 // The data files are deleted while holding the same lock as the JSON read, write
                 // and delete methods, so none of them can touch a file while it is removed.
                 await _writeAccessSemaphore.WaitAsync();
+                semaphoreAcquired = true;
                 // Only files without an extension are deleted. These are the names AddDataAsync
                 // writes to when given an extensionless url. A file whose name matches an
                 // exception key is kept.
@@ -226,7 +228,8 @@ namespace Bill.Services
             }
             finally
             {
-                _writeAccessSemaphore.Release();
+                if (semaphoreAcquired)
+                    _writeAccessSemaphore.Release();
             }
         }
 
