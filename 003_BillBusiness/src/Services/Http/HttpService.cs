@@ -284,7 +284,7 @@ namespace Bill.Business.Services.Http
                             // For an invalid token the retried response replaces the current one
                             // and still goes through the generic handling below. The other codes
                             // return at once and skip it.
-                            httpResponse = await HandleInvalidTokenResponseAsync<ResponseType>(request.Method, url, null, null, throwsOnServerException, silentErrorMode, cancellationToken);
+                            httpResponse = await HandleInvalidTokenResponseAsync<ResponseType>(request.Method, url, payload, null, throwsOnServerException, silentErrorMode, cancellationToken);
                             break;
 
                         case DESYNC_ACCOUNT_CODE:
@@ -992,7 +992,7 @@ namespace Bill.Business.Services.Http
 
             if (httpMethod == HttpMethod.Get)
             {
-                return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken);
+                return await Get<ResponseType>(url, throwsOnServerException, silentErrorMode, cancellationToken, payload);
             }
             else
             {
