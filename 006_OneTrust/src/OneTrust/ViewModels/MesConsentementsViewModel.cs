@@ -175,7 +175,7 @@ namespace OneTrust.ViewModels
 				return false;
 			}
 
-            if (_oneTrustClient.GetCategoryDataValue(category, "FirstPartyCookies", (JArray)null).Count == 0)
+            if ((_oneTrustClient.GetCategoryDataValue(category, "FirstPartyCookies", (JArray)null)?.Count ?? 0) == 0)
 			{
 				return false;
 			}
