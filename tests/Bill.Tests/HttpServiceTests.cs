@@ -107,6 +107,32 @@ namespace Bill.Tests
             Assert.Empty(_banners);
         }
 
+        [Fact]
+        public async Task Get_WithANullPayloadProperty_SendsTheOtherParameters()
+        {
+            var response = await _service.Get<GenericResponse>(CallUrl, payload: new { Page = 2, Filtre = (string)null });
+
+            Assert.True(response.IsSuccessful);
+            var request = Assert.Single(_backend.Requests);
+            Assert.Contains("Page=2", request.Uri.Query);
+            Assert.DoesNotContain("Filtre", request.Uri.Query);
+        }
+
+        [Fact]
+        public async Task Get_ReplayedAfterAChallenge_KeepsThePayload()
+        {
+            DependencyService.Register<IBrareRioService, ChallengeOnce>();
+            DependencyService.Register<BrareRioService, BrareRioService>();
+            DependencyService.Get<BrareRioService>().Initialize("key");
+
+            await _service.Get<GenericResponse>(CallUrl, payload: new { Page = 2 });
+
+            DependencyService.Register<IBrareRioService, NoChallenge>();
+            DependencyService.Register<BrareRioService, BrareRioService>();
+            Assert.Equal(2, _backend.Requests.Count);
+            Assert.All(_backend.Requests, request => Assert.Contains("Page=2", request.Uri.Query));
+        }
+
         /// <summary>
         /// Answers each path from its own queue of answers, in order; a path with none left gets
         /// an empty success.
@@ -163,6 +189,17 @@ namespace Bill.Tests
             public void Initialize(string brareRioApiKey) { }
             public IDictionary<string, string> AddBrareRioHeaders(Dictionary<string, string> headers) => headers;
             public bool VerifyResponse(Dictionary<string, string> headers, int statusCode, string url) => false;
+            public Task HandleResponse(Dictionary<string, string> headers, int statusCode, string responseContent, string url) => Task.CompletedTask;
+            public void HandleTouchEvent(object motionEvent, object view) { }
+        }
+
+        /// <summary>Answers the first response with a challenge, and no later one.</summary>
+        class ChallengeOnce : IBrareRioService
+        {
+            bool _challenged;
+            public void Initialize(string brareRioApiKey) { }
+            public IDictionary<string, string> AddBrareRioHeaders(Dictionary<string, string> headers) => headers;
+            public bool VerifyResponse(Dictionary<string, string> headers, int statusCode, string url) => !_challenged && (_challenged = true);
             public Task HandleResponse(Dictionary<string, string> headers, int statusCode, string responseContent, string url) => Task.CompletedTask;
             public void HandleTouchEvent(object motionEvent, object view) { }
         }
