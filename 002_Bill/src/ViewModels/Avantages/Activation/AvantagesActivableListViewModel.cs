@@ -180,11 +180,12 @@ namespace Bill.ViewModels.Avantages.Activation
                 return AvantagesActivableGroups.Any();
             }
 
-            // The previous lists are only updated when the new list is non-empty, so an empty
-            // category leaves the old snapshot in place for the next comparison.
+            // The previous lists are stored even when empty, so the next load compares against
+            // them.
+            _oldAvantagesPersoList = newAvantagesPersoList;
+            _oldAvantagesNonPersoList = newAvantagesNonPersoList;
             if (newAvantagesPersoList.Any())
             {
-                _oldAvantagesPersoList = newAvantagesPersoList;
                 var avantagesPersoGroup = new AvantagesGroupViewModel
                 {
                     Label = TextResources.Avantage_Activable_TitrePerso,
@@ -198,7 +199,6 @@ namespace Bill.ViewModels.Avantages.Activation
             }
             if (newAvantagesNonPersoList.Any())
             {
-                _oldAvantagesNonPersoList = newAvantagesNonPersoList;
                 NotPersonalAvantagesActivableCount = newAvantagesNonPersoList.Count();
                 var avantagesNonPersoGroup = new AvantagesGroupViewModel
                 {
