@@ -190,8 +190,9 @@ namespace Bill.UI.Avantages.Activation
             }
 
             // Avantage Perso
-            // Stored even when the list is empty, so the next load compares against it.
+            // Both lists are stored even when empty, so the next load compares against them.
             _oldAvantagesPersoList = avantagesPersoList;
+            _oldAvantagesNonPersoList = avantagesNonPersoList;
             if (avantagesPersoList.Any())
             {
                 AvantagesGroupViewModel avantagesPersoGroup = new AvantagesGroupViewModel
@@ -210,7 +211,6 @@ namespace Bill.UI.Avantages.Activation
             // Avantage Non Perso
             if (avantagesNonPersoList.Any())
             {
-                _oldAvantagesNonPersoList = avantagesNonPersoList;
                 // Counts the whole non-personal list, reserve included; IsMoreButtonVisible
                 // compares this against the four shown.
                 NotPersonalAvantagesActivableCount = avantagesNonPersoList.Count();
