@@ -184,15 +184,15 @@ namespace Bill.UI.Avantages.Activation
             List<Bon> avantagesNonPersoList = avantageActivableList.Where(bon => bon.Type is Bon.BonType.FENMELIN or Bon.BonType.Perso or Bon.BonType.ComCaisseSansCoupon).ToList();
 
             // If both lists match the last load, the groups are kept as they are, so a server load
-            // that follows a cache load doesn't rebuild the screen. The old lists are only stored
-            // when the new one is non-empty. A group that becomes empty therefore never matches,
-            // and the next load always rebuilds.
+            // that follows a cache load doesn't rebuild the screen. The old lists are stored even
+            // when empty, so the next load compares against them.
             if (_oldAvantagesPersoList.IsEqualWith(avantagesPersoList) && _oldAvantagesNonPersoList.IsEqualWith(avantagesNonPersoList))
                 return GotAvantages;
 
+            _oldAvantagesPersoList = avantagesPersoList;
+            _oldAvantagesNonPersoList = avantagesNonPersoList;
             if (avantagesPersoList.Any())
             {
-                _oldAvantagesPersoList = avantagesPersoList;
                 AvantagesGroupViewModel avantagesPersoGroup = new AvantagesGroupViewModel { Label = TextResources.Avantage_Activable_TitrePerso };
                 avantagesPersoGroup.AddRange(avantagesPersoList.Select(bonPerso => new AvantageToActivateItemViewModel(bonPerso, IsAvantageNew(bonPerso, previousAvantageToActivateVisibleIdList), (isLoading) => IsLoading = isLoading, (avantageItem) => OnAvantageRemoved(avantagesPersoGroup, avantageItem), (avantageItem) => IsItemOnRight(avantagesPersoGroup, avantageItem))), NotifyCollectionChangedAction.Add);
                 avantageGroupList.Add(avantagesPersoGroup);
@@ -201,7 +201,6 @@ namespace Bill.UI.Avantages.Activation
 
             if (avantagesNonPersoList.Any())
             {
-                _oldAvantagesNonPersoList = avantagesNonPersoList;
                 NotPersonalAvantagesToActivateCount = avantagesNonPersoList.Count;
                 AvantagesGroupViewModel avantagesNonPersoGroup = new AvantagesGroupViewModel { Label = avantagesPersoList.Any() ? TextResources.Avantage_Activable_TitreNonPerso : TextResources.Avantage_Activable_TitreNonPersoUniqueSection };
                 List<AvantageToActivateItemViewModel> avantagesNonPersoListViewModel = avantagesNonPersoList.Select(bonNonPerso => new AvantageToActivateItemViewModel(bonNonPerso, IsAvantageNew(bonNonPerso, previousAvantageToActivateVisibleIdList), (isLoading) => IsLoading = isLoading, (avantageItem) => OnAvantageRemoved(avantagesNonPersoGroup, avantageItem), (avantageItem) => IsItemOnRight(avantagesNonPersoGroup, avantageItem))).ToList();
