@@ -66,7 +66,7 @@ namespace Bill.Views.Avantages.Activation
     /// Page-level Resources lookup returns 66, not the 60 set on the inner Grid. With ScrollY 0
     /// this gives 62 + 66 = 128.
     /// </summary>
-    internal double GetFirstCellY() => this.LabelAvantagesCountHeader.HeightRequest + (double)Resources["SectionHeaderHeight"] + this.AvantagesActivableListView.ScrollY;
+    internal double GetFirstCellY() => this.LabelAvantagesCountHeader.HeightRequest + (double)Resources["SectionHeaderHeight"] - this.AvantagesActivableListView.ScrollY;
     
     private void AvantageActivableCellBindingContextChanged(object sender, System.EventArgs e)
     {
