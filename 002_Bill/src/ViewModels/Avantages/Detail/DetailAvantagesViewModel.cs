@@ -409,10 +409,15 @@ namespace Bill.ViewModels.Avantages.Detail
                 }
                 IsLoading = true;
 
-                // Appel du WS ajoutBon
+                // Appel du WS ajoutBon; a rejected call stops here
                 if (_canBeAdd)
                 {
-                    await AvantagesManager.Current.AddAvantagePostAsync(_id, true);
+                    var addResponse = await AvantagesManager.Current.AddAvantagePostAsync(_id, true);
+                    if (addResponse == null || !addResponse.IsSuccessful)
+                    {
+                        IsLoading = false;
+                        return;
+                    }
                 }
 
                 IsLoading = false;
@@ -585,8 +590,8 @@ namespace Bill.ViewModels.Avantages.Detail
             {
                 var scannedEntry = result.BarcodeValue;
                 // Padding only runs when the list has entries, so a scan against an offer with no
-                // eligible products shows nothing at all. A null list throws here.
-                if (_eanList.Any())
+                // eligible products (or no list) shows nothing at all.
+                if (_eanList != null && _eanList.Any())
                 {
                     // Shorter codes are left-padded with zeros to 13 characters so they compare
                     // equal to the stored EAN-13 strings, e.g. a 12-digit "012345678905" becomes
