@@ -75,7 +75,7 @@ namespace Bill.ViewModels.Avantages.Item
             }
             else
             {
-                ValidityLabel = string.Format(TextResources.Avantage_Activable_DisponibiliterFutur, avantageResponse.EndDate.ToFormattedShortDate());
+                ValidityLabel = string.Format(TextResources.Avantage_Activable_DisponibiliterFutur, avantageResponse.StartDate.ToFormattedShortDate());
                 ValidityTextColor = (Color)Application.Current.Resources["TormeliaPrimaryColor"];
                 ValidityFontFamily = (string)Application.Current.Resources["ItalicFont"];
             }
