@@ -158,11 +158,6 @@ namespace Bill.ViewModels.Avantages.Activated.Item
                 _removeItemAction(this);
                 if (_canBeDeactivated)
                 {
-                    if (Connectivity.NetworkAccess < NetworkAccess.Internet) //on n'est pas connecté à internet ou wifi
-                    {
-                        await AvantagesManager.Current.HideAvantagesAsync(Id);
-                    }
-
                     await Task.Delay(displayFooterDelay);
                     _changeSeeMoreVisibilityAction(true);
                     AvantagesManager.Current.DeactivateAvantagePostAsync(Id).FireAndForget();
