@@ -63,11 +63,12 @@ namespace Bill.UI.Compte.PersonalData
         public void RollbackValue()
         {
             // For pick-list fields the stored rollback value is a selector code, not display text,
-            // so the shown text is looked up from SelectorItems; a code missing there throws.
+            // so the shown text is looked up from SelectorItems; a null code or one missing there
+            // is shown as its raw value.
             if (SelectorCode != null)
             {
                 SelectorCode = _rollbackValue;
-                ReadingModeValue = SelectorItems[SelectorCode];
+                ReadingModeValue = SelectorCode != null && SelectorItems.TryGetValue(SelectorCode, out var selectorText) ? selectorText : _rollbackValue;
             }
             else
                 ReadingModeValue = _rollbackValue;
