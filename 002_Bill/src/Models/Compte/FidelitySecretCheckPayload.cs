@@ -34,7 +34,7 @@ namespace Bill.Models.Compte
             FidelityCardNumber = fidelityCardNumber;
             // Read once, so the sent Date and the hashed timestamp are the same instant. Date is
             // sent as yyyy-MM-ddTHH:mm:ss.fff plus a Z, while the hash uses yyyyMMddHHmmssfff.
-            DateGenerated = DateTime.Now;
+            DateGenerated = DateTime.UtcNow;
             DateFormated = DateGenerated.ToString("yyyy-MM-ddTHH:mm:ss.fffZ");
             CreateHashAction(App.AppContext.Token);
         }
