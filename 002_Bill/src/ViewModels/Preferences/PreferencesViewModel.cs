@@ -48,6 +48,7 @@ namespace Bill.ViewModels.Preferences
             var preferencesResponse = await DependencyService.Get<CRCCacheService>().FetchAsync<PreferencesResponse>(ServiceDescriptor.GET_PREFERENCES, ViewModelCancellationToken);
             if (preferencesResponse.IsSuccessful is false)
             {
+                SettingsViewModel.OnAutoStandbyUpdatedAction = () => UpdateCacheAutoStandBy();
                 return false;
             }
 
