@@ -234,6 +234,29 @@ namespace Bill.Tests.Account
             Assert.Equal("17/04/1986", data.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_DateNaissance).ReadingModeValue);
         }
 
+        // Job 9: an account without a gender code still lists its data, and cancelling an edit of
+        // that field gives it back empty.
+        [AppFact]
+        public void PersonalData_WithoutGenderCode_ListsAndCancelsBackToEmpty()
+        {
+            using var session = AppSession.Start(_server);
+            var generate = typeof(ModifyPersonalDataViewModel).GetMethod("GenerateAccountPersonnalDataItemViewModels", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var gender = session.OnMain(() => ((System.Collections.Generic.List<AccountPersonnalDataItemViewModel>)generate.Invoke(new ModifyPersonalDataViewModel(),
+                    new object[] { new Bill.Business.Models.Compte.PersonalData.AccountPersonalDataResponse { CountryCode = "FR" } }))
+                .Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_Civilite));
+            Assert.Null(gender.ReadingModeValue);
+
+            session.OnMain(() =>
+            {
+                gender.SelectorCode = "3";
+                gender.ReadingModeValue = ModifyPersonalDataViewModel.Genders["3"];
+                gender.RollbackValue();
+                return 0;
+            });
+            Assert.Null(gender.SelectorCode);
+            Assert.Null(gender.ReadingModeValue);
+        }
+
         // Job 11: the legal documents' list, and a document read from the server.
         [AppFact]
         public void LegalDocuments_AreListed()
