@@ -89,24 +89,23 @@ namespace Bill.Views.Magasin.Plan
             {
                 if (_currentImage != ImageStep1)
                 {
-                    // _currentImage is only assigned after the fade finishes. If the zoom changes
-                    // again before then, the old value is faded out instead of the image now on
-                    // screen.
-                    TransitionBetweenImagesAsync(_currentImage, ImageStep1).ContinueWith(task => { return _currentImage = ImageStep1; });
+                    // _currentImage is assigned as the fades start, so a zoom change before they
+                    // finish fades out the image now coming on screen.
+                    TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep1);
                 }
             }
             else if (zoomLevel < 3d)
             {
                 if (_currentImage != ImageStep2)
                 {
-                    TransitionBetweenImagesAsync(_currentImage, ImageStep2).ContinueWith(task => { return _currentImage = ImageStep2; });
+                    TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep2);
                 }
             }
             else
             {
                 if (_currentImage != ImageStep3)
                 {
-                    TransitionBetweenImagesAsync(_currentImage, ImageStep3).ContinueWith(task => { return _currentImage = ImageStep3; });
+                    TransitionBetweenImagesAsync(_currentImage, _currentImage = ImageStep3);
                 }
             }
         }
