@@ -21,6 +21,16 @@ namespace Bill.UI.Magasin.Plan
 			_currentImage = ImageStep1;
 		}
 
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			if (_viewModel != null)
+			{
+				_viewModel.PropertyChanged -= ViewModelPropertyChanged;
+				_viewModel.PropertyChanged += ViewModelPropertyChanged;
+			}
+		}
+
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
