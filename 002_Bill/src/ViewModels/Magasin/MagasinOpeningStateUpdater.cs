@@ -20,12 +20,12 @@ namespace Bill.ViewModels.Magasin
             {
                 if (AppContext.Context.CurrentMagasin.Horaires != null)
                 {
-                    // An exceptional schedule whose date falls on today's day of year takes
-                    // precedence over the weekly schedule; year is ignored, so a date from another
-                    // year also matches.
-                    if (AppContext.Context.CurrentMagasin.HorairesExceptionnels?.Any(horaire => horaire.DateHoraireExceptionnel?.DayOfYear == DateTime.Now.DayOfYear) == true)
+                    // An exceptional schedule dated today takes precedence over the weekly
+                    // schedule; the full date is compared, so a date from another year does not
+                    // match.
+                    if (AppContext.Context.CurrentMagasin.HorairesExceptionnels?.Any(horaire => horaire.DateHoraireExceptionnel?.Date == DateTime.Today) == true)
                         UpdateHoraire(new Horaire(AppContext.Context.CurrentMagasin.HorairesExceptionnels
-                            .Single(horaire => horaire.DateHoraireExceptionnel.HasValue && horaire.DateHoraireExceptionnel.Value.DayOfYear == DateTime.Now.DayOfYear)));
+                            .Single(horaire => horaire.DateHoraireExceptionnel.HasValue && horaire.DateHoraireExceptionnel.Value.Date == DateTime.Today)));
                     else
                     {
                         // If no weekly entry is today, null is passed and the store shows as
