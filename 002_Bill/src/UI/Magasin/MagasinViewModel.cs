@@ -311,11 +311,11 @@ namespace Bill.UI.Magasin
                 if (App.AppContext.CurrentMagasin.Horaires != null)
                 {
                     if (App.AppContext.CurrentMagasin.HorairesExceptionnels != null
-                       && App.AppContext.CurrentMagasin.HorairesExceptionnels.Any(horaire => horaire.Date.HasValue && horaire.Date.Value.DayOfYear == DateTime.Now.DayOfYear))
+                       && App.AppContext.CurrentMagasin.HorairesExceptionnels.Any(horaire => horaire.Date.HasValue && horaire.Date.Value.Date == DateTime.Today))
                     {
-                        // Single throws if two exceptional entries share today's day of year. The
+                        // Single throws if two exceptional entries share today's date. The
                         // catch below then leaves the header unchanged.
-                        var horaire = App.AppContext.CurrentMagasin.HorairesExceptionnels.Single(horaire => horaire.Date.HasValue && horaire.Date.Value.DayOfYear == DateTime.Now.DayOfYear);
+                        var horaire = App.AppContext.CurrentMagasin.HorairesExceptionnels.Single(horaire => horaire.Date.HasValue && horaire.Date.Value.Date == DateTime.Today);
                         FormatOpenOrCloseWithHoraire(horaire);
                     }
                     else
