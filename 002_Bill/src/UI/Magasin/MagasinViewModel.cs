@@ -171,11 +171,17 @@ namespace Bill.UI.Magasin
 
         private async Task RefreshAsync()
         {
-            // IsRefreshing is reset only after LoadAsync returns. LoadAsync handles no-connection
-            // errors itself, but any other exception would leave the spinner on.
+            // IsRefreshing is reset once LoadAsync ends, also when it throws something other
+            // than the no-connection error it handles itself.
             ThreadHelper.InvokeOnUIThread(() => IsRefreshing = true);
-            await LoadAsync(true);
-            ThreadHelper.InvokeOnUIThread(() => IsRefreshing = false);
+            try
+            {
+                await LoadAsync(true);
+            }
+            finally
+            {
+                ThreadHelper.InvokeOnUIThread(() => IsRefreshing = false);
+            }
         }
 
         #endregion
