@@ -70,7 +70,7 @@ namespace Bill.UI.Magasin
                 }
 
                 // The current store is removed so it cannot be picked again.
-                if (!string.IsNullOrEmpty(App.AppContext.CurrentMagasin.Id))
+                if (!string.IsNullOrEmpty(App.AppContext.CurrentMagasin?.Id))
                 {
                     magasins = magasins.Where(s => s.Id != App.AppContext.CurrentMagasin.Id).ToList();
                 }
