@@ -87,6 +87,7 @@ namespace Bill.ViewModels.Magasin.Plan.List
                     return;
                 }
 
+                NoConnectionNoData = false;
                 StoreCategories = floor.Categories;
             }
             finally
