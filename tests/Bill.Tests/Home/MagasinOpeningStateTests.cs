@@ -35,6 +35,8 @@ namespace Bill.Tests.Home
         [InlineData(-240, -60, 60, 240, Expected.OpensLater, 2)]
         // afternoon only, not yet open
         [InlineData(None, None, 60, 240, Expected.OpensLater, 2)]
+        // afternoon only, already closed
+        [InlineData(None, None, -240, -60, Expected.Closed, -1)]
         // closed for the day
         [InlineData(-240, -180, -120, -60, Expected.Closed, -1)]
         // no hours today
@@ -100,6 +102,27 @@ namespace Bill.Tests.Home
 
             Assert.Equal(TextResources.Home_Horaire_Fermeture, AppContext.Context.CurrentMagasinStateText);
             Assert.False(AppContext.Context.CurrentMagasinIsOpenOrWillOpenToday);
+        }
+
+        [Fact]
+        public void AnExceptionalClosureOfAnotherYearLeavesTheWeeklyHours()
+        {
+            var today = ((int)DateTime.Now.DayOfWeek + 6) % 7;
+            var hours = new HoraireResponse { Day = today.ToString(), HoraireDebutMatin = At(-120), HoraireFinAprem = At(120) };
+            AppContext.Context.CurrentMagasin = new ReferentialMagasin
+            {
+                Horaires = new List<HoraireResponse> { hours },
+                HorairesExceptionnels = new List<HoraireExceptionnelResponse>
+                {
+                    // four years back: the same day of the year
+                    new HoraireExceptionnelResponse { IsFermetureExceptionnel = true, DateHoraireExceptionnel = DateTime.Today.AddYears(-4), Label = "Fermé" }
+                }
+            };
+
+            MagasinOpeningStateUpdater.Update();
+
+            Assert.Equal(TextResources.Home_Horaire_Ouvert, AppContext.Context.CurrentMagasinStateText);
+            Assert.Equal(HhMm(hours.HoraireFinAprem, TextResources.Home_Horaire_OuvertJusqua), AppContext.Context.CurrentMagasinHoraire);
         }
     }
 }
