@@ -90,12 +90,12 @@ namespace Bill.ViewModels.Tickets.Facture
         {
             var modal = new FactureAddressFormViewModel
             {
-                ClientInfo = FactureAddress.Infos,
+                // The form edits a copy of the infos in place; the result goes into a new address
+                // object so the logged-in account's infos stay as they are.
+                ClientInfo = FactureAddress.Infos.Clone(),
                 AdressUpdated = (ClientInfo clientInfo) =>
                 {
-                    // The edited client info replaces the address infos, so the name, address and
-                    // command state are raised again by hand.
-                    FactureAddress.Infos = clientInfo;
+                    FactureAddress = new ReferentialClient { Infos = clientInfo };
                     OnPropertyChanged(nameof(FormattedName));
                     OnPropertyChanged(nameof(FactureAddress));
                     RequestFactureCommand.ChangeCanExecute();
