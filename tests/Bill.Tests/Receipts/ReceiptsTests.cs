@@ -252,6 +252,36 @@ namespace Bill.Tests.Receipts
             Assert.True(again.Skip(2).All(line => line.IsFacturable));
         }
 
+        // Another invoice address typed in the form goes on the invoice only: the account keeps its own.
+        [AppFact]
+        public void Receipt_InvoiceToAnotherAddress_KeepsTheAccountsAddress()
+        {
+            using var session = LoggedIn(_server);
+            var detail = OpenFirstReceipt(session);
+            var city = App.AppContext.CurrentAccount.Infos.City;
+            Run(session, () => detail.RequestFactureCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureItemsSelectionViewModel>() != null), session.Screen());
+            var lines = session.ViewModel<FactureItemsSelectionViewModel>();
+            Run(session, () =>
+            {
+                lines.FactureItemsList[0].SelectItemCommand.Execute(null);
+                lines.RequestFactureCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureAddressSelectionViewModel>() != null), session.Screen());
+            var address = session.ViewModel<FactureAddressSelectionViewModel>();
+
+            Run(session, () => address.ChangeFactureAddressCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FactureAddressFormViewModel>() != null), session.Screen());
+            var form = session.ViewModel<FactureAddressFormViewModel>();
+            Run(session, () =>
+            {
+                form.City = "Villeurbanne";
+                form.UpdateFactureAddressCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => address.FactureAddress.Infos.City == "Villeurbanne"), session.Screen());
+            Assert.Equal(city, App.AppContext.CurrentAccount.Infos.City);
+        }
+
         // Share: the paper receipt written as a PDF file.
         [AppFact]
         public void Receipt_Share_WritesItsPdf()
