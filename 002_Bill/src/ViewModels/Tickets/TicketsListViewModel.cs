@@ -131,7 +131,7 @@ namespace Bill.ViewModels.Tickets
 
             // An unsuccessful or empty response leaves TicketList null, so the next appearance
             // tries again.
-            if (!response.IsSuccessful || !response.ListTicket.Any())
+            if (!response.IsSuccessful || response.ListTicket == null || !response.ListTicket.Any())
             {
                 IsLoading = false;
                 return;
