@@ -79,7 +79,7 @@ namespace Bill.ViewModels.Tickets
                 // when an earlier load produced an empty list.
                 if (TicketList != null && !TicketList.Any())// if is refresh action but we have no data before
                 {
-                    if (!response.IsSuccessful || !response.ListTicket.Any())// We still have no data
+                    if (!response.IsSuccessful || response.ListTicket?.Any() != true)// We still have no data
                     {
                         ShowEmptyMode();
                         return false;
