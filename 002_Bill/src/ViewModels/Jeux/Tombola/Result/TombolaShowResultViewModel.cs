@@ -221,7 +221,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Result
             {
                 TombolaRevealSignalPayload revealGame = new TombolaRevealSignalPayload
                 {
-                    IdJeu = CurrentGame.Id.ToString(),
+                    IdJeu = currentGame.Id.ToString(),
                 };
 
                 await DependencyService.Get<HttpService>().Post<GenericResponse>(ServiceDescriptor.TOMBOLA_GAME_REVEAL, revealGame);
@@ -229,7 +229,7 @@ namespace Bill.ViewModels.Jeux.Tombola.Result
             }
 
             // The review request is not awaited, so the page is not held by it.
-            if (CurrentGame.HasWon)
+            if (currentGame.HasWon)
             {
                 // If player has won, ask for store review
                 ThreadHelper.InvokeOnUIThreadAsync(
