@@ -124,6 +124,12 @@ namespace Bill.ViewModels.Jeux.Weko
         public WekoHomeViewModel()
             : base(StatisticsInfo.Modules.Jeux, BatchProxyService.TrackView.WekoHome)
         {
+            RegisterAccountUpdates();
+        }
+
+        private void RegisterAccountUpdates()
+        {
+            Messenger.Default.Unregister<CurrentAccountUpdatedMsg>(this);
             // A change of account reloads the screen and refreshes the registration flags, since
             // they all read Context.CurrentAccount.
             Messenger.Default.Register<CurrentAccountUpdatedMsg>(this, action =>
@@ -145,11 +151,19 @@ namespace Bill.ViewModels.Jeux.Weko
         {
             base.OnDisappearing();
             // Unregisters every message this instance subscribed to, so account changes are no
-            // longer handled once the page is hidden.
+            // longer handled while the page is hidden; appearing registers again.
             Messenger.Default.Unregister(this);
         }
 
-        public override Task OnAppearingAsync() => LoadAsync();
+        public override Task OnAppearingAsync()
+        {
+            RegisterAccountUpdates();
+            OnPropertyChanged(nameof(IsRegistrationNeeded));
+            OnPropertyChanged(nameof(IsRegistrationDone));
+            OnPropertyChanged(nameof(HasWeko));
+            OnPropertyChanged(nameof(IsLogoVisible));
+            return LoadAsync();
+        }
 
         private void GoToPlay()
         {
