@@ -236,6 +236,24 @@ namespace Bill.Tests.Games
             WaitFor<WekoResultDetailViewModel>(session, vm => vm.Detail != null);
         }
 
+        // Job 40: the weko home left for its history and come back to still follows a change of account.
+        [AppFact]
+        public void Weko_HomeComeBackTo_FollowsAnAccountChange()
+        {
+            using var session = LoggedIn(_server, RulesAcceptedCard);
+            OpenGame(session, JeuResponse.JeuType.Weko);
+            var home = WaitFor<WekoHomeViewModel>(session, vm => vm.Info != null);
+            Execute(session, home.GoToResultCommand);
+            WaitFor<WekoResultViewModel>(session);
+            Run(session, () => Navigation.Pop());
+            WaitFor<WekoHomeViewModel>(session, vm => vm == home && vm.IsLoaded);
+
+            var raised = new System.Collections.Concurrent.ConcurrentBag<string>();
+            home.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+            Run(session, () => GalaSoft.MvvmLight.Messaging.Messenger.Default.Send(new Bill.Business.Core.Messages.Msg.CurrentAccountUpdatedMsg()));
+            Assert.True(session.WaitUntil(() => raised.Contains(nameof(WekoHomeViewModel.IsRegistrationDone))), session.Screen());
+        }
+
         // Job 41: a web game behind the e-mail confirmation: a malformed address refused, a good one saved and the confirmation not asked again.
         [AppFact]
         public void WebGame_EmailChangedThenConfirmed_OpensTheGamePage()
