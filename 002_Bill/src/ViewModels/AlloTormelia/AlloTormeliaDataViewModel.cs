@@ -37,7 +37,7 @@ namespace Bill.ViewModels.AlloTormelia
 
         #region Public Method
         /// <summary>
-        /// Offline or without a URL, the page stops loading at once; otherwise the loader stays on until the web
+        /// Offline or without a new URL, the page stops loading at once; otherwise the loader stays on until the web
         /// view calls PageLoadedCommand.
         /// </summary>
         public async override Task OnAppearingAsync()
@@ -54,14 +54,15 @@ namespace Bill.ViewModels.AlloTormelia
             var cacheService = DependencyService.Get<CRCCacheService>();
             var keyvalue = await cacheService.FetchAsync<PreferenceKeyValueListResponse>(ServiceDescriptor.GET_PREFERENCES_KEYVALUE, ViewModelCancellationToken);
             // Without a returned URL the previous Url is kept; the no-data state is cleared
-            // only when a Url is available.
-            if (keyvalue.IsSuccessful && keyvalue.AlloTormeliaURL != null)
+            // only when a Url is available. A kept or unchanged Url loads nothing, so the
+            // loader stops here.
+            if (keyvalue.IsSuccessful && keyvalue.AlloTormeliaURL != null && keyvalue.AlloTormeliaURL != Url)
             {
                 Url = keyvalue.AlloTormeliaURL;
             }
-            NoConnectionNoData = Url == null;
-            if (Url == null)
+            else
                 IsLoading = false;
+            NoConnectionNoData = Url == null;
         }
         /// <summary>
         /// Bound to the web view's load-finished event; it is what ends the loading state.
