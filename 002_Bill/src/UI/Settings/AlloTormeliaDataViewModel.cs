@@ -81,7 +81,10 @@ namespace Bill.UI.Settings
             }
                         
             // Url is assigned only after the connectivity check, so navigation starts on appearing
-            // rather than at construction.
+            // rather than at construction. Appearing again on the same Url loads nothing, so the
+            // loader stops here.
+            if (Url == _urlToLoad)
+                IsLoading = false;
             Url = _urlToLoad;
 
             NoConnectionNoData = false;
