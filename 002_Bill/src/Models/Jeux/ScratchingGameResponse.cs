@@ -31,10 +31,10 @@ namespace Bill.Models.Jeux
         public string RuleUrl { get; set; }
 
         /// <summary>
-        /// Takes the first card's provider logo, or an empty string when there are no cards.
-        /// Requires CardList to be set.
+        /// Takes the first card's provider logo, or an empty string when there are no cards or
+        /// no card list.
         /// </summary>
         public string PictureUrl =>
-            CardList.Any() ? CardList.First().ProviderImageUrl : string.Empty;
+            CardList != null && CardList.Any() ? CardList.First().ProviderImageUrl : string.Empty;
     }
 }
