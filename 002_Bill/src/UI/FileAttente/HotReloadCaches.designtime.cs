@@ -28,7 +28,7 @@ namespace Bill.UI.FileAttente {
             // TempoDate is DoneDate plus the called-ticket delay, e.g. DoneDate 10:00:00 with 90
             // seconds gives 10:01:30. A ticket with no DoneDate keeps a null TempoDate, and a null
             // delay converts to 0 seconds, so TempoDate then equals DoneDate.
-            currentData.TicketsFilesAttente.ForEach(ticket => ticket.TempoDate = ticket.DoneDate?.AddSeconds(Convert.ToDouble(ticketsInfo.TempoTicketAppeleSeconds)));
+            currentData.TicketsFilesAttente?.ForEach(ticket => ticket.TempoDate = ticket.DoneDate?.AddSeconds(Convert.ToDouble(ticketsInfo.TempoTicketAppeleSeconds)));
 
             // The server's refresh interval replaces the loader-wide delay used by the refresh
             // loop; when it is absent the previous interval (10 seconds at start) stays in force.
@@ -108,6 +108,11 @@ namespace Bill.UI.FileAttente {
 
         private void RefreshDataFromBackBackground(object sender, EventArgs e)
         {
+            if (!_isTimerActive)
+            {
+                StartRefreshingTimer();
+            }
+
             // Callbacks here are started without being awaited, so their exceptions are not
             // observed by this handler.
             _listeners.ForEach(listener => listener.Value.Invoke());
