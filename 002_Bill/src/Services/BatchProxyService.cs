@@ -84,16 +84,15 @@ namespace Bill.Services
 
         /// <summary>
         /// Answers twice. It returns the filtered cached list at once (an empty list if nothing is
-        /// cached), and later sends the freshly fetched list to the callback on the UI thread. Only
-        /// the latest callback is kept, so a later call replaces the callback of an earlier one
-        /// that is still pending.
+        /// cached), and later sends the freshly fetched list to the callback on the UI thread. Each
+        /// fetch answers the callback of its own call, even while an earlier one is still pending.
         /// </summary>
         public async Task<List<BatchInboxNotification>> GetInboxNotificationsAsync(Action<List<BatchInboxNotification>> onInboxNotificationsRetrievedSubsequently, bool consumeNotifications = true)
         {
             var notificationFromCache = await CacheService.Current.GetDataIfExistAsync<List<BatchInboxNotification>>(InboxNotificationsKey, useJson: false);
 
-            // Stored before any fetch starts so that OnInboxNotificationsFetched always has a
-            // target.
+            // Stored for the handlers that read the field; the fetches started below carry this
+            // callback themselves.
             _onInboxNotificationsRetrievedSubsequently = onInboxNotificationsRetrievedSubsequently;
 
             if (ConfigurationSettings.CurrentConfig == ConfigurationSettings.MOCK_CONFIG) // Mock ON
@@ -108,7 +107,7 @@ namespace Bill.Services
                 }
                 else // Mock des notifications
                 {
-                    BatchInboxNotificationsMock.FetchInboxNotifications(OnInboxNotificationsFetchedWithConsumption);
+                    BatchInboxNotificationsMock.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, true, onInboxNotificationsRetrievedSubsequently));
                 }
             }
             else // Mock off
@@ -117,11 +116,11 @@ namespace Bill.Services
                 // new-message badge.
                 if (consumeNotifications) // Si marquer comme vu
                 {
-                    _batchService.FetchInboxNotifications(OnInboxNotificationsFetchedWithConsumption);
+                    _batchService.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, true, onInboxNotificationsRetrievedSubsequently));
                 }
                 else
                 {
-                    _batchService.FetchInboxNotifications(OnInboxNotificationsFetchedWithoutConsumption);
+                    _batchService.FetchInboxNotifications(fetched => OnInboxNotificationsFetched(fetched, false, onInboxNotificationsRetrievedSubsequently));
                 }
             }
 
@@ -217,14 +216,14 @@ namespace Bill.Services
 
         private void OnInboxNotificationsFetchedWithConsumption(List<BatchInboxNotification> fetchedNotifications)
         {
-            OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications: true);
+            OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications: true, _onInboxNotificationsRetrievedSubsequently);
         }
 
 
 
         private void OnInboxNotificationsFetchedWithoutConsumption(List<BatchInboxNotification> fetchedNotifications)
         {
-            OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications: false);
+            OnInboxNotificationsFetched(fetchedNotifications, consumeNotifications: false, _onInboxNotificationsRetrievedSubsequently);
         }
 
         /// <summary>
@@ -233,7 +232,7 @@ namespace Bill.Services
         /// IsUnread, IsDeleted and IsNew marks survive a refetch. Cached notifications missing from
         /// the fetch are dropped from the cache.
         /// </summary>
-        private void OnInboxNotificationsFetched(List<BatchInboxNotification> fetchedNotifications, bool consumeNotifications)
+        private void OnInboxNotificationsFetched(List<BatchInboxNotification> fetchedNotifications, bool consumeNotifications, Action<List<BatchInboxNotification>> onInboxNotificationsRetrieved)
         {
             // Runs off the calling thread; the callback is marshalled back to the UI thread.
             Task.Run(async () =>
@@ -254,7 +253,7 @@ namespace Bill.Services
                 // filtering happens only for what the UI receives.
                 await CacheService.Current.AddDataAsync(InboxNotificationsKey, fetchedNotifications);
                 fetchedNotifications = FilterNotificationForUICase(fetchedNotifications);
-                ThreadHelper.InvokeOnUIThread(() => _onInboxNotificationsRetrievedSubsequently.Invoke(fetchedNotifications));
+                ThreadHelper.InvokeOnUIThread(() => onInboxNotificationsRetrieved.Invoke(fetchedNotifications));
             });
         }
 
