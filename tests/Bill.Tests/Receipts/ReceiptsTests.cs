@@ -114,6 +114,27 @@ namespace Bill.Tests.Receipts
         }
 
         [AppFact]
+        public void GiftCards_RefreshThatFails_KeepsTheCards()
+        {
+            using var session = LoggedIn(_server);
+            var list = Open<CarteCadeauListViewModel>(session);
+            Assert.True(session.WaitUntil(() => list.IsLoaded && list.CarteCadeauItems.Count == 2), session.Screen());
+
+            // The server is in maintenance (HTTP 503) when the list is pulled to refresh.
+            _server.Force(503, "CarteCadeau/Recuperer", count: 0);
+            Run(session, () =>
+            {
+                list.IsRefreshing = true;
+                list.RefreshCommand.Execute(null);
+            });
+            Assert.True(session.WaitUntil(() => !list.IsRefreshing), session.Screen());
+            _server.Clear();
+            Assert.Equal(2, list.CarteCadeauItems.Count);
+            Assert.Equal(32.50m, list.SoldeTotal);
+            Assert.False(list.IsEmptyModeVisible);
+        }
+
+        [AppFact]
         public void GiftCards_DeleteAndFullScreen()
         {
             using var session = LoggedIn(_server);
