@@ -74,6 +74,13 @@ namespace OneTrust.Helpers
         /// The cast throws when the parameter is not a T. Null fits only a reference or nullable T.
         /// </summary>
         void ICommand.Execute(object parameter)
-            => ExecuteAsync((T)parameter);
+        {
+            var task = ExecuteAsync((T)parameter);
+            if (_onExceptionAction != null && task != null)
+            {
+                task.ContinueWith(t => _onExceptionAction(t.Exception.InnerException ?? t.Exception),
+                                  TaskContinuationOptions.OnlyOnFaulted);
+            }
+        }
     }
 }
