@@ -125,6 +125,24 @@ namespace Bill.Tests
                 Expect(session, () => session.Screen().Contains(session.OnMain(() => store.CurrentMagasinStateText) + "\n"), "the opening state");
         }
 
+        // Closing the modals at once (as a linked card does) closes every one of them, also when three are open.
+        [AppFact]
+        public void PopModal_ClearingThreeModals_ClosesThemAll()
+        {
+            using var session = OnTheTabs(_server, withCard: false);
+            Run(session, () => Navigation.PushModal<PreLoginViewModel>());
+            Expect(session, () => session.ViewModel<PreLoginViewModel>() != null, "the pre-login");
+            Run(session, () => session.ViewModel<PreLoginViewModel>().AddFidelityCardCommand.Execute(null));
+            Expect(session, () => session.ViewModel<LoginViewModel>() != null, "the log-in");
+            Run(session, () => Navigation.PushModal<Bill.ViewModels.Divers.TutoHtmlLabelModalViewModel>());
+            Expect(session, () => session.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count) == 3, "three modals");
+
+            Run(session, () => Navigation.PopModal(clearPopupStack: true));
+
+            Expect(session, () => session.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count) == 0, "no modal");
+            Expect(session, () => PageName(session) == "MainTabControlView", "the tabs");
+        }
+
         // The home's blocks open the tabs that are not on the bar: the catalogues, and the account under the savings pot.
         [AppFact]
         public void HomeCardButtonAndBlocks_OpenTheCardCataloguesAndAccountTabs()

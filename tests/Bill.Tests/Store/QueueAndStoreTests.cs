@@ -138,6 +138,31 @@ namespace Bill.Tests.Store
             }
         }
 
+        /// <summary>Job 23: the scanner, covered by another modal and shown again, still takes a scan.</summary>
+        [AppFact]
+        public void ScanModal_ShownAgain_StillTakesTheScans()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server);
+            var navigation = DependencyService.Get<NavigationService>();
+            var listener = new ScanListener();
+            Run(session, () => navigation.PushModal(new Bill.ViewModels.Scan.PageModalScanViewModel(listener, needInternet: false, needInfosProduitService: false) { CanScan = true }));
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Scan.PageModalScanViewModel>() != null));
+            Run(session, () => navigation.PushModal<Bill.ViewModels.Divers.TutoHtmlLabelModalViewModel>());
+            Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.Divers.TutoHtmlLabelModalViewModel>() != null));
+            Run(session, () => navigation.PopModal());
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("camera: (scan CODE)")));
+
+            session.Do("scan 3017620422003");
+
+            Assert.True(session.WaitUntil(() => listener.Code == "3017620422003"), session.Screen());
+        }
+
+        private sealed class ScanListener : Bill.ViewModels.Scan.IScanListener
+        {
+            public string Code;
+            public void GotScanResult(Bill.ViewModels.Scan.ScanResult result) => Code = result.BarcodeValue;
+        }
+
         /// <summary>Job 16: favourite fuels picked on the home, kept, and their prices shown.</summary>
         [AppFact]
         public void FavouriteFuels_PickedOnTheHome_ShowTheirPrices()
