@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Bill.Tests
 {
-    // Job 36 (after-sales cases): the case row's texts come from TextResources, two of them formatted.
+    // After-sales cases: the case row's texts come from TextResources, two of them formatted.
     public class SavCaseTextsTests
     {
         [Theory]

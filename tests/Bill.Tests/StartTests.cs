@@ -7,7 +7,7 @@ using Xunit;
 namespace Bill.Tests
 {
     /// <summary>
-    /// Job 1: the program's start on an empty data folder shows the onboarding; the staff device
+    /// The program's start on an empty data folder shows the onboarding; the staff device
     /// chooses the environment the app talks to.
     /// </summary>
     [Collection(AppCollection.Name)]
@@ -61,7 +61,7 @@ namespace Bill.Tests
         }
 
         /// <summary>
-        /// Job 3: choosing the environment initialises the consent with that environment's key and
+        /// Choosing the environment initialises the consent with that environment's key and
         /// shows the banner; refusing all is kept by the consent SDK and closes the banner.
         /// </summary>
         [AppFact]

@@ -9,7 +9,7 @@ using Xunit;
 namespace Bill.Tests
 {
     /// <summary>
-    /// Job 2: the onboarding's store choice (staff device on MOCK_LOCAL): search by postcode,
+    /// The onboarding's store choice (staff device on MOCK_LOCAL): search by postcode,
     /// department or town, the list the app ships when the server fails, and the chosen store
     /// that starts the app on its tabs, then and at the next start.
     /// </summary>

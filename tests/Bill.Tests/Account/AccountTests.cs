@@ -26,7 +26,7 @@ using Xunit;
 namespace Bill.Tests.Account
 {
     /// <summary>
-    /// Jobs 4-14 (loyalty card and account) through the App on the stand-in server: the store chosen,
+    /// The loyalty card and account through the App on the stand-in server: the store chosen,
     /// then the account screens opened as the app opens them (NavigationService) and driven through
     /// their view models. Test cards: 2900000000017/1234, 2900000000024/5678, 2900000000031/2580 (no e-mail).
     /// </summary>
@@ -58,7 +58,7 @@ namespace Bill.Tests.Account
 
         static void Run(AppSession session, Action action) => session.OnMain(() => { action(); return 0; });
 
-        /// <summary>Opens the log-in from the pre-login (job 4's path) and fills it.</summary>
+        /// <summary>Opens the log-in from the pre-login and fills it.</summary>
         static LoginViewModel OpenLogin(AppSession session, string card, string code)
         {
             Run(session, () => Navigation.PushModal<PreLoginViewModel>());
@@ -88,7 +88,7 @@ namespace Bill.Tests.Account
             return session;
         }
 
-        // Job 4: link the card; a wrong code is refused with the server's message; incomplete fields do nothing.
+        // Link the card; a wrong code is refused with the server's message; incomplete fields do nothing.
         [AppTheory]
         [InlineData(Code, true)]
         [InlineData("0000", false)]
@@ -118,7 +118,7 @@ namespace Bill.Tests.Account
             Assert.Null(App.AppContext.FidelityCardNumber);
         }
 
-        // Job 4: a card without e-mail (CR 50) shows the e-mail field; the card is linked once it is given.
+        // A card without e-mail (CR 50) shows the e-mail field; the card is linked once it is given.
         [AppFact]
         public void LogIn_CardWithoutEmail_AsksForIt()
         {
@@ -134,7 +134,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == "2900000000031", 15000));
         }
 
-        // Jobs 5 and 48: the server has lost the link (CR 60): the app logs out and asks for the code again, which links the card again.
+        // The server has lost the link (CR 60): the app logs out and asks for the code again, which links the card again.
         [AppFact]
         public void Desync_LogsOut_AndAsksForTheCodeAgain()
         {
@@ -155,7 +155,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == Card && Modal<RefreshFidelityCardViewModel>(session) == null, 15000));
         }
 
-        // Job 48: a replaced (CR 61) or deactivated (CR 63) card: the app says so and logs out.
+        // A replaced (CR 61) or deactivated (CR 63) card: the app says so and logs out.
         [AppTheory]
         [InlineData(61)]
         [InlineData(63)]
@@ -171,7 +171,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == null, 15000));
         }
 
-        // Job 48: after a log-in, a maintenance answer (CR 100) shows its banner on the page on screen.
+        // After a log-in, a maintenance answer (CR 100) shows its banner on the page on screen.
         [AppFact]
         public void LoggedIn_MaintenanceAnswer_ShowsItsBanner()
         {
@@ -183,7 +183,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => session.Screen().Contains(TextResources.Commun_ErreurServerIndisponible_Message)), session.Screen());
         }
 
-        // Job 7: the card's number is shown once the secret code is checked by the server.
+        // The card's number is shown once the secret code is checked by the server.
         [AppTheory]
         [InlineData(Code, true)]
         [InlineData("9999", false)]
@@ -210,7 +210,7 @@ namespace Bill.Tests.Account
             Assert.Equal(!shown, session.Alerts.Any());
         }
 
-        // Job 8: the savings pot comes from MonCompte/SoldesCarte.
+        // The savings pot comes from MonCompte/SoldesCarte.
         [AppFact]
         public void SavingsPot_ShowsTheBalance()
         {
@@ -221,7 +221,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => !string.IsNullOrEmpty(pot.TotalGenerosite), 15000));
         }
 
-        // Job 9: the personal data come from MonCompte/MesInformations.
+        // The personal data come from MonCompte/MesInformations.
         [AppFact]
         public void PersonalData_ShowsTheAccountsData()
         {
@@ -234,7 +234,7 @@ namespace Bill.Tests.Account
             Assert.Equal("17/04/1986", data.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_DateNaissance).ReadingModeValue);
         }
 
-        // Job 9: an account without a gender code still lists its data, and cancelling an edit of
+        // An account without a gender code still lists its data, and cancelling an edit of
         // that field gives it back empty.
         [AppFact]
         public void PersonalData_WithoutGenderCode_ListsAndCancelsBackToEmpty()
@@ -257,7 +257,7 @@ namespace Bill.Tests.Account
             Assert.Null(gender.ReadingModeValue);
         }
 
-        // Job 11: the legal documents' list, and a document read from the server.
+        // The legal documents' list, and a document read from the server.
         [AppFact]
         public void LegalDocuments_AreListed()
         {
@@ -272,7 +272,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => session.ViewModel<Bill.ViewModels.CGU.TermsAndCondtionsServerViewModel>()?.HtmlContent?.Html?.Length > 0, 15000));
         }
 
-        // Job 14: the support page's address comes from ParametreMobile/Recuperer.
+        // The support page's address comes from ParametreMobile/Recuperer.
         [AppFact]
         public void SupportPage_LoadsTheConfiguredAddress()
         {
@@ -323,7 +323,7 @@ namespace Bill.Tests.Account
             session.Tap("Suivant");
         }
 
-        // Job 6: a new card, created through its steps (identity with the address search, contact, consents,
+        // A new card, created through its steps (identity with the address search, contact, consents,
         // secret code), is then linked with its number and code.
         [AppFact]
         public void CreateCard_ThroughItsSteps_ThenLogsInWithIt()
@@ -367,7 +367,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Application.Current.MainPage.Navigation.ModalStack.Count == 0));
         }
 
-        // Job 6: a person who already has a card (same name and birth date) is stopped at the identity step.
+        // A person who already has a card (same name and birth date) is stopped at the identity step.
         [AppFact]
         public void CreateCard_ExistingClient_IsStoppedAtTheIdentityStep()
         {
@@ -386,7 +386,7 @@ namespace Bill.Tests.Account
             AddressNumber = "12", AddressStreet = "Quai des Tanneurs", CodePostal = "69002", City = "Lyon", CountryCode = "FR"
         };
 
-        // Job 6: the contact step has the server check the e-mail; one that cannot receive mail (CR 50) keeps the step.
+        // The contact step has the server check the e-mail; one that cannot receive mail (CR 50) keeps the step.
         [AppTheory]
         [InlineData("claire.durand@example.org", true)]
         [InlineData("claire.durand@example.invalid", false)]
@@ -409,7 +409,7 @@ namespace Bill.Tests.Account
             Assert.Equal(!accepted, contact.IsEmailNotExist);
         }
 
-        // Job 6: a secret code the server finds too easy (a run, the year of birth) creates no card.
+        // A secret code the server finds too easy (a run, the year of birth) creates no card.
         [AppTheory]
         [InlineData("1234")]
         [InlineData("1990")]
@@ -431,7 +431,7 @@ namespace Bill.Tests.Account
             Assert.Null(session.ViewModel<ConfirmationCreationViewModel>());
         }
 
-        // Job 5: the forgotten code, once confirmed, opens the reset page.
+        // The forgotten code, once confirmed, opens the reset page.
         [AppFact]
         public void ForgottenCode_OpensTheResetPage()
         {
@@ -443,7 +443,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.Compte.ResetPassword.ResetPasswordFidelityCardViewModel>(session) != null));
         }
 
-        // Job 9: a new mobile number is sent once the secret code is given; a wrong code changes nothing.
+        // A new mobile number is sent once the secret code is given; a wrong code changes nothing.
         [AppTheory]
         [InlineData(Code, "0611223344")]
         [InlineData("0000", "0699001122")]
@@ -479,7 +479,7 @@ namespace Bill.Tests.Account
             Assert.Equal("5 rue des Acacias", reopened.AccountPersonnalDataItems.Single(item => item.Title == TextResources.Compte_ModificationInfosPersonnelles_Adresse).ReadingModeValue);
         }
 
-        // Job 10: an opt-in changed on the preferences is saved when leaving them and read back.
+        // An opt-in changed on the preferences is saved when leaving them and read back.
         [AppFact]
         public void Preferences_OptIn_IsSavedOnLeaving()
         {
@@ -500,7 +500,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => again.ConsentementViewModel.IsOptinSmsEnabled && again.ConsentementViewModel.IsOptinSmsToggled, 15000));
         }
 
-        // Job 12: the hub shows appointments and after-sales as the account's features say.
+        // The hub shows appointments and after-sales as the account's features say.
         [AppTheory]
         [InlineData(Card, Code, true, true)]
         [InlineData("2900000000024", "5678", false, true)]
@@ -514,7 +514,7 @@ namespace Bill.Tests.Account
             Assert.Equal(afterSales, hub.IsSAVVisible);
         }
 
-        // Job 12: log out after the confirmation; the card can be linked again.
+        // Log out after the confirmation; the card can be linked again.
         [AppFact]
         public void AccountHub_LogOut_AfterConfirmation()
         {
@@ -529,7 +529,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Navigation.GetCurrentTabControl().CurrentTabInfo == Bill.UI.TabControl.Tabs.Accueil));
         }
 
-        // Job 12: deleting the card takes two confirmations; the card is then gone from the server.
+        // Deleting the card takes two confirmations; the card is then gone from the server.
         [AppFact]
         public void AccountHub_DeleteCard_AfterTwoConfirmations()
         {
@@ -547,7 +547,7 @@ namespace Bill.Tests.Account
             Assert.Null(App.AppContext.FidelityCardNumber);
         }
 
-        // Job 13: on the first start the guided tour moves on by itself when a step's time runs out, a tap on
+        // On the first start the guided tour moves on by itself when a step's time runs out, a tap on
         // its veil skips to the next step, and after the fifth it closes on the home.
         [AppFact]
         public void GuidedTour_FirstStart_GoesThroughItsSteps()
@@ -571,7 +571,7 @@ namespace Bill.Tests.Account
             Assert.Contains("Ajouter ma carte", session.Screen());
         }
 
-        // Job 13: the hub opens the detailed tour (five steps, the last with its exit, where it stays), whose exit closes it.
+        // The hub opens the detailed tour (five steps, the last with its exit, where it stays), whose exit closes it.
         [AppFact]
         public void GuidedTour_FromTheHub_OpensDetailed_AndItsExitClosesIt()
         {
@@ -595,7 +595,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Modal<NavigationTutorialViewModel>(session) == null));
         }
 
-        // Job 4: the card's number scanned (shown to the scanner's camera) fills the log-in, which then links it.
+        // The card's number scanned (shown to the scanner's camera) fills the log-in, which then links it.
         [AppFact]
         public void LogIn_ScannedCard_FillsTheNumber_ThenLinksIt()
         {
@@ -612,7 +612,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => App.AppContext.FidelityCardNumber == Card, 15000));
         }
 
-        // Job 7: the card tab's card opens the full screen card, which its close button shuts.
+        // The card tab's card opens the full screen card, which its close button shuts.
         [AppFact]
         public void MyCard_FullScreen_OpensAndCloses()
         {
@@ -634,7 +634,7 @@ namespace Bill.Tests.Account
             Assert.True(session.WaitUntil(() => Modal<Bill.ViewModels.MaCarte.Fullscreen.FullscreenFidelityCardViewModel>(session) == null));
         }
 
-        // Job 8: the savings pot's history (MonCompte/RecupererInformationsDecagnottage), its periods oldest first.
+        // The savings pot's history (MonCompte/RecupererInformationsDecagnottage), its periods oldest first.
         [AppFact]
         public void SavingsPot_History_ListsThePeriodsOldestFirst()
         {
@@ -667,7 +667,7 @@ namespace Bill.Tests.Account
             session.Tap(TextResources.Preferences_Reglages_Titre);
         }
 
-        // Jobs 3 and 10: the settings open the consent preference centre as the app set up the consent
+        // The settings open the consent preference centre as the app set up the consent
         // (MOCK_LOCAL's key); a category turned off there is saved.
         [AppFact]
         public void Settings_OpenThePreferenceCentre_WhoseChoiceIsSaved()
@@ -695,7 +695,7 @@ namespace Bill.Tests.Account
             Assert.True(OneTrust.OneTrustBuilder.Instance.GetConsentValueForCategory(OneTrust.OneTrustBuilder.PerformanceAndAudienceMeasurementCategory));
         }
 
-        // Job 10: the staff device's "clear cache" forgets the card and, once confirmed, goes back to the onboarding.
+        // The staff device's "clear cache" forgets the card and, once confirmed, goes back to the onboarding.
         [AppFact]
         public void Settings_ClearCache_ForgetsTheCard_AndGoesBackToTheOnboarding()
         {

@@ -22,7 +22,7 @@ using Xunit;
 namespace Bill.Tests.Games
 {
     /// <summary>
-    /// Jobs 37-42 (games) through the App on the stand-in server: the store chosen and a card
+    /// The games through the App on the stand-in server: the store chosen and a card
     /// linked, then the games opened from the home's game tiles (JeuxAccessManager) and driven
     /// through their view models. Card 2900000000017 has accepted no rules; 2900000000024 all.
     /// </summary>
@@ -68,7 +68,7 @@ namespace Bill.Tests.Games
             return session;
         }
 
-        /// <summary>Job 37: the home's game tile of that type, tapped.</summary>
+        /// <summary>The home's game tile of that type, tapped.</summary>
         static void OpenGame(AppSession session, JeuResponse.JeuType type)
         {
             Assert.True(session.WaitUntil(() => Bill.ViewModels.Home.HomeViewModel.Current?.JeuAccessList?.Any(tile => tile.Type == type) == true, 15000));
@@ -82,7 +82,7 @@ namespace Bill.Tests.Games
             return session.ViewModel<T>();
         }
 
-        /// <summary>Job 37: the rules popup in front, ticked and accepted.</summary>
+        /// <summary>The rules popup in front, ticked and accepted.</summary>
         static void AcceptRules(AppSession session)
         {
             var rules = WaitFor<JeuxReglementViewModel>(session);
@@ -103,7 +103,7 @@ namespace Bill.Tests.Games
             return false;
         }
 
-        // Jobs 37 and 38: the tombola from the home's tile; the rules asked once then accepted, a ticket played, and after the server's draw the result revealed.
+        // The tombola from the home's tile; the rules asked once then accepted, a ticket played, and after the server's draw the result revealed.
         [AppFact]
         public void Tombola_RulesAccepted_TicketPlayed_ThenRevealedAfterTheDraw()
         {
@@ -133,7 +133,7 @@ namespace Bill.Tests.Games
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatDecouvert, TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot));
         }
 
-        // Job 37: each game opens by its type; a card that accepted the rules plays without the rules popup.
+        // Each game opens by its type; a card that accepted the rules plays without the rules popup.
         [AppFact]
         public void GameAccess_OpensEachGameByItsType_RulesAlreadyAccepted()
         {
@@ -156,7 +156,7 @@ namespace Bill.Tests.Games
             Assert.Null(session.ViewModel<JeuxReglementViewModel>());
             Run(session, () => Navigation.Pop());
 
-            // Job 45: opened by its link, the game is a page as from its tile: its play button shows the grid over it.
+            // Opened by its link, the game is a page as from its tile: its play button shows the grid over it.
             session.Do("open tormeliaheyo://jeux/weko");
             WaitFor<WekoHomeViewModel>(session, vm => vm.Info != null);
             session.Tap("Jouer");
@@ -177,7 +177,7 @@ namespace Bill.Tests.Games
             return cards.ScratchingGameList.Sum(game => game.CardList.Count(card => !card.Played));
         }
 
-        // Job 39: a scratch card, its rules accepted, scratched on the card (the host's finger across it), the result stored by the server.
+        // A scratch card, its rules accepted, scratched on the card (the host's finger across it), the result stored by the server.
         [AppFact]
         public void ScratchCard_Scratched_ResultStoredByTheServer()
         {
@@ -209,7 +209,7 @@ namespace Bill.Tests.Games
             Assert.True(session.WaitUntil(() => list.GroupingGameList?.Sum(game => game.CardList.Count(c => !c.Played)) == before - 1), session.Screen());
         }
 
-        // Job 40: the weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.
+        // The weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.
         [AppFact]
         public void Weko_GridWithTooFewNumbersRefused_ThenPlayed_AndTheHistoryRead()
         {
@@ -236,7 +236,7 @@ namespace Bill.Tests.Games
             WaitFor<WekoResultDetailViewModel>(session, vm => vm.Detail != null);
         }
 
-        // Job 40: the weko home left for its history and come back to still follows a change of account.
+        // The weko home left for its history and come back to still follows a change of account.
         [AppFact]
         public void Weko_HomeComeBackTo_FollowsAnAccountChange()
         {
@@ -254,7 +254,7 @@ namespace Bill.Tests.Games
             Assert.True(session.WaitUntil(() => raised.Contains(nameof(WekoHomeViewModel.IsRegistrationDone))), session.Screen());
         }
 
-        // Job 41: a web game behind the e-mail confirmation: a malformed address refused, a good one saved and the confirmation not asked again.
+        // A web game behind the e-mail confirmation: a malformed address refused, a good one saved and the confirmation not asked again.
         [AppFact]
         public void WebGame_EmailChangedThenConfirmed_OpensTheGamePage()
         {
@@ -276,7 +276,7 @@ namespace Bill.Tests.Games
             WaitFor<WebContentViewModel>(session, vm => vm.Url?.EndsWith("/Jeux/Web?jeu=LuckyCart") == true);
         }
 
-        // Job 42: the ticketing page, its address the service's, for the store and the card.
+        // The ticketing page, its address the service's, for the store and the card.
         [AppFact]
         public void Ticketing_ShowsTheServicePage_ForTheStoreAndTheCard()
         {

@@ -10,7 +10,7 @@ using Xunit;
 namespace Bill.Tests.Home
 {
     /// <summary>
-    /// Jobs 15-23 through the app on the stand-in server: the home of the chosen store, its store
+    /// Through the app on the stand-in server: the home of the chosen store, its store
     /// page and plan, the change of store, the queue tickets.
     /// </summary>
     [Collection(AppCollection.Name)]
@@ -27,7 +27,7 @@ namespace Bill.Tests.Home
         internal static AppSession StartOnTheHome(StandInServer server, string postcode = "69002", string store = Lyon, double? latitude = null, double? longitude = null)
         {
             var session = AppSession.Start(server, latitude: latitude, longitude: longitude);
-            // The guided tour the first home opens is job 13's: taken as already seen, as the tour
+            // The guided tour the first home opens: taken as already seen, as the tour
             // itself records it.
             session.OnMain(() => { Bill.Business.Services.CacheService.Current.AddValueString("HasNavigationTutorialBeenDisplayed", true); return true; });
             session.ChooseStore(store, postcode);
@@ -39,7 +39,7 @@ namespace Bill.Tests.Home
 
         private static string PageName(AppSession session) => session.OnMain(() => session.Page?.GetType().Name);
 
-        /// <summary>Job 15: the home of the chosen store, with its opening state worked out from its hours.</summary>
+        /// <summary>The home of the chosen store, with its opening state worked out from its hours.</summary>
         [AppFact]
         public void Home_ShowsTheChosenStore_AndItsOpeningState()
         {
@@ -53,7 +53,7 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Home_HoraireExceptionnel_Fermeture + " | Jeudi 25 décembre")), session.Screen());
         }
 
-        /// <summary>Job 15: once the card is linked (job 4's log-in), the home shows its last receipt.</summary>
+        /// <summary>Once the card is linked (the log-in), the home shows its last receipt.</summary>
         [AppFact]
         public void Home_OfALinkedCard_ShowsItsLastReceipt()
         {
@@ -69,7 +69,7 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => session.Screen().Contains(Bill.Business.Resources.TextResources.Accueil_ScanAchat_Tuile)), session.Screen());
         }
 
-        /// <summary>Job 4's log-in of the first test card, from the pre-login modal.</summary>
+        /// <summary>The log-in of the first test card, from the pre-login modal.</summary>
         private static void LinkTheCard(AppSession session)
         {
             session.OnMain(() => { DependencyService.Get<NavigationService>().PushModal<PreLoginViewModel>(); return true; });
@@ -87,7 +87,7 @@ namespace Bill.Tests.Home
         }
 
         /// <summary>
-        /// Job 15: the last receipt opens from the home (a link, shown as a modal page); closed with
+        /// The last receipt opens from the home (a link, shown as a modal page); closed with
         /// the back key, it leaves the navigation as it was: the store page's screens still close.
         /// </summary>
         [AppFact]
@@ -111,7 +111,7 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
         }
 
-        /// <summary>Jobs 17 and 19: the store page from the home's header, then its plan.</summary>
+        /// <summary>The store page from the home's header, then its plan.</summary>
         [AppFact]
         public void StorePage_FromTheHome_ThenItsPlan()
         {
@@ -130,7 +130,7 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanHomeListView"));
         }
 
-        /// <summary>Job 19: a department picked in the plan's lists shows its marker on the plan.</summary>
+        /// <summary>A department picked in the plan's lists shows its marker on the plan.</summary>
         [AppFact]
         public void StorePlan_ShowsTheDepartmentsMarker()
         {
@@ -174,7 +174,7 @@ namespace Bill.Tests.Home
             session.Do("tap " + button.Groups[1].Value);
         }
 
-        /// <summary>Job 17: the store page's buttons call the store and open the way there on the device's maps.</summary>
+        /// <summary>The store page's buttons call the store and open the way there on the device's maps.</summary>
         [AppFact]
         public void StorePage_CallsTheStore_AndOpensTheWayThere()
         {
@@ -188,7 +188,7 @@ namespace Bill.Tests.Home
             Assert.Empty(session.Alerts);
         }
 
-        /// <summary>Job 18: the store page's change of store, from the list.</summary>
+        /// <summary>The store page's change of store, from the list.</summary>
         [AppFact]
         public void ChangeOfStore_FromTheList()
         {
@@ -206,7 +206,7 @@ namespace Bill.Tests.Home
             Assert.Equal("0304", session.OnMain(() => App.AppContext.IdMagasin));
         }
 
-        /// <summary>Job 18: offline, the store page's change of store says a connection is needed (a popup).</summary>
+        /// <summary>Offline, the store page's change of store says a connection is needed (a popup).</summary>
         [AppFact]
         public void ChangeOfStore_Offline_SaysAConnectionIsNeeded()
         {
@@ -219,7 +219,7 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => session.Alerts.Any(alert => alert.EndsWith(Bill.Business.Resources.TextResources.Magasin_PopUp_PasInternet))), session.Screen());
         }
 
-        /// <summary>Job 31: the home's recipes open the store's recipes page in the web modal.</summary>
+        /// <summary>The home's recipes open the store's recipes page in the web modal.</summary>
         [AppFact]
         public void Recipes_FromTheHome_OpenTheStoresRecipesPage()
         {

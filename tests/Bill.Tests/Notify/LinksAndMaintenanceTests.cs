@@ -11,8 +11,8 @@ using Xunit;
 namespace Bill.Tests.Notify
 {
     /// <summary>
-    /// Job 45 (links handed to the app as Android hands them, and the home-screen shortcuts) and
-    /// job 48 through the app (the maintenance popup at an HTTP 503), on the stand-in server.
+    /// Links (handed to the app as Android hands them, and the home-screen shortcuts) and
+    /// the server answers through the app (the maintenance popup at an HTTP 503), on the stand-in server.
     /// </summary>
     [Collection(AppCollection.Name)]
     public class LinksAndMaintenanceTests : IDisposable
@@ -60,7 +60,7 @@ namespace Bill.Tests.Notify
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"), session.Screen());
         }
 
-        /// <summary>Job 45: the store a magasinid link switches to is the app's store at once, on its page and on the home.</summary>
+        /// <summary>The store a magasinid link switches to is the app's store at once, on its page and on the home.</summary>
         [AppFact]
         public void LinkWithAnotherStore_SwitchesTheAppsStore_WithoutARestart()
         {
@@ -86,7 +86,7 @@ namespace Bill.Tests.Notify
         static object TabRoot(AppSession session) => session.OnMain(() => Navigation.GetTabControlStack().FirstOrDefault()?.BindingContext);
         static int Modals(AppSession session) => session.OnMain(() => Application.Current.MainPage.Navigation.ModalStack.Count);
 
-        /// <summary>Job 45: a link to a tab's own root screen switches to the tab and shows its root once (no modal over it, one view in
+        /// <summary>A link to a tab's own root screen switches to the tab and shows its root once (no modal over it, one view in
         /// the tab); back then leaves the tab for the home, as from the tab's root.</summary>
         [AppTheory]
         [InlineData("macarte", typeof(Bill.ViewModels.MaCarte.FidelityCardViewModel), "Bill.Views.MaCarte.FidelityCardPage")]
@@ -110,7 +110,7 @@ namespace Bill.Tests.Notify
             Assert.Equal(0, Modals(session));
         }
 
-        /// <summary>Job 45: a page the account opens after the compte link (its legal information) goes back to the account tab.</summary>
+        /// <summary>A page the account opens after the compte link (its legal information) goes back to the account tab.</summary>
         [AppFact]
         public void AccountLink_APageOpenedFromTheAccount_GoesBackToTheAccountTab()
         {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Bill.Tests.Notify
 {
     /// <summary>
-    /// Jobs 43 and 44 through the app on the stand-in server: the notification opt-in of the first
+    /// Notifications through the app on the stand-in server: the notification opt-in of the first
     /// home (push token and opt-ins to ParametreMobile/MajInfosNotif), and the inbox the push SDK
     /// keeps: a push delivered by the host, opened (its link), deleted.
     /// </summary>
@@ -67,7 +67,7 @@ namespace Bill.Tests.Notify
             Assert.Equal(accepted, onServer.HasOptinGames);
         }
 
-        /// <summary>Job 43: the first home's question put off, the queues ask theirs, under its title.</summary>
+        /// <summary>The first home's question put off, the queues ask theirs, under its title.</summary>
         [AppFact]
         public void Queues_AskForTheirNotifications_UnderTheirTitle()
         {
@@ -90,7 +90,7 @@ namespace Bill.Tests.Notify
             session.Do("tap " + number.Groups[1].Value);
         }
 
-        /// <summary>Job 44: a push with a link to the offers, opened from the inbox the home's bell shows.</summary>
+        /// <summary>A push with a link to the offers, opened from the inbox the home's bell shows.</summary>
         [AppFact]
         public void Inbox_OpensAPushAboutAnOffer_OnTheOffers()
         {

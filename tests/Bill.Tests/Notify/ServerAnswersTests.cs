@@ -18,7 +18,7 @@ using Xunit;
 namespace Bill.Tests.Notify
 {
     /// <summary>
-    /// Job 48: what HttpService does with each answer the stand-in server is told to give through
+    /// What HttpService does with each answer the stand-in server is told to give through
     /// its /admin/mode (CR 80, 60, 61, 63, 90, 91, 100, HTTP 503), and with no connection.
     /// </summary>
     /// It sets the process's environment (MOCK_LOCAL, the network access), so it runs alone, with the app's tests.

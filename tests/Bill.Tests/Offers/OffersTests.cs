@@ -21,7 +21,7 @@ using Xunit;
 namespace Bill.Tests.Offers
 {
     /// <summary>
-    /// Jobs 24-31 through the App on the stand-in server: the Lyon store chosen, a card linked
+    /// Through the App on the stand-in server: the Lyon store chosen, a card linked
     /// (2900000000024/5678: no offer activated yet, five activable), then the screens opened as
     /// the app opens them (NavigationService) and driven through their view models.
     /// </summary>
@@ -48,7 +48,7 @@ namespace Bill.Tests.Offers
                 return session;
             session.ChooseStore();
 
-            // The log-in view model (job 4's), driven on its own: its screens are the account area's.
+            // The log-in view model, driven on its own: its screens are the account area's.
             var login = session.OnMain(() => new LoginViewModel());
             Run(session, () =>
             {
@@ -60,7 +60,7 @@ namespace Bill.Tests.Offers
             // The account's referential, as the app reloads it once a card is linked.
             Run(session, () => App.AppContext.ReloadCurrentAccount());
             Assert.True(session.WaitUntil(() => App.AppContext.CurrentAccount != null, 15000));
-            // The notification opt-in popup the home opens is put aside (job 43's).
+            // The notification opt-in popup the home opens is put aside.
             Run(session, () => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
             return session;
         }
@@ -74,7 +74,7 @@ namespace Bill.Tests.Offers
             return fetch.Result.AvantagesActivated?.Select(avantage => avantage.Id).OrderBy(id => id).ToList() ?? new List<string>();
         }
 
-        /// <summary>Job 24: two offers activated from the activable list, one deactivated from the activated list.</summary>
+        /// <summary>Two offers activated from the activable list, one deactivated from the activated list.</summary>
         [AppFact]
         public void Offers_ActivateTwo_ThenDeactivateOne()
         {
@@ -119,7 +119,7 @@ namespace Bill.Tests.Offers
             Assert.Equal(expected, onTheServer);
         }
 
-        /// <summary>Job 24: an offer hidden from its card leaves the activable list for the hidden one, whose detail shows it as hidden.</summary>
+        /// <summary>An offer hidden from its card leaves the activable list for the hidden one, whose detail shows it as hidden.</summary>
         [AppFact]
         public void Offers_HideOne_ThenItsDetailFromTheHiddenList()
         {
@@ -148,7 +148,7 @@ namespace Bill.Tests.Offers
         }
 
         /// <summary>
-        /// Job 30: two typed items added (an empty entry adds nothing), one ticked, the two reordered; the list is
+        /// Two typed items added (an empty entry adds nothing), one ticked, the two reordered; the list is
         /// synced to the memo site, so the same card on a new device finds it, with the tick, in that order.
         /// </summary>
         [AppFact]
@@ -212,7 +212,7 @@ namespace Bill.Tests.Offers
         }
 
         /// <summary>
-        /// Job 30 through its screens and across a restart: an empty entry adds nothing, two typed items are added and
+        /// The shopping list through its screens and across a restart: an empty entry adds nothing, two typed items are added and
         /// one ticked. The backend then loses its lists (as ./run.sh starts it afresh) and the app starts again on the
         /// same data folder: the list is sent again, kept by the backend, and shown as it was.
         /// </summary>
@@ -258,7 +258,7 @@ namespace Bill.Tests.Offers
             Assert.True(again.WaitUntil(() => again.Screen().Contains("checkbox: [x] Pain de campagne") && again.Screen().Contains("checkbox: [ ] Beurre doux"), 15000), again.Screen());
         }
 
-        /// <summary>Job 25: the catalogues of the store, one opened in the reader, its second page shown from the mosaic.</summary>
+        /// <summary>The catalogues of the store, one opened in the reader, its second page shown from the mosaic.</summary>
         [AppFact]
         public void Catalogue_OpenedInTheReader_TurnsToItsSecondPage()
         {
@@ -282,7 +282,7 @@ namespace Bill.Tests.Offers
             Assert.Equal(1, session.OnMain(() => reader.CurrentPageIndex));
             Assert.True(session.OnMain(() => reader.IsPager));
 
-            // Job 27: a product of the page tapped (its place on the page) opens its sheet.
+            // A product of the page tapped (its place on the page) opens its sheet.
             session.Screen();
             session.Do("tap " + session.Driver.Find("tap: ProspectusPager").Number + " 0.5,0.6");
             Assert.True(session.WaitUntil(() => session.ViewModel<InfoProduitViewModel>()?.InfoProduit?.Libelle != null, 15000), session.Screen());
@@ -290,7 +290,7 @@ namespace Bill.Tests.Offers
         }
 
         /// <summary>
-        /// Jobs 26 and 27: a product's EAN scanned opens its sheet (name, price), which adds it to
+        /// A product's EAN scanned opens its sheet (name, price), which adds it to
         /// the shopping list; a code the server does not know is answered with its message.
         /// </summary>
         [AppFact]
@@ -329,7 +329,7 @@ namespace Bill.Tests.Offers
             Assert.Null(session.ViewModel<InfoProduitViewModel>());
         }
 
-        /// <summary>Job 28: my selection lists the store's promoted articles; one is added to the list, another opens its sheet.</summary>
+        /// <summary>My selection lists the store's promoted articles; one is added to the list, another opens its sheet.</summary>
         [AppFact]
         public void MySelection_AddsAnArticleToTheList_AndOpensAnotherSheet()
         {
@@ -356,7 +356,7 @@ namespace Bill.Tests.Offers
             Assert.Equal(phare.Designation, session.OnMain(() => session.ViewModel<InfoProduitViewModel>().InfoProduit.Libelle));
         }
 
-        /// <summary>Job 29: the market by category, a product opened in its detail, added to the list.</summary>
+        /// <summary>The market by category, a product opened in its detail, added to the list.</summary>
         [AppFact]
         public void Market_ProductDetail_AddsItToTheList()
         {

@@ -26,7 +26,7 @@ using Xunit;
 namespace Bill.Tests.Receipts
 {
     /// <summary>
-    /// Jobs 32-36 (gift cards, receipts and invoices, appointments, after-sales) through the App on the
+    /// Gift cards, receipts and invoices, appointments, after-sales through the App on the
     /// stand-in server, with the test card 2900000000017/1234 linked; each screen opened as the app opens
     /// it (NavigationService) and driven through its view model and the host's dialogs.
     /// </summary>
@@ -73,7 +73,7 @@ namespace Bill.Tests.Receipts
             return session.ViewModel<T>();
         }
 
-        // ---- Job 32: gift cards ----
+        // ---- Gift cards ----
 
         static CarteCadeauSecurityPinViewModel AddGiftCard(AppSession session, CarteCadeauListViewModel list, string barcode)
         {
@@ -154,7 +154,7 @@ namespace Bill.Tests.Receipts
             Assert.True(session.WaitUntil(() => list.CarteCadeauItems.Count == 1 && !list.IsLoading), session.Screen());
             Assert.Equal(0m, list.SoldeTotal);
         }
-        // ---- Job 33: receipts and invoices ----
+        // ---- Receipts and invoices ----
 
         /// <summary>The receipts screen (as the account page opens it) and the receipt of its date tab's row.</summary>
         static TicketDetailViewModel OpenFirstReceipt(AppSession session)
@@ -314,7 +314,7 @@ namespace Bill.Tests.Receipts
             var pdf = Directory.GetFiles(session.DataFolder, "Ticket_*.pdf", SearchOption.AllDirectories).Single();
             Assert.StartsWith("%PDF", File.ReadAllText(pdf));
         }
-        // ---- Jobs 34-35: appointments ----
+        // ---- Appointments ----
 
         /// <summary>What the host prints (the device's share sheet, dialer, maps, calendar) while action runs.</summary>
         static string Printed(AppSession session, Action action)
@@ -387,7 +387,7 @@ namespace Bill.Tests.Receipts
             return session.ViewModel<PriseRendezVousConfirmedViewModel>();
         }
 
-        // Job 34: a free slot booked; the confirmation adds it to the calendar; the slot is no longer offered.
+        // A free slot booked; the confirmation adds it to the calendar; the slot is no longer offered.
         [AppFact]
         public void Appointment_BookASlot_ThenItIsTaken()
         {
@@ -405,7 +405,7 @@ namespace Bill.Tests.Receipts
             Assert.DoesNotContain(slot, Offered(again));
         }
 
-        // Job 35: my appointments (upcoming and past); share, call, directions; cancel frees the slot.
+        // My appointments (upcoming and past); share, call, directions; cancel frees the slot.
         [AppFact]
         public void MyAppointments_UpcomingAndPast_Cancel()
         {
@@ -431,7 +431,7 @@ namespace Bill.Tests.Receipts
             Assert.Contains(slot, Offered(OpenSlots(session)));
         }
 
-        // ---- Job 36: after-sales cases ----
+        // ---- After-sales cases ----
 
         [AppFact]
         public void AfterSales_ListAndCaseTimeline()

@@ -14,7 +14,7 @@ using Xunit;
 namespace Bill.Tests.Store
 {
     /// <summary>
-    /// Jobs 16, 20, 21 and 22 through the app on the stand-in server: favourite fuels on the home,
+    /// Through the app on the stand-in server: favourite fuels on the home,
     /// the store's partner sites and shops, the customer chat, the queue tickets.
     /// </summary>
     [Collection(AppCollection.Name)]
@@ -40,7 +40,7 @@ namespace Bill.Tests.Store
             return TabTop<FilesAttenteViewModel>(session);
         }
 
-        /// <summary>Job 22: take a ticket in the store, see the queue move up, cancel it.</summary>
+        /// <summary>Take a ticket in the store, see the queue move up, cancel it.</summary>
         [AppFact]
         public void QueueTicket_Taken_Advances_ThenCanceled()
         {
@@ -73,7 +73,7 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => TabTop<FilesAttenteViewModel>(session)?.HasTickets == false, 20000));
         }
 
-        /// <summary>Job 22: once nobody is ahead the ticket is called; "Valider" takes it off the list (about 90 s).</summary>
+        /// <summary>Once nobody is ahead the ticket is called; "Valider" takes it off the list (about 90 s).</summary>
         [AppFact]
         public void QueueTicket_WithNobodyAhead_IsValidated()
         {
@@ -89,7 +89,7 @@ namespace Bill.Tests.Store
             Assert.Empty(session.Alerts);
         }
 
-        /// <summary>Job 22's rule: far from the store the screen asks first; quitting refuses it.</summary>
+        /// <summary>Far from the store the screen asks first; quitting refuses it.</summary>
         [AppFact]
         public void QueueTickets_OutOfTheStore_AreRefusedWhenQuitting()
         {
@@ -104,7 +104,7 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => TabTop<HomeViewModel>(session) != null));
         }
 
-        /// <summary>Job 23: the self-scanning web page of the store, and a scan passed to it.</summary>
+        /// <summary>The self-scanning web page of the store, and a scan passed to it.</summary>
         [AppFact]
         public void SelfScanning_ShowsTheStoresPage_AndPassesTheScans()
         {
@@ -138,7 +138,7 @@ namespace Bill.Tests.Store
             }
         }
 
-        /// <summary>Job 23: the scanner, covered by another modal and shown again, still takes a scan.</summary>
+        /// <summary>The scanner, covered by another modal and shown again, still takes a scan.</summary>
         [AppFact]
         public void ScanModal_ShownAgain_StillTakesTheScans()
         {
@@ -163,7 +163,7 @@ namespace Bill.Tests.Store
             public void GotScanResult(Bill.ViewModels.Scan.ScanResult result) => Code = result.BarcodeValue;
         }
 
-        /// <summary>Job 16: favourite fuels picked on the home, kept, and their prices shown.</summary>
+        /// <summary>Favourite fuels picked on the home, kept, and their prices shown.</summary>
         [AppFact]
         public void FavouriteFuels_PickedOnTheHome_ShowTheirPrices()
         {
@@ -185,7 +185,7 @@ namespace Bill.Tests.Store
             Assert.Equal(new[] { "Gazole", "SP98" }, session.OnMain(() => Bill.Business.Services.CacheService.Current.GetDataIfExistAsync<System.Collections.Generic.List<string>>("CarburantFavorisKey")).GetAwaiter().GetResult());
         }
 
-        /// <summary>Job 18: the store page's change of store, from the map: a pin, its button, the new store's home.</summary>
+        /// <summary>The store page's change of store, from the map: a pin, its button, the new store's home.</summary>
         [AppFact]
         public void ChangeOfStore_FromTheMap_EndsOnTheNewStoresHome()
         {
@@ -209,7 +209,7 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => session.Screen().Contains(HomeStoreQueueTests.Paris)), session.Screen());
         }
 
-        /// <summary>Jobs 20 and 21: from the store page, the partner sites, a partner shop and the chat.</summary>
+        /// <summary>From the store page, the partner sites, a partner shop and the chat.</summary>
         [AppFact]
         public void StorePage_PartnerSites_Shop_AndChat()
         {

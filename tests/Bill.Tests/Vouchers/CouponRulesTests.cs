@@ -7,7 +7,7 @@ using Xunit;
 namespace Bill.Tests.Vouchers
 {
     /// <summary>
-    /// The rule "my vouchers" (job 46) rests on: which coupons are listed and in what order (CouponsManager).
+    /// The rule "my vouchers" rests on: which coupons are listed and in what order (CouponsManager).
     /// </summary>
     public class CouponRulesTests
     {

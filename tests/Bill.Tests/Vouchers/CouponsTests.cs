@@ -9,7 +9,7 @@ using Xunit;
 namespace Bill.Tests.Vouchers
 {
     /// <summary>
-    /// Job 46, "my vouchers", through the app on the stand-in server: the tab link "bons" opens the coupons screen of
+    /// "My vouchers" through the app on the stand-in server: the tab link "bons" opens the coupons screen of
     /// the chosen store, with the linked card's coupons split into those to add and those on the card; adding one
     /// puts it on the card (the server keeps it).
     /// </summary>
@@ -74,7 +74,7 @@ namespace Bill.Tests.Vouchers
         static string[] Ids(System.Collections.Generic.IEnumerable<ICouponItem> items) =>
             items.OfType<CouponItem>().Select(item => item.Coupon.CouponId).OrderBy(id => id).ToArray();
 
-        // Job 46: the link "bons" opens the coupons; adding one to the card moves it to the card's list.
+        // The link "bons" opens the coupons; adding one to the card moves it to the card's list.
         [AppFact]
         public void MyVouchers_FromTheBonsLink_AddACouponToTheCard()
         {

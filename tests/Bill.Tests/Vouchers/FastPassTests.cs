@@ -7,7 +7,7 @@ using Xunit;
 namespace Bill.Tests.Vouchers
 {
     /// <summary>
-    /// Job 47, the part of it the build holds: the fast pass, a web page of the chain whose address comes from the
+    /// The fast pass, a web page of the chain whose address comes from the
     /// referential's "FastPass" service (ServiceDescriptor.FASTPASS), opened for the chosen store and the linked card.
     /// Purchase vouchers and partner links are built but opened by nothing built; budget, advantages history and the
     /// More tab stay out (see LeftOut.props).
