@@ -24,7 +24,7 @@ namespace Bill.Server.Endpoints
             routes.Add("ParametreMobile/MajInfosNotif", MajInfosNotif);
         }
 
-        /// <summary>UrlCGU, UrlDonnerAvis (the support page, job 14) and the device's Parametres as Cle/Valeur.</summary>
+        /// <summary>UrlCGU, UrlDonnerAvis (the support page) and the device's Parametres as Cle/Valeur.</summary>
         private static object Recuperer(Call call)
         {
             var data = call.Backend.Data("preferences");
