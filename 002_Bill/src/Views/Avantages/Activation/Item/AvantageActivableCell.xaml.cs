@@ -151,9 +151,8 @@ namespace Bill.Views.Avantages.Activation.Item
 			var opacityAnimation = new Animation(value => AvantageLayout.Opacity = value, AvantageLayout.Opacity, 0, new Easing(EasingHelper.EaseOutBack));
 			animation.Add(0, 1, opacityAnimation);
 			animation.Commit(this, "compositeAnimation", 16, AnimationDurationMilliseconds);
-			// Callers await this delay, not the animation, so it must match
-			// AnimationDurationMilliseconds.
-			return Task.Delay(TimeSpan.FromMilliseconds(500));
+			// Callers await this delay, not the animation.
+			return Task.Delay(TimeSpan.FromMilliseconds(AnimationDurationMilliseconds));
 		}
 
         void SwipeChanging(object sender, SwipeChangingEventArgs e)
