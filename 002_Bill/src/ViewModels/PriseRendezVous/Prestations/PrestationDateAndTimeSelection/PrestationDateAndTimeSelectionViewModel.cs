@@ -233,7 +233,7 @@ namespace Bill.ViewModels.PriseRendezVous.Prestations.PrestationDateAndTimeSelec
 
             // Integer division truncates toward zero, e.g. 10 days ahead gives 1 week, 6 days
             // ahead gives 0.
-            int weekOffset = (int)(date - _currentStartDate).TotalDays / 7;
+            int weekOffset = (int)(date - _currentStartDate).TotalDays / DaysByWeekCount;
             _displayedWeekIndex += weekOffset;
             // Clamped so picking an earlier date never drives the week count below zero.
             _displayedWeekIndex = Math.Max(_displayedWeekIndex, 0);
