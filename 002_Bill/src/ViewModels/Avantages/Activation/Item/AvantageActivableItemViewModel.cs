@@ -196,7 +196,7 @@ namespace Bill.ViewModels.Avantages.Activation.Item
                         {
                             // With a limit of 3, counts 0, 1 and 2 show the notice and the stored
                             // counter stops at 3.
-                            if (alreadyActivated < 3) //On se limite 3 fois que l'utilisateur active un BonAchat depuis l'appli
+                            if (alreadyActivated < CountAddComCaisseOrAchatStringMax) //On se limite 3 fois que l'utilisateur active un BonAchat depuis l'appli
                             {
                                 MessageHelper.DisplayInformation(TextResources.Avantage_Ajout_Titre, TextResources.Avantage_Ajout_Message, TextResources.BonAchat_Ajout_Confirmation);
                                 ++alreadyActivated;
