@@ -281,10 +281,10 @@ namespace Bill.UI.Avantages.Activation
 
         protected List<AvantageActivableItemViewModel> FilterAvantageNonPersoList(List<AvantageActivableItemViewModel> avantagesNonPersoList)
         {
-            // The literal 4 matches AvantageNonPersoToDisplayCount. Once ShowMore has run,
-            // everything stays visible on later rebuilds, and the queue then stays empty.
+            // Once ShowMore has run, everything stays visible on later rebuilds, and the queue
+            // then stays empty.
             _avantagesNonPersoReserve = new Queue<AvantageActivableItemViewModel>();
-            if (!_allMyAvantageIsVisible && avantagesNonPersoList.Count > 4)
+            if (!_allMyAvantageIsVisible && avantagesNonPersoList.Count > AvantageNonPersoToDisplayCount)
             {
                 avantagesNonPersoList.Skip(AvantageNonPersoToDisplayCount).ForEach(avantageItemViewModel => _avantagesNonPersoReserve.Enqueue(avantageItemViewModel));
                 avantagesNonPersoList = avantagesNonPersoList.Take(AvantageNonPersoToDisplayCount).ToList();
