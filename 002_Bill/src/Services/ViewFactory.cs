@@ -51,12 +51,12 @@ namespace Bill.Services
 
             if (linkScreenIdentifiers != null)
             {
-                foreach (var linkScreenIdentifierToto in linkScreenIdentifiers)
+                foreach (var linkScreenIdentifierTemplate in linkScreenIdentifiers)
                 {
                     // Every placeholder such as "{id}" becomes "{x}", so "Product?id={id}" is
                     // stored as "product?id={x}" after lowercasing; two templates differing only
                     // in placeholder names or case collide and Add throws.
-                    var linkScreenIdentifier = Regex.Replace(linkScreenIdentifierToto, @"{[a-zA-Z]+}", "{x}");
+                    var linkScreenIdentifier = Regex.Replace(linkScreenIdentifierTemplate, @"{[a-zA-Z]+}", "{x}");
 
                     _linkViewModelAssociations.Add(linkScreenIdentifier.ToLower(),
                         new NavigationLink(typeof(TViewModel), linkCardStatusRequired, rootTab));
