@@ -1080,7 +1080,7 @@ namespace Bill.Services
                 infoProduitScanViewModel.CanScan = isScanAccessible;
             }
 
-            if (view is TabContentView tabContentCiew)
+            if (view is TabContentView tabContentView)
             {
                 PushViewFromTabControl(viewModelExtended);
             }
