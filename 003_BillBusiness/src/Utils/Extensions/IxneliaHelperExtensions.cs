@@ -41,8 +41,7 @@ namespace Bill.Business.Utils.Extensions
         public static T Clone<T>(this T source)
         {
             var serializeObject = JsonConvert.SerializeObject(source);
-            var jsonComment = JsonConvert.DeserializeObject<T>(serializeObject);
-            return jsonComment;
+            return JsonConvert.DeserializeObject<T>(serializeObject);
         }
 
         /// <summary>
