@@ -30,8 +30,7 @@ namespace Bill.Services
                 text = reader.ReadToEnd();
             }
             // An empty file deserializes to null rather than an empty object.
-            var response = Newtonsoft.Json.JsonConvert.DeserializeObject<CrcLocal>(text);
-            return response;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<CrcLocal>(text);
         }
 
         public List<MagasinSearchResult> GetMagasins()
@@ -44,8 +43,7 @@ namespace Bill.Services
             {
                 text = reader.ReadToEnd();
             }
-            var response = Newtonsoft.Json.JsonConvert.DeserializeObject<List<MagasinSearchResult>>(text);
-            return response;
+            return Newtonsoft.Json.JsonConvert.DeserializeObject<List<MagasinSearchResult>>(text);
         }
     }
 }
