@@ -19,8 +19,7 @@ namespace OneTrust.Helpers
             if (Source == null)
                 return null;
 
-            var imageSource = ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
-            return imageSource;
+            return ImageSource.FromResource(Source, typeof(ImageResourceExtension).GetTypeInfo().Assembly);
 
         }
     }
