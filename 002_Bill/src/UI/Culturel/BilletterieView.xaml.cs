@@ -38,12 +38,12 @@ namespace Bill.UI.Culturel
             // The binding context must be a BilletterieViewModel, as the XAML's x:DataType
             // declares; any other type throws on this cast, and a null context fails on the next
             // line.
-            BilletterieViewModel vm_viewModel = (BilletterieViewModel)this.BindingContext;
+            BilletterieViewModel viewModel = (BilletterieViewModel)this.BindingContext;
             // Navigated fires after every navigation, failed ones included, since e.Result is not
             // checked.
-            if (vm_viewModel.PageLoadedCommand.CanExecute(sender))
+            if (viewModel.PageLoadedCommand.CanExecute(sender))
             {
-                vm_viewModel.PageLoadedCommand.Execute(sender);
+                viewModel.PageLoadedCommand.Execute(sender);
             }
         }
 
