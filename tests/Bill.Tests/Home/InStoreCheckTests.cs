@@ -28,6 +28,8 @@ namespace Bill.Tests.Home
             OneTrustTests.FormsTestPlatform.Init();
             // A closed app session's status views would take this check's messages.
             GalaSoft.MvvmLight.Messaging.Messenger.Reset();
+            // Main-thread work an earlier test queued (a closed session's banner animation) is not this check's to run.
+            while (OneTrustTests.FormsTestPlatform.MainThreadQueue.TryDequeue(out _)) { }
             // Without a platform a page keeps its alerts pending; the test answers them instead.
             typeof(VisualElement).GetProperty("IsPlatformEnabled", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
                 ?.SetValue(Application.Current.MainPage, true);
