@@ -108,6 +108,26 @@ namespace Bill.Tests
         }
 
         [Fact]
+        public async Task TechnicalError_OnAPayloadWithAToken_ReportsNoToken()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":90}");
+            var report = new System.IO.StringWriter();
+            var previous = Console.Error;
+            Console.SetError(report);
+            try
+            {
+                await _service.Post<GenericResponse>(CallUrl, new { JETON = "jeton-du-client" }, silentErrorMode: true);
+            }
+            finally
+            {
+                Console.SetError(previous);
+            }
+
+            Assert.Contains("[AppCenter] error", report.ToString());
+            Assert.DoesNotContain("jeton-du-client", report.ToString());
+        }
+
+        [Fact]
         public async Task Get_WithANullPayloadProperty_SendsTheOtherParameters()
         {
             var response = await _service.Get<GenericResponse>(CallUrl, payload: new { Page = 2, Filtre = (string)null });

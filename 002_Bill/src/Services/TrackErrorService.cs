@@ -20,6 +20,14 @@ namespace Bill.Services
             // or limited connection are not sent.
             if (Connectivity.NetworkAccess > NetworkAccess.ConstrainedInternet)
             {
+                if (payload != null && payload.Contains("JETON"))
+                {
+                    // Removes up to 47 characters starting one before the first "JETON", or at it
+                    // when it starts the payload.
+                    var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
+                    payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
+                }
+
                 if (exception == null)
                 {
                     // With no exception given, an empty response text becomes an empty-response
@@ -32,14 +40,6 @@ namespace Bill.Services
                     {
                         exception = new TechnicalServerException(message, payload);
                     }
-                }
-
-                if (payload != null && payload.Contains("JETON"))
-                {
-                    // Removes up to 47 characters starting one before the first "JETON", or at it
-                    // when it starts the payload.
-                    var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
-                    payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
                 }
 
                 var toValue = new UriBuilder(url);

@@ -51,6 +51,14 @@ namespace Bill.Business.Services
                 return;
             }
 
+            // Removes up to 47 characters starting one before "JETON", or at it when it starts the
+            // payload, so the token field is not sent in the report.
+            if (payload is object && payload.Contains("JETON"))
+            {
+                var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
+                payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
+            }
+
             // With no exception given, an empty response and a non-empty failure response are
             // reported as different exception types.
             if (exception == null)
@@ -63,14 +71,6 @@ namespace Bill.Business.Services
                 {
                     exception = new TechnicalServerException(message, payload);
                 }
-            }
-
-            // Removes up to 47 characters starting one before "JETON", or at it when it starts the
-            // payload, so the token field is not sent in the report.
-            if (payload is object && payload.Contains("JETON"))
-            {
-                var jetonStart = Math.Max(payload.IndexOf("JETON", StringComparison.Ordinal) - 1, 0);
-                payload = payload.Remove(jetonStart, Math.Min(47, payload.Length - jetonStart));
             }
 
             var uriBuilder = new UriBuilder(url);
