@@ -139,6 +139,16 @@ namespace Bill.Tests
         }
 
         [Fact]
+        public async Task Get_WithHtmlEntitiesInAValue_ReadsTheDecodedText()
+        {
+            _backend.Answer(CallPath, HttpStatusCode.OK, "{\"CR\":0,\"DATA\":\"Le &quot;Bon&quot; caf&eacute;\"}");
+
+            var response = await _service.Get<GenericResponse<string>>(CallUrl, silentErrorMode: true);
+
+            Assert.Equal("Le \"Bon\" café", response.Data);
+        }
+
+        [Fact]
         public async Task Get_ReplayedAfterAChallenge_KeepsThePayload()
         {
             DependencyService.Register<IBrareRioService, ChallengeOnce>();

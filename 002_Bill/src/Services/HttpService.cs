@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
@@ -173,9 +174,9 @@ namespace Bill.Services
                     response.EnsureSuccessStatusCode();
 
                     responseString = await response.Content.ReadAsStringAsync();
-                    // HTML entities in the body are decoded before JSON parsing. For example,
-                    // "&eacute;" becomes "é".
-                    responseString = WebUtility.HtmlDecode(responseString);
+                    // HTML entities in the body are decoded before JSON parsing, each written back
+                    // as JSON string text. For example, "&eacute;" becomes "é".
+                    responseString = Regex.Replace(responseString, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
                     Logger.WriteLog("RESPONSE " + url + ":" + Environment.NewLine + responseString);
                     httpResponse = JsonConvert.DeserializeObject<ResponseType>(responseString);
                 }
@@ -619,7 +620,7 @@ namespace Bill.Services
                     if (!forgetResponse)
                     {
                         responseString = await response.Content.ReadAsStringAsync();
-                        responseString = WebUtility.HtmlDecode(responseString);
+                        responseString = Regex.Replace(responseString, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
                         Logger.WriteLog("RESPONSE " + url + ":" + Environment.NewLine + responseString);
                         httpResponse = JsonConvert.DeserializeObject<T>(responseString);
                     }

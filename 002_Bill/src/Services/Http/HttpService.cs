@@ -6,6 +6,7 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
@@ -220,9 +221,10 @@ namespace Bill.Services.Http
 
                     var responseString = await response.Content.ReadAsStringAsync();
 
-                    // The body is HTML-decoded before JSON parsing, so escaped entities in values
-                    // reach the model as plain characters.
-                    responseString = WebUtility.HtmlDecode(responseString);
+                    // The body's HTML entities are decoded before JSON parsing, each written back
+                    // as JSON string text, so escaped entities in values reach the model as plain
+                    // characters.
+                    responseString = Regex.Replace(responseString, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
                     Logger.WriteLog("RESPONSE " + url + ":" + Environment.NewLine + responseString);
                     // An empty or "null" body deserializes to null, so a new instance is used; the
                     // HTTP status is then stored on it, because the service code alone does not
@@ -732,7 +734,7 @@ namespace Bill.Services.Http
                     {
                         textResponse = await response.Content.ReadAsStringAsync();
 
-                        textResponse = WebUtility.HtmlDecode(textResponse);
+                        textResponse = Regex.Replace(textResponse, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
                         Logger.WriteLog("RESPONSE " + url + ":" + Environment.NewLine + textResponse);
                         httpResponse = JsonConvert.DeserializeObject<T>(textResponse);
                     }

@@ -17,6 +17,7 @@ using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Web;
@@ -263,10 +264,9 @@ namespace Bill.Business.Services.Http
                     }
 
                     content = await response.Content.ReadAsStringAsync();
-                    // HTML entities are decoded across the whole raw JSON before parsing. An
-                    // encoded quote inside a string value becomes a literal quote and can break
-                    // the JSON.
-                    content = WebUtility.HtmlDecode(content);
+                    // HTML entities are decoded before parsing, each written back as JSON string
+                    // text, so an encoded quote inside a string value stays inside it.
+                    content = Regex.Replace(content, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
 
                     Logger.WriteLog($"RESPONSE {url}:{System.Environment.NewLine}{content}");
 
@@ -780,7 +780,7 @@ namespace Bill.Business.Services.Http
                     if (!forgetResponse)
                     {
                         textResponse = await response.Content.ReadAsStringAsync();
-                        textResponse = WebUtility.HtmlDecode(textResponse);
+                        textResponse = Regex.Replace(textResponse, "&#?\\w+;", entity => HttpUtility.JavaScriptStringEncode(WebUtility.HtmlDecode(entity.Value)));
 
                         Logger.WriteLog($"RESPONSE {url}:{System.Environment.NewLine}{textResponse}");
 
