@@ -414,7 +414,7 @@ namespace Bill
                     // The context takes the stored new store, which sends CurrentMagasinUpdatedMsg.
                     await ReloadCurrentMagasin();
                 }
-                return true;
+                return response.IsSuccessful;
             }
             catch (Exception)
             {

@@ -209,6 +209,20 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => session.Screen().Contains(HomeStoreQueueTests.Paris)), session.Screen());
         }
 
+        /// <summary>A change of store the server answers with an HTTP error is not reported as done.</summary>
+        [AppFact]
+        public void ChangeOfStore_AnsweredWithAnHttpError_ReportsAFailure()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => HomeViewModel.Current != null));
+            _server.Force(503, "MonMagasin/ChangerPointDeVente");
+
+            var changed = session.OnMain(() => App.AppContext.UpdateMagasin("0304")).GetAwaiter().GetResult();
+
+            Assert.False(changed);
+            Assert.Equal(HomeStoreQueueTests.Lyon, session.OnMain(() => App.AppContext.CurrentMagasin?.Name));
+        }
+
         /// <summary>From the store page, the partner sites, a partner shop and the chat.</summary>
         [AppFact]
         public void StorePage_PartnerSites_Shop_AndChat()
