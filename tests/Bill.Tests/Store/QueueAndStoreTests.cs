@@ -89,6 +89,23 @@ namespace Bill.Tests.Store
             Assert.Empty(session.Alerts);
         }
 
+        /// <summary>A reservation the server refuses (one ticket per department) ends the loading.</summary>
+        [AppFact]
+        public void QueueTicket_RefusedReservation_EndsTheLoading()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
+            var queues = OpenTheQueues(session);
+            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
+            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+            session.Tap(TextResources.File_Ecran_BoutonReservation);
+            Assert.True(session.WaitUntil(() => detail.HasTicket));
+
+            // A second ticket for the same department: the server refuses it.
+            Run(session, () => detail.ReserveTicketCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => !detail.IsLoading && detail.IsLoaded));
+        }
+
         /// <summary>Far from the store the screen asks first; quitting refuses it.</summary>
         [AppFact]
         public void QueueTickets_OutOfTheStore_AreRefusedWhenQuitting()

@@ -338,9 +338,14 @@ namespace Bill.ViewModels.FileAttente
                     false,
                     ViewModelCancellationToken);
 
-                // On a failed reservation this returns without resetting IsLoading and IsLoaded.
+                // A failed reservation ends the loading state and keeps the page without a ticket.
                 if (!resultTicket.IsSuccessful)
                 {
+                    ThreadHelper.InvokeOnUIThread(() =>
+                    {
+                        IsLoading = false;
+                        IsLoaded = true;
+                    });
                     return;
                 }
 
