@@ -106,6 +106,26 @@ namespace Bill.Tests.Store
             Assert.True(session.WaitUntil(() => !detail.IsLoading && detail.IsLoaded));
         }
 
+        /// <summary>A queue page closed while its load is under way is not refreshed any more.</summary>
+        [AppFact]
+        public void QueueDetail_ClosedDuringItsLoad_LeavesTheRefresh()
+        {
+            using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
+            var queues = OpenTheQueues(session);
+            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
+            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+
+            System.Threading.Tasks.Task<bool> load = null;
+            Run(session, () => { load = detail.LoadDataFromServer(); DependencyService.Get<NavigationService>().Pop(); });
+            Assert.True(session.WaitUntil(() => load.IsCompleted && TabTop<FilesAttenteViewModel>(session) != null));
+
+            var listeners = (System.Collections.IDictionary)typeof(FileAttenteLoader)
+                .GetField("_listeners", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(FilesAttenteViewModel.Loader);
+            Assert.False(session.OnMain(() => listeners.Contains(detail)));
+        }
+
         /// <summary>Far from the store the screen asks first; quitting refuses it.</summary>
         [AppFact]
         public void QueueTickets_OutOfTheStore_AreRefusedWhenQuitting()

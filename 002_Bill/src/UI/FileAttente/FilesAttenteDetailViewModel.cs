@@ -260,8 +260,9 @@ namespace Bill.UI.FileAttente {
             {
                 // Registering in finally keeps the page refreshed even after a failed or unchanged
                 // load; repeated calls are harmless because registration is keyed by this view
-                // model.
-                FilesAttenteViewModel.Loader.RegisterListener(this, LoadDataFromServer);
+                // model. A load that ends after the page has left (its token cancelled) does not
+                // register it again.
+                if (!ViewModelCancellationToken.IsCancellationRequested) FilesAttenteViewModel.Loader.RegisterListener(this, LoadDataFromServer);
             }
 
         }

@@ -217,8 +217,9 @@ namespace Bill.UI.FileAttente
             finally
             {
                 // The listener is registered even when the load throws or finds nothing new, so
-                // later server updates still arrive.
-                if (getServerData)
+                // later server updates still arrive; not once the page has left (its token
+                // cancelled).
+                if (getServerData && !ViewModelCancellationToken.IsCancellationRequested)
                 {
                     Loader.RegisterListener(this, LoadDataFromServer);
                 }

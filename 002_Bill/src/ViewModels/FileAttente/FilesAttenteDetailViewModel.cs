@@ -240,8 +240,10 @@ namespace Bill.ViewModels.FileAttente
             {
                 // Runs on every exit path, including the early returns and a thrown load, so the
                 // shared loader keeps calling LoadDataFromServer on later refreshes;
-                // OnDisappearing removes this registration.
-                FilesAttenteViewModel.Loader.RegisterListener(this, LoadDataFromServer);
+                // OnDisappearing removes this registration, and a load that ends after the page
+                // has left (its token cancelled) does not add it back.
+                if (!ViewModelCancellationToken.IsCancellationRequested)
+                    FilesAttenteViewModel.Loader.RegisterListener(this, LoadDataFromServer);
             }
         }
 

@@ -248,8 +248,10 @@ namespace Bill.ViewModels.FileAttente
             finally
             {
                 // Only a server load registers for loader updates, and it does so even when the
-                // load throws or finds no change; the registration is removed in OnDisappearing.
-                if (getServerData)
+                // load throws or finds no change; the registration is removed in OnDisappearing,
+                // and a load that ends after the page has left (its token cancelled) does not add
+                // it back.
+                if (getServerData && !ViewModelCancellationToken.IsCancellationRequested)
                     Loader.RegisterListener(this, LoadDataFromServer);
             }
         }
