@@ -54,7 +54,7 @@ namespace Bill.Views.FileAttente
 				new ColumnDefinition { Width = 38 }
 			};
 			gridCellStyle.Setters.Add(new Setter { Property = Grid.ColumnDefinitionsProperty, Value = columns });
-			scrollView.Resources.Add("GridCellStyle", gridCellStyle);
+			Resources.Add("GridCellStyle", gridCellStyle);
 
 			var mainGrid = new Grid { RowSpacing = 0 };
 			mainGrid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
@@ -196,7 +196,7 @@ namespace Bill.Views.FileAttente
 				var ticketRootContainer = new Grid();
 				ticketRootContainer.StyleId = "TicketRootContainer";
 				ticketRootContainer.HeightRequest = 60d;
-				ticketRootContainer.Style = GetResource<Style>("GridCellStyle");
+				ticketRootContainer.Style = (Style)root.FindTemplateResource("GridCellStyle");
 				ticketRootContainer.SetBinding(VisualElement.BackgroundColorProperty, new Binding("TimingStatusColor"));
 
 				// An implicit style scoped to this row makes every label inside it white unless it
