@@ -57,8 +57,11 @@ namespace Bill.AttachedProperties
         {
             var view = sender as View;
             // The URL is read at tap time, so a changed value is shown without re-registering the
-            // gesture.
-            var popupModel = new ViewModels.Divers.ImagePopupViewModel((view.GetValue(ZoomUrlProperty).ToString()));
+            // gesture; a URL cleared since then opens nothing.
+            var url = GetZoomUrl(view);
+            if (string.IsNullOrEmpty(url))
+                return;
+            var popupModel = new ViewModels.Divers.ImagePopupViewModel(url);
             // The popup task is not awaited, so the tap handler returns immediately.
             DependencyService.Get<Bill.Services.NavigationService>().PushPopupAsync(popupModel);
         }

@@ -133,6 +133,22 @@ namespace Bill.Tests.Games
             Assert.True(Refreshed(session, list, TombolaGame.TombolaState.FiniResultatDecouvert, TombolaGame.TombolaState.FiniGagnantAttenteRecuperationLot));
         }
 
+        // A tombola prize's picture, its control given a prize without one, tapped: nothing opens.
+        [AppFact]
+        public void Tombola_PrizeWithoutPicture_TappedOpensNothing()
+        {
+            using var session = AppSession.Start(_server);
+            Run(session, () =>
+            {
+                PrizeItemViewModel Prize(string picture) => new PrizeItemViewModel("Vélo", 1, 199m, 1, false, false, DateTime.Today, picture, null, null, null, 0, new int[0]);
+                var prize = new Bill.Views.Jeux.Tombola.Parts.PrizeControl { BindingContext = Prize("velo.png") };
+                prize.BindingContext = Prize(null);
+                var picture = prize.Children.OfType<Frame>().Single().Content;
+                picture.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(picture);
+            });
+            Assert.DoesNotContain(session.OnMain(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.ToList()), popup => popup.BindingContext is Bill.ViewModels.Divers.ImagePopupViewModel);
+        }
+
         // Each game opens by its type; a card that accepted the rules plays without the rules popup.
         [AppFact]
         public void GameAccess_OpensEachGameByItsType_RulesAlreadyAccepted()
