@@ -329,6 +329,29 @@ namespace Bill.Tests.Offers
             Assert.Null(session.ViewModel<InfoProduitViewModel>());
         }
 
+        /// <summary>Offline, a scanned code is answered once: the scanner reads again only once the answer is closed.</summary>
+        [AppFact]
+        public void Scan_Offline_ReadsAgainOnlyOnceTheAnswerIsClosed()
+        {
+            using var session = LoggedIn(_server);
+            Run(session, () => Bill.ViewModels.Home.HomeViewModel.Current.GoToInfoProduitCommand.Execute(null));
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("camera:")));
+            var scanner = session.ViewModel<InfoProduitScanViewModel>();
+            session.Do("network None");
+            try
+            {
+                session.Do("scan 3250390000013");
+                Assert.True(session.WaitUntil(() => session.Alerts.Any(), 15000));
+                Assert.False(session.OnMain(() => scanner.IsAnalyzing));
+                session.Tap(Bill.Business.Resources.TextResources.Commun_PopUp_OK);
+                Assert.True(session.WaitUntil(() => session.OnMain(() => scanner.IsAnalyzing)));
+            }
+            finally
+            {
+                session.Do("network Internet");
+            }
+        }
+
         /// <summary>My selection lists the store's promoted articles; one is added to the list, another opens its sheet.</summary>
         [AppFact]
         public void MySelection_AddsAnArticleToTheList_AndOpensAnotherSheet()

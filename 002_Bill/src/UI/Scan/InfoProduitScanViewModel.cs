@@ -93,9 +93,6 @@ namespace Bill.UI.Scan
 							IsAnalyzing = true;
 						});
 				});
-				// Scanning resumes at once, without waiting for the popup; the dismiss callback
-				// sets the same flag again.
-				IsAnalyzing = true;
 				return;
 			}
 			if (result != null)

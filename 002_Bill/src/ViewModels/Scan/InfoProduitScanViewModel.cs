@@ -103,9 +103,6 @@ namespace Bill.ViewModels.Scan
                     MessageHelper.DisplayError(TextResources.Commun_PopUp_Oups, TextResources.Scan_ScanControle_PasConnexion,
                         () => IsAnalyzing = true);
                 });
-                // Scanning resumes at once here, without waiting for the dialog callback that sets
-                // it again.
-                IsAnalyzing = true;
                 return;
             }
             // A null result does nothing, and IsAnalyzing stays false.
