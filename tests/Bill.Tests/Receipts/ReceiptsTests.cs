@@ -405,6 +405,21 @@ namespace Bill.Tests.Receipts
             Assert.DoesNotContain(slot, Offered(again));
         }
 
+        // The tyre brands' picker given its list again (the contact page loaded again) shows one list.
+        [AppFact]
+        public void Appointment_TyreBrandsGivenAgain_ShowOneList()
+        {
+            using var session = AppSession.Start(_server);
+            var lists = session.OnMain(() =>
+            {
+                var brands = new Bill.Controls.Form.FormSelectionPicker { IsMandatory = true };
+                brands.Items = new System.Collections.Generic.Dictionary<object, string> { ["Michelin"] = "Michelin", ["Continental"] = "Continental" };
+                brands.Items = new System.Collections.Generic.Dictionary<object, string> { ["Michelin"] = "Michelin", ["Continental"] = "Continental" };
+                return brands.Children.Count(child => !(child is Label));
+            });
+            Assert.Equal(1, lists);
+        }
+
         // My appointments (upcoming and past); share, call, directions; cancel frees the slot.
         [AppFact]
         public void MyAppointments_UpcomingAndPast_Cancel()

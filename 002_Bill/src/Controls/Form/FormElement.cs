@@ -42,6 +42,9 @@ namespace Bill.Controls.Form
 
         protected void SetMainControl(View mainControl)
         {
+            // A control set before (the options given again) is replaced, not stacked under the new one.
+            if (_mainControl != null)
+                Children.Remove(_mainControl);
             _mainControl = mainControl;
             // The main control binds to this element, so its bindings resolve against this
             // element's properties.
