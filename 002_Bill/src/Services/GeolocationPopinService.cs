@@ -83,8 +83,8 @@ namespace Bill.Services
                        string.Format(TextResources.GeolocationPopin_Dialog_DistanceMessage, App.AppContext.CurrentMagasin.Name),
                        response =>
                        {
-                           task.SetResult(response);
                            geolocationPopinContext.Callback.Invoke(response, false);
+                           task.SetResult(response);
                        },
                        TextResources.GeolocationPopin_Dialog_Continuer,
                        TextResources.GeolocationPopin_Dialog_Quitter
@@ -104,8 +104,8 @@ namespace Bill.Services
                        string.Format(geolocationPopinContext.MessageError, App.AppContext.CurrentMagasin.Name),
                        response =>
                        {
-                           task.SetResult(response);
                            geolocationPopinContext.Callback.Invoke(response, false);
+                           task.SetResult(response);
                        },
                        TextResources.GeolocationPopin_Dialog_Continuer,
                        TextResources.GeolocationPopin_Dialog_Quitter

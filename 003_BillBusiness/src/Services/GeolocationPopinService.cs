@@ -59,8 +59,8 @@ namespace Bill.Business.Services
                         string.Format(TextResources.GeolocationPopin_Dialog_DistanceMessage, AppContext.Context.CurrentMagasin.Name),
                         (response) =>
                         {
-                            task.SetResult(response);
                             geolocationPopinContext.Callback(response, false);
+                            task.SetResult(response);
                         },
                         TextResources.GeolocationPopin_Dialog_Continuer,
                         TextResources.GeolocationPopin_Dialog_Quitter);
@@ -80,8 +80,8 @@ namespace Bill.Business.Services
                     string.Format(geolocationPopinContext.MessageError, AppContext.Context.CurrentMagasin.Name),
                     (response) =>
                     {
-                        task.SetResult(response);
                         geolocationPopinContext.Callback(response, false);
+                        task.SetResult(response);
                     },
                     TextResources.GeolocationPopin_Dialog_Continuer,
                     TextResources.GeolocationPopin_Dialog_Quitter);

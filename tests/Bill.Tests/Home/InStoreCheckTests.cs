@@ -65,6 +65,8 @@ namespace Bill.Tests.Home
                 TextResources.FileAttente_Dialog_Titre, TextResources.FileAttente_Dialog_GeolocErrorMessage, CancellationToken.None);
 
             var verification = new GeolocationPopinService().VerifyLocation(context);
+            // What a caller that awaits the check sees once it ends.
+            var seenAtTheEnd = verification.ContinueWith(_ => result, TaskContinuationOptions.ExecuteSynchronously);
             // The confirmation is shown on the main thread: run what was queued for it.
             var deadline = DateTime.Now.AddSeconds(10);
             while (!verification.IsCompleted && DateTime.Now < deadline)
@@ -76,6 +78,7 @@ namespace Bill.Tests.Home
             }
 
             Assert.True(verification.IsCompleted);
+            Assert.Equal(result, seenAtTheEnd.Result);
             return result.Value;
         }
 
