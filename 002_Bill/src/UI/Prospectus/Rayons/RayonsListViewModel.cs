@@ -81,6 +81,13 @@ namespace Bill.UI.Prospectus.Rayons
 
             var vdConfig = await DependencyService.Get<CRCCacheService>().GetOrFetchAsync<VenteDistanceConfiguration>(ServiceDescriptor.VENTE_DISTANCE_CONFIGURATION, ViewModelCancellationToken, forceServerData);
 
+            // Without a configuration, the previous activation flag and URL stay as they were.
+            if (vdConfig != null)
+            {
+                VenteDistanceActivated = vdConfig.IsActive;
+                _urlVenteDistance = vdConfig.VenteDistanceGenericUrl;
+            }
+
             // The cache pass keeps its result as the snapshot. The server pass leaves the list
             // untouched and returns false when it gets nothing or the same departments. The
             // snapshot is taken only here, so later server passes still compare against the cache
@@ -94,13 +101,6 @@ namespace Bill.UI.Prospectus.Rayons
             {
                 return false;
             }
-            // Without a configuration, the previous activation flag and URL stay as they were.
-            if (vdConfig != null)
-            {
-                VenteDistanceActivated = vdConfig.IsActive;
-                _urlVenteDistance = vdConfig.VenteDistanceGenericUrl;
-            }
-
             // Entries that are not InnerRayon are dropped.
             RayonsList.ReplaceRange(serverData.OfType<RayonsManager.InnerRayon>());
 
