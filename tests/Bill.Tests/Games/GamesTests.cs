@@ -225,6 +225,26 @@ namespace Bill.Tests.Games
             Assert.True(session.WaitUntil(() => list.GroupingGameList?.Sum(game => game.CardList.Count(c => !c.Played)) == before - 1), session.Screen());
         }
 
+        // The scratch-card list, a page opened over it then closed, still reloads when a card is reported scratched.
+        [AppFact]
+        public void ScratchCards_ListComeBackTo_ReloadsWhenACardIsScratched()
+        {
+            using var session = LoggedIn(_server, RulesAcceptedCard);
+            OpenGame(session, JeuResponse.JeuType.Grattage);
+            var list = WaitFor<GrattageListViewModel>(session, vm => vm.IsOnBoardingVisible);
+            Execute(session, list.HideTutorialCommand);
+            Assert.True(session.WaitUntil(() => list.GroupingGameList?.Any() == true));
+            Run(session, () => Navigation.Push(new BilletterieViewModel()));
+            WaitFor<BilletterieViewModel>(session);
+            Run(session, () => Navigation.Pop());
+            WaitFor<GrattageListViewModel>(session, vm => vm == list);
+
+            var raised = new System.Collections.Concurrent.ConcurrentBag<string>();
+            list.PropertyChanged += (sender, e) => raised.Add(e.PropertyName);
+            Run(session, () => GalaSoft.MvvmLight.Messaging.Messenger.Default.Send("GrattageListViewChanged"));
+            Assert.True(session.WaitUntil(() => raised.Contains(nameof(GrattageListViewModel.GroupingGameList))), session.Screen());
+        }
+
         // The weko grid refused while the count is wrong (too few numbers), sent with the right count, then the history and a draw's detail.
         [AppFact]
         public void Weko_GridWithTooFewNumbersRefused_ThenPlayed_AndTheHistoryRead()

@@ -155,7 +155,13 @@ namespace Bill.ViewModels.Jeux.Grattage
 
 		public GrattageListViewModel() : base(StatisticsInfo.Modules.Grattage, Business.Services.BatchProxyService.TrackView.GrattageHome)
 		{
+			RegisterMessages();
+		}
+
+		private void RegisterMessages()
+		{
 			var messenger = Messenger.Default;
+			messenger.Unregister(this);
 			// Sent by GrattageViewModel when a card was reported scratched: the list is emptied at
 			// once so the played card disappears before the reload finishes.
 			messenger.Register<string>(this, msg =>
@@ -193,12 +199,13 @@ namespace Bill.ViewModels.Jeux.Grattage
 		{
 			base.OnDisappearing();
 			// Unregisters every message handler of this instance, so list changes while hidden are
-			// not seen until the next load.
+			// not seen until the next load; appearing registers again.
 			Messenger.Default.Unregister(this);
 		}
 
 		public override Task OnAppearingAsync()
 		{
+			RegisterMessages();
 			OnPropertyChanged(nameof(CanGoBack));
 
 			return PreLoadAsync();
