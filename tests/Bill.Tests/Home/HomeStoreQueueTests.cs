@@ -147,6 +147,30 @@ namespace Bill.Tests.Home
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
         }
 
+        /// <summary>The plan shown, a failed server answer (HTTP 503) is not read as a plan.</summary>
+        [AppFact]
+        public void StorePlan_FailedServerAnswer_KeepsThePlan()
+        {
+            using var session = StartOnTheHome(_server);
+            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
+            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
+            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Alimentaire")));
+            session.Tap("Alimentaire");
+            Assert.True(session.WaitUntil(() => session.Screen().Contains("Boucherie")));
+            session.Tap("Boucherie");
+            Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
+
+            var plan = session.OnMain(() => (Bill.ViewModels.Magasin.Plan.PlanViewModel)session.Page.BindingContext);
+            Assert.True(session.WaitUntil(() => plan.IsLoaded && !plan.IsLoading));
+            _server.Force(503, "PlanNatif/ListerPlans");
+            var load = session.OnMain(() => plan.LoadDataFromServer());
+            Assert.True(session.WaitUntil(() => load.IsCompleted));
+            Assert.False(load.IsFaulted, load.Exception?.ToString());
+            Assert.False(load.Result);
+        }
+
         /// <summary>What the device prints (its dialer, its maps) while action runs.</summary>
         private static string Printed(Action action)
         {

@@ -114,9 +114,8 @@ namespace Bill.ViewModels.Magasin.Plan
             if (planData == null)
                 return false;
 
-            // Stops only when the fetch failed and matches the last response. A failed response
-            // that differs still goes on and replaces the stored one.
-            if (!planData.IsSuccessful && planData.IsEqualWith(_oldPlanData))
+            // Stops when the fetch failed, so a failed response never replaces the stored one.
+            if (!planData.IsSuccessful)
                 return false;
 
             _oldPlanData = planData;
