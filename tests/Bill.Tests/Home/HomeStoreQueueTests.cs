@@ -134,7 +134,13 @@ namespace Bill.Tests.Home
         [AppFact]
         public void StorePlan_ShowsTheDepartmentsMarker()
         {
-            using var session = StartOnTheHome(_server);
+            using var session = OpenTheBoucheriePlan(_server);
+        }
+
+        /// <summary>The home, the store page, its plan, Alimentaire, then Boucherie: its plan shows.</summary>
+        private static AppSession OpenTheBoucheriePlan(StandInServer server)
+        {
+            var session = StartOnTheHome(server);
             Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
             session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
             Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
@@ -145,22 +151,14 @@ namespace Bill.Tests.Home
             session.Tap("Boucherie");
 
             Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
+            return session;
         }
 
         /// <summary>The plan shown, a failed server answer (HTTP 503) is not read as a plan.</summary>
         [AppFact]
         public void StorePlan_FailedServerAnswer_KeepsThePlan()
         {
-            using var session = StartOnTheHome(_server);
-            Assert.True(session.WaitUntil(() => session.OnMain(() => Bill.ViewModels.Home.HomeViewModel.Current) != null));
-            session.OnMain(() => { Bill.ViewModels.Home.HomeViewModel.Current.GoToMagasinCommand.Execute(null); return true; });
-            Assert.True(session.WaitUntil(() => PageName(session) == "MagasinPage"));
-            session.OnMain(() => { ((Bill.ViewModels.Magasin.MagasinViewModel)session.Page.BindingContext).GotoPlanMagasinCommand.Execute(null); return true; });
-            Assert.True(session.WaitUntil(() => session.Screen().Contains("Alimentaire")));
-            session.Tap("Alimentaire");
-            Assert.True(session.WaitUntil(() => session.Screen().Contains("Boucherie")));
-            session.Tap("Boucherie");
-            Assert.True(session.WaitUntil(() => PageName(session) == "PlanView" && session.Screen().Contains("Boucherie")), session.Screen());
+            using var session = OpenTheBoucheriePlan(_server);
 
             var plan = session.OnMain(() => (Bill.ViewModels.Magasin.Plan.PlanViewModel)session.Page.BindingContext);
             Assert.True(session.WaitUntil(() => plan.IsLoaded && !plan.IsLoading));

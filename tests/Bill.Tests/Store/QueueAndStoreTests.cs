@@ -40,6 +40,13 @@ namespace Bill.Tests.Store
             return TabTop<FilesAttenteViewModel>(session);
         }
 
+        private static FilesAttenteDetailViewModel OpenTheBoucherie(AppSession session, FilesAttenteViewModel queues)
+        {
+            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
+            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
+            return session.ViewModel<FilesAttenteDetailViewModel>();
+        }
+
         /// <summary>Take a ticket in the store, see the queue move up, cancel it.</summary>
         [AppFact]
         public void QueueTicket_Taken_Advances_ThenCanceled()
@@ -53,9 +60,7 @@ namespace Bill.Tests.Store
             // The other departments' rows (built in code with the app's font resources) are drawn too.
             Assert.True(session.WaitUntil(() => session.Screen().Contains("Boulangerie")), session.Screen());
 
-            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
-            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
-            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+            var detail = OpenTheBoucherie(session, queues);
             Assert.False(detail.HasTicket);
 
             session.Tap(TextResources.File_Ecran_BoutonReservation);
@@ -94,10 +99,7 @@ namespace Bill.Tests.Store
         public void QueueTicket_RefusedReservation_EndsTheLoading()
         {
             using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
-            var queues = OpenTheQueues(session);
-            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
-            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
-            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+            var detail = OpenTheBoucherie(session, OpenTheQueues(session));
             session.Tap(TextResources.File_Ecran_BoutonReservation);
             Assert.True(session.WaitUntil(() => detail.HasTicket));
 
@@ -111,10 +113,7 @@ namespace Bill.Tests.Store
         public void QueueDetail_ClosedDuringItsLoad_LeavesTheRefresh()
         {
             using var session = HomeStoreQueueTests.StartOnTheHome(_server, latitude: InStoreLatitude, longitude: InStoreLongitude);
-            var queues = OpenTheQueues(session);
-            Run(session, () => queues.OpenFileAttenteCommand.Execute(queues.FilesAttenteList.First(file => file.Name == "Boucherie")));
-            Assert.True(session.WaitUntil(() => session.ViewModel<FilesAttenteDetailViewModel>()?.RayonFileAttente != null));
-            var detail = session.ViewModel<FilesAttenteDetailViewModel>();
+            var detail = OpenTheBoucherie(session, OpenTheQueues(session));
 
             System.Threading.Tasks.Task<bool> load = null;
             Run(session, () => { load = detail.LoadDataFromServer(); DependencyService.Get<NavigationService>().Pop(); });
