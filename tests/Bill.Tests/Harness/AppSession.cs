@@ -103,6 +103,7 @@ namespace Bill.Tests.Harness
             // Xamarin.Forms posts one layout pass at a time: one an earlier session posted and never ran would stop the next.
             Reset(typeof(Layout), "s_relayoutInProgress");
             GalaSoft.MvvmLight.Messaging.Messenger.Reset();
+            ForgetQueueListeners();
             HttpService.HttpClient = null;
             ForgetConsentClient();
             HeadlessPlatform.Loop.Invoke(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false));
@@ -128,6 +129,23 @@ namespace Bill.Tests.Harness
                 foreach (var type in implementations.Keys.Cast<Type>().Where(type => type.Assembly == assembly).ToList())
                     implementations.Remove(type);
             }
+        }
+
+        /// <summary>
+        /// The queues' shared loader refreshes every few seconds while it has listeners: an earlier
+        /// session's queue pages would keep its loop (and its offline banners) going into this one.
+        /// Without them the loop ends on its next turn; the next queue page makes a new loader.
+        /// </summary>
+        private static void ForgetQueueListeners()
+        {
+            var loader = typeof(Bill.ViewModels.FileAttente.FilesAttenteViewModel).GetField("_loader", BindingFlags.Static | BindingFlags.NonPublic);
+            if (loader.GetValue(null) is Bill.ViewModels.FileAttente.FileAttenteLoader previous)
+            {
+                var listeners = (System.Collections.IDictionary)typeof(Bill.ViewModels.FileAttente.FileAttenteLoader)
+                    .GetField("_listeners", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(previous);
+                HeadlessPlatform.Loop.Invoke(() => { listeners.Clear(); return true; });
+            }
+            loader.SetValue(null, null);
         }
 
         /// <summary>
