@@ -145,7 +145,7 @@ namespace Bill.Tests.Harness
                     .GetField("_listeners", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(previous);
                 HeadlessPlatform.Loop.Invoke(() => { listeners.Clear(); return true; });
             }
-            loader.SetValue(null, null);
+            Reset(typeof(Bill.ViewModels.FileAttente.FilesAttenteViewModel), "_loader");
         }
 
         /// <summary>
